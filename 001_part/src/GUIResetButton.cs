@@ -1,0 +1,67 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Touch button that reloads the current scene through a FadeOut object.
+/// </summary>
+[Serializable]
+public class GUIResetButton : MonoBehaviour
+{
+
+    private bool touchHit = false;
+
+
+    public void OnTouch()
+    {
+        GameObject fadeOut = (GameObject)Instantiate(Resources.Load("FadeOut"));
+        Fade fade = fadeOut.GetComponent(typeof(Fade)) as Fade;
+        fade.goToScene = Application.loadedLevelName;
+    }
+
+    public void Update()
+    {
+        bool yes = true;
+        // Single-touch only. With two or more touches, the button state is left unchanged.
+        if (Input.touchCount == 1)
+        {
+            Touch curTouch = Input.touches[0];
+
+            // Scale 0.01 while pressed and 0 otherwise gives press feedback.
+            if (guiTexture.HitTest(curTouch.position) == yes)
+            {
+                Vector3 scale = gameObject.transform.localScale;
+                scale.x = (float)0.01;
+                scale.y = (float)0.01;
+                gameObject.transform.localScale = scale;
+            }
+            else
+            {
+                Vector3 scale = gameObject.transform.localScale;
+                scale.x = (float)0;
+                scale.y = (float)0;
+                gameObject.transform.localScale = scale;
+            }
+
+            if (curTouch.phase == TouchPhase.Began)
+            {
+                if (guiTexture.HitTest(curTouch.position))
+                {
+                    touchHit = true;
+                }
+            }
+            else if (curTouch.phase == TouchPhase.Ended)
+            {
+                // Fires only if the touch both began and ended on the button.
+                if (touchHit == true && guiTexture.HitTest(curTouch.position))
+                {
+                    OnTouch();
+                }
+                Vector3 scale = gameObject.transform.localScale;
+                scale.x = (float)0;
+                scale.y = (float)0;
+                gameObject.transform.localScale = scale;
+                touchHit = false;
+            }
+        }
+    }
+};

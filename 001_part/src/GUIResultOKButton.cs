@@ -1,0 +1,69 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Returns to the main menu on a tap. Input is ignored while paused.
+/// </summary>
+[Serializable]
+public class GUIResultOKButton : MonoBehaviour
+{
+    private bool touchHit = false;
+
+    public void OnTouch()
+    {
+        Application.LoadLevelAsync("MainMenu");
+
+    }
+
+    // Update is called once per frame
+    public void Update()
+    {
+        bool yes = true;
+        if (!Control.pause)
+        {
+            if (Input.touchCount == 1)
+            {
+                Touch curTouch = Input.touches[0];
+
+                // Scale 0.01 while pressed and 0 otherwise.
+                if (guiTexture.HitTest(curTouch.position) == yes)
+                {
+                    Vector3 scale = gameObject.transform.localScale;
+                    scale.x = (float)0.01;
+                    scale.y = (float)0.01;
+                    gameObject.transform.localScale = scale;
+                }
+                else
+                {
+                    Vector3 scale = gameObject.transform.localScale;
+                    scale.x = (float)0;
+                    scale.y = (float)0;
+                    gameObject.transform.localScale = scale;
+                }
+
+                if (curTouch.phase == TouchPhase.Began)
+                {
+                    if (guiTexture.HitTest(curTouch.position))
+                    {
+                        touchHit = true;
+                    }
+                }
+                else if (curTouch.phase == TouchPhase.Ended)
+                {
+                    // Requires the touch to both begin and end on the button.
+                    if (touchHit == true && guiTexture.HitTest(curTouch.position))
+                    {
+                        OnTouch();
+                    }
+                    Vector3 scale = gameObject.transform.localScale;
+                    scale.x = (float)0;
+                    scale.y = (float)0;
+                    gameObject.transform.localScale = scale;
+                    touchHit = false;
+                }
+
+            }
+        }
+    }
+
+};

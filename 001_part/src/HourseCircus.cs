@@ -1,0 +1,37 @@
+using UnityEngine;
+
+[System.Serializable]
+public class HourseCircus : MonoBehaviour
+{
+    public Transform myTransform;
+    public float tempY;
+
+    public virtual void Start()
+    {
+        myTransform = gameObject.transform;
+        tempY = myTransform.position.y;
+    }
+
+    /// <summary>
+    /// Spins 0.5 degrees per frame, so the spin rate depends on frame rate. It bobs ±0.5 around the
+    /// starting height with a period of about 3.14 seconds, and freezes while paused.
+    /// </summary>
+    public virtual void Update()
+    {
+        if (!Control.pause && (Object)gameObject != (Object)null)
+        {
+            float num = myTransform.eulerAngles.y - 0.5f;
+            Vector3 eulerAngles = myTransform.eulerAngles;
+            eulerAngles.y = num;
+            myTransform.eulerAngles = eulerAngles;
+            float y = tempY + Mathf.Sin(Time.fixedTime * 2f) * 0.5f;
+            Vector3 vector = myTransform.position;
+            vector.y = y;
+            myTransform.position = vector;
+        }
+    }
+
+    public virtual void Main()
+    {
+    }
+}

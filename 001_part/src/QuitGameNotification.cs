@@ -1,0 +1,38 @@
+using UnityEngine;
+
+[RequireComponent(typeof(AudioSource))]
+[System.Serializable]
+public class QuitGameNotification : VALVIVEXMenu
+{
+	[System.NonSerialized]
+	public static QuitGameNotification instance;
+	public fgSpriteTextMesh txtDescription;
+
+	public override void Awake()
+	{
+		instance = this;
+		// Starts hidden, and becomes visible only when it is activated.
+		gameObject.SetActiveRecursively(false);
+	}
+
+	public override void OnEnable()
+	{
+		// The pause buttons stay disabled while this popup is up. NoQuitTabbed enables them again.
+		PauseNotification.instance.ActivateMenu(false);
+		txtDescription.Text = "DO YOU WANT TO QUIT GAME?";
+		MoveCam.instance.StopShake();		
+	}
+
+	public override void QuitTabbed()
+	{
+		Debug.Log("is quit");
+		Application.Quit();
+	}
+
+	public override void NoQuitTabbed()
+	{
+		Debug.Log("is no quit");
+		gameObject.SetActiveRecursively(false);
+		PauseNotification.instance.ActivateMenu(true);
+	}
+}
