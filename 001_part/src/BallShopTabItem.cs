@@ -177,13 +177,13 @@ public class BallShopTabItem : ShopTabItem
 		
 	}
 
-	public override void init( UpgradeType upgradeType )
+	public virtual void init( UpgradeType upgradeType )
 	{
 		upgradeTypeSprite.displayFrame( GetTypeSprite(upgradeType) );
 		HideGaugeBar();
 	}
 	
-	public override string GetTypeSprite( UpgradeType upgradeType )
+	public virtual string GetTypeSprite( UpgradeType upgradeType )
 	{
 		switch( upgradeType )
 		{
@@ -197,7 +197,7 @@ public class BallShopTabItem : ShopTabItem
 	}
 	
 	// override function
-	public override void InitUpgrade( int _index, string _text, string _description )	// for upgrade item
+	public virtual void InitUpgrade( int _index, string _text, string _description )	// for upgrade item
 	{
 		SetShopType( ShopType.PLAYERUPGRADE);
 		SetShopItem( _index, _text, _description );
@@ -229,7 +229,7 @@ public class BallShopTabItem : ShopTabItem
 
 
 	// for shop item
-	public override void InitBallPower(int _index, BallType _ballType, string _text, string _description )
+	public virtual void InitBallPower(int _index, BallType _ballType, string _text, string _description )
 	{	
 		
 		SetShopType( ShopType.BALLPOWER );
@@ -275,7 +275,7 @@ public class BallShopTabItem : ShopTabItem
 		
 	}
 		
-	public override void SetBallType( BallType _ballType)
+	public virtual void SetBallType( BallType _ballType)
 	{
 		upgradeBallType = _ballType;
 	}
@@ -294,7 +294,7 @@ public class BallShopTabItem : ShopTabItem
 		SetDescription( _description );
 	}
 	//upgrade
-	public override void SetShopItem( int _index, string _text, string _description	)
+	public virtual void SetShopItem( int _index, string _text, string _description	)
 	{
 		// No price is set here. UpdateTabItem writes the price text later.
 		SetIndexItem( _index);
@@ -331,12 +331,12 @@ public class BallShopTabItem : ShopTabItem
 		shopType = _shopType;
 	}
 
-	public override void HideBuyButton()
+	public virtual void HideBuyButton()
 	{
 		buyButton.SetActiveRecursively( false );
 	}
 	
-	public override void SetPowerGauge( int _level )
+	public virtual void SetPowerGauge( int _level )
 	{
 		BallShopTabItem _item = this;
 		HideGaugeBar();
@@ -356,7 +356,7 @@ public class BallShopTabItem : ShopTabItem
 		gaugeBar[_id].active = _show;
 	}
 	
-	public override void HideGaugeBar()
+	public virtual void HideGaugeBar()
 	{
 		BallShopTabItem _item = this;
 
@@ -366,12 +366,12 @@ public class BallShopTabItem : ShopTabItem
 		gaugebg.active = false;
 	}
 
-	public override void EnablePowerSwitch( bool _active )
+	public virtual void EnablePowerSwitch( bool _active )
 	{
 		powerSwitch.active = _active;
 	}
 
-	public override void SetSwitch( int _on )
+	public virtual void SetSwitch( int _on )
 	{
 		// 0 turns the switch on and a positive value turns it off. A negative value changes
 		// nothing.

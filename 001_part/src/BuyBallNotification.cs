@@ -39,7 +39,7 @@ public class BuyBallNotification : VALVIVEXMenuShop {
 		ySize = 1;
 	}
 
-	public override void Awake () 
+	public virtual void Awake () 
 	{
 		instance = this;
 	}
@@ -93,7 +93,7 @@ public class BuyBallNotification : VALVIVEXMenuShop {
 
 	}
 
-	public override void ReceiveButton( int ballType, int indexItem )
+	public virtual void ReceiveButton( int ballType, int indexItem )
 	{		//  power = 2 heart = 3 shield = 4 slot = 5 unlock = 6 delay = 7 ammo = 8
 		// Indexes 2 and up are player upgrades, and an index above 8 does nothing. Lower indexes
 		// go to UpgradeBall as a BALLUPGRADETYPEKEY.
@@ -133,7 +133,7 @@ public class BuyBallNotification : VALVIVEXMenuShop {
 		
 	}
 
-	public override void AddItem( int _index, BallType _ballType, string _text, string _description )
+	public virtual void AddItem( int _index, BallType _ballType, string _text, string _description )
 	{
 		// Rows go down from yStart, one ySize apart. With yStart 2 and ySize 1, row i=2 sits at
 		// the menu's local y.
@@ -148,13 +148,13 @@ public class BuyBallNotification : VALVIVEXMenuShop {
 		i++;
 	}
 	
-	public override void AddTemp()
+	public virtual void AddTemp()
     {
 		temp = new GameObject( "Temp");		// create object for parent
 		temp.transform.parent = transform;
 	}
 	
-	public override void DeleteAllItem()
+	public virtual void DeleteAllItem()
 	{
 		// Resetting i makes the next opening start placing rows from the top again.
 		i = 0;

@@ -13,12 +13,12 @@ public class BuyCoinsInstance : VALVIVEXMenuShop
 	private int currentCoin;
 	[HideInInspector] public bool buying;
 
-	public override void Awake()
+	public virtual void Awake()
 	{
 		instance = this;
 	}
 
-	public override void Update()
+	public virtual void Update()
 	{
 		if (currentCoin != UserData.Instance().GetCoins())
 		{
@@ -56,14 +56,14 @@ public class BuyCoinsInstance : VALVIVEXMenuShop
 		}
 	}
 
-	public override void RestorePurchasedBtn()
+	public virtual void RestorePurchasedBtn()
 	{
 		if (!buying)
 		{
 		}
 	}
 
-	public override void FreeCoinsBtn()
+	public virtual void FreeCoinsBtn()
 	{
 		Debug.Log("Freecoins button");
 		if(!buying){
@@ -71,7 +71,7 @@ public class BuyCoinsInstance : VALVIVEXMenuShop
 		}
 	}
 
-	public override void AddCoins(int _indexItem){
+	public virtual void AddCoins(int _indexItem){
 		int amount = 0;
 		switch(_indexItem)
 		{
@@ -109,31 +109,31 @@ public class BuyCoinsInstance : VALVIVEXMenuShop
 		UserData.Instance().BuyCoins(amount);
 	}	
 
-	public override void OnEnable(){
+	public virtual void OnEnable(){
 		Control.state = GameState.SHOP;
 	}
 
-	public override void OnDisable(){
+	public virtual void OnDisable(){
 	}
 	
-	public override void OnPurchaseSuccess(GooglePurchase transaction){
+	public virtual void OnPurchaseSuccess(GooglePurchase transaction){
 	}
 
-	public override void OnPurchaseFailed(string error){
+	public virtual void OnPurchaseFailed(string error){
 		Debug.Log("purchase cancelled with error: " + error);
 		buying = false;
 		LoadScreen.instance.Hide();
 		NativeAlertView.ShowAlert("Transaction error", error, NativeAlertViewStyle.Default, new string[] { "OK" }, new string[] { "IAP" }, new string[] { "OK" });
 	}
 
-	public override void OnPurchaseCanceled(string error){
+	public virtual void OnPurchaseCanceled(string error){
 		Debug.Log("purchase cancelled with error: " + error);
 		buying = false;
 		LoadScreen.instance.Hide();
 		NativeAlertView.ShowAlert("Transaction is canceled", error, NativeAlertViewStyle.Default, new string[] { "OK" }, new string[] { "IAP" }, new string[] { "OK" });
 	}
 
-	public override void OnRestorePurchaseSuccess(){
+	public virtual void OnRestorePurchaseSuccess(){
 		Debug.Log("restore purchsded finished.");
 		buying = false;
 		LoadScreen.instance.Hide();
@@ -141,7 +141,7 @@ public class BuyCoinsInstance : VALVIVEXMenuShop
 		NativeAlertView.ShowAlert("Transaction completed", "Items have been restored", NativeAlertViewStyle.Default, new string[] { "OK" }, new string[] { "IAP" }, new string[] { "OK" });
 	}
 	
-	public override void OnRestorePurchaseFailed(string error){
+	public virtual void OnRestorePurchaseFailed(string error){
 		Debug.Log("purchase cancelled with error: " + error);
 		LoadScreen.instance.Hide();
 		buying = false;
@@ -149,7 +149,7 @@ public class BuyCoinsInstance : VALVIVEXMenuShop
 		NativeAlertView.ShowAlert("Transaction error", error, NativeAlertViewStyle.Default, new string[] { "OK" }, new string[] { "IAP" }, new string[] { "OK" });
 	}
 
-	public override void CallPrime31Manager()
+	public virtual void CallPrime31Manager()
 	{
 		Debug.Log("Create prime 31 manager");
 		Instantiate(Resources.Load("Prime31Manager"));

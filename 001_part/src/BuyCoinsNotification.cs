@@ -16,7 +16,7 @@ public class BuyCoinsNotification : VALVIVEXMenuShop
 	public TextMesh crossText;
 	[HideInInspector] public bool buying;
 
-	public override void Awake()
+	public virtual void Awake()
 	{
 		instance = this;
 		
@@ -68,11 +68,11 @@ public class BuyCoinsNotification : VALVIVEXMenuShop
 		}
 	}
 
-	public override void RestorePurchasedBtn()
+	public virtual void RestorePurchasedBtn()
 	{
 	}
 
-	public override void FreeCoinsBtn()
+	public virtual void FreeCoinsBtn()
 	{
 		Debug.Log("Freecoins button");
 		if(!buying){
@@ -80,7 +80,7 @@ public class BuyCoinsNotification : VALVIVEXMenuShop
 		}
 	}
 
-	public override void AddCoins(int _indexItem){
+	public virtual void AddCoins(int _indexItem){
 		int amount = 0;
 		switch(_indexItem)
 		{
@@ -213,7 +213,7 @@ public class BuyCoinsNotification : VALVIVEXMenuShop
 	}	
 
 
-	public override void OnConsumePurchaseSuccess(GooglePurchase transaction){
+	public virtual void OnConsumePurchaseSuccess(GooglePurchase transaction){
 		string productItem = null;
 		productItem = transaction.productId;
 		Debug.Log("***Buy : "+productItem+" ***");
@@ -223,37 +223,37 @@ public class BuyCoinsNotification : VALVIVEXMenuShop
 		LoadScreen.instance.Hide();
 	}
 
-	public override void OnQueryFailed(string error){
+	public virtual void OnQueryFailed(string error){
 		
 	}
 	
-	public override void OnPurchaseSuccess(GooglePurchase transaction)
+	public virtual void OnPurchaseSuccess(GooglePurchase transaction)
 	{
 		Debug.Log("purchase success send consume : " + transaction.productId);
 	}
 
-	public override void OnConsumePurchaseFailed(string error){
+	public virtual void OnConsumePurchaseFailed(string error){
 		Debug.Log("purchase cancelled with error: " + error);
 		buying = false;
 		LoadScreen.instance.Hide();
 		NativeAlertView.ShowAlert("Transaction error", error, NativeAlertViewStyle.Default, new string[] { "OK" }, new string[] { "IAP" }, new string[] { "OK" });
 	}
 
-	public override void OnPurchaseFailed(string error){
+	public virtual void OnPurchaseFailed(string error){
 		Debug.Log("purchase cancelled with error: " + error);
 		buying = false;
 		LoadScreen.instance.Hide();
 		NativeAlertView.ShowAlert("Transaction error", error, NativeAlertViewStyle.Default, new string[] { "OK" }, new string[] { "IAP" }, new string[] { "OK" });
 	}
 
-	public override void OnPurchaseCanceled(string error){
+	public virtual void OnPurchaseCanceled(string error){
 		Debug.Log("purchase cancelled with error: " + error);
 		buying = false;
 		LoadScreen.instance.Hide();
 		NativeAlertView.ShowAlert("Transaction is canceled", error, NativeAlertViewStyle.Default, new string[] { "OK" }, new string[] { "IAP" }, new string[] { "OK" });
 	}
 
-	public override void OnRestorePurchaseSuccess(){
+	public virtual void OnRestorePurchaseSuccess(){
 		Debug.Log("restore purchsded finished.");
 		buying = false;
 		LoadScreen.instance.Hide();
@@ -261,7 +261,7 @@ public class BuyCoinsNotification : VALVIVEXMenuShop
 		NativeAlertView.ShowAlert("Transaction completed", "Items have been restored", NativeAlertViewStyle.Default, new string[] { "OK" }, new string[] { "IAP" }, new string[] { "OK" });
 	}
 	
-	public override void OnRestorePurchaseFailed(string error){
+	public virtual void OnRestorePurchaseFailed(string error){
 		Debug.Log("purchase cancelled with error: " + error);
 		LoadScreen.instance.Hide();
 		buying = false;
@@ -269,13 +269,13 @@ public class BuyCoinsNotification : VALVIVEXMenuShop
 		NativeAlertView.ShowAlert("Transaction error", error, NativeAlertViewStyle.Default, new string[] { "OK" }, new string[] { "IAP" }, new string[] { "OK" });
 	}
 
-	public override void CallPrime31Manager()
+	public virtual void CallPrime31Manager()
 	{
 		Debug.Log("Create prime 31 manager");
 		Instantiate(Resources.Load("Prime31Manager"));
 	}
 	
-	public override void UpdateCrossCount(){
+	public virtual void UpdateCrossCount(){
 	  crossText.text = "x "+UserData.Instance().GetCross();
   }
 }

@@ -17,7 +17,7 @@ public class BuyDecorateballNotification : VALVIVEXMenuShop
 	protected int i;
 	protected GameObject temp;
 	
-	public override void Awake()
+	public virtual void Awake()
 	{
 		instance = this;
 	}
@@ -27,7 +27,7 @@ public class BuyDecorateballNotification : VALVIVEXMenuShop
 		base.Start();
 	}
 	
-	public override void AddAllItem()
+	public virtual void AddAllItem()
 	{
 		AddTemp();
 		
@@ -82,7 +82,7 @@ public class BuyDecorateballNotification : VALVIVEXMenuShop
 		DeleteAllItem();
 	}
 
-	public override void ChangeTextItem(int indexItem, string state)
+	public virtual void ChangeTextItem(int indexItem, string state)
 	{
 		shopItem[indexItem].ChangeBuyText(state);
 	}
@@ -210,7 +210,7 @@ public class BuyDecorateballNotification : VALVIVEXMenuShop
 		}
 	}
 	
-	public override void InitStyle()
+	public virtual void InitStyle()
 	{
 		foreach (ShopTabItem item in shopItem)
 		{  if (item.shopType == ShopType.BALLDEC)
@@ -223,7 +223,7 @@ public class BuyDecorateballNotification : VALVIVEXMenuShop
 		ChangeTextItem(UserData.Instance().GetEquipBall(), "USED");
 	}
 
-	public override void AddItem(int _index, int _price, string _text, string _description)
+	public virtual void AddItem(int _index, int _price, string _text, string _description)
 	{
 		ShopTabItem item = (Instantiate(Resources.Load("ShopBallDec"), new Vector3(xPos, yStart + transform.localPosition.y - ySize * i), Quaternion.identity) as GameObject).GetComponent<ShopTabItem>();
 		item.gameObject.transform.parent = temp.transform;
@@ -235,7 +235,7 @@ public class BuyDecorateballNotification : VALVIVEXMenuShop
 		if (PriceCountManager.checkPrice) PriceCountManager.AddPrice(_price, PRICETYPE.BALLDEC);
 	}
 	
-	public override void AddItem(int _index, string _text, string _description)
+	public virtual void AddItem(int _index, string _text, string _description)
 	{
 		int _price = UserData.Instance().GetBallDecCost(_index);
 		ShopTabItem item = (Instantiate(Resources.Load("ShopBallDec"), new Vector3(xPos, yStart + transform.localPosition.y - ySize * i), Quaternion.identity) as GameObject).GetComponent<ShopTabItem>();
@@ -248,7 +248,7 @@ public class BuyDecorateballNotification : VALVIVEXMenuShop
 		if (PriceCountManager.checkPrice) PriceCountManager.AddPrice(_price, PRICETYPE.BALLDEC);
 	}
 	
-	public override void AddItemObjective(int _index, string _text, string _description)
+	public virtual void AddItemObjective(int _index, string _text, string _description)
 	{
 		_index += 100;
 		ShopTabItem item = (Instantiate(Resources.Load("ShopBallDec"), new Vector3(xPos, yStart + transform.localPosition.y - ySize * i), Quaternion.identity) as GameObject).GetComponent<ShopTabItem>();
@@ -259,13 +259,13 @@ public class BuyDecorateballNotification : VALVIVEXMenuShop
 		i++;
 	}
 
-	public override void AddTemp()
+	public virtual void AddTemp()
 	{
 	  temp = new GameObject("Temp");
 	  temp.transform.parent = transform;
   }
 
-	public override void DeleteAllItem()
+	public virtual void DeleteAllItem()
 	{
 		i = 0;
 		if (temp) Destroy(temp);

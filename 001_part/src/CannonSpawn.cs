@@ -39,19 +39,19 @@ public class CannonSpawn : YieldDelegateCtrl
 
 	private CivilianSpawn civilianSpawn;
 
-	public override void Awake()
+	public virtual void Awake()
 	{
 		instance = this;
 	}
 
-	public override void FixedUpdate()
+	public virtual void FixedUpdate()
 	{
 		if (spawn) Spawn();
 	}
 
 	public override void Update() { base.Update(); }
 
-	public override void SetDifficulty(int dif)
+	public virtual void SetDifficulty(int dif)
 	{
 		// Spawn settings are fixed here; only the enemy total comes from the level data.
 		Hashtable dataList = ObjectiveControl.Instance().GetDataSpawn();
@@ -86,7 +86,7 @@ public class CannonSpawn : YieldDelegateCtrl
 			bossStage = false;
 	}
 
-	public override void SetMode(GameMode mode)
+	public virtual void SetMode(GameMode mode)
 	{
 		switch (mode)
 		{
@@ -99,7 +99,7 @@ public class CannonSpawn : YieldDelegateCtrl
 		}
 	}
 
-	public override void Spawn()
+	public virtual void Spawn()
 	{
 		// Spawn runs from FixedUpdate, so this counts physics steps, not seconds. The 60 assumes
 		// 60 steps a second; at spawnTime 2.5 one attempt happens every 150 steps, and a changed
@@ -163,7 +163,7 @@ public class CannonSpawn : YieldDelegateCtrl
 	/// This is the coroutine form of Spawn, with the same end-of-level bookkeeping. The loop ends
 	/// for good as soon as the game pauses or leaves "PLAY"; it does not resume by itself.
 	/// </summary>
-	public override IEnumerator CoSpawn()
+	public virtual IEnumerator CoSpawn()
 	{
 		while (!Control.pause && Control.gameState == "PLAY")
 		{
@@ -210,7 +210,7 @@ public class CannonSpawn : YieldDelegateCtrl
 	/// 100. With zombieChance 100 the zombie test always wins, so the later checks are never
 	/// reached under the SetDifficulty values.
 	/// </summary>
-	public override void FastSpawn()
+	public virtual void FastSpawn()
 	{
 		string attack = "None";
 		int random;
@@ -286,7 +286,7 @@ public class CannonSpawn : YieldDelegateCtrl
 	/// already started keeps spawning even after the count reaches zero, so monsterCount can go
 	/// negative.
 	/// </summary>
-	public override void SpawnName(string name, Vector3 position)
+	public virtual void SpawnName(string name, Vector3 position)
 	{
 		Enemy newEnemy;
 		GameObject temp;
@@ -300,7 +300,7 @@ public class CannonSpawn : YieldDelegateCtrl
 	/// Pattern ids must match the values stored in patternData. Any id not listed here, including
 	/// 99, spawns nothing and leaves monsterCount unchanged.
 	/// </summary>
-	public override IEnumerator SpawnPattern(int id, Vector3 position)
+	public virtual IEnumerator SpawnPattern(int id, Vector3 position)
 	{
 		switch (id)
 		{
@@ -481,7 +481,7 @@ public class CannonSpawn : YieldDelegateCtrl
 	/// Each axis is offset uniformly within plus or minus its own range. For example, Noise(0.4, 0,
 	/// 0.1) moves x by up to 0.4 and z by up to 0.1, and leaves y unchanged.
 	/// </summary>
-	public override Vector3 Noise(float x, float y, float z)
+	public virtual Vector3 Noise(float x, float y, float z)
 	{
 		Vector3 creNoise = new Vector3();
 		creNoise.x = UnityEngine.Random.Range(-x, x);
@@ -490,7 +490,7 @@ public class CannonSpawn : YieldDelegateCtrl
 		return creNoise;
 	}
 
-	public override Vector3 Noise(float v)
+	public virtual Vector3 Noise(float v)
 	{
 		Vector3 noise;
 		float noiseX = UnityEngine.Random.Range(-v, v);
@@ -504,7 +504,7 @@ public class CannonSpawn : YieldDelegateCtrl
 	/// The order matters here. Mission data and the level are loaded before SetDifficulty reads the
 	/// spawn data, and SetDifficulty sets bossStage before the music choice below.
 	/// </summary>
-	public override void myInit()
+	public virtual void myInit()
 	{
 		instance = this;
 		UserData.Instance().LoadMissionData(Control.sceneId);
@@ -540,7 +540,7 @@ public class CannonSpawn : YieldDelegateCtrl
 		}, 2);
 	}
 
-	public override IEnumerator CreateBoss(string str)
+	public virtual IEnumerator CreateBoss(string str)
 	{
 		if (str != string.Empty)
 		{
@@ -556,7 +556,7 @@ public class CannonSpawn : YieldDelegateCtrl
 	/// <summary>
 	/// Reaching a scene above 8 unlocks the next difficulty: HARD from NORMAL, and HELL from HARD.
 	/// </summary>
-	public override void CheckUnlockDifficulty()
+	public virtual void CheckUnlockDifficulty()
 	{
 		if (Control.sceneId > 8)
 		{
@@ -577,7 +577,7 @@ public class CannonSpawn : YieldDelegateCtrl
 		}
 	}
 
-	public override void Main()
+	public virtual void Main()
 	{
 		//do nothing
 	}

@@ -20,7 +20,7 @@ public class CollectibleMenuNotification:VALVIVEXMenu {
 
     public BGMultiply bgMultiply;
 
-    public override void Awake(){
+    public virtual void Awake(){
         instance=this;
         // Hidden at load so the render texture only shows once OnAppear runs.
         renderTexture.SetActiveRecursively(false);
@@ -59,7 +59,7 @@ public class CollectibleMenuNotification:VALVIVEXMenu {
         scroll.Enable(true);
     }
 
-    public override void AfterAppear(){
+    public virtual void AfterAppear(){
     }
 
     public override void OnDisappear(){
@@ -72,16 +72,16 @@ public class CollectibleMenuNotification:VALVIVEXMenu {
         bgMultiply.FadeOut();
     }
 
-    public override void AfterDisappear(){
+    public virtual void AfterDisappear(){
         DeleteButton();
         this.gameObject.SetActiveRecursively(false);
         shopCam.active = false;
     }
 
-    public override void OnDisable(){}
+    public virtual void OnDisable(){}
 
 
-    public override void MakeButton(){
+    public virtual void MakeButton(){
         // Clears any earlier grid so a second open doesn't stack duplicate buttons.
         DeleteButton();
 
@@ -104,7 +104,7 @@ public class CollectibleMenuNotification:VALVIVEXMenu {
         }
     }
 
-    public override void DeleteButton(){
+    public virtual void DeleteButton(){
         if(buttonTemp) GameObject.Destroy(buttonTemp);
         else Debug.LogWarning("there have no button to destroy.");
     }

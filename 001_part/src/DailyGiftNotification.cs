@@ -26,7 +26,7 @@ public class DailyGiftNotification : VALVIVEXMenu {
     [HideInInspector]
     public bool popUpShow = false;
 
-    public override void Awake() {
+    public virtual void Awake() {
         instance = this;
         
         AssignColumn();
@@ -38,7 +38,7 @@ public class DailyGiftNotification : VALVIVEXMenu {
     /// A stored count of -1 or one equal to maxCollected starts a new cycle: the count goes back to
     /// 0 and every day's gift is rolled again before loading.
     /// </summary>
-    public override void OnEnable() {
+    public virtual void OnEnable() {
         Control.dailyGiftMode = true;
 
         Interface();
@@ -58,7 +58,7 @@ public class DailyGiftNotification : VALVIVEXMenu {
     /// ShowNextGift is deferred to the first Update so that Awake and OnEnable have filled the gift
     /// arrays before it runs.
     /// </summary>
-    public override void Update() {
+    public virtual void Update() {
         if (!init) {
             init = true;
 
@@ -70,7 +70,7 @@ public class DailyGiftNotification : VALVIVEXMenu {
     /// Destroys the whole calendar object, so the next showing needs a fresh instance, which runs
     /// Awake and OnEnable again.
     /// </summary>
-    public override void HidePopup() {
+    public virtual void HidePopup() {
         Control.dailyGiftMode = false;
 
         Clip.instance.CloseCam();
@@ -82,7 +82,7 @@ public class DailyGiftNotification : VALVIVEXMenu {
     /// Grants the gift for the current index, then saves index + 1. Once the saved count reaches
     /// maxCollected, the next OnEnable starts a new cycle.
     /// </summary>
-    public override void DailyTabbed() {
+    public virtual void DailyTabbed() {
         Debug.LogWarning("GIFTCOLLECTED" + giftCollected);
 
         GiveGift(giftTypes[giftCollected], giftAmounts[giftCollected]);
@@ -92,7 +92,7 @@ public class DailyGiftNotification : VALVIVEXMenu {
         HidePopup();
     }
 
-    public override void ExitDailyTabbed() {
+    public virtual void ExitDailyTabbed() {
 
     }
 
@@ -100,7 +100,7 @@ public class DailyGiftNotification : VALVIVEXMenu {
     /// On the last day the amount is doubled here at grant time. ReplaceAllGift also stores a
     /// doubled amount for that day, so the last gift is applied at four times the rolled value.
     /// </summary>
-    public override void GiveGift(int _id, int _amount) {
+    public virtual void GiveGift(int _id, int _amount) {
         if (giftCollected >= DailyGiftManager.maxCollected - 1) {
             _amount *= 2;
         }
@@ -131,7 +131,7 @@ public class DailyGiftNotification : VALVIVEXMenu {
     /// <summary>
     /// Ids above 10 get the coin icon. Ids 6-10 and negative ids fall through to null.
     /// </summary>
-    protected override string GetPic(int _id) {
+    protected virtual string GetPic(int _id) {
         if (_id > 10)
             return "shop_icon_money_0001.png";
 
@@ -156,7 +156,7 @@ public class DailyGiftNotification : VALVIVEXMenu {
     /// <summary>
     /// Unknown ids give an empty string.
     /// </summary>
-    protected override string GetText(int _id, int _amount) {
+    protected virtual string GetText(int _id, int _amount) {
         string result = string.Empty;
 
         switch (_id) {
@@ -183,7 +183,7 @@ public class DailyGiftNotification : VALVIVEXMenu {
         return result;
     }
 
-    public override void RandomGift() {
+    public virtual void RandomGift() {
         giftId = RandomGiftType();
         giftAmount = RandomGiftAmount(giftId);
     }
@@ -192,7 +192,7 @@ public class DailyGiftNotification : VALVIVEXMenu {
     /// There is a 50% chance of coins (id 5). Otherwise one of items 0-4 is picked with equal odds,
     /// because the upper bound of Random.Range(int,int) is exclusive.
     /// </summary>
-    public override int RandomGiftType() {
+    public virtual int RandomGiftType() {
         int id;
 
         int randy = Random.Range(0, 2);
@@ -208,7 +208,7 @@ public class DailyGiftNotification : VALVIVEXMenu {
     /// <summary>
     /// Coins are 50-500 and items are 1-3, since the int upper bound is exclusive.
     /// </summary>
-    public override int RandomGiftAmount(int _giftType) {
+    public virtual int RandomGiftAmount(int _giftType) {
         if (_giftType == 5)
             return Random.Range(50, 501);
         else
@@ -219,7 +219,7 @@ public class DailyGiftNotification : VALVIVEXMenu {
     /// Overwrites every slot, then rewrites the last slot with double its rolled amount. This works
     /// because giftAmount still holds the value from the final loop pass, which is that last slot.
     /// </summary>
-    public override void ReplaceAllGift() {
+    public virtual void ReplaceAllGift() {
         for (int i = 0; i < DailyGiftManager.maxCollected; i++) {
             RandomGift();
 
@@ -234,7 +234,7 @@ public class DailyGiftNotification : VALVIVEXMenu {
         Debug.Log("Double last gift : " + giftId + "," + (giftAmount * 2));
     }
 
-    public override void LoadGiftData() {
+    public virtual void LoadGiftData() {
         giftTypes = new int[DailyGiftManager.maxCollected];
         giftAmounts = new int[DailyGiftManager.maxCollected];
 
@@ -246,7 +246,29 @@ public class DailyGiftNotification : VALVIVEXMenu {
         }
     }
 
-    public override void ShowCurrentGift() {
+    /// <summary>
+    /// Fills every day's column with its gift, marks the days already collected and the day to
+    /// collect now, scrolls to the page holding that day (the first half of the days is page 0)
+    /// and shows that day's gift in the popup.
+    /// </summary>
+    public virtual void ShowNextGift() {
+        for (int i = 0; i < DailyGiftManager.maxCollected; i++) {
+            itemColumn[i].SetDay(i + 1);
+            itemColumn[i].spriteGift.displayFrame(GetPic(giftTypes[i]));
+            itemColumn[i].ShowAmount(giftAmounts[i]);
+
+            if (i < giftCollected)
+                itemColumn[i].GiftTaken();
+        }
+
+        itemColumn[giftCollected].spriteSign.gameObject.SetActive(true);
+
+        GoToPage(giftCollected < DailyGiftManager.maxCollected / 2 ? 0 : 1);
+
+        ShowPopUp();
+    }
+
+    public virtual void ShowCurrentGift() {
 
     }
 
@@ -255,7 +277,7 @@ public class DailyGiftNotification : VALVIVEXMenu {
     /// "DailyGiftNotification/ScrollGroup", one for each day up to maxCollected. The object renames
     /// itself to its type name so that path resolves, and a missing column fails on GetComponent.
     /// </summary>
-    public override void AssignColumn() {
+    public virtual void AssignColumn() {
         gameObject.name = this.GetType().ToString();
 
         itemColumn = new DailyItemColumn[DailyGiftManager.maxCollected];
@@ -271,7 +293,7 @@ public class DailyGiftNotification : VALVIVEXMenu {
     /// Reads giftCollected as an index, so this must run after OnEnable has loaded the arrays and
     /// reset the count.
     /// </summary>
-    public override void ShowPopUp() {
+    public virtual void ShowPopUp() {
         scroll.gameObject.SetActive(false);
         popUp.gameObject.SetActive(true);
 
@@ -283,7 +305,7 @@ public class DailyGiftNotification : VALVIVEXMenu {
         Clip.instance.CloseCam();
     }
 
-    public override void HidePopUp() {
+    public virtual void HidePopUp() {
         popUpShow = false;
 
         scroll.gameObject.SetActive(true);

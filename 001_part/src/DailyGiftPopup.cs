@@ -15,14 +15,14 @@ public class DailyGiftPopup : VALVIVEXMenu {
 	protected bool init;
 	protected string spriteName;
 	
-	public override void OnEnable(){
+	public virtual void OnEnable(){
 		iTween.MoveTo (gameObject, new Hashtable{ {"y",0},{"time",0.5f},{"ignoretimescale",true}});
 		Clip.instance.CloseCam();
 		
 		bg.FadeIn();
 	}
 	
-	public override void Update(){
+	public virtual void Update(){
 		// The sprite is set in Update rather than SetSprite, so a name set before the sprite is
 		// ready still gets shown.
 		if(!init){
@@ -31,16 +31,16 @@ public class DailyGiftPopup : VALVIVEXMenu {
 		}
 	}
 	
-	public override void SetSprite(object str) {
+	public virtual void SetSprite(object str) {
 		init=false;
 		spriteName=str as string;
 	}
 	
-	public override void SetDescription(string str){
+	public virtual void SetDescription(string str){
 		textDescription.text = str;
 	}
 	
-	public override void GetGiftTabbed(){
+	public virtual void GetGiftTabbed(){
 	    // Clears the first-gift flag only once; with no stored key the default 1 counts as the
 	    // first gift.
 	    if(PlayerPrefs.GetInt("FIRSTGIFT",1) == 1) PlayerPrefs.SetInt("FIRSTGIFT",0);

@@ -8,11 +8,11 @@ using UnityEngine;
 public class DodgeBallNotification : VALVIVEXMenu {
     [System.NonSerialized]
     public static DodgeBallNotification instance;
-    public override void Awake() {
+    public virtual void Awake() {
         instance = this;
     }
 
-    public override void ClickReload() {
+    public virtual void ClickReload() {
         StartCoroutine(BaseBallManager.instance.Reload());
     }
 }

@@ -39,7 +39,7 @@ public class EndgameNotification : VALVIVEXMenu {
 		base.Start();
    }
 
-	public override void Awake()
+	public virtual void Awake()
 	{
         guiResult = this;
         instance = this;
@@ -49,7 +49,7 @@ public class EndgameNotification : VALVIVEXMenu {
 	/// LOSE zeroes the money reward before Setevent runs. Note that the LOSE case never calls
 	/// Setevent itself.
 	/// </summary>
-	public override void Activate(string str)
+	public virtual void Activate(string str)
 	{
 		IngameMenuNotification.instance.HideIngameUI();
 		type = str;
@@ -101,7 +101,7 @@ public class EndgameNotification : VALVIVEXMenu {
     /// Banks the round's coins and saves before any UI changes, then removes round objects. Enemies
     /// and coins are deactivated rather than destroyed.
     /// </summary>
-    public override void Setevent()
+    public virtual void Setevent()
     {
         OnAppear();
         loginButton.SetActive(false);
@@ -229,7 +229,7 @@ public class EndgameNotification : VALVIVEXMenu {
     /// Restores the music volume saved by FadeBgmMusic once the result sound stops. Before that
     /// coroutine runs, tempBGMSound is 0.
     /// </summary>
-    public override void Update() {
+    public virtual void Update() {
         if (!IngameMenuNotification.instance.audioSource.isPlaying) {
             SoundBank.soundBank.audioSource.volume = tempBGMSound;
         }
@@ -239,7 +239,7 @@ public class EndgameNotification : VALVIVEXMenu {
     /// Lowers the volume by 0.01 per frame down to 0.1. For example, from 1.0 that takes about 90
     /// frames.
     /// </summary>
-    public override IEnumerator FadeBgmMusic() {
+    public virtual IEnumerator FadeBgmMusic() {
         tempBGMSound = SoundBank.soundBank.audioSource.volume;
 
         while(SoundBank.soundBank.audioSource.volume > 0.1f) {
@@ -252,7 +252,7 @@ public class EndgameNotification : VALVIVEXMenu {
 	/// <summary>
 	/// Each tab handler does nothing while the shop or a hint is open.
 	/// </summary>
-	public override void EndgameRestartTabbed()
+	public virtual void EndgameRestartTabbed()
 	{
 		if (Control.state != GameState.SHOP && Control.hintShow == false)
 		{
@@ -301,7 +301,7 @@ public class EndgameNotification : VALVIVEXMenu {
         }
 	}
 
-	public override void EndgameTitleTabbed()
+	public virtual void EndgameTitleTabbed()
 	{
         if (Control.state != GameState.SHOP && Control.hintShow == false)
         {
@@ -344,13 +344,13 @@ public class EndgameNotification : VALVIVEXMenu {
         }
 	}
 
-    public override void EndgameCoinsTabbed() {
+    public virtual void EndgameCoinsTabbed() {
         if (Control.state != GameState.SHOP && Control.hintShow == false) {
             Instantiate(Resources.Load("BuyCoinInstance"));
         }
     }
 
-	public override void EndgameNextTabbed()
+	public virtual void EndgameNextTabbed()
 	{
         if (Control.state != GameState.SHOP && Control.hintShow == false)
         {
@@ -388,7 +388,7 @@ public class EndgameNotification : VALVIVEXMenu {
         }
 	}
 
-    public override void EndgameShopTabbed()
+    public virtual void EndgameShopTabbed()
     {
         if (Control.state != GameState.SHOP && Control.hintShow == false)
         {
@@ -411,7 +411,7 @@ public class EndgameNotification : VALVIVEXMenu {
     /// The ranking is shown and the login button hidden only after login succeeds. A failure is
     /// only logged.
     /// </summary>
-    public override void EndgamefbTabbed()
+    public virtual void EndgamefbTabbed()
     {
         CGMFBManager.Instance().FBAuthenticate(() => {
             LeaderBoardButtManager.instance.ShowRanking();
@@ -419,12 +419,12 @@ public class EndgameNotification : VALVIVEXMenu {
             loginButton.SetActive(false);
 
             Debug.Log("login fb");
-        }, () => {
+        }, (err) => {
             Debug.Log("login fb failed");
         });
     }
 
-    public override void DisableUI() {
+    public virtual void DisableUI() {
     }
 
 	/// <summary>
@@ -462,7 +462,7 @@ public class EndgameNotification : VALVIVEXMenu {
 		base.OnDisappear();
 	}
 
-    public override void ResetItemSlotCooldown() {
+    public virtual void ResetItemSlotCooldown() {
         ItemSlotNotification.instance.ForceActivateButton(ITEM.HEAL);
         ItemSlotNotification.instance.ForceActivateButton(ITEM.BOMB);
         ItemSlotNotification.instance.ForceActivateButton(ITEM.THUNDER);
@@ -470,11 +470,11 @@ public class EndgameNotification : VALVIVEXMenu {
         ItemSlotNotification.instance.ForceActivateButton(ITEM.SLOW);
     }
 
-    public override void CheckAllBuyAble() {
+    public virtual void CheckAllBuyAble() {
         fg_buyableCount.Text = string.Empty + PriceCountManager.GetAllBuyAble();
     }
 
-    public override void ChartBoostCheck() {
+    public virtual void ChartBoostCheck() {
         Debug.Log("RestartCount =" + Control.restartCount);
 
         if (Control.restartCount >= 3) {
@@ -483,7 +483,7 @@ public class EndgameNotification : VALVIVEXMenu {
         }
     }
 
-    public override void ReportScore() {
+    public virtual void ReportScore() {
         int score = SetHighScore(Control.score);
 
         if (CGMFBManager.Instance().GetSessionValid())
@@ -503,7 +503,7 @@ public class EndgameNotification : VALVIVEXMenu {
     /// Keeps the larger of the saved and given score under "HISCORE" and returns it, so
     /// leaderboards get the best score rather than this round's.
     /// </summary>
-    public override int SetHighScore(int score) {
+    public virtual int SetHighScore(int score) {
         if (PlayerPrefs.HasKey("HISCORE")) {
             int oldScore = PlayerPrefs.GetInt("HISCORE");
 

@@ -104,7 +104,7 @@ public class EnemyRegenerator : Enemy
 		base.OnHit(ballType);
 		if(isRegen)animate.CrossFade(animation_hit, 1.0f);
 	}
-	public override IEnumerator OnReanimate()
+	public virtual IEnumerator OnReanimate()
 	{
 		animate.CrossFade(animation_hit, 1.0f);
 		yield return new WaitForSeconds(5.0f);
@@ -243,7 +243,7 @@ public class EnemySpitter : Enemy
 			warn03.active = false;
 		}
 	}
-	public override IEnumerator PrepareAttack()
+	public virtual IEnumerator PrepareAttack()
 	{
 		prepareAttack = true;		
 		
@@ -301,7 +301,7 @@ public class EnemySpitter : Enemy
 			freeze = false;
 		}
 	}	
-	public override IEnumerator Spit()
+	public virtual IEnumerator Spit()
 	{
 		if(!isHit && prepareAttack == true)
 		{

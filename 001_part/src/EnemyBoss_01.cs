@@ -112,7 +112,7 @@ public class EnemyBoss_01 : Enemy
 		}
 	}
 
-	public override void SetGuard(bool queue)
+	public virtual void SetGuard(bool queue)
 	{
 		// One roll in five (value 0) picks the unguarded walk, which leaves the boss open to hits.
 		int num = UnityEngine.Random.Range(0, 5);
@@ -140,7 +140,7 @@ public class EnemyBoss_01 : Enemy
 		}
 	}
 
-	public override void Footwork()
+	public virtual void Footwork()
 	{
 		// footwork toggles on each call, so every second call only clears the flag and does not
 		// move the boss.
@@ -226,7 +226,7 @@ public class EnemyBoss_01 : Enemy
 		}
 	}
 
-	public override IEnumerator Hurt()
+	public virtual IEnumerator Hurt()
 	{
 		// After the 0.6 s swing the player is damaged only if prepareAttack is still true, meaning
 		// no hit interrupted the attack.
@@ -315,7 +315,7 @@ public class EnemyBoss_01 : Enemy
 		}
 	}
 
-	public override IEnumerator PrepareAttack()
+	public virtual IEnumerator PrepareAttack()
 	{
 		prepareAttack = true;
 		state = "PREATTACK";
@@ -340,7 +340,7 @@ public class EnemyBoss_01 : Enemy
 		return UnityRuntimeServices.EmptyEnumerator;
 	}
 
-	public override void Attack()
+	public virtual void Attack()
 	{
 		gameObject.audio.clip = SoundBank.soundBank.sound[46];
 		gameObject.audio.Play();
@@ -382,7 +382,7 @@ public class EnemyBoss_01 : Enemy
 		UnityEngine.Object.Destroy(gameObject);
 	}
 
-	public override void OnEnable()
+	public virtual void OnEnable()
 	{
 		Init();
 	}

@@ -63,7 +63,7 @@ public class EnemyBoss_02 : Enemy
 		
 		Instantiate(Resources.Load("FxBossSmoke"), new Vector3(thisTransform.position.x, 0.5f, thisTransform.position.z + 1), Quaternion.identity);
 	}
-	public override void CreateTentacle()
+	public virtual void CreateTentacle()
 	{
 		tentacle01 = ObjectPool.instance.GetObjectForType("EnemyTentacle",false,new Vector3(-2.5f, 0f, 104f), Quaternion.Euler(0f, 180f, 0f));
 		tentacle02 = ObjectPool.instance.GetObjectForType("EnemyTentacle_02",false,new Vector3(0.5f, 0f, 107f), Quaternion.Euler(0f, 180f, 0f));
@@ -182,7 +182,7 @@ public class EnemyBoss_02 : Enemy
 		}
 	}
 	
-	public override IEnumerator PrepareAttack()
+	public virtual IEnumerator PrepareAttack()
 	{
 		prepareAttack = true;
 		enemyState = EnemyState.PREATTACK;
@@ -198,7 +198,7 @@ public class EnemyBoss_02 : Enemy
 		 
 		StartCoroutine(Attack());
 	}
-	public override IEnumerator Attack()
+	public virtual IEnumerator Attack()
 	{
 		// Skips the spit if a ball cancelled the charge, the boss is mid hit or it died during the
 		// warning.
@@ -224,7 +224,7 @@ public class EnemyBoss_02 : Enemy
 			ObjectPool.instance.GetObjectForType( "FxPoisonSpit", false, thisTransform.position + new Vector3(0f, 0.85f, 0f), Quaternion.identity);
 		}
 	}	
-	public override IEnumerator ShowWeakness()
+	public virtual IEnumerator ShowWeakness()
 	{
 		warn01.active = false;
 		warn02.active = false;
@@ -266,7 +266,7 @@ public class EnemyBoss_02 : Enemy
 		Destroy(hpGauge);
 		Destroy(this.gameObject);
 	} 
-	public override void OnEnable()
+	public virtual void OnEnable()
 	{
 		Init();
 	}	
@@ -285,7 +285,7 @@ public class EnemyBoss_02 : Enemy
 		tentacle03 = null;
 	}
 	
-	public override void Blast(object _pos, object _radius)
+	public virtual void Blast(object _pos, object _radius)
 	{
 		// Arguments are object so callers can pass any numeric radius; OnHit passes 100, which
 		// reaches every enemy near the boss.

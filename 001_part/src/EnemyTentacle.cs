@@ -22,7 +22,7 @@ public class EnemyTentacle : Enemy {
 		isNormal = false;
 	}
 		
-	public override void OnEnable ()
+	public virtual void OnEnable ()
 	{
 		Init();
 	}
@@ -91,7 +91,7 @@ public class EnemyTentacle : Enemy {
 		}
 	}
 	
-	public override IEnumerator PrepareAttack ()
+	public virtual IEnumerator PrepareAttack ()
 	{
 		prepareAttack = true;
 		StartCoroutine(Vibrate());
@@ -99,7 +99,7 @@ public class EnemyTentacle : Enemy {
 		StartCoroutine(Attack());
 	}
 	
-	public override IEnumerator Vibrate ()
+	public virtual IEnumerator Vibrate ()
 	{
 		// Each cycle nudges left then back, leaving the position unchanged when the loop ends
 		// between cycles.
@@ -111,7 +111,7 @@ public class EnemyTentacle : Enemy {
 		}
 	}
 	
-	public override IEnumerator Attack ()
+	public virtual IEnumerator Attack ()
 	{
 		// A ball landing during the 3-second warning clears prepareAttack, so the strike is
 		// skipped.

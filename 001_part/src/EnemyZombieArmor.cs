@@ -88,7 +88,7 @@ public class EnemyZombieArmor : Enemy {
 	/// Toggles between walking and shielding each time the timer in dt runs out, only while walking
 	/// with a helmet.
 	/// </summary>
-	public override void ShieldCheck ()
+	public virtual void ShieldCheck ()
 	{
 		
 		if( hasShield && enemyState == EnemyState.WALK ){
@@ -143,7 +143,7 @@ public class EnemyZombieArmor : Enemy {
 		}
 	}
 	
-	public override void ShieldBreak ()
+	public virtual void ShieldBreak ()
 	{
 		hasShield = false;
 		useShield = false;

@@ -19,6 +19,7 @@ public class GUI_Button : UnityEngine.MonoBehaviour
         public Texture2D idleTexture;
         public Texture2D focusTexture;
         public bool addGUIResizeComponent;
+        public enum Action { TOUCH, HOLD }
         /// <summary>
         /// TOUCH fires OnTouch when a tap ends on the button; HOLD fires OnHold while the finger is
         /// stationary.
@@ -58,6 +59,14 @@ public class GUI_Button : UnityEngine.MonoBehaviour
 
         public virtual void OnHold()
         {
+        }
+
+        /// <summary>
+        /// Locks nothing here; a button that blocks presses while it tweens overrides it.
+        /// </summary>
+        public virtual System.Collections.IEnumerator ITweenDelay()
+        {
+                yield break;
         }
 
         public virtual void OnRelease()

@@ -20,7 +20,7 @@ public class GameSceneControl : YieldDelegateCtrl
 		return instance;
 	}
 	
-	public override void  Awake (){
+	public virtual void  Awake (){
 		instance = this;
 		SceneObject = GameObject.Find("SceneControl");
 		 
@@ -31,7 +31,7 @@ public class GameSceneControl : YieldDelegateCtrl
 	/// Unlocks the ball tied to a stage only if it is still locked; stage 3 and stages above 6
 	/// unlock nothing.
 	/// </summary>
-	public override void UnlockBall (int scene){
+	public virtual void UnlockBall (int scene){
 		
 		switch(scene){
 		case 0:
@@ -77,7 +77,7 @@ public class GameSceneControl : YieldDelegateCtrl
 		base.Update();
 	}
 	
-	public override void AddNextScene (int scene){
+	public virtual void AddNextScene (int scene){
 		
 		UnlockBall(scene);
 				
@@ -137,7 +137,7 @@ public class GameSceneControl : YieldDelegateCtrl
 	/// Same slide as the single-argument version but with no unlock, no modulo, a shorter offset of
 	/// 84 and a 0.5 second move; direction is not read.
 	/// </summary>
-	public override void AddNextScene (int scene,MOVEDIRECTION direction){
+	public virtual void AddNextScene (int scene,MOVEDIRECTION direction){
 		tempLife = Control.life;
 		string sceneName;
 		string numSceneReduice;
@@ -182,7 +182,7 @@ public class GameSceneControl : YieldDelegateCtrl
 	/// The gauge's balls are reset before the gauge is destroyed so nothing is left charged on the
 	/// destroyed object.
 	/// </summary>
-	public override void ResetScene (){
+	public virtual void ResetScene (){
 		GameObject gauge = GameObject.FindGameObjectWithTag("BallGauge") as GameObject; 
 		
 		if(gauge != null){
@@ -206,7 +206,7 @@ public class GameSceneControl : YieldDelegateCtrl
 	/// Builds the first stage directly with no slide and sets life from the start value plus
 	/// purchased hearts.
 	/// </summary>
-	public override void InitScene (int scene){
+	public virtual void InitScene (int scene){
 		
 		UnlockBall(scene);
 				
@@ -240,7 +240,7 @@ public class GameSceneControl : YieldDelegateCtrl
 	/// Spawning stops at once, and the swap waits 1.5 seconds behind the load screen so the reset
 	/// happens out of sight.
 	/// </summary>
-	public override void ReplaceScene (int scene){
+	public virtual void ReplaceScene (int scene){
 		LoadScreen.instance.Show();
 		CannonSpawn.instance.active=false;
 		
@@ -284,7 +284,7 @@ public class GameSceneControl : YieldDelegateCtrl
 	/// Places the new stage at z = -90 and moves SceneObject to an absolute z of 150 rather than by
 	/// an offset.
 	/// </summary>
-	public override void MoveScene (int scene){
+	public virtual void MoveScene (int scene){
 		
 		tempLife=Control.life;
 
@@ -326,7 +326,7 @@ public class GameSceneControl : YieldDelegateCtrl
 		},0.5f);
 	}
 	
-	public override void SetLife (int life){
+	public virtual void SetLife (int life){
 		Control.life = life;
 		tempLife = life;	
 	}//end set life
@@ -335,7 +335,7 @@ public class GameSceneControl : YieldDelegateCtrl
 	/// Enemies go back to the pool and coins are only deactivated, so both can be reused; the other
 	/// tagged objects are destroyed.
 	/// </summary>
-	public override void ClearScene(){
+	public virtual void ClearScene(){
 		var i = 0;
 		var allHpGuage =GameObject.FindGameObjectsWithTag("HpGuage") as GameObject[];		
 		for(i = 0;i < allHpGuage.Length;i++){
@@ -391,7 +391,7 @@ public class GameSceneControl : YieldDelegateCtrl
 	/// <summary>
 	/// Rounds each axis to the nearest whole number, e.g. 96.58 becomes 97.
 	/// </summary>
-	public override void CorrectScenePos (){
+	public virtual void CorrectScenePos (){
 		var temp = SceneObject.transform.position;
 		
 		SceneObject.transform.position= new Vector3(Mathf.RoundToInt(temp.x),Mathf.RoundToInt(temp.y),Mathf.RoundToInt(temp.z));

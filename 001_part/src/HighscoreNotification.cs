@@ -13,7 +13,7 @@ public class HighscoreNotification : VALVIVEXMenu {
     [System.NonSerialized]
     public static VALVIVEXMenu instance;
 
-    public override void Awake() {
+    public virtual void Awake() {
         instance = this;
     }
 
@@ -38,7 +38,7 @@ public class HighscoreNotification : VALVIVEXMenu {
     /// <summary>
     /// Hides the panel without the window's OnDisappear.
     /// </summary>
-    public override void HideUI() {
+    public virtual void HideUI() {
         isAppear = false;
         gameObject.SetActiveRecursively( false );
         window.gameObject.SetActiveRecursively( false );

@@ -10,18 +10,18 @@ public class IngameItemNotification : VALVIVEXMenu {
 
     public bool showItem = false;
 
-    public override void Awake() {
+    public virtual void Awake() {
     }
 
     public override void Start() {
     }
 
-    public override void Update() {
+    public virtual void Update() {
     }
 
-    public override void Show() {
+    public virtual void Show() {
     }
 
-    public override void Hide() {
+    public virtual void Hide() {
     }
 }

@@ -45,7 +45,7 @@ public class IngameMenuNotification : VALVIVEXMenu
 	
 	protected float scoreSize = 0.015f;
 	
-	public override void Awake()
+	public virtual void Awake()
 	{
 		instance = this;
 	}
@@ -68,7 +68,7 @@ public class IngameMenuNotification : VALVIVEXMenu
 		buylifeNotification.OnDisappear();
 	}
 	
-	public override IEnumerator FadeMusic()
+	public virtual IEnumerator FadeMusic()
 	{
 		// Steps down 0.01 per frame, so a full volume of 1 takes about 100 frames before the sound
 		// bank is set to 0.8.
@@ -80,7 +80,7 @@ public class IngameMenuNotification : VALVIVEXMenu
 		SoundBank.soundBank.audioSource.volume = 0.8f;
 	}
 	
-	public override void Update () {
+	public virtual void Update () {
 		
 		// The countdown label doubles as the cooldown flag: while it is active the shield cannot
 		// be used again.
@@ -122,7 +122,31 @@ public class IngameMenuNotification : VALVIVEXMenu
 	}
 
 	
-	public override void ShowWave()
+	/// <summary>
+	/// Writes the coins picked up this run (Control.coinGet) when they change.
+	/// </summary>
+	public virtual void ShowCoin()
+	{
+		if(coin != Control.coinGet)
+		{
+			coin = Control.coinGet;
+			coinTextMesh.text = "" + coin;
+		}
+	}
+	
+	/// <summary>
+	/// Writes Control.score when it changes.
+	/// </summary>
+	public virtual void ShowScore()
+	{
+		if(score != Control.score)
+		{
+			score = Control.score;
+			scoreTextMesh.text = "" + score;
+		}
+	}
+	
+	public virtual void ShowWave()
 	{
 		if(Control.sceneId != wave)
 		{
@@ -132,7 +156,7 @@ public class IngameMenuNotification : VALVIVEXMenu
 		}
 	}
 	
-	public override void ShowLife()
+	public virtual void ShowLife()
 	{
 		// Any change to Control.life, up or down, replays the blink; the shown value is clamped to
 		// 0..999.
@@ -151,7 +175,7 @@ public class IngameMenuNotification : VALVIVEXMenu
 		}
 	}
 	
-	public override void PauseTabbed()
+	public virtual void PauseTabbed()
 	{
 		// Pausing is ignored while already paused and during the tutorial. Time.timeScale 0 also
 		// stops FixedUpdate, so the shield timer freezes while paused.
@@ -168,7 +192,7 @@ public class IngameMenuNotification : VALVIVEXMenu
 		}
 	}
 			
-	public override void HideIngameUI()
+	public virtual void HideIngameUI()
 	{
 		iTween.MoveTo (utilBT.gameObject, new Hashtable { { "y", -3f }, { "time", 1	} });
 		ItemSlotNotification.instance.OnDisappear();
@@ -177,7 +201,7 @@ public class IngameMenuNotification : VALVIVEXMenu
 
 	
 	
-	public override void ShowIngameUI()
+	public virtual void ShowIngameUI()
 	{
 		float camdiff = (3 - InterfaceCtrl.aspectRatio)/2;	
 		float menuGroupPosY = UICam.instance.cam.orthographicSize - 3f;
@@ -197,7 +221,7 @@ public class IngameMenuNotification : VALVIVEXMenu
 		}
 	}
 	
-	public override void ShowUtil()
+	public virtual void ShowUtil()
 	{
 		float camdiff = (3 - InterfaceCtrl.aspectRatio)/2;
 		iTween.MoveTo (utilBT.gameObject, new Hashtable{{"y", -1.9f + camdiff}, {"time", 1}});
@@ -210,7 +234,7 @@ public class IngameMenuNotification : VALVIVEXMenu
 			Destroy (ui_bullet);
 	}
 	
-	public override void FixedUpdate()
+	public virtual void FixedUpdate()
 	{
 		if(Control.useShield)
 		{
@@ -221,7 +245,7 @@ public class IngameMenuNotification : VALVIVEXMenu
 		}
 	}
 	
-	public override void UtilTabbed()
+	public virtual void UtilTabbed()
 	{
 		if(!Control.tutorialMode)
 		{
@@ -253,7 +277,7 @@ public class IngameMenuNotification : VALVIVEXMenu
 	
 	
 	
-	public override IEnumerator SkipTabbed()
+	public virtual IEnumerator SkipTabbed()
 	{
 		Debug.Log("skip tabbed");
 		LoadScreen.instance.Show();
@@ -279,12 +303,12 @@ public class IngameMenuNotification : VALVIVEXMenu
 		Application.LoadLevel(Application.loadedLevelName);
 	}
 	
-	public override void UtilTabbedRelease()
+	public virtual void UtilTabbedRelease()
 	{
 		shieldTabbed = false;
 	}
 	
-	public override void EnableShield()
+	public virtual void EnableShield()
 	{
 		string textureName = null;
 		
@@ -312,13 +336,13 @@ public class IngameMenuNotification : VALVIVEXMenu
 		shieldTime = 2 + UserData.Instance().shieldLevel * 0.1f;
 	}
 	
-	public override void DisableShield()
+	public virtual void DisableShield()
 	{
 		iTween.MoveTo(shield, new Hashtable{{"y", -4.5f}, {"x", -1.5f}, {"time", 1}});
 		Control.useShield = false;
 	}
 	
-	public override void ShieldHit()
+	public virtual void ShieldHit()
 	{
 		iTween.ShakePosition(shield, new Hashtable{{"amount", new Vector3(0.2f,0.2f,0.2f)},{"time",0.3f}});
 	}

@@ -39,7 +39,7 @@ public class ItemSlotNotification : VALVIVEXMenu
 	private float arrowPosOut = -1.9f;
 	
 	
-	public override void Awake()
+	public virtual void Awake()
 	{
 		instance = this;
 	}
@@ -60,7 +60,7 @@ public class ItemSlotNotification : VALVIVEXMenu
 		
 	}
 
-	public override void HealTab() 
+	public virtual void HealTab() 
 	{
 		if(Control.gameState == "PLAY"){
 			// Healing is blocked in tutorial mode. Only the bomb has a tutorial path, and that
@@ -79,7 +79,7 @@ public class ItemSlotNotification : VALVIVEXMenu
 		}		
 	}
 	
-	public override void BombTab()
+	public virtual void BombTab()
 	{
 		if(Control.gameState == "PLAY"){
 			if(UserData.Instance().GetItem(ITEM.BOMB) > 0 && !Control.handgunMode)
@@ -113,7 +113,7 @@ public class ItemSlotNotification : VALVIVEXMenu
 		}		
 	}
 	
-	public override void AcidTab() 
+	public virtual void AcidTab() 
 	{
 		if(Control.gameState == "PLAY"){
 			if(UserData.Instance().GetItem(ITEM.ACID) > 0 && !Control.handgunMode && !Control.tutorialMode)
@@ -132,7 +132,7 @@ public class ItemSlotNotification : VALVIVEXMenu
 		}		
 	}
 	
-	public override void ThunderTab() 
+	public virtual void ThunderTab() 
 	{
 		if(Control.gameState == "PLAY"){
 			if(UserData.Instance().GetItem(ITEM.THUNDER) > 0 && !Control.handgunMode && !Control.tutorialMode)
@@ -151,7 +151,7 @@ public class ItemSlotNotification : VALVIVEXMenu
 		}		
 	}
 	
-	public override void SlowTab() 
+	public virtual void SlowTab() 
 	{
 		if(Control.gameState == "PLAY"){
 			if(UserData.Instance().GetItem(ITEM.SLOW) > 0 && !Control.handgunMode && !Control.tutorialMode)
@@ -170,7 +170,7 @@ public class ItemSlotNotification : VALVIVEXMenu
 		}		
 	}
 	
-	public override void ItemArrowTab() {
+	public virtual void ItemArrowTab() {
 		Debug.Log ("hit arrow button");//to check whether slide arrow button work?
 		
 		if(!Control.tutorialMode){
@@ -195,7 +195,7 @@ public class ItemSlotNotification : VALVIVEXMenu
 	/// call, so the bar is on screen for about 3 s in total. In the tutorial it stays open until
 	/// something else hides it.
 	/// </summary>
-	public override IEnumerator ShowUI(){ //first state --> show
+	public virtual IEnumerator ShowUI(){ //first state --> show
 		arrowState = true;
 		FlurryBinding.logEvent("ON_PLAY_CONSUMEBAR_ON", false);
 		
@@ -213,7 +213,7 @@ public class ItemSlotNotification : VALVIVEXMenu
 		}
 	}
 	
-	public override void HideUI() { //second state --> hide (out arrow out this.gameObject)
+	public virtual void HideUI() { //second state --> hide (out arrow out this.gameObject)
 		arrowState = false;												                        // arrowState is false
 		FlurryBinding.logEvent("ON_PLAY_CONSUMEBAR_OFF", false);
 		
@@ -223,7 +223,7 @@ public class ItemSlotNotification : VALVIVEXMenu
 		iTween.MoveTo(this.gameObject, tweenHash);
 	}
 	
-	public override void ToggleUI() {
+	public virtual void ToggleUI() {
 		// arrowState is true from the moment ShowUI starts, so a second tap while the bar is
 		// sliding in hides it.
 		if(!arrowState){
@@ -233,7 +233,7 @@ public class ItemSlotNotification : VALVIVEXMenu
 		}
 	}
 	
-	public override void UseItem(ITEM item) {
+	public virtual void UseItem(ITEM item) {
 		
 		fgSpriteTextMesh fg = null;
 		switch(item){
@@ -267,7 +267,7 @@ public class ItemSlotNotification : VALVIVEXMenu
 	/// ballNum selects the effect: 0 bombs, 1 ice, 2 mini balls, 3 slow time, 4 thunder, 5 poison.
 	/// The items on this bar use 0, 3, 4 and 5. Any other value does nothing.
 	/// </summary>
-	public override IEnumerator CreateEffect(int ballNum) {
+	public virtual IEnumerator CreateEffect(int ballNum) {
 		
 		GameObject fx = null;
 		switch(ballNum){
@@ -439,7 +439,7 @@ public class ItemSlotNotification : VALVIVEXMenu
 		base.OnDisappear();
 	}
 	
-	public override IEnumerator SetCooldown(ITEM item, float time) {
+	public virtual IEnumerator SetCooldown(ITEM item, float time) {
 		
 		VALVIVEXMenuItem butt = null;
 		switch(item){
@@ -470,7 +470,7 @@ public class ItemSlotNotification : VALVIVEXMenu
 		SetCoolDownCheck(item, false);
 	}
 	
-	public override void UpdateitemCount() {
+	public virtual void UpdateitemCount() {
 		UserData.Instance().LoadItemData();
 		
 		healCountText.Text  = string.Empty + UserData.Instance().GetItem(ITEM.HEAL);
@@ -509,7 +509,7 @@ public class ItemSlotNotification : VALVIVEXMenu
 			slowBtn.ActivateButton();
 	}
 	
-	public override void SetCoolDownCheck(ITEM item, bool _v) {
+	public virtual void SetCoolDownCheck(ITEM item, bool _v) {
 		
 		switch(item){
 			case(ITEM.HEAL):
@@ -534,7 +534,7 @@ public class ItemSlotNotification : VALVIVEXMenu
 	/// The return type is object, so a caller can tell an item with no cooldown slot (null) from a
 	/// cleared cooldown (false).
 	/// </summary>
-	public override object GetCoolDownCheck(ITEM item) {
+	public virtual object GetCoolDownCheck(ITEM item) {
 		switch(item){
 		case(ITEM.HEAL):
 			return( healCooldown );
@@ -554,7 +554,7 @@ public class ItemSlotNotification : VALVIVEXMenu
 	/// This clears the cooldown flag and enables the button right away. A SetCooldown that is still
 	/// running will enable the button again and clear the flag once its wait is over.
 	/// </summary>
-	public override void ForceActivateButton(ITEM item) {
+	public virtual void ForceActivateButton(ITEM item) {
 		switch(item){
 		case(ITEM.HEAL):
 			healCooldown = false;

@@ -39,7 +39,7 @@ public class MainMenuNotification : VALVIVEXMenu {
 	
 	protected string productCode = "undeadsoccer";
 	
-	public override void Awake()
+	public virtual void Awake()
 	{
 		instance = this;
 	}
@@ -75,12 +75,12 @@ public class MainMenuNotification : VALVIVEXMenu {
 	}
 
 
-	public override float GetPosOut()
+	public virtual float GetPosOut()
 	{
 		return mainMenuPosOut;
 	}
 
-	public override void ObjectiveHit()
+	public virtual void ObjectiveHit()
 	{
 		if(allowTouch)
 		{
@@ -93,7 +93,7 @@ public class MainMenuNotification : VALVIVEXMenu {
 		}
 	}
 
-	public override void CreditBtn()
+	public virtual void CreditBtn()
 	{
 		if(allowTouch)
 		{
@@ -105,7 +105,7 @@ public class MainMenuNotification : VALVIVEXMenu {
 		}
 	}
 	
-	public override void SoundHit()
+	public virtual void SoundHit()
 	{
 		if(allowTouch)
 		{
@@ -130,7 +130,7 @@ public class MainMenuNotification : VALVIVEXMenu {
 		}
 	}
 	
-	public override void TwitterHit()
+	public virtual void TwitterHit()
 	{
 		if(allowTouch)
 		{
@@ -148,7 +148,7 @@ public class MainMenuNotification : VALVIVEXMenu {
 		}
 	}
 	
-	public override void YoutubeHit ()
+	public virtual void YoutubeHit ()
 	{
 		if(allowTouch)
 		{
@@ -157,7 +157,7 @@ public class MainMenuNotification : VALVIVEXMenu {
 		}
 	}
 	
-	public override void FacebookHit()
+	public virtual void FacebookHit()
 	{
 		if(allowTouch)
 		{
@@ -173,7 +173,7 @@ public class MainMenuNotification : VALVIVEXMenu {
 		}
 	}
 	
-	public override void SocialHit()
+	public virtual void SocialHit()
 	{
 		if(allowTouch)
 		{
@@ -184,7 +184,7 @@ public class MainMenuNotification : VALVIVEXMenu {
 		}
 	}
 	
-	public override void MoregameHit()
+	public virtual void MoregameHit()
 	{
 		if(allowTouch)
 		{
@@ -193,7 +193,7 @@ public class MainMenuNotification : VALVIVEXMenu {
 		}
 	}
 	
-	public override void AboutHit()
+	public virtual void AboutHit()
 	{
 		if(allowTouch)
 		{
@@ -226,7 +226,7 @@ public class MainMenuNotification : VALVIVEXMenu {
 		}
 	}
 	
-	public override void HighscoreHit()
+	public virtual void HighscoreHit()
 	{
 		if(allowTouch)
 		{
@@ -237,7 +237,7 @@ public class MainMenuNotification : VALVIVEXMenu {
 		}
 	}
 	
-	public override void RategameHit ()
+	public virtual void RategameHit ()
 	{
 		if(allowTouch)
 		{
@@ -255,7 +255,7 @@ public class MainMenuNotification : VALVIVEXMenu {
 		}
 	}
 	
-	public override void StatisticHit()
+	public virtual void StatisticHit()
 	{
 		if(allowTouch)
 		{
@@ -266,13 +266,13 @@ public class MainMenuNotification : VALVIVEXMenu {
 		}
 	}
 	
-	public override void PlaySound()
+	public virtual void PlaySound()
 	{
 		MainAudioSource.mainAudioSource.clip = SoundBank.soundBank.sound[38];
 		MainAudioSource.mainAudioSource.Play();
 	}
 	
-	public override void ShowExtraCoin()
+	public virtual void ShowExtraCoin()
 	{
 		// Hides coin badges for links already rewarded, so they stay hidden across sessions.
 		if(UserData.Instance().GetFacebookClicked()) facebookCoins.SetActiveRecursively(false);

@@ -35,14 +35,14 @@ public class ObjectiveNotification : VALVIVEXMenu {
 		iTween.MoveTo(gameObject , new Hashtable{{"y" ,10f}, {"time" , 0.5f},{"easetype", "EaseInBack"},{"oncomplete", "HideUI"}});		
 	}
 	
-	public override void HideUI()
+	public virtual void HideUI()
 	{
 		isAppear = false;
 		gameObject.SetActiveRecursively(false);
 		window.gameObject.SetActiveRecursively(false);
 	}
 	
-	public override void SetObjectiveText()
+	public virtual void SetObjectiveText()
 	{
 	}
 }

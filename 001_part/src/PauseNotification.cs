@@ -46,13 +46,13 @@ public class PauseNotification : VALVIVEXMenu
 		state = "NORMAL";
 	}
 
-	public override void Awake()
+	public virtual void Awake()
 	{
 		instance = this;
 		this.isTitleTab = false;
 	}
 
-	public override void MoveIn()
+	public virtual void MoveIn()
 	{
 		// ignoretimescale lets the tween run while the game is paused with Time.timeScale at 0.
 		iTween.MoveTo(this.gameObject, new Hashtable {
@@ -71,7 +71,7 @@ public class PauseNotification : VALVIVEXMenu
 		});
 	}
 
-	public override void MoveOut()
+	public virtual void MoveOut()
 	{
 		// Slides the panel off to y 12. iTween then calls MoveOutComplete on this object by name.
 		iTween.MoveTo(this.gameObject, new Hashtable {
@@ -94,7 +94,7 @@ public class PauseNotification : VALVIVEXMenu
 		});
 	}
 
-	public override void MoveOutComplete()
+	public virtual void MoveOutComplete()
 	{
 		// The state must be set before OnDisappear, or the resume countdown is not spawned.
 		this.state = "MOVEOUT2";
@@ -134,7 +134,7 @@ public class PauseNotification : VALVIVEXMenu
 		}
 	}
 
-	public override void ScaleIn(GameObject sp)
+	public virtual void ScaleIn(GameObject sp)
 	{
 		// Grows by 0.3 per call until x reaches 0.9, for example 0.0001, 0.3001, 0.6001, 0.9001,
 		// then stops. Only x is checked, so y follows it.
@@ -151,7 +151,7 @@ public class PauseNotification : VALVIVEXMenu
 		}
 	}
 
-	public override void ScaleOut(GameObject sp)
+	public virtual void ScaleOut(GameObject sp)
 	{
 		if ((!(sp.transform.localScale.x <= 0)))
 		{
@@ -176,7 +176,7 @@ public class PauseNotification : VALVIVEXMenu
 		}
 	}
 
-	public override void ResetScale(GameObject sp)
+	public virtual void ResetScale(GameObject sp)
 	{
 		// Uses a tiny scale rather than zero, the same floor ScaleOut clamps to.
 		float xA1 = 9.99999974737875E-05f;
@@ -189,7 +189,7 @@ public class PauseNotification : VALVIVEXMenu
 		sp.transform.localScale = vLocalScale2;
 	}
 
-	public override void TitleTabbed()
+	public virtual void TitleTabbed()
 	{
 		// Ignores repeated taps. The flag is cleared only in Awake.
 		if ((!this.isTitleTab))
@@ -221,7 +221,7 @@ public class PauseNotification : VALVIVEXMenu
 		}
 	}
 
-	public override void SettingsTabbed()
+	public virtual void SettingsTabbed()
 	{
 		if (this.isSlideOpen)
 			CloseSlide();
@@ -229,7 +229,7 @@ public class PauseNotification : VALVIVEXMenu
 			StartCoroutine(OpenSlide());
 	}
 
-	public override void RestartTabbed()
+	public virtual void RestartTabbed()
 	{
 		BackAndroidButtCtrl.status = 10;
 		BackAndroidButtCtrl.buttToBack = close_ui;
@@ -238,7 +238,7 @@ public class PauseNotification : VALVIVEXMenu
 		this.ActivateMenu(false);
 	}
 
-	public override void ResumeTabbed()
+	public virtual void ResumeTabbed()
 	{
 		BackAndroidButtCtrl.status = 8;
 		FlurryBinding.logEvent("ON_PAUSE_RESUME", false);
@@ -247,7 +247,7 @@ public class PauseNotification : VALVIVEXMenu
 		this.MoveOut();
 	}
 
-	public override void TiltTabbed()
+	public virtual void TiltTabbed()
 	{
 		if (this.isSlideOpen)
 		{
@@ -256,7 +256,7 @@ public class PauseNotification : VALVIVEXMenu
 		}
 	}
 
-	public override void TouchTabbed()
+	public virtual void TouchTabbed()
 	{
 		if (this.isSlideOpen)
 		{
@@ -269,7 +269,7 @@ public class PauseNotification : VALVIVEXMenu
 	/// isSlideOpen becomes true one frame after the slide starts, and again when the tween ends.
 	/// Tilt and touch taps do nothing until then.
 	/// </summary>
-	public override IEnumerator OpenSlide()
+	public virtual IEnumerator OpenSlide()
 	{
 		slideGroup.SetActive(true);
 		iTween.MoveTo(this.slideGroup, new Hashtable {
@@ -294,12 +294,12 @@ public class PauseNotification : VALVIVEXMenu
 		this.isSlideOpen = true;
 	}
 
-	public override void OnSlideOpened()
+	public virtual void OnSlideOpened()
 	{
 		this.isSlideOpen = true;
 	}
 
-	public override void CloseSlide()
+	public virtual void CloseSlide()
 	{
 		// Cleared before the close tween starts, so tilt and touch taps are ignored while the
 		// slide closes.
@@ -324,12 +324,12 @@ public class PauseNotification : VALVIVEXMenu
 		});
 	}
 
-	public override void OnSlideClosed()
+	public virtual void OnSlideClosed()
 	{
 		slideGroup.SetActive(false);
 	}
 
-	public override void ActivateMenu(bool activate)
+	public virtual void ActivateMenu(bool activate)
 	{
 		if (activate)
 		{
@@ -353,7 +353,7 @@ public class PauseNotification : VALVIVEXMenu
 		}
 	}
 
-	public override void ChartBoostCheck()
+	public virtual void ChartBoostCheck()
 	{
 		UnityEngine.Debug.Log(("RestartCount =" + Control.restartCount));
 		// Resets to 0 once it reaches 3, before trying to show the ad.
@@ -364,7 +364,7 @@ public class PauseNotification : VALVIVEXMenu
 		}
 	}
 
-	public override void UpdateControlSprite()
+	public virtual void UpdateControlSprite()
 	{
 		// Swaps the normal and selected frames so that the active control mode is drawn as chosen.
 		if (Control.tiltMode)

@@ -8,14 +8,14 @@ public class QuitGameNotification : VALVIVEXMenu
 	public static QuitGameNotification instance;
 	public fgSpriteTextMesh txtDescription;
 
-	public override void Awake()
+	public virtual void Awake()
 	{
 		instance = this;
 		// Starts hidden, and becomes visible only when it is activated.
 		gameObject.SetActiveRecursively(false);
 	}
 
-	public override void OnEnable()
+	public virtual void OnEnable()
 	{
 		// The pause buttons stay disabled while this popup is up. NoQuitTabbed enables them again.
 		PauseNotification.instance.ActivateMenu(false);
@@ -23,13 +23,13 @@ public class QuitGameNotification : VALVIVEXMenu
 		MoveCam.instance.StopShake();		
 	}
 
-	public override void QuitTabbed()
+	public virtual void QuitTabbed()
 	{
 		Debug.Log("is quit");
 		Application.Quit();
 	}
 
-	public override void NoQuitTabbed()
+	public virtual void NoQuitTabbed()
 	{
 		Debug.Log("is no quit");
 		gameObject.SetActiveRecursively(false);

@@ -15,26 +15,26 @@ public class RestartGameNotification : VALVIVEXMenu
 
 	public VALVIVEXMenuItem restartButton;
 
-	public override void Awake()
+	public virtual void Awake()
 	{
 		instance = this;
 		gameObject.SetActiveRecursively(false);
 	}
 
-	public override void ExitPopupTabbed()
+	public virtual void ExitPopupTabbed()
 	{
 		BackAndroidButtCtrl.status = 0;
 		HidePopup();
 	}
 
-	public override void OnEnable()
+	public virtual void OnEnable()
 	{
 		this.restartButton.ActivateButton();
 		this.txtDescription.Text = "DO YOU WANT TO RESTART GAME?";
 		MoveCam.instance.StopShake();
 	}
 
-	public override void RestartTabbed()
+	public virtual void RestartTabbed()
 	{
 		// Unpauses first, so the rebuilt scene runs at normal speed.
 		if (Control.pause)
@@ -65,7 +65,7 @@ public class RestartGameNotification : VALVIVEXMenu
 		PauseNotification.instance.OnDisappear();
 	}
 
-	public override void HidePopup()
+	public virtual void HidePopup()
 	{
 		this.gameObject.SetActiveRecursively(false);
 		PauseNotification.instance.ActivateMenu(true);
@@ -74,7 +74,7 @@ public class RestartGameNotification : VALVIVEXMenu
 	/// <summary>
 	/// Left empty on purpose, so the base button activation does not run for this popup.
 	/// </summary>
-	public override void ActivateButton()
+	public virtual void ActivateButton()
 	{
 	}
 
@@ -82,7 +82,7 @@ public class RestartGameNotification : VALVIVEXMenu
 	/// Enemies go back to the object pool and coins are only deactivated, so both can be reused.
 	/// The other tagged objects are destroyed.
 	/// </summary>
-	public override void ClearScene()
+	public virtual void ClearScene()
 	{
 		GameObject[] gos = GameObject.FindGameObjectsWithTag("HpGuage");
 		int i = 0;
@@ -150,7 +150,7 @@ public class RestartGameNotification : VALVIVEXMenu
 		}
 	}
 
-	public override void ChartBoostCheck()
+	public virtual void ChartBoostCheck()
 	{
 		UnityEngine.Debug.Log(("RestartCount =" + Control.restartCount));
 		if ((Control.restartCount >= 3))

@@ -18,7 +18,7 @@ public class SelectModeNotification : VALVIVEXMenu
 	
 	public Transform highlight;
 
-	public override void Awake()
+	public virtual void Awake()
 	{
 		instance = this;
 	}
@@ -76,13 +76,13 @@ public class SelectModeNotification : VALVIVEXMenu
 	/// <summary>
 	/// Runs as the iTween oncomplete callback. It brings back the start button that OnAppear hid.
 	/// </summary>
-	public override void AfterDisappear()
+	public virtual void AfterDisappear()
 	{
 		startMenuItem.gameObject.SetActiveRecursively(true);
 		this.gameObject.SetActiveRecursively(false);
 	}
 
-	public override void SetStartGame(GameMode mode)
+	public virtual void SetStartGame(GameMode mode)
 	{
 		// Does nothing while the game is paused or the shop is open.
 		if (!Control.pause && !shopNotification.gameObject.active)
@@ -122,7 +122,7 @@ public class SelectModeNotification : VALVIVEXMenu
 	/// <summary>
 	/// Only records the chosen mode. Starting the run is left to SetStartGame.
 	/// </summary>
-	public override void SetGameMode(GameMode mode)
+	public virtual void SetGameMode(GameMode mode)
 	{
 		if (!shopNotification.gameObject.active)
 		{
@@ -130,7 +130,7 @@ public class SelectModeNotification : VALVIVEXMenu
 		}
 	}
 
-	public override void NormalTabbed()
+	public virtual void NormalTabbed()
 	{
 		FlurryBinding.logEvent("ON_DIFFICULTY_NORMAL", false);
 		this.PlayMenuSound();
@@ -138,7 +138,7 @@ public class SelectModeNotification : VALVIVEXMenu
 		this.SetHighLight(GameMode.NORMAL);
 	}
 
-	public override void HardTabbed()
+	public virtual void HardTabbed()
 	{
 		// The HARD button logs the NIGHTMARE event name. Renaming it would split the analytics
 		// data.
@@ -148,7 +148,7 @@ public class SelectModeNotification : VALVIVEXMenu
 		this.SetHighLight(GameMode.HARD);
 	}
 
-	public override void HellTabbed()
+	public virtual void HellTabbed()
 	{
 		FlurryBinding.logEvent("ON_DIFFICULTY_HELL", false);
 		this.PlayMenuSound();
@@ -156,7 +156,7 @@ public class SelectModeNotification : VALVIVEXMenu
 		this.SetHighLight(GameMode.HELL);
 	}
 
-	public override void TutorialTabbed()
+	public virtual void TutorialTabbed()
 	{
 		// Must be set before SetStartGame, which branches on it. The flag stays set even if the
 		// start is blocked by pause or the shop.
@@ -167,19 +167,19 @@ public class SelectModeNotification : VALVIVEXMenu
 		MoveCam.instance.InitCamPos();
 	}
 
-	public override void ExitSelectModeTabbed()
+	public virtual void ExitSelectModeTabbed()
 	{
 		this.PlayMenuSound();
 		this.OnDisappear();
 	}
 
-	public override void PlayMenuSound()
+	public virtual void PlayMenuSound()
 	{
 		MainAudioSource.mainAudioSource.clip = SoundBank.soundBank.sound[38];
 		MainAudioSource.mainAudioSource.Play();
 	}
 
-	public override void SetHighLight(GameMode _gameMode)
+	public virtual void SetHighLight(GameMode _gameMode)
 	{
 		GameMode gameMode = _gameMode;
 		// Rows are 0.64 apart: 2.51, 1.87 and 1.23. Any other mode leaves the highlight where it

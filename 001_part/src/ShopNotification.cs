@@ -39,7 +39,7 @@ public class ShopNotification : VALVIVEXMenu {
 	/// Every sub-shop panel is hidden before instance is published, so a later OnAppear or OpenShop
 	/// call begins with no panel left open.
 	/// </summary>
-	public override void Awake() {
+	public virtual void Awake() {
 		defaultShopNotification.SetActiveRecursively(false);
 		buyCoinNotification.OnDisappear();
 		buyBallNotification.OnDisappear();
@@ -54,7 +54,7 @@ public class ShopNotification : VALVIVEXMenu {
 	/// Polls every frame and rewrites the label only when the coin count changes, so coins bought
 	/// or spent from any screen show up without an explicit refresh.
 	/// </summary>
-	public override void Update (){
+	public virtual void Update (){
 		if (currentCoin != UserData.Instance ().GetCoins ()) {
 			currentCoin = UserData.Instance ().GetCoins ();
 			coinText.text=currentCoin+string.Empty;
@@ -114,7 +114,7 @@ public class ShopNotification : VALVIVEXMenu {
 	/// given by shop once the slide finishes. Unlike OnAppear it does not register with the Android
 	/// back-button handler.
 	/// </summary>
-	public override void OnAppearWithShop (ShopType shop){
+	public virtual void OnAppearWithShop (ShopType shop){
 		base.OnAppear();
 		defaultShopNotification.SetActiveRecursively (false);
 		// Stored because the sub-shop can only be opened from the iTween oncomplete callback,
@@ -153,7 +153,7 @@ public class ShopNotification : VALVIVEXMenu {
 		CheckBuyAble();
 	}
 
-	public override void AfterAppearWithShop (){
+	public virtual void AfterAppearWithShop (){
 		OpenShop (shopOpen);
 	}
 
@@ -175,7 +175,7 @@ public class ShopNotification : VALVIVEXMenu {
 	/// Restores whichever screen the shop was opened over. The end-game screen needs its camera
 	/// back, and the buy-life screen needs input and its timer reset.
 	/// </summary>
-	public override void AfterDisappear (){
+	public virtual void AfterDisappear (){
 		if (EndgameNotification.instance.gameObject.active) {
 			Clip.instance.OpenCam();
 		}
@@ -193,7 +193,7 @@ public class ShopNotification : VALVIVEXMenu {
 	/// Every tab button follows the same order: show Back, play the click, hide the landing panel,
 	/// open one sub-shop, then turn on the preview camera, render texture and mask.
 	/// </summary>
-	public override void BallBtn (){
+	public virtual void BallBtn (){
 		Debug.Log("BallBtn");
 		backButton.gameObject.SetActiveRecursively (true);
 		MainAudioSource.mainAudioSource.clip = SoundBank.soundBank.sound[38];
@@ -204,7 +204,7 @@ public class ShopNotification : VALVIVEXMenu {
 		shopCam.active = true;
 		maskShop.active = true;
 	}
-	public override void StyleBtn (){
+	public virtual void StyleBtn (){
 		Debug.Log("StyleBtn");
 		backButton.gameObject.SetActiveRecursively (true);
 		MainAudioSource.mainAudioSource.clip = SoundBank.soundBank.sound[38];
@@ -215,7 +215,7 @@ public class ShopNotification : VALVIVEXMenu {
 		shopCam.active = true;
 		maskShop.active = true;
 	}
-	public override void StyleShieldBtn (){
+	public virtual void StyleShieldBtn (){
 		Debug.Log("StyleShieldBtn");
 		backButton.gameObject.SetActiveRecursively (true);
 		MainAudioSource.mainAudioSource.clip = SoundBank.soundBank.sound[38];
@@ -226,7 +226,7 @@ public class ShopNotification : VALVIVEXMenu {
 		shopCam.active = true;
 		maskShop.active = true;
 	}
-	public override void ItemBtn (){
+	public virtual void ItemBtn (){
 		Debug.Log ("ItemBtn");
 		backButton.gameObject.SetActiveRecursively (true);
 		MainAudioSource.mainAudioSource.clip = SoundBank.soundBank.sound[38];
@@ -237,7 +237,7 @@ public class ShopNotification : VALVIVEXMenu {
 		shopCam.active = true;
 		maskShop.active = true;
 	}
-	public override void UtilityBtn (){
+	public virtual void UtilityBtn (){
 		Debug.Log ("BallBtn");
 		backButton.gameObject.SetActiveRecursively (true);
 		MainAudioSource.mainAudioSource.clip = SoundBank.soundBank.sound[38];
@@ -251,7 +251,7 @@ public class ShopNotification : VALVIVEXMenu {
 	/// <summary>
 	/// Opens the same utility panel as UtilityBtn, matching the PLAYERUPGRADE case in OpenShop.
 	/// </summary>
-	public override void PlayerBtn (){
+	public virtual void PlayerBtn (){
 		Debug.Log ("BallBtn");
 		backButton.gameObject.SetActiveRecursively (true);
 		MainAudioSource.mainAudioSource.clip = SoundBank.soundBank.sound[38];
@@ -262,7 +262,7 @@ public class ShopNotification : VALVIVEXMenu {
 		shopCam.active = true;
 		maskShop.active = true;
 	}
-	public override void CoinBtn (){
+	public virtual void CoinBtn (){
 		Debug.Log("CoinBtn");
 		backButton.gameObject.SetActiveRecursively (true);
 		MainAudioSource.mainAudioSource.clip = SoundBank.soundBank.sound[38];
@@ -277,7 +277,7 @@ public class ShopNotification : VALVIVEXMenu {
 	/// Ignored while a coin purchase is in progress, so the player cannot leave the coin page
 	/// during a pending transaction.
 	/// </summary>
-	public override void BackBtn (){
+	public virtual void BackBtn (){
 		if (!BuyCoinsNotification.instance.buying){
 			MainAudioSource.mainAudioSource.clip = SoundBank.soundBank.sound[38];
 			MainAudioSource.mainAudioSource.Play ();
@@ -289,7 +289,7 @@ public class ShopNotification : VALVIVEXMenu {
 	/// For each category, prices are registered with PriceCountManager before it is asked how many
 	/// goods the player can afford. The count is then written to that tab's badge.
 	/// </summary>
-	public override void CheckBuyAble (){
+	public virtual void CheckBuyAble (){
 		PriceCountManager.AddShieldDecPrice();
 		bShieldDec.Text = string.Empty + PriceCountManager.GetBuyAble(PRICETYPE.SHIELDDEC);
 		PriceCountManager.AddBallDecPrice();
@@ -305,7 +305,7 @@ public class ShopNotification : VALVIVEXMenu {
 	/// Opens one sub-shop directly, in the same state the tab buttons produce. A ShopType with no
 	/// case, such as BALLOBJDEC, leaves only the Back button and the preview showing.
 	/// </summary>
-	public override void OpenShop (ShopType shop){
+	public virtual void OpenShop (ShopType shop){
 		renderTexture.active = true;
 		shopCam.active = true;
 		maskShop.active = true;

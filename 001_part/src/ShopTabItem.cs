@@ -50,9 +50,9 @@ public class ShopTabItem : VALVIVEXMenu {
 		}
 		UpdateTabItem ();
 	}
-	public override void OnEnable (){
+	public virtual void OnEnable (){
 	}
-	public override void OnDisable (){
+	public virtual void OnDisable (){
 	}
 	public override void OnAppear (){
 		if (shopType == ShopType.ITEM) {
@@ -64,7 +64,7 @@ public class ShopTabItem : VALVIVEXMenu {
 	/// button forwards it. The entry then refreshes, because the purchase may have changed its
 	/// state.
 	/// </summary>
-	public override void Tabbed ( VALVIVEXNotification notif ){
+	public virtual void Tabbed ( VALVIVEXNotification notif ){
 		if( buyBT as System.Object == notif.obj ){
 			menuShop.ReceiveButton( indexItem, (ShopTabItem)gameObject.GetComponent(typeof(ShopTabItem)), price);
 			UpdateTabItem();
@@ -74,19 +74,19 @@ public class ShopTabItem : VALVIVEXMenu {
 	/// Stores the inspector scale so that later ChangeBuyText size factors are relative to it, not
 	/// compounded.
 	/// </summary>
-	public override void InitBuyText (){
+	public virtual void InitBuyText (){
 		if ((bool)buyText) {
 			buyTextSize = buyText.transform.localScale;
 		}
 	}
-	public override void ChangeBuyText ( string str ){
+	public virtual void ChangeBuyText ( string str ){
 		buyText.text = string.Empty+str;
 	}
 	/// <summary>
 	/// size is a factor of the original scale. For example, 0.65 shrinks the text to 65% so that
 	/// "LOCKED" fits the button.
 	/// </summary>
-	public override void ChangeBuyText ( string str, float size ){
+	public virtual void ChangeBuyText ( string str, float size ){
 		buyText.transform.localScale = buyTextSize * size;
 		ChangeBuyText(str);
 	}
@@ -94,7 +94,7 @@ public class ShopTabItem : VALVIVEXMenu {
 	/// Label rules: the equipped entry shows USED, an unlocked one shows USE, and any other shows
 	/// BUY with its price. Objective balls cannot be bought, so they show LOCKED instead of BUY.
 	/// </summary>
-	public override void UpdateTabItem (){
+	public virtual void UpdateTabItem (){
 		switch(shopType){
 		case ShopType.BALLDEC:
 			if(UserData.Instance().GetEquipBall() == indexItem){
@@ -173,7 +173,7 @@ public class ShopTabItem : VALVIVEXMenu {
 	/// <summary>
 	/// Display text for coin packs by index. Any index outside 0 to 10 returns null.
 	/// </summary>
-	public override string GetCoinPrice ( int _id ){
+	public virtual string GetCoinPrice ( int _id ){
 		string mPriceText;
 		switch(_id){
 		case 0:
@@ -230,7 +230,7 @@ public class ShopTabItem : VALVIVEXMenu {
 		}
 		return mPriceText;
 	}
-	public override void InitItem ( int _index, int _price, string _text, string _description ){
+	public virtual void InitItem ( int _index, int _price, string _text, string _description ){
 		SetShopType(ShopType.ITEM);
 		SetShopItem(_index, _price, _text, _description);
 		switch (indexItem) {
@@ -251,7 +251,7 @@ public class ShopTabItem : VALVIVEXMenu {
 			break;
 		}
 	}
-	public override void InitBallDec ( int _index, int _price , string _text, string _description ){
+	public virtual void InitBallDec ( int _index, int _price , string _text, string _description ){
 		SetShopType(ShopType.BALLDEC);
 		SetShopItem(_index, _price, _text, _description);
 		// Index -1 is the default ball. Any other index loads a three-digit padded material, so 7
@@ -262,7 +262,7 @@ public class ShopTabItem : VALVIVEXMenu {
 			ballMatt.material = (Material)Resources.Load(string.Format("Materials/ball_dec_{0:000}", indexItem),typeof(Material));
 		}
 	}
-	public override void InitBallObjective( int _index, string _text, string _description ){
+	public virtual void InitBallObjective( int _index, string _text, string _description ){
 		SetShopType(ShopType.BALLOBJDEC);
 		SetIndexItem(_index);
 		SetText(_text);
@@ -270,7 +270,7 @@ public class ShopTabItem : VALVIVEXMenu {
 		// Objective ball indexes are offset by 100, so index 103 loads Materials/ball_lv_003.
 		ballMatt.material = (Material)Resources.Load(string.Format("Materials/ball_lv_{0:000}", indexItem-100),typeof(Material));
 	}
-	public override void InitShieldDec ( int _index, int _price , string _text, string _description ){
+	public virtual void InitShieldDec ( int _index, int _price , string _text, string _description ){
 		SetShopType(ShopType.SHIELDDEC);
 		SetShopItem(_index, _price, _text, _description);
 		if (indexItem == -1) {
@@ -279,47 +279,47 @@ public class ShopTabItem : VALVIVEXMenu {
 			sprite.displayFrame(string.Format("shield_dec_{0:000}.png", indexItem));
 		}
 	}
-	public override void SetMenu ( VALVIVEXMenuShop _menuShop ){
+	public virtual void SetMenu ( VALVIVEXMenuShop _menuShop ){
 		menuShop = _menuShop;
 	}
-	public override void SetShopItem ( int _index, int _price, string _text, string _description ){
+	public virtual void SetShopItem ( int _index, int _price, string _text, string _description ){
 		SetIndexItem(_index);
 		SetPrice(_price);
 		SetText(_text);
 		SetDescription(_description);
 	}
-	public override void SetPrice ( int _price ){
+	public virtual void SetPrice ( int _price ){
 		price = _price;
 		textPrice.text = string.Empty + price;
 	}
-	public override void SetText ( string _text ){
+	public virtual void SetText ( string _text ){
 		text = _text;
 	}
-	public override void SetDescription ( string _text ){
+	public virtual void SetDescription ( string _text ){
 		description = _text;
 	}
 	/// <summary>
 	/// The index arrives as an object and is unboxed as an Int32.
 	/// </summary>
-	public override void SetIndexItem ( System.Object _index ){
+	public virtual void SetIndexItem ( System.Object _index ){
 		indexItem = RuntimeServices.UnboxInt32(_index);
 	}
-	public override void SetShopType ( ShopType _shopType ){
+	public virtual void SetShopType ( ShopType _shopType ){
 		shopType = _shopType;
 	}
-	public override void HideCoinPic (){
+	public virtual void HideCoinPic (){
 		if ((bool)coinPic) {
 			coinPic.gameObject.active = false;
 		}
 	}
-	public override void SetSwitch ( bool _on ){
+	public virtual void SetSwitch ( bool _on ){
 		if (_on) {
 			switchSprite.displayFrame("upgrade_switch_0001.png");
 		} else {
 			switchSprite.displayFrame("upgrade_switch_0000.png");
 		}
 	}
-	public override void OnAnyPurchases (){
+	public virtual void OnAnyPurchases (){
 		if (UserData.Instance().IsCoin2X()){
 			buyBT.gameObject.SetActiveRecursively(false);
 			textPrice.text = string.Empty;

@@ -22,7 +22,7 @@ public class SocialNotification : VALVIVEXMenu {
 		productCode = "undeadsoccer";
 	}
 
-	public override void Awake (){
+	public virtual void Awake (){
 		instance = this;
 	}
 	
@@ -44,18 +44,18 @@ public class SocialNotification : VALVIVEXMenu {
 		MainMenuNotification.instance.allowTouch = true;
 		iTween.MoveTo(gameObject, new Hash{{"y",10},{"time",0.5f},{"easetype","EaseInBack"},{"oncomplete","AfterDisappear"}});
 	}
-	public override void AfterDisappear (){
+	public virtual void AfterDisappear (){
 		gameObject.SetActive (false);
 	}
-	public override void ExitSocialTabbed (){
+	public virtual void ExitSocialTabbed (){
 		PlaySound ();
 		OnDisappear ();
 	}
-	public override void PlaySound (){
+	public virtual void PlaySound (){
 		MainAudioSource.mainAudioSource.clip = SoundBank.soundBank.sound[38];
 		MainAudioSource.mainAudioSource.Play ();
 	}
-	public override void ValvivexTwitterHit (){
+	public virtual void ValvivexTwitterHit (){
 		if (allowTouch) {
 			FlurryBinding.logEvent ("ON_MENUBAR_TWITTER_CALTETEC", false);
 			// The flag is set before the coins are added, so a repeated tap cannot pay out twice.
@@ -69,7 +69,7 @@ public class SocialNotification : VALVIVEXMenu {
 			Application.OpenURL ("http://www.studio.example/redirect.php?product=" + productCode + "&to=twitter");
 		}
 	}
-	public override void ValvivexFacebookHit (){
+	public virtual void ValvivexFacebookHit (){
 		if (allowTouch) {
 			FlurryBinding.logEvent ("ON_MENUBAR_FACEBOOK_CALTETEC", false);
 			if (!UserData.Instance ().GetFacebookClicked ()) {
@@ -81,7 +81,7 @@ public class SocialNotification : VALVIVEXMenu {
 			Application.OpenURL ("http://www.studio.example/redirect.php?product=" + productCode + "&to=facebook");
 		}
 	}
-	public override void BulkTwitterHit (){
+	public virtual void BulkTwitterHit (){
 		if (allowTouch) {
 			FlurryBinding.logEvent ("ON_MENUBAR_TWITTER_MELVIFEN", false);
 			if (!UserData.Instance ().GetBulkTwitterClicked ()) {
@@ -95,7 +95,7 @@ public class SocialNotification : VALVIVEXMenu {
 			Application.OpenURL ("https://twitter.com/ExamplePublisher");
 		}
 	}
-	public override void BulkFacebookHit (){
+	public virtual void BulkFacebookHit (){
 		if (allowTouch) {
 			FlurryBinding.logEvent ("ON_MENUBAR_FACEBOOK_MELVIFEN", false);
 			if (!UserData.Instance ().GetBulkFacebookClicked ()) {
@@ -107,7 +107,7 @@ public class SocialNotification : VALVIVEXMenu {
 			Application.OpenURL ("https://www.facebook.com/ExamplePublisher");
 		}
 	}
-	public override void ShowExtraCoin (){
+	public virtual void ShowExtraCoin (){
 		if (UserData.Instance ().GetFacebookClicked ())
 						valvivexFBCoins.SetActive (false);
 		if (UserData.Instance ().GetTwitterClicked ())
@@ -120,7 +120,7 @@ public class SocialNotification : VALVIVEXMenu {
 	/// <summary>
 	/// Hides every coin badge whatever the saved flags say.
 	/// </summary>
-	public override void InitFreeCoins (){
+	public virtual void InitFreeCoins (){
 		bulkTWCoins.SetActive (false);
 		bulkFBCoins.SetActive (false);
 		valvivexTWCoins.SetActive (false);

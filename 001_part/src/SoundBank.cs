@@ -13,6 +13,17 @@ public class SoundBank : MonoBehaviour {
 
 	public AudioSource audioSource;		//set in inspactor
 
+	/// <summary>
+	/// Named indices into sound: the two player-hit cries (sound[1], sound[30]) and the blocked-hit
+	/// clang (sound[50]) that the other enemies play by number.
+	/// </summary>
+	public enum eSoundBank
+	{
+		ZOMBIE_1 = 1,
+		ZOMBIE_8 = 30,
+		TENTACLE_PROTECT = 50
+	}
+
 	// Use this for initialization
 	public void Awake () {
 		// Removes the previous BGMPlayer so its music does not play on top of this source.

@@ -31,7 +31,7 @@ public class StatisticNotification : VALVIVEXMenu {
 	/// Also clears isAppear and switches off the shared window directly, without running the
 	/// window's disappear step.
 	/// </summary>
-	public override void HideUI (){
+	public virtual void HideUI (){
 		isAppear = false;
 		gameObject.SetActiveRecursively(false);
 		window.gameObject.SetActiveRecursively(false);

@@ -82,7 +82,7 @@ public class TitleMenuNotification : VALVIVEXMenu {
 		collectNotification.OnDisappear();
 	}
 	
-	public override void Update() {
+	public virtual void Update() {
 		// Adds a small vertical offset each frame following a sine of time, so the start button
 		// bobs; the drift rate peaks at 0.0015 units per frame.
 		startButtonMove.transform.Translate(0, 0.0015f * Mathf.Sin(Time.time), 0);
@@ -92,7 +92,7 @@ public class TitleMenuNotification : VALVIVEXMenu {
 	/// Toggles the main menu drop-down; ignored while credits, the daily gift or any other panel is
 	/// showing.
 	/// </summary>
-	public override void MainMenuTabbed() {
+	public virtual void MainMenuTabbed() {
 		if(!CreditMenuNotification.instance.isInCredit
 		   && !Control.dailyGiftMode
 		   && !shopNotification.gameObject.active
@@ -144,7 +144,7 @@ public class TitleMenuNotification : VALVIVEXMenu {
 	/// Starts a run. startKicked stops a second tap from starting twice while the hide animation
 	/// plays; HideUI clears it.
 	/// </summary>
-	public override void StartTabbed() {
+	public virtual void StartTabbed() {
 		if(!startKicked
 		   && !shopNotification.gameObject.active
 		   && !selectModeNotification.gameObject.active
@@ -200,7 +200,7 @@ public class TitleMenuNotification : VALVIVEXMenu {
 	/// Opens the shop and disables the shop and difficulty buttons until they are reactivated
 	/// elsewhere.
 	/// </summary>
-	public override void ShopMenuTabbed() {
+	public virtual void ShopMenuTabbed() {
 		if(!shopNotification.gameObject.active
 		   && !selectModeNotification.gameObject.active
 		   && !mainMenuNotification.isAppear
@@ -230,7 +230,7 @@ public class TitleMenuNotification : VALVIVEXMenu {
 		}
 	}
 
-	public override void SelectMenuTabbed() {
+	public virtual void SelectMenuTabbed() {
 		if(!shopNotification.gameObject.active
 			&& !selectModeNotification.gameObject.active
 			&& !mainMenuNotification.isAppear
@@ -249,7 +249,7 @@ public class TitleMenuNotification : VALVIVEXMenu {
 		}
 	}
 	
-	public override void CollectMenuTabbed() {
+	public virtual void CollectMenuTabbed() {
 		if(!shopNotification.gameObject.active
 			&& !selectModeNotification.gameObject.active
 			&& !mainMenuNotification.isAppear
@@ -269,7 +269,7 @@ public class TitleMenuNotification : VALVIVEXMenu {
 	/// Recounts buyable items and re-enables every button each time the menu becomes active again,
 	/// because HideUI turns the whole object off.
 	/// </summary>
-	public override void OnEnable () {
+	public virtual void OnEnable () {
 		CheckAllBuyAble();
 		
 		foreach(VALVIVEXButton bt in button) {
@@ -281,7 +281,7 @@ public class TitleMenuNotification : VALVIVEXMenu {
 	/// Slides the widgets off screen over 3 seconds while the start button pops then shrinks; the
 	/// 0.35 s wait matches the pop so the shrink starts after it ends.
 	/// </summary>
-	public override IEnumerator HideUI() {
+	public virtual IEnumerator HideUI() {
 		GameObject g = VALVIVEXMainMenuButton.instance.gameObject;
 
 		Hashtable hash1 = new Hashtable();
@@ -352,7 +352,7 @@ public class TitleMenuNotification : VALVIVEXMenu {
 	/// Reverse of HideUI: slides widgets back and restores the start button to scale 1 after the
 	/// same 0.35 s pop.
 	/// </summary>
-	public override IEnumerator ShowUI() {	
+	public virtual IEnumerator ShowUI() {	
 		Control.ChangeState ( GameState.MAINMENU );
 		
 		float logoTo = UICam.instance.GetCamdiff();
@@ -409,7 +409,7 @@ public class TitleMenuNotification : VALVIVEXMenu {
 		iTween.ScaleTo(m, hash7);
 	}
 	
-	public override void CheckAllBuyAble() {
+	public virtual void CheckAllBuyAble() {
 		// Concatenating with an empty string turns the count into text.
 		fg_buyableCount.Text = string.Empty + PriceCountManager.GetAllBuyAble();
 	}
@@ -418,7 +418,7 @@ public class TitleMenuNotification : VALVIVEXMenu {
 	/// The featured offer is shown at most once, latched by a static flag, whichever tab triggers
 	/// it first.
 	/// </summary>
-	public override void ShowFeatureAlert() {
+	public virtual void ShowFeatureAlert() {
 		if(!Control.isShowAppAlert) {
 			Debug.Log("******TestFeaturedOffer******");
 			Control.isShowAppAlert = true;

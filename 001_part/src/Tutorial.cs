@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Side the portrait enters from; the name enters from the opposite side.
 /// </summary>
-public enum Move{LEFT,RIGHT,UP,DOWN}
+public enum Move{LEFT,RIGHT,UP,DOWN,NONE}
 
 /// <summary>
 /// Tutorial dialog that slides in, pauses the game, types out text, waits for a tap and slides

@@ -84,7 +84,7 @@ public class TutorialConsumeableNotification : VALVIVEXMenuShop {
 	/// Items stack downward from yStart by ySize per item; the second item sits 1.0 below the
 	/// first. The counter i is reset only by DeleteAllItem.
 	/// </summary>
-	public override void AddItem(int _index, int _price, string _text, string _description) {
+	public virtual void AddItem(int _index, int _price, string _text, string _description) {
 		GameObject newObj = (GameObject) Instantiate ( Resources.Load("ShopTabItem")
 					, new Vector3 (xPos, yStart + this.transform.localPosition.y - (ySize*i), 0.0f)
 					, Quaternion.identity );
@@ -98,7 +98,7 @@ public class TutorialConsumeableNotification : VALVIVEXMenuShop {
 		i++;
 	}
 	
-	public override void AddTemp() {
+	public virtual void AddTemp() {
 		temp = new GameObject("Temp");
 		temp.transform.parent = this.transform;
 	}
@@ -106,7 +106,7 @@ public class TutorialConsumeableNotification : VALVIVEXMenuShop {
 	/// <summary>
 	/// Destroying the container removes every item parented to it at once.
 	/// </summary>
-	public override void DeleteAllItem() {
+	public virtual void DeleteAllItem() {
 		i = 0;
 		
 		if(temp)

@@ -28,13 +28,13 @@ public class TutorialShopNotification : VALVIVEXMenu
     [HideInInspector]
     public bool tabBackBtn;
 	
-    public override void Awake()
+    public virtual void Awake()
     {
         buyConsumeableNotification.OnDisappear();
         instance = this;
     }
 
-	public override void Update ()
+	public virtual void Update ()
     {
         // Polls the saved coin count each frame and rewrites the text only when it changes, so a
         // purchase made elsewhere shows without an event.
@@ -46,7 +46,7 @@ public class TutorialShopNotification : VALVIVEXMenu
 	}
 
     //override
-    public override void OnEnable()
+    public virtual void OnEnable()
     {
         //set text
         currentCoin = UserData.Instance().GetCoins();
@@ -88,7 +88,7 @@ Debug.Log("openshop");
     }
 
     //override
-    public override void AfterDisappear()
+    public virtual void AfterDisappear()
     {
         // Runs as the iTween oncomplete of the slide to y 10, so the shop camera and mask switch
         // off only once the panel is off screen.
@@ -101,7 +101,7 @@ Debug.Log("openshop");
     }
 
     //override
-    public override void TutorialItemBtn()
+    public virtual void TutorialItemBtn()
     {
         // Only reacts in tutorial state 19; taps at any other step are ignored.
         if (TutorialManager.instance.GetState() == 19)
@@ -123,7 +123,7 @@ Debug.Log("openshop");
     }
 
     //override
-    public override void CheckBuyAble()
+    public virtual void CheckBuyAble()
     {
         // The shield price is bumped before the buyable item count is read, so the count reflects
         // the new price.

@@ -24,4 +24,19 @@ public class UI_WindowExitButton : VALVIVEXButton
                 UI_Shop_Catagory.SetActiveRecursively(false);
         }
     }
+
+    /// <summary>
+    /// Closes the window and the optional shop panels at once, without the purchase check of
+    /// OnHit.
+    /// </summary>
+    public virtual void Exit()
+    {
+        MainAudioSource.mainAudioSource.clip = SoundBank.soundBank.sound[38];
+        MainAudioSource.mainAudioSource.Play();
+        activeObject.OnDisappear();
+        if (UI_Shop != null)
+            UI_Shop.SetActiveRecursively(false);
+        if (UI_Shop_Catagory != null)
+            UI_Shop_Catagory.SetActiveRecursively(false);
+    }
 }

@@ -13,7 +13,7 @@ public class VALVIVEXButton : MonoBehaviour
 	public String onClickeventName = "OnHit";
 
 	
-	public void Start ()
+	public virtual void Start ()
 	{
 		AddObserver();
 	}
@@ -38,8 +38,22 @@ public class VALVIVEXButton : MonoBehaviour
 		VALVIVEXNotificationCenter.sharedNotificationCenter().removeObserver(this);	
 	}
 
-	public void OnHit ()
+	public virtual void OnHit ()
 	{
 		 Debug.Log("touch VALVIVEXMenu button");
+	}
+
+	/// <summary>
+	/// Sets the button's picture for its current state. A plain button has none to change.
+	/// </summary>
+	public virtual void ChangePic ()
+	{
+	}
+
+	/// <summary>
+	/// Shows the button as locked. A plain button has no locked look.
+	/// </summary>
+	public virtual void SetLockItem ()
+	{
 	}
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 /// Base menu: listens for its buttons' click and release notifications from Start until destroyed.
 /// </summary>
 [System.Serializable]
-public class VALVIVEXMenu : MonoBehaviour
+public partial class VALVIVEXMenu : MonoBehaviour
 {
 	public VALVIVEXButton[] button;
 	public bool isAppear;

@@ -33,7 +33,7 @@ public class WorldMapNotification : VALVIVEXMenu {
 	
 	public static bool initCooldown = false;
 
-	public override void Awake() {
+	public virtual void Awake() {
 		instance = this;
 		HidePopUp();
 		
@@ -59,7 +59,7 @@ public class WorldMapNotification : VALVIVEXMenu {
 		SetEnergy(energy);
 	}
 	
-	public override void OnChangeState() {
+	public virtual void OnChangeState() {
 		if(Control.state == GameState.WORLDMAP) {
 			Debug.Log("enable worldmap scroll");
 			if(scroll != null)
@@ -85,7 +85,7 @@ public class WorldMapNotification : VALVIVEXMenu {
 	/// <summary>
 	/// Ticks every map cooldown and the shared cooldown down by one per second, stopping at zero.
 	/// </summary>
-	public override IEnumerator Countdown() {
+	public virtual IEnumerator Countdown() {
 		while(true) {
 			for(int i=0; i<8; i++) {
 				if(mapCooldown[i] > 0)
@@ -99,7 +99,7 @@ public class WorldMapNotification : VALVIVEXMenu {
 		}
 	}
 	
-	public override void ShowPopup(int mapId) {
+	public virtual void ShowPopup(int mapId) {
 		if(popup != null) {
 			popup.ShowPopup();
 			popup.SetMapId(mapId);
@@ -110,7 +110,7 @@ public class WorldMapNotification : VALVIVEXMenu {
 		}
 	}
 
-    public override void ShowPopup(int mapId, int missionId, GameState weapon) {
+    public virtual void ShowPopup(int mapId, int missionId, GameState weapon) {
 		if(popup != null) {
 			popup.ShowPopup();
 			popup.SetMapId(mapId);
@@ -120,7 +120,7 @@ public class WorldMapNotification : VALVIVEXMenu {
 		}
 	}
 	
-	public override void HidePopUp() {
+	public virtual void HidePopUp() {
 		if(popup != null)
 			popup.HidePopup();
 	}
@@ -134,7 +134,7 @@ public class WorldMapNotification : VALVIVEXMenu {
 	/// out, then the timer resets to 60 s. Once full the loop ends and ChangeEnergy must restart
 	/// it.
 	/// </summary>
-	public override IEnumerator RegenEnergy() {
+	public virtual IEnumerator RegenEnergy() {
 		while(energy < energyMax) {
 			yield return new WaitForSeconds(1);
 			
@@ -149,7 +149,7 @@ public class WorldMapNotification : VALVIVEXMenu {
 		}
 	}
 	
-	public override void SetEnergy(int amount) {
+	public virtual void SetEnergy(int amount) {
 		txtEnergy.text = "Energy " + amount + "/" + energyMax + ": " + energyTime;
 	}
 	
@@ -157,7 +157,7 @@ public class WorldMapNotification : VALVIVEXMenu {
 	/// Stops and restarts regeneration by name, since only name-started coroutines can be stopped
 	/// this way. The amount may be negative and is not clamped.
 	/// </summary>
-	public override void ChangeEnergy(int amount) {
+	public virtual void ChangeEnergy(int amount) {
 		energy += amount;
 		
 		StopCoroutine("RegenEnergy");
@@ -169,7 +169,7 @@ public class WorldMapNotification : VALVIVEXMenu {
 		StartCoroutine("RegenEnergy");
 	}
 	
-	public override string GetMapName(int id) {
+	public virtual string GetMapName(int id) {
 		switch(id) {
 			case 0: return "STADIUM";
 			case 1: return "PORT";
@@ -183,14 +183,14 @@ public class WorldMapNotification : VALVIVEXMenu {
 		}
 	}
 	
-	public override void SetCooldown(){
+	public virtual void SetCooldown(){
 	}
 
 	/// <summary>
 	/// Splits seconds into days, hours, minutes and seconds; 3725 gives 01h:02m:05s with
 	/// autoFormat, where leading zero units are dropped.
 	/// </summary>
-	public override string ToTimeFormat(int second, bool autoFormat) {
+	public virtual string ToTimeFormat(int second, bool autoFormat) {
 		int days;
 		int hours;
 		int minutes;

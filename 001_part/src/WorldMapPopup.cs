@@ -30,13 +30,13 @@ public class WorldMapPopup : VALVIVEXMenu {
 	
 	public GameMode gameMode;
 	
-	public override void Update() {
+	public virtual void Update() {
 		// Polls the selected map's cooldown every frame; SetCooldown only touches the UI when the
 		// value changes.
 		SetCooldown(WorldMapNotification.mapCooldown[mapId]);
 	}
 	
-	public override void ExitPopupTabbed() {
+	public virtual void ExitPopupTabbed() {
 		ActivateButton();
 		HidePopup();
 	}
@@ -44,7 +44,7 @@ public class WorldMapPopup : VALVIVEXMenu {
 	/// <summary>
 	/// Needs at least 5 energy. Energy is spent and the map object hidden before the run is set up.
 	/// </summary>
-	public override void StartTabbed() {
+	public virtual void StartTabbed() {
 		if(WorldMapNotification.energy >= energyCost) {
 			WorldMapNotification.playMapId = mapId;
 			WorldMapNotification.instance.ChangeEnergy(-energyCost);
@@ -87,7 +87,7 @@ public class WorldMapPopup : VALVIVEXMenu {
 		}
 	}
 	
-	public override void ShowPopup() {
+	public virtual void ShowPopup() {
 		this.gameObject.SetActiveRecursively(true);
 		scroll.enabled = false;
 		
@@ -96,24 +96,24 @@ public class WorldMapPopup : VALVIVEXMenu {
 		Control.sceneId = 0;
 	}
 	
-	public override void HidePopup() {
+	public virtual void HidePopup() {
 		this.gameObject.SetActiveRecursively(false);
 		scroll.enabled = true;
 	}
 	
-	public override void SetPopup(string str) {
+	public virtual void SetPopup(string str) {
 		description = str;
 		txtDescription.Text = description;
 	}
 
-    public override void SetTitle(string str) {
+    public virtual void SetTitle(string str) {
     	txtTitle.Text = str;
 	}
     
     /// <summary>
     /// Difficulty values outside 0 to 2 leave the previous mode in place.
     /// </summary>
-    public override void SetDifficulty(int diff) {
+    public virtual void SetDifficulty(int diff) {
     	switch(diff) {
     		case 0 : gameMode = GameMode.NORMAL; break;
     		case 1 : gameMode = GameMode.HARD; break;
@@ -128,7 +128,7 @@ public class WorldMapPopup : VALVIVEXMenu {
     /// thisCooldown starts very large so the first real value always counts as a change. At zero or
     /// below the time text clears and the button unlocks.
     /// </summary>
-    public override void SetCooldown(int cooldown) {
+    public virtual void SetCooldown(int cooldown) {
     	bool isActive = true;
     	
     	if(thisCooldown != cooldown) {
@@ -147,17 +147,17 @@ public class WorldMapPopup : VALVIVEXMenu {
     	}
     }
     
-    public override void SetWeaponType(GameState state) {
+    public virtual void SetWeaponType(GameState state) {
     	weaponType = state;
     	
     	txtWeapon.Text = weaponType.ToString();
 	}
     
-    public override void SetMapId(int id) {
+    public virtual void SetMapId(int id) {
     	mapId = id;
 	}
 	
-	public override void ActivateButton() {
+	public virtual void ActivateButton() {
 		foreach(VALVIVEXMenuItem button in btnMenu) {
 			button.ActivateButton();
 		}

@@ -58,7 +58,7 @@ public class VALVIVEXSequence : VALVIVEXActionInterval
 	/// <summary>
 	/// Duration 1 is only a placeholder; it is replaced by the sum of the child durations.
 	/// </summary>
-	public VALVIVEXSequence(VALVIVEXFiniteTimeAction[] actions) : base(1f)
+	public VALVIVEXSequence(params VALVIVEXFiniteTimeAction[] actions) : base(1f)
 	{
 		float total = 0f;
 		this.actions = actions;

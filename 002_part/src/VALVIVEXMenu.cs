@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Global state shared by every menu item so only one finger drives the menu at a time.
 /// </summary>
-public class VALVIVEXMenu{
+public partial class VALVIVEXMenu{
 	public static bool	touchEnabled;
 	public static VALVIVEXMenuItem		selectingMenuItem;
 	

@@ -1,0 +1,9 @@
+/// <summary>
+/// Axis a sine motion runs along.
+/// </summary>
+public enum Axis
+{
+	X,
+	Y,
+	Z
+}

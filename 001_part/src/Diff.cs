@@ -1,0 +1,8 @@
+/// <summary>
+/// Difficulty that can be unlocked.
+/// </summary>
+public enum Diff
+{
+	NIGHTMARE,
+	HELL
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Direction of a fade.
+/// </summary>
+public enum FADE
+{
+	IN,
+	OUT
+}

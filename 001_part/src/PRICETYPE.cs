@@ -1,0 +1,11 @@
+/// <summary>
+/// Price lists counted by PriceCountManager.
+/// </summary>
+public enum PRICETYPE
+{
+	PLAYERUPGRADE,
+	BALL,
+	BALLDEC,
+	SHIELDDEC,
+	ITEM
+}
