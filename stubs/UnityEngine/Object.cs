@@ -85,7 +85,7 @@ namespace UnityEngine
 				if (c is Transform) continue;
 				Component n;
 				try { n = (Component)Activator.CreateInstance(c.GetType(), true); }
-				catch (Exception) { n = (Component)FormatterServices_GetUninitialized(c.GetType()); }
+				catch (Exception) { n = (Component)Uninitialized(c.GetType()); }
 				if (c is Behaviour b) ((Behaviour)n).m_enabled = b.m_enabled;
 				g.Attach(n);
 				map[c] = n;
@@ -95,7 +95,7 @@ namespace UnityEngine
 			return g;
 		}
 
-		static object FormatterServices_GetUninitialized(Type t)
+		static object Uninitialized(Type t)
 		{
 			var o = (Component)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(t);
 			if (o is Behaviour b) b.m_enabled = true;

@@ -11,7 +11,7 @@ using Xunit;
 
 /// <summary>
 /// Base of every test: a fresh engine loop, an empty PlayerPrefs folder of its own, and the game's
-/// static fields back at their first values (the game keeps much state in statics).
+/// static fields (and the plugins' static events) back at their first values.
 /// </summary>
 public abstract class GameTest : IDisposable
 {
@@ -37,7 +37,8 @@ public abstract class GameTest : IDisposable
 	static List<KeyValuePair<FieldInfo, object>> Snapshot()
 	{
 		var list = new List<KeyValuePair<FieldInfo, object>>();
-		foreach (var type in typeof(UserData).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition))
+		var types = typeof(UserData).Assembly.GetTypes().Concat(typeof(GoogleIABManager).Assembly.GetTypes());
+		foreach (var type in types.Where(t => !t.IsGenericTypeDefinition))
 			foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				if (!field.IsLiteral)
 					try { list.Add(new KeyValuePair<FieldInfo, object>(field, Copy(field.GetValue(null)))); }
