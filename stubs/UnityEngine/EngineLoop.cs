@@ -102,14 +102,14 @@ namespace UnityEngine
 			foreach (var c in g.m_components) c.m_destroyed = true;
 		}
 
-		static List<MonoBehaviour> Behaviours()
+		internal static List<MonoBehaviour> Behaviours()
 		{
 			var list = new List<MonoBehaviour>();
 			foreach (var g in GameObject.all.ToArray())
 				foreach (var c in g.m_components) if (c is MonoBehaviour mb) list.Add(mb);
 			return list;
 		}
-		static bool Ticks(MonoBehaviour mb) { return mb.m_enabled && !mb.m_destroyed && mb.m_go.Running; }
+		internal static bool Ticks(MonoBehaviour mb) { return mb.m_enabled && !mb.m_destroyed && mb.m_go.Running; }
 
 		static void EndOfFrame()
 		{

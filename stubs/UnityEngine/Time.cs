@@ -65,6 +65,7 @@ namespace UnityEngine
 		public static void Quit()
 		{
 			Debug.Write("Quit");
+			foreach (var mb in EngineLoop.Behaviours()) if (EngineLoop.Ticks(mb)) EngineLoop.Send(mb, "OnApplicationQuit");
 			EngineLoop.s_quit = true;
 		}
 	}
