@@ -8,6 +8,7 @@ public class Btn_mute : VALVIVEXButton {
 	/// The selected sprite shows the opposite state, so pressing it previews the toggle.
 	/// </summary>
 	public void Start () {
+		base.Start();
 		if(Control.mute)
 		{
 			cgmm.normalSprite.displayFrame ("menu_sound_off.png");

@@ -185,8 +185,7 @@ public class BuyShieldDecorateNotification : VALVIVEXMenuShop
 			// if not unlock
 			if(!UserData.Instance().GetUnlockShield(indexItem))	// buy
 			{	
-				// Coins must exceed the price, so a balance equal to the price is refused.
-				if(UserData.Instance().GetCoins() > price){
+				if(UserData.Instance().GetCoins() >= price){
 					// Coins are deducted before the unlock so both steps run together on success.
 					UserData.Instance().AddCoins(-price);
 					UserData.Instance().UnlockShieldStyle(indexItem);

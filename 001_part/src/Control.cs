@@ -425,7 +425,7 @@ public class Control : MonoBehaviour
 		activateCannon = UserData.Instance().GetUnlockActivate("CANNON");
 		activateBouncing = UserData.Instance().GetUnlockActivate("BOUNCING");
 		activateShotgun = UserData.Instance().GetUnlockActivate("SHOTGUN");
-		activateAcid = UserData.Instance().GetUnlockActivate("ICE");
+		activateAcid = UserData.Instance().GetUnlockActivate("ACID");
 		activateThunder = UserData.Instance().GetUnlockActivate("THUNDER");
 	}
 	

@@ -228,7 +228,7 @@ public class ControlCannon : MonoBehaviour {
 				
 				// The first upward move starts the ball's reset countdown; the launch happens once
 				// moveSequence reaches delayBeforeBallMoves.
-				if (moveSequence == 1) StartCoroutine( ballScript.ResetCountdown(4f) );
+				if (moveSequence == 1) ballScript.StartCoroutine( ballScript.ResetCountdown(4f) );
 				
 				else if (moveSequence == delayBeforeBallMoves) {
 					addFirstMoveForce();

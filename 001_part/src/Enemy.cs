@@ -259,6 +259,7 @@ public class Enemy : MonoBehaviour
 		{
 			DoState();
 			MoveShadow();
+			CheckKendoRange();
 		}
 		
 		// This runs even while paused, so the tracker disappears as soon as the player or this

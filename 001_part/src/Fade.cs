@@ -59,6 +59,9 @@ public class Fade : MonoBehaviour {
 			var It_37 = guiTexture.color;
 			It_37.a = a;
 			var It_38 = It_37; guiTexture.color = It_38;
+			if ((alpha >= fadeOutTarget) && goToSceneWhenFadeOut && !string.IsNullOrEmpty(goToScene)) {
+				Application.LoadLevel(goToScene);
+			}
 		}
 	}
 

@@ -8,6 +8,7 @@ public class MissionButton : VALVIVEXButton {
 	
 	public override void OnHit ()
 	{
+		UserData.Instance().LoadMissionData (mapId, missionId);
 		WorldMapNotification.instance.ShowPopup (mapId);
 	}
 

@@ -157,7 +157,7 @@ public class ObjectiveControl
 	public virtual int GetUpGradeCost( BUYUPGRADETYPE buyUpgradeType,  int itemLevel)
 	{
 		Hashtable tempCost = ((Hashtable)(GetCost(COSTTYPE.UPGRADE)));
-		int[] cost = ((int[])(tempCost[(buyUpgradeType).ToString()]));
+		int[] cost = ((int[])(Boo.Lang.Runtime.RuntimeServices.Coerce(tempCost[(buyUpgradeType).ToString()], typeof(int[]))));
 		// Returns -1 once itemLevel is past the last entry; callers must treat -1 as "no further
 		// upgrade". For example, with costs {100,200,300}, level 3 gives -1.
 		return ((itemLevel < cost.Length) ? cost[itemLevel] : -1);
@@ -468,9 +468,9 @@ public class ObjectiveControl
 				break;
 			}
 		}
-		// Any mode other than 0, 1 or 2 falls back to NORMAL. The LEVEL value must be a real
-		// Array[], or this cast throws.
-		UnityScript.Lang.Array[] r_levelIndex = ((UnityScript.Lang.Array[])(((Hashtable)(gameLevel[(temp)]))[("LEVEL")]));
+		// Any mode other than 0, 1 or 2 falls back to NORMAL. The plist LEVEL list is coerced to
+		// Array[].
+		UnityScript.Lang.Array[] r_levelIndex = ((UnityScript.Lang.Array[])(Boo.Lang.Runtime.RuntimeServices.Coerce(((Hashtable)(gameLevel[(temp)]))[("LEVEL")], typeof(UnityScript.Lang.Array[]))));
 		levelIndex = r_levelIndex[selectLevel];
 		// A scene index out of range quietly uses the first spawn entry instead of throwing.
 		if (scene < levelIndex.Count)

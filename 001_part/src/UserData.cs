@@ -511,6 +511,7 @@ public class UserData : MonoBehaviour
 				this.coins -= num;
 				this.powerLevel++;
 				this.SavePower(BUYUPGRADETYPE.POWER, this.powerLevel);
+				this.SaveCoins();
 				this.Save();
 				this.CheckSuperManAchievement();
 			}
@@ -689,6 +690,7 @@ public class UserData : MonoBehaviour
 				MainAudioSource.mainAudioSource.Play();
 				this.coins -= num;
 				this.delayLevel++;
+				this.SaveCoins();
 				this.Save();
 				this.SaveDelayData();
 				this.CheckSuperManAchievement();

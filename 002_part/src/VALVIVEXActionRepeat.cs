@@ -161,7 +161,7 @@ public class VALVIVEXFadeOut : VALVIVEXFadeTo
 public class VALVIVEXFadeIn : VALVIVEXFadeTo
 {
 	/// <summary>
-	/// Opacity here runs from 0 to 255.
+	/// Opacity is the sprite's color alpha, 0 to 1, so fading in ends at 1.
 	/// </summary>
-	public VALVIVEXFadeIn(float duration) : base(duration, 255f) {}
+	public VALVIVEXFadeIn(float duration) : base(duration, 1f) {}
 }

@@ -222,6 +222,11 @@ public class iTween : MonoBehaviour
 		}
 		elapsed += dt;
 		float p = duration <= 0f ? 1f : Mathf.Clamp01(elapsed / duration);
+		if (p > 0.9999f)
+		{
+			// summed float frame steps fall just short of the time (5 x 0.02f < 0.1f): that is the end
+			p = 1f;
+		}
 		Apply(p);
 		if (p >= 1f)
 		{

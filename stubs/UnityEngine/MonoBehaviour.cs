@@ -55,7 +55,7 @@ namespace UnityEngine
 		Coroutine StartNamed(string methodName, object value, bool hasValue)
 		{
 			MethodInfo m = EngineLoop.FindMethod(GetType(), methodName, value, hasValue);
-			if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
+			if (m == null)
 			{
 				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
 				return null;
@@ -64,7 +64,8 @@ namespace UnityEngine
 			var ps = m.GetParameters();
 			object[] args = ps.Length == 0 ? null : new[] { hasValue ? value : (ps[0].ParameterType.IsValueType ? Activator.CreateInstance(ps[0].ParameterType) : null) };
 			IEnumerator e;
-			try { e = (IEnumerator)m.Invoke(this, args); }
+			// As in Unity, a named method that is no coroutine is simply called once.
+			try { e = m.Invoke(this, args) as IEnumerator; }
 			catch (Exception ex) { EngineLoop.Report(ex is TargetInvocationException && ex.InnerException != null ? ex.InnerException : ex); return null; }
 			return e == null ? null : EngineLoop.StartRoutine(this, e, methodName);
 		}

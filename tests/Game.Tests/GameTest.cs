@@ -68,7 +68,9 @@ public abstract class GameTest : IDisposable
 	/// <summary>Posts a notification as a tapped VALVIVEXMenuItem does.</summary>
 	protected static void Tap(string notification)
 	{
-		var item = new GameObject("item").AddComponent<VALVIVEXMenuItem>();
+		var holder = new GameObject("item");
+		holder.SetActive(false);
+		var item = holder.AddComponent<VALVIVEXMenuItem>();
 		item.onReleaseNotification = notification;
 		item.notifyOnRelease();
 		UnityEngine.Object.Destroy(item.gameObject);

@@ -1,0 +1,83 @@
+using UnityEngine;
+using Xunit;
+
+public class EffectsTests : GameTest
+{
+	static GameObject FadePrefab(string name)
+	{
+		var prefab = new GameObject(name);
+		prefab.AddComponent<GUITexture>();
+		prefab.AddComponent<Fade>().speed = 0.1f;
+		Resources.Register(name, prefab);
+		return prefab;
+	}
+
+	[Fact]
+	public void LoadScreenFadesAndAFadeOutLoadsItsScene()
+	{
+		FadePrefab("FadeIn");
+		var screen = new GameObject("LoadScreen");
+		screen.AddComponent<MeshRenderer>();
+		screen.AddComponent<TextMesh>();
+		var load = screen.AddComponent<LoadScreen>();
+		load.fadeBg = screen.renderer;
+		load.loadText = screen.GetComponent<TextMesh>();
+		var spinner = new GameObject("Spinner");
+		spinner.AddComponent<MeshFilter>();
+		load.spinSprite = spinner.AddComponent<VALVIVEXSprite>();
+		load.rotateSpeed = 90;
+		Run(0.1f);
+		Assert.Same(load, LoadScreen.instance);
+		Assert.False(screen.active);
+
+		load.Show("LOADING...", 0.5f);
+		Assert.True(screen.active);
+		Assert.Equal("LOADING...", load.loadText.text);
+		Assert.Equal(0.5f, load.fadeBg.material.color.a);
+
+		load.FadeOut(0.3f);
+		Run(0.1f);
+		Assert.Equal(9f, load.spinSprite.transform.eulerAngles.z, 3);
+		var fade = (Fade)Object.FindObjectOfType(typeof(Fade));
+		Assert.Equal(0.5f, fade.guiTexture.color.a, 3);
+		load.DestroyFadeOut();
+		load.Hide();
+		Run(0.5f);
+		Assert.Null(Object.FindObjectOfType(typeof(Fade)));
+		Assert.False(screen.active);
+
+		// A button's fade-out prefab loads the button's scene once it is opaque.
+		var fadeOut = FadePrefab("FadeOut");
+		fadeOut.GetComponent<Fade>().fadeType = "FADEOUT";
+		var button = new GameObject("Play");
+		button.AddComponent<GUITexture>().pixelInset = new Rect(0, 0, 100, 50);
+		var play = button.AddComponent<GUI_Button>();
+		play.fadeOutWhenGoToScene = true;
+		play.fadeOut = fadeOut;
+		EngineLoop.Frame();
+		Input.SetTouches(new Touch(0, new Vector2(5, 5), Vector2.zero, TouchPhase.Began));
+		EngineLoop.Frame();
+		Input.SetTouches(new Touch(0, new Vector2(5, 5), Vector2.zero, TouchPhase.Ended));
+		Run(0.1f);
+		Assert.NotEqual("ModeCannon", Application.loadedLevelName);
+		Run(0.2f);
+		Assert.Equal("ModeCannon", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void SoundBankReplacesTheOldMusicAndFollowsMute()
+	{
+		new GameObject("BGMPlayer");
+		var bank = Add<SoundBank>();
+		bank.audioSource = bank.gameObject.AddComponent<AudioSource>();
+		Control.mute = true;
+		Run(0.1f);
+		Assert.Same(bank, SoundBank.soundBank);
+		Assert.Null(GameObject.Find("BGMPlayer"));
+		Assert.True(bank.audioSource.isPlaying);
+		Assert.True(bank.audioSource.mute);
+		Control.mute = false;
+		bank.Mute();
+		Assert.False(bank.audioSource.mute);
+	}
+}

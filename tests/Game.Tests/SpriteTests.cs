@@ -1,0 +1,83 @@
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Job 7: atlas frames from the frame cache shown, animated and replaced by a download.</summary>
+public class SpriteTests : GameTest
+{
+	[Fact]
+	public void AtlasFramesAreShownAnimatedAndReplacedByDownload()
+	{
+		var loader = new GameObject("loader");
+		loader.SetActive(false);
+		loader.AddComponent<VALVIVEXSpriteFrameCacheLoader>().preloadSpriteSheetFilename = new[] { "fx_star" };
+		loader.SetActive(true);
+		Add<ObjectPool>();
+		var cache = VALVIVEXSpriteFrameCache.sharedSpriteFrameCache();
+
+		var still = Sprite<VALVIVEXSprite>("star1_0002.png");
+		var missing = Sprite<VALVIVEXSprite>("star9.png");
+		var star = Sprite<VALVIVEXSprite>(null);
+		star.gameObject.AddComponent<FxStar>(); // 6 frames, 0.07 s each, then pooled
+		Run(0.2f);
+		Assert.Equal(new Vector2(0.25f, 1f), still.mesh.uv[0]); // frame x 128 of the 512 wide sheet
+		Assert.Same(VALVIVEXMaterialCache.sharedMaterialCache().getMaterial("fx_star"), still.renderer.material);
+		Assert.Null(missing.currentFrame);
+		Assert.Contains("Warning: SpriteFrameCache : Sprite Frame star9.png is not cache yet.", EngineLoop.Log);
+		Assert.Same(cache.getSpriteFrame("star1_0002.png"), star.currentFrame);
+		Run(0.4f);
+		Assert.Same(cache.getSpriteFrame("star1_0005.png"), star.currentFrame);
+		Assert.False(star.gameObject.active);
+
+		var requests = new List<string>();
+		int port = FreePort();
+		using (var listener = new HttpListener())
+		{
+			listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+			listener.Start();
+			Task.Run(() =>
+			{
+				while (listener.IsListening)
+				{
+					var context = listener.GetContext();
+					lock (requests) requests.Add(context.Request.Url.AbsolutePath);
+					context.Response.OutputStream.Write(new byte[] { 137, 80, 78, 71 }, 0, 4);
+					context.Response.Close();
+				}
+			});
+			var photo = Sprite<VALVIVEXSpriteAsyn>("star1_0000.png");
+			photo.urlString = "http://127.0.0.1:" + port + "/face.png";
+			Run(0.1f);
+			Assert.Equal(new[] { "/face.png" }, requests);
+			Assert.Contains("Log: response Pic", EngineLoop.Log);
+			Assert.NotSame(still.renderer.material, photo.renderer.material);
+			Assert.Equal(new Vector2(1f, 1f), photo.mesh.uv[1]); // whole picture
+			photo.setURL("star1_0003.png"); // a cached frame name: no download
+			Run(0.1f);
+			Assert.Same(cache.getSpriteFrame("star1_0003.png"), photo.currentFrame);
+			Assert.Single(requests);
+		}
+	}
+
+	static T Sprite<T>(string frame) where T : VALVIVEXSprite
+	{
+		var go = new GameObject(typeof(T).Name);
+		go.AddComponent<MeshFilter>();
+		go.AddComponent<MeshRenderer>();
+		var sprite = go.AddComponent<T>();
+		sprite.inspectorFramename = frame;
+		return sprite;
+	}
+
+	static int FreePort()
+	{
+		var probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		return port;
+	}
+}
