@@ -205,7 +205,8 @@ public class VALVIVEXDragableButton : MonoBehaviour
 		GameObject activate = (GameObject)Instantiate(Resources.Load("BallFx"));
 		BallFx activateObj = (BallFx) activate.GetComponent(typeof(BallFx));
 		
-		StartCoroutine(activateObj.CreateEffect(ballPicNum));
+		// Run on the effect object: this button has just been deactivated, and an inactive object starts no coroutine.
+		activateObj.StartCoroutine(activateObj.CreateEffect(ballPicNum));
 		
 		if(Control.tutorialMode) TutorialManager.instance.OnActivatePower();
 	}

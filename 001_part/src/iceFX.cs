@@ -63,8 +63,8 @@ public class IceFx : MonoBehaviour
 		{
 	        Enemy enemy = (Enemy) hit.gameObject.GetComponent(typeof(Enemy));
 	        // Every enemy entering the trigger is frozen for baseDuration; the second component is
-	        // always zero here.
-	        StartCoroutine(enemy.OnFreeze(new Vector2(baseDuration, 0)));
+	        // always zero here. It runs on the enemy, since this sphere is gone before the freeze ends.
+	        enemy.StartCoroutine(enemy.OnFreeze(new Vector2(baseDuration, 0)));
 		}
 	}
 	

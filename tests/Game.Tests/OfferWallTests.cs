@@ -1,0 +1,161 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Job 25: the offer wall and the ads shown to players who have not paid.</summary>
+public class OfferWallTests : GameTest
+{
+	[Fact]
+	public void UnpaidPlayersGetBannerAndEveryThirdExitAnInterstitialAndTheOfferWallCredits()
+	{
+		for (int exit = 1; exit <= 3; exit++)
+		{
+			var pause = Scene();
+			Run(0.1f);
+			pause.OnAppear();	// unpaid: a banner is asked for
+			Assert.Equal(exit, Count("Log: MoPub: createBanner"));
+			Press("Title");
+			Assert.Equal(exit % 3, Control.restartCount);
+			Assert.Equal(exit == 3 ? 1 : 0, Count("Log: ChartBoost: showInterstitial default"));
+			EngineLoop.Frame();	// the title scene is loaded, the ad network answers: nothing to show
+			NoErrors();
+		}
+
+		Scene();
+		PlayerPrefs.SetInt("COIN", 100);
+		UserData.Instance().LoadCoinsData();
+		Add<Control>();
+		var shop = Shop();
+		Run(0.1f);
+		Press("FreeCoins");
+		Assert.Equal(1, Count("Log: W3i: redeemCurrency"));
+		W3iEvent("onRedeemEvent").DynamicInvoke(new List<W3iBalance>());	// the wall answers the redeem
+		Assert.Contains("Log: W3i: showOfferWall True", EngineLoop.Log);
+		Control.redeemOfferWall(new ArrayList { new Hashtable { { "Amount", "150" } }, new Hashtable { { "Amount", 250 } } });
+		Assert.Equal(500, PlayerPrefs.GetInt("COIN"));
+		shop.ReceiveButton(0, null, 0);	// a pack is being bought: the wall is not opened meanwhile
+		Press("FreeCoins");
+		Assert.Equal(1, Count("Log: W3i: redeemCurrency"));
+		EngineLoop.Frame();	// billing: not paid
+		Assert.False(UserData.Instance().GetIsPlayerPurchaseIAP());
+
+		GoogleIABManager.RaiseConsumePurchaseSucceeded(new GooglePurchase { productId = IAPHelper.productIdentifiers[0] });
+		Assert.True(UserData.Instance().GetIsPlayerPurchaseIAP());
+		int banners = Count("Log: MoPub: createBanner");
+		PauseNotification.instance.OnAppear();	// a payer sees no banner
+		Assert.Equal(banners, Count("Log: MoPub: createBanner"));
+		Run(0.1f);
+	}
+
+	static int Count(string line)
+	{
+		return EngineLoop.Log.Count(l => l.StartsWith(line));
+	}
+
+	// The W3i plugin's own event, raised as the plugin raises it.
+	static Delegate W3iEvent(string name)
+	{
+		var handlers = (Delegate)typeof(W3iAndroidManager).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+		Assert.NotNull(handlers);
+		return handlers;
+	}
+
+	// The game scene's part: sounds, the GUI camera, the save data, the pause screen and the restart popup.
+	static PauseNotification Scene()
+	{
+		Add<Camera>("Cam_gui");
+		Add<UserData>();
+		var bank = Add<SoundBank>();
+		bank.audioSource = bank.gameObject.AddComponent<AudioSource>();
+		bank.sound = new AudioClip[45];
+		Add<AudioSource>("MainAudio").gameObject.AddComponent<MainAudioSource>();
+		var restart = new GameObject("Restart");
+		restart.SetActive(false);
+		restart.AddComponent<RestartGameNotification>();
+		restart.SetActive(true);
+		var go = new GameObject("Pause");
+		go.SetActive(false);
+		var pause = go.AddComponent<PauseNotification>();
+		pause.button = new[] { Button(go, "Title", "TitleTabbed") };
+		pause.buttonMenu = new VALVIVEXMenuItem[0];
+		pause.slideGroup = new GameObject("slide");
+		pause.tiltMenu = Item(go);
+		pause.touchMenu = Item(go);
+		go.SetActive(true);
+		return pause;
+	}
+
+	// The coin shop with its free-coins button, the loading overlay it shows and the doubler row.
+	static BuyCoinsNotification Shop()
+	{
+		var fade = new GameObject("FadeIn");
+		fade.AddComponent<GUITexture>();
+		fade.AddComponent<Fade>();
+		Resources.Register("FadeIn", fade);
+		var load = Add<LoadScreen>();
+		load.loadText = Add<TextMesh>();
+		load.fadeBg = load.gameObject.AddComponent<MeshRenderer>();
+		load.spinSprite = Sprite(load.gameObject);
+		var go = new GameObject("BuyCoins");
+		go.SetActive(false);
+		var shop = go.AddComponent<BuyCoinsNotification>();
+		shop.button = new[] { Button(go, "FreeCoins", "FreeCoinsBtn") };
+		shop.coinButton = go.AddComponent<ShopTabItem>();
+		shop.coinButton.shopType = ShopType.COIN;
+		shop.coinButton.indexItem = 5;
+		shop.coinButton.button = new VALVIVEXButton[0];
+		shop.coinButton.textPrice = Child<TextMesh>(go);
+		shop.coinButton.textDiscription = Child<TextMesh>(go);
+		shop.coinButton.buyBT = Item(go);
+		go.SetActive(true);
+		return shop;
+	}
+
+	// Posts a release notification as a tapped item does (built inactive: a bare item throws in OnEnable).
+	static void Press(string notification)
+	{
+		var go = new GameObject("item");
+		go.SetActive(false);
+		var item = go.AddComponent<VALVIVEXMenuItem>();
+		item.onReleaseNotification = notification;
+		item.notifyOnRelease();
+		UnityEngine.Object.Destroy(go);
+	}
+
+	static VALVIVEXButton Button(GameObject parent, string notification, string handler)
+	{
+		var b = Child<VALVIVEXButton>(parent);
+		b.onClickNotification = "";
+		b.onReleaseNotification = notification;
+		b.onReleaseEventName = handler;
+		return b;
+	}
+
+	static VALVIVEXMenuItem Item(GameObject parent)
+	{
+		var go = Child<BoxCollider>(parent).gameObject;
+		var item = go.AddComponent<VALVIVEXMenuItem>();
+		item.collider = go.GetComponent<BoxCollider>();
+		item.normalSprite = Sprite(go);
+		item.selectedSprite = Sprite(go);
+		return item;
+	}
+
+	static T Child<T>(GameObject parent) where T : Component
+	{
+		var go = new GameObject(typeof(T).Name);
+		go.transform.parent = parent.transform;
+		return go.AddComponent<T>();
+	}
+
+	static VALVIVEXSprite Sprite(GameObject parent)
+	{
+		var go = Child<MeshFilter>(parent).gameObject;
+		go.AddComponent<MeshRenderer>();
+		return go.AddComponent<VALVIVEXSprite>();
+	}
+}
