@@ -1,0 +1,132 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>Job 27: kick mode (ControlCannon, Ball states, BallGauge, CamControl, MoveCam).</summary>
+public class KickModeTests : GameTest
+{
+	[Fact]
+	public void SwipeKicksBallWhichHitsFadesAndIsReplaced()
+	{
+		Control.state = GameState.BALL;
+		Add<UserData>();
+		Add<DecorateManager>();
+		var bank = Add<SoundBank>();
+		bank.sound = new AudioClip[60];
+		bank.audioSource = bank.gameObject.AddComponent<AudioSource>();
+		var eye = new GameObject("Camera") { tag = "MainCamera" };
+		eye.AddComponent<Camera>();
+		eye.transform.position = new Vector3(0, 10, 116);
+		eye.transform.rotation = Quaternion.Euler(90, 180, 0);	// looks down, screen up is -z
+		var ground = new GameObject("Ground") { layer = 8 };
+		ground.AddComponent<BoxCollider>();
+		ground.transform.localScale = new Vector3(20, 0.1f, 80);
+		ground.transform.position = new Vector3(0, 0, 100);
+		BallPrefab("Ball_Normal", BallType.NORMAL);
+		var first = (GameObject)Object.Instantiate(BallPrefab("Ball_Shotgun", BallType.SHOTGUN));
+		var pellet = new GameObject("MiniBall");
+		pellet.AddComponent<Rigidbody>();
+		pellet.AddComponent<MiniBall>();
+		Resources.Register("MiniBall", pellet);
+		var cannon = new GameObject("Cannon");
+		cannon.AddComponent<AudioSource>();
+		var control = cannon.AddComponent<ControlCannon>();
+		control.ball = first;
+		control.ballSwipeArea = new GameObject("SwipeArea");
+		control.ballSwipeArea.transform.position = new Vector3(0, 0, 116);
+		control.layerMask = 1 << 8;
+		control.SetPowerup(BallType.SHOTGUN);
+		var follow = Add<CamControl>();
+		follow.b = first.GetComponent<Ball>();
+		follow.target = first.transform;
+		var rig = Add<MoveCam>();
+		rig.camTransform = new GameObject("RigCamera").transform;
+		rig.transform.eulerAngles = new Vector3(0, 180, 0);
+		var gaugeObject = new GameObject("BallGauge") { tag = "BallGauge" };
+		gaugeObject.SetActive(false);
+		var gauge = gaugeObject.AddComponent<BallGauge>();
+		gauge.gaugeCountdown = gaugeObject.AddComponent<TextMesh>();
+		gauge.ballIce = gauge.ballShotgun = gauge.ballPush = gauge.ballCannon = gauge.ballThunder = gauge.ballAcid = new GameObject("pic");
+		gauge.ballNum = 2;
+		gaugeObject.SetActive(true);	// shotgun gauge: level 0 gives 5 s
+		EngineLoop.Frame();
+		Control.gameState = "PLAY";
+
+		// A press off the ball's swipe area and an upward swipe from there launch nothing.
+		Swipe(new Vector3(480, 560, 0));
+		Assert.Equal(State.PLACE, first.GetComponent<Ball>().state);
+		// A swipe from the ball upwards kicks it forward (-z) with the fixed lift.
+		Swipe(new Vector3(480, 320, 0));
+		var kicked = first.GetComponent<Ball>();
+		Assert.Equal(State.MOVE, kicked.state);
+		Vector3 v = first.rigidbody.velocity;
+		Assert.True(v.z < -50 && Mathf.Abs(v.x) < 1 && v.y == 20, v.ToString());
+		// The shotgun ball also fires 3 + power mini balls, each removed by whatever it strikes.
+		var minis = Object.FindObjectsOfType(typeof(MiniBall));
+		Assert.Equal(3 + UserData.Instance().GetPower(), minis.Length);
+		Assert.True(((MiniBall)minis[0]).rigidbody.velocity.z < -50);
+		((MiniBall)minis[0]).gameObject.SendMessage("OnCollisionEnter", new Collision(control.ballSwipeArea));
+		float camY = follow.transform.position.y;
+		// Tilting the device turns the rig 55% of the way toward 190 degrees.
+		Input.SetAcceleration(new Vector3(0.105f, 0, 0));
+		EngineLoop.Frame();
+		Input.SetAcceleration(Vector3.zero);
+		Assert.Equal(185.5f, rig.transform.eulerAngles.y, 1);
+		Run(0.1f);
+		Assert.True(follow.transform.position.y > camY);
+
+		// Hitting an enemy: HIT, then DESTROY (trail left behind), then the faded ball is removed.
+		first.SendMessage("OnCollisionEnter", new Collision(new GameObject("Zombie") { tag = "Enemy" }));
+		Assert.Equal(State.HIT, kicked.state);
+		Run(1f);
+		Assert.True(first == null);
+		Assert.Null(kicked.tail);
+		Assert.Equal(minis.Length - 1, Object.FindObjectsOfType(typeof(MiniBall)).Length);
+		// The next ball was queued with the power-up in force.
+		Assert.Equal(BallType.SHOTGUN, control.ballTemp.GetComponent<Ball>().ballType);
+
+		// The gauge runs out: power-up back to normal, balls removed, a normal ball queued, gauge gone.
+		Run(4.5f);
+		Assert.Contains("Log: BallGaugeResetBall", EngineLoop.Log);
+		Assert.Equal(BallType.NORMAL, control.GetPowerup());
+		Assert.Equal(BallType.NORMAL, control.ballTemp.GetComponent<Ball>().ballType);
+		Assert.True(gaugeObject == null);
+
+		// The death camera faces 180 degrees again and drops to 0.2 in a second, then starts to roll.
+		rig.Dead();
+		Run(1.5f);
+		Assert.Equal(0.2f, rig.transform.position.y, 2);
+		Assert.Equal(180f, rig.transform.eulerAngles.y, 1);
+		Assert.InRange(rig.transform.eulerAngles.z, 1f, 69f);
+	}
+
+	static void Swipe(Vector3 from)
+	{
+		Input.SetMousePosition(from);
+		Input.SetMouseButtonDown(0);
+		EngineLoop.Frame();
+		for (int i = 1; i <= 6; i++)
+		{
+			Input.SetMousePosition(from + new Vector3(0, 10 * i, 0));
+			EngineLoop.Frame();
+		}
+		Input.SetMouseButtonUp(0);
+		EngineLoop.Frame();
+		NoErrors();
+	}
+
+	static GameObject BallPrefab(string name, BallType type)
+	{
+		var ball = new GameObject(name) { tag = "Ball" };
+		ball.transform.position = new Vector3(0, 0.15f, 116);
+		ball.AddComponent<MeshRenderer>();
+		ball.AddComponent<Rigidbody>();
+		var script = ball.AddComponent<Ball>();
+		script.ballType = type;
+		script.baseScale = 1;
+		script.resetDelay = 10;
+		script.tail = new GameObject("Tail").AddComponent<TrailRenderer>();
+		script.tail.transform.parent = ball.transform;
+		Resources.Register(name, ball);
+		return ball;
+	}
+}
