@@ -214,9 +214,10 @@ public class UserData : MonoBehaviour
 		
 		}
 		// ballData is keyed by enum names, for example "CANNON" mapping to a table whose "UNLOCK"
-		// entry becomes 1. This change is in memory only; nothing is written to preferences here.
+		// entry becomes 1; it is saved too, where GetBallData reads it.
 		Hashtable hashtable = (Hashtable) this.ballData[Enum.GetName(typeof(BallType), ballType)] ;
 		hashtable[Enum.GetName(typeof(BALLUPGRADETYPEKEY), BALLUPGRADETYPEKEY.UNLOCK)] = (int) 1;
+		this.SaveUpgradeBall(ballType, BALLUPGRADETYPEKEY.UNLOCK, 1);
 	}
 	
 	/// <summary>

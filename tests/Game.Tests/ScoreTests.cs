@@ -1,0 +1,289 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+/// <summary>Job 35: score, combo and coins (Enemy.OnHit, Combo, ComboFx, CoinObject, textScore, HUD).</summary>
+public class ScoreTests : GameTest
+{
+	[Fact]
+	public void KillsScoreWithTheComboDropCoinsAndShowOnTheHud()
+	{
+		var hud = InGame();
+		var comboGo = new GameObject("Combo");
+		var combo = comboGo.AddComponent<Combo>();
+		combo.textMesh = comboGo.AddComponent<fgSpriteTextMesh>();
+		combo.group = new GameObject("group");
+		var first = Zombie(new Vector3(0, 0, 110));
+		var second = Zombie(new Vector3(1, 0, 110));
+		second.coin = 7;
+		Run(0.1f);
+		Assert.Equal("0", hud.scoreTextMesh.text);
+
+		// A normal ball kills the first zombie it touches and no other.
+		var ball = Ball(BallType.NORMAL);
+		first.gameObject.SendMessage("OnCollisionEnter", new Collision(ball));
+		second.gameObject.SendMessage("OnCollisionEnter", new Collision(ball));
+		Assert.True(first.dead);
+		Assert.False(second.dead);
+		Assert.Equal(50, Control.score);                       // point 50 + combo 0, multiplier 0 at objective level 0
+		Assert.Equal(1, Control.coinGet);
+		// The next kill adds the combo to its points; 7 coins drop as one big coin and two small ones.
+		second.gameObject.SendMessage("OnCollisionEnter", new Collision(Ball(BallType.CANNON)));
+		Assert.Equal(50 + 51, Control.score);
+		Assert.Equal(8, Control.coinGet);
+		Assert.Equal(2, Control.combo);
+		var coins = Object.FindObjectsOfType(typeof(CoinObject)).Cast<CoinObject>().ToArray();
+		Assert.Equal(4, coins.Length);
+		Assert.Equal(new[] { 0.5f, 0.5f, 0.5f, 1f }, coins.Select(c => c.transform.localScale.x).OrderBy(x => x));
+		Run(0.1f);
+		Assert.Equal("101", hud.scoreTextMesh.text);
+		Assert.Equal("8", hud.coinTextMesh.text);
+		Assert.Equal("Combo X 2", combo.textMesh.Text);
+		Control.life = 2;
+		Run(0.1f);
+		Assert.Equal("2", hud.lifeTextMesh.text);
+		Control.sceneId = 3;
+		Run(0.1f);
+		Assert.Equal("4", hud.waveTextMesh.text);
+
+		// Coins bounce, shrink and go back to the pool.
+		Run(6f);
+		Assert.True(coins.All(c => !c.gameObject.active));
+		Assert.Same(coins[0].gameObject, ObjectPool.instance.GetObjectForType("CoinObj", true));
+
+		// Floating score and combo texts drift and remove themselves, but not while paused.
+		var text = Add<textScore>();
+		var fx = Add<ComboFx>();
+		fx.gameObject.AddComponent<MeshRenderer>();
+		Control.pause = true;
+		Run(1f);
+		Assert.True(text != null && fx != null);
+		Control.pause = false;
+		Run(1f);
+		Assert.True(text == null && fx == null);
+	}
+
+	static GameObject Ball(BallType type)
+	{
+		var ball = new GameObject("Ball") { layer = 11 };
+		ball.SetActive(false);
+		ball.AddComponent<Ball>().ballType = type;
+		return ball;
+	}
+
+	internal static Enemy Zombie(Vector3 at)
+	{
+		var zombie = new GameObject("EnemyZombie") { tag = "Enemy" };
+		zombie.SetActive(false);
+		zombie.transform.position = at;
+		zombie.AddComponent<BoxCollider>();
+		zombie.AddComponent<Rigidbody>();
+		zombie.AddComponent<AudioSource>();
+		var enemy = zombie.AddComponent<Enemy>();
+		enemy.animate = zombie.AddComponent<Animation>();
+		enemy.render = zombie.AddComponent<SkinnedMeshRenderer>();
+		enemy.shadowName = "Shadow";
+		zombie.SetActive(true);
+		enemy.Init();                                           // as CannonSpawn does for each spawn
+		return enemy;
+	}
+
+	// ---- the play scene shared by the tests of jobs 35-38 ----
+
+	internal static T Make<T>(string name, Action<T> fill) where T : Component
+	{
+		var go = new GameObject(name);
+		go.SetActive(false);
+		var c = go.AddComponent<T>();
+		fill(c);
+		go.SetActive(true);
+		return c;
+	}
+
+	internal static VALVIVEXSprite Sprite(string name)
+	{
+		var go = new GameObject(name);
+		go.AddComponent<MeshFilter>();
+		go.AddComponent<MeshRenderer>();
+		return go.AddComponent<VALVIVEXSprite>();
+	}
+
+	internal static VALVIVEXMenuItem Item(string name)
+	{
+		return Make<VALVIVEXMenuItem>(name, i => {
+			i.normalSprite = Sprite(name + "_n");
+			i.selectedSprite = Sprite(name + "_s");
+			i.normalSprite.transform.parent = i.transform;
+			i.selectedSprite.transform.parent = i.transform;
+		});
+	}
+
+	internal static VALVIVEXButton Bind(string notification, string handler)
+	{
+		var b = Add<VALVIVEXButton>(notification);
+		b.onClickNotification = "";
+		b.onReleaseNotification = notification;
+		b.onReleaseEventName = handler;
+		return b;
+	}
+
+	/// <summary>Posts a release notification as a tapped menu item does (the item kept off so it needs no sprites).</summary>
+	internal static void Press(string notification)
+	{
+		var go = new GameObject("tap");
+		go.SetActive(false);
+		go.AddComponent<VALVIVEXMenuItem>().onReleaseNotification = notification;
+		go.GetComponent<VALVIVEXMenuItem>().notifyOnRelease();
+		Object.Destroy(go);
+		NoErrors();
+	}
+
+	static GameObject Prefab(string name)
+	{
+		var prefab = new GameObject(name);
+		Resources.Register(name, prefab);
+		return prefab;
+	}
+
+	/// <summary>The stage switcher with stage prefabs (each with its sky) and a resting spawner, as the game scene has them.</summary>
+	internal static GameSceneControl Stages()
+	{
+		for (int i = 0; i < 3; i++)
+		{
+			var stage = Prefab("Scene/Scene00/stage_0" + i);
+			new GameObject("sky").transform.parent = stage.transform;
+		}
+		var fade = Prefab("GUI/GUICountdown");
+		fade.AddComponent<GUICountdown>().textMesh = fade.AddComponent<TextMesh>();
+		new GameObject("SceneControl");
+		Add<CannonSpawn>().enabled = false;                        // spawns no waves here
+		return Add<GameSceneControl>();
+	}
+
+	/// <summary>The play scene: saved data, pool, sounds, cameras, the in-game HUD with its pause, restart, end-of-round and buy-life panels.</summary>
+	internal static IngameMenuNotification InGame()
+	{
+		Control.state = GameState.BALL;
+		Control.life = 3;
+		CannonSpawn.monsterCount = 20;
+		Add<UserData>();
+		Add<ObjectPool>();
+		Add<PriceCountManager>();
+		var bank = Add<SoundBank>();
+		bank.sound = Enumerable.Range(0, 60).Select(i => new AudioClip()).ToArray();
+		bank.audioSource = bank.gameObject.AddComponent<AudioSource>();
+		Add<AudioSource>("MainAudio").gameObject.AddComponent<MainAudioSource>();
+		Add<Camera>("Cam_gui").gameObject.AddComponent<UICam>();
+		var eye = new GameObject("Camera") { tag = "MainCamera" };
+		eye.AddComponent<Camera>();
+		eye.transform.position = new Vector3(0, 1, 116);
+		eye.transform.rotation = Quaternion.Euler(0, 180, 0);
+		Make<MoveCam>("Rig", m => { m.camTransform = new GameObject("RigCamera").transform; m.shake = m.gameObject.AddComponent<Shake>(); });
+		Make<SpellContainner>("Spells", s => {
+			s.bgScale = new GameObject("bg");
+			s.stack01 = Add<VALVIVEXDragableButton>(); s.stack02 = Add<VALVIVEXDragableButton>(); s.stack03 = Add<VALVIVEXDragableButton>();
+			s.stack04 = Add<VALVIVEXDragableButton>(); s.stack05 = Add<VALVIVEXDragableButton>();
+			foreach (var d in new[] { s.stack01, s.stack02, s.stack03, s.stack04, s.stack05 }) d.enabled = false;
+		});
+		Make<ItemSlotNotification>("ItemSlot", s => {
+			s.button = new VALVIVEXButton[0];
+			s.healBtn = Item("heal"); s.bombBtn = Item("bomb"); s.acidBtn = Item("acid"); s.thunderBtn = Item("thunder"); s.slowBtn = Item("slow");
+			s.healCountText = s.bombCountText = s.acidCountText = s.thunderCountText = s.slowCountText = Add<fgSpriteTextMesh>();
+		});
+		var fade = Prefab("FadeIn");
+		fade.AddComponent<GUITexture>();
+		fade.AddComponent<Fade>();
+		Make<LoadScreen>("LoadScreen", l => { l.spinSprite = Sprite("spin"); l.loadText = Add<TextMesh>(); l.fadeBg = Add<MeshRenderer>(); });
+		var blood = Prefab("FxBlood");
+		blood.AddComponent<MeshFilter>();
+		blood.AddComponent<MeshRenderer>();
+		blood.AddComponent<VALVIVEXSprite>();
+		blood.AddComponent<FxBlood>();
+		var coin = Prefab("CoinObj");
+		coin.tag = "Coin";
+		coin.AddComponent<CoinObject>();
+		var note = Prefab("GUI_ObjectiveText");
+		note.AddComponent<AudioSource>();
+		note.AddComponent<MeshFilter>();
+		var text = note.AddComponent<ObjectiveText>();
+		text.render = note.AddComponent<MeshRenderer>();
+		text.textMesh = note.AddComponent<TextMesh>();
+		text.valvivex = note.AddComponent<VALVIVEXSprite>();
+		text.dialogBox = note.transform;
+
+		ObjectiveControl.Instance().GetLevel((int)Control.gameMode, Control.sceneId);	// as CannonSpawn.myInit does
+		var pause = Make<PauseNotification>("Pause", p => {
+			p.button = new[] { Bind("Resume", "ResumeTabbed"), Bind("PauseRestart", "RestartTabbed"), Bind("Title", "TitleTabbed"),
+				Bind("Settings", "SettingsTabbed"), Bind("Tilt", "TiltTabbed"), Bind("Touch", "TouchTabbed") };
+			p.buttonMenu = new[] { Item("resume"), Item("restart"), Item("title") };
+			p.bgMultiply = p.gameObject.AddComponent<BGMultiply>();
+			p.bgMultiply.mRender = p.gameObject.AddComponent<MeshRenderer>();
+			p.tiltMenu = Item("tilt");
+			p.touchMenu = Item("touch");
+			p.slideGroup = new GameObject("slide");
+			p.close_ui = Item("close");
+		});
+		pause.transform.position = new Vector3(0, 12, 0);
+		Make<RestartGameNotification>("Restart", r => {
+			r.button = new[] { Bind("Restart", "RestartTabbed"), Bind("NoRestart", "ExitPopupTabbed") };
+			r.gameObject.AddComponent<AudioSource>();
+			r.txtDescription = r.txtEnergy = r.txtEnergyCost = Add<fgSpriteTextMesh>();
+			r.restartButton = Item("restartYes");
+		});
+		var next = Item("VALVIVEX_pause_next");
+		var endgame = Make<EndgameNotification>("Endgame", e => {
+			var nextButton = next.gameObject.AddComponent<VALVIVEXButton>();
+			nextButton.onClickNotification = "";
+			nextButton.onReleaseNotification = "EndNext";
+			nextButton.onReleaseEventName = "EndgameNextTabbed";
+			e.button = new[] { nextButton, Bind("EndRestart", "EndgameRestartTabbed"), Bind("EndTitle", "EndgameTitleTabbed") };
+			e.win = new GameObject("win");
+			e.lose = new GameObject("lose");
+			e.firework01 = new GameObject("fw1");
+			e.firework02 = new GameObject("fw2");
+			e.btnMenu = Item("endMenu");
+			e.btnNext = next;
+			e.btnRestart = Item("endRestart");
+			e.txtEnergy = e.txtEnergyCost = Add<TextMesh>();
+			e.fg_buyableCount = Add<fgSpriteTextMesh>();
+			e.loginButton = new GameObject("login");
+		});
+		var buyLife = Make<BuyLifeNotification>("BuyLife", b => {
+			b.button = new VALVIVEXButton[0];
+			b.priceText = b.buyBtnText = Add<fgSpriteTextMesh>();
+			b.buyLifeButton = Item("buyLife");
+			b.gauge = new GameObject("gauge").transform;
+		});
+		var hud = Make<IngameMenuNotification>("IngameMenuNotification", h => {
+			var util = Add<VALVIVEXButton>("utilButton");
+			util.onClickNotification = "UtilPress";
+			util.onClickeventName = "UtilTabbed";
+			util.onReleaseNotification = "UtilRelease";
+			util.onReleaseEventName = "UtilTabbedRelease";
+			h.button = new[] { Bind("Pause", "PauseTabbed"), util };
+			h.pauseNotification = pause;
+			h.endgameNotification = endgame;
+			h.buylifeNotification = buyLife;
+			h.menuGroup = new GameObject("menuGroup");
+			h.utilBT = Item("util");
+			h.utilBT.onClickNotification = "UtilPress";
+			h.utilBT.onReleaseNotification = "UtilRelease";
+			h.utilCountdownText = Add<TextMesh>("countdown");
+			h.shield = new GameObject("shield");
+			h.shieldVALVIVEX = Sprite("shieldSprite");
+			h.lifeVALVIVEX = Sprite("life");
+			h.shieldBtnTran = h.utilBT.transform;
+			h.coinTextMesh = Add<TextMesh>("coin");
+			h.scoreTextMesh = Add<TextMesh>("score");
+			h.lifeTextMesh = Add<TextMesh>("life");
+			h.waveTextMesh = Add<TextMesh>("wave");
+			h.audioSource = h.gameObject.AddComponent<AudioSource>();
+			h.skipButton = new GameObject("skip");
+		});
+		EngineLoop.Frame();
+		Control.gameState = "PLAY";
+		return hud;
+	}
+}
