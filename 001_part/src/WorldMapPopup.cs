@@ -66,10 +66,11 @@ public class WorldMapPopup : VALVIVEXMenu {
              IngameMenuNotification.instance.OnAppear();
             
             CannonSpawn.gameMode = gameMode;
+            Control.gameMode = gameMode;
             
             CannonSpawn.instance.myInit();
             
-            StartCoroutine ( CannonSpawn.instance.CreateBoss("EnemyBoss_01") );
+            CannonSpawn.instance.StartCoroutine ( CannonSpawn.instance.CreateBoss("EnemyBoss_01") );
 			
 			Debug.Log("gameState :" + Control.state);
 			

@@ -4,9 +4,17 @@ using Xunit;
 public class WorldMapTests : GameTest
 {
 	[Fact]
-	public void EnergyRegeneratesCooldownsTickAndTheMissionPopupNeedsEnergy()
+	public void EnergyRegeneratesCooldownsTickAndAMissionStartsARunOrBackGoesToTitle()
 	{
-		TitleMenuTests.Scene();
+		var hud = ScoreTests.InGame();
+		var title = TitleMenuTests.Title();
+		var stages = ScoreTests.Stages();                // its idle spawner is CannonSpawn.instance
+		var stage = new GameObject("stage_04");
+		new GameObject("sky").transform.parent = stage.transform;
+		Resources.Register("Scene/Scene00/stage_04", stage);
+		Resources.Register("EnemyBoss_01", new GameObject("EnemyBoss_01"));
+		EngineLoop.Frame();
+		title.gameObject.SetActive(false);               // the map was opened over the title
 		var scroll = new GameObject("scroll");
 		scroll.SetActive(false);
 		var popGo = new GameObject("popup");
@@ -31,15 +39,26 @@ public class WorldMapTests : GameTest
 		mission.mapId = 3;
 		mission.onClickNotification = "";
 		mission.onReleaseNotification = "Mission3";
+		var hard = Add<MissionButton>("mission4");
+		hard.mapId = 4;
+		hard.onClickNotification = "";
+		hard.onReleaseNotification = "Mission4";
 		var refill = Add<EnergyButton>("energyButton");
 		refill.onClickNotification = "";
 		refill.onReleaseNotification = "Refill";
+		var back = Add<BtnWorldBack>("back");
+		back.onClickNotification = "";
+		back.onReleaseNotification = "WorldBack";
 		go.SetActive(true);
 		Assert.False(popGo.active);
 
 		Run(1.5f);                                       // energy 10 gains one as its timer runs out
 		Assert.Equal(11, WorldMapNotification.energy);
 		Assert.Equal("Energy 11/30: 60", map.txtEnergy.text);
+		Press("WorldBack");                              // not in the world map state: stays
+		Assert.False(title.gameObject.active);
+		Control.ChangeState(GameState.WORLDMAP);         // as the map's opener would
+		Assert.True(map.scroll.enabled);
 		Run(4f);
 		Assert.Equal(new[] { 4, 9, 14, 0, 0, 9, 0, 4 }, WorldMapNotification.mapCooldown);
 
@@ -62,6 +81,34 @@ public class WorldMapTests : GameTest
 		Press("Refill");
 		Assert.Equal(30, WorldMapNotification.energy);
 		Assert.StartsWith("Energy 30/30", map.txtEnergy.text);
+		Press("WorldBack");                              // back: the title shows again over the map
+		Run(0.5f);
+		Assert.True(title.gameObject.active);
+		Assert.Equal(GameState.MAINMENU, Control.state);
+		Assert.False(map.scroll.enabled);
+
+		title.gameObject.SetActive(false);
+		Control.ChangeState(GameState.WORLDMAP);
+		Press("Mission4");                               // CHINATOWN, HARD, no cooldown
+		Run(0.1f);
+		Press("StartMission");                           // the run starts: 5 energy spent and saved
+		Assert.Equal(25, WorldMapNotification.energy);
+		Assert.Equal(25, PlayerPrefs.GetInt("ENERGYDATA"));
+		Assert.Equal(4, WorldMapNotification.playMapId);
+		Assert.Equal(30, map.cooldown);
+		Assert.False(go.active || popGo.active);
+		Assert.Equal("PLAY", Control.gameState);
+		Assert.Equal(Control.startLife, Control.life);
+		Assert.True(hud.isAppear);
+		Assert.Equal(GameMode.HARD, Control.gameMode);
+		Assert.Equal(4, CannonSpawn.monsterCount);       // the HARD wave data
+		Assert.Equal(1, UserData.Instance().GetBallData(BallType.SHOTGUN, BALLUPGRADETYPEKEY.UNLOCK));
+		Assert.NotNull(Object.FindObjectOfType(typeof(GUICountdown)));
+		Run(5f);                                         // after the countdown the stage slides in
+		Assert.Equal("stage_04(Clone)", stages.currentScene.name);
+		Assert.Null(GameObject.Find("EnemyBoss_01(Clone)"));
+		Run(10f);                                        // then the boss comes
+		Assert.NotNull(GameObject.Find("EnemyBoss_01(Clone)"));
 	}
 
 	static void Press(string n) { TitleMenuTests.Press(n); }

@@ -1,0 +1,109 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Job 22: ball and shield styles bought and equipped in the shop.</summary>
+public class StyleTests : GameTest
+{
+	[Fact]
+	public void TappedStyleRowsBuyThenEquipAndRefuseWithoutCoins()
+	{
+		PlayerPrefs.SetInt("COIN", 6000);
+		Add<UserData>().LoadCoinsData();
+		var bank = Add<SoundBank>();
+		bank.audioSource = bank.gameObject.AddComponent<AudioSource>();
+		bank.sound = new AudioClip[40];
+		bank.sound[36] = (AudioClip)Resources.Load("refused", typeof(AudioClip));
+		Add<AudioSource>("MainAudio").gameObject.AddComponent<MainAudioSource>();
+		Add<PriceCountManager>();
+		var decorate = Add<DecorateManager>();
+		decorate.ballShopTextures = Enumerable.Range(0, 15).Select(i => (Texture)Resources.Load("ball_dec_" + i, typeof(Texture2D))).ToArray();
+		var ball = new GameObject("Ball");
+		ball.SetActive(false);	// waiting in the cannon
+		ball.AddComponent<MeshRenderer>();
+		ball.AddComponent<Rigidbody>();
+		ball.AddComponent<Ball>().ballType = BallType.NORMAL;
+		Add<ControlCannon>().ball = ball;
+		Resources.Register("ShopBallDec", Row("StyleRowTabbed"));
+		Resources.Register("ShopShieldDec", Row("StyleRowTabbed"));
+		var balls = Menu<BuyDecorateballNotification>(26);
+		var shields = Menu<BuyShieldDecorateNotification>(16);
+		balls.OnAppear();
+		shields.OnAppear();
+		Run(0.1f);
+		var rows = Object.FindObjectsOfType(typeof(ShopTabItem)).Cast<ShopTabItem>().ToList();
+		System.Func<VALVIVEXMenuShop, int, ShopTabItem> row = (menu, index) => rows.Single(r => r.menuShop == menu && r.indexItem == index);
+
+		var teflon = row(balls, 3);
+		Assert.Equal("BUY", teflon.buyText.text);
+		teflon.buyBT.notifyOnRelease();	// 4000
+		Assert.Equal(2000, PlayerPrefs.GetInt("COIN"));
+		Assert.Equal(1, PlayerPrefs.GetInt("BALLSTYLEUNLOCK03"));
+		Assert.Equal("USE", teflon.buyText.text);
+		teflon.buyBT.notifyOnRelease();	// equip
+		Assert.Equal(3, PlayerPrefs.GetInt("BALLSTYLE"));
+		Assert.Equal("ball_dec_3", ball.renderer.material.mainTexture.name);
+		Assert.Equal("USED", teflon.buyText.text);
+		Assert.Equal("USE", row(balls, -1).buyText.text);
+		row(balls, 2).buyBT.notifyOnRelease();	// 5000 wanted
+		Assert.Equal(0, PlayerPrefs.GetInt("BALLSTYLEUNLOCK02"));
+		Assert.Equal("refused", MainAudioSource.mainAudioSource.clip.name);
+
+		var helmet = row(shields, 1);
+		helmet.buyBT.notifyOnRelease();	// 2000, all the coins left
+		Assert.Equal(0, UserData.Instance().GetCoins());
+		Assert.Equal(1, PlayerPrefs.GetInt("SHIELDSTYLEUNLOCK01"));
+		helmet.buyBT.notifyOnRelease();	// equip
+		Assert.Equal(1, PlayerPrefs.GetInt("SHIELDSTYLE"));
+		Assert.Equal("USED", helmet.buyText.text);
+		row(shields, 0).buyBT.notifyOnRelease();	// 1000 wanted
+		Assert.Equal(0, PlayerPrefs.GetInt("SHIELDSTYLEUNLOCK00"));
+		Assert.Equal("BUY", row(shields, 0).buyText.text);
+		Run(0.1f);
+	}
+
+	static T Menu<T>(int rows) where T : VALVIVEXMenuShop
+	{
+		var menu = Add<T>();
+		menu.button = new VALVIVEXButton[0];
+		var window = Add<UI_window>();
+		window.menuText = Add<TextMesh>();
+		typeof(T).GetField("window").SetValue(menu, window);
+		typeof(T).GetField("shopItem").SetValue(menu, new ShopTabItem[rows]);
+		return menu;
+	}
+
+	// The ShopBallDec/ShopShieldDec prefab: a style row whose buy item's release notification
+	// reaches the row's Tabbed.
+	static GameObject Row(string notification)
+	{
+		var root = new GameObject("StyleRow");
+		root.SetActive(false);
+		var row = root.AddComponent<ShopTabItem>();
+		var sprite = Child<MeshFilter>(root).gameObject;
+		sprite.AddComponent<MeshRenderer>();
+		row.sprite = sprite.AddComponent<VALVIVEXSprite>();
+		row.ballMatt = Child<MeshRenderer>(root);
+		row.textDiscription = Child<TextMesh>(root);
+		row.textPrice = Child<TextMesh>(root);
+		row.buyText = Child<TextMesh>(root);
+		var buy = Child<BoxCollider>(root);
+		row.buyBT = buy.gameObject.AddComponent<VALVIVEXMenuItem>();
+		row.buyBT.collider = buy;
+		row.buyBT.onReleaseNotification = notification;
+		var button = buy.gameObject.AddComponent<VALVIVEXButton>();
+		button.onClickNotification = "";
+		button.onReleaseNotification = notification;
+		button.onReleaseEventName = "Tabbed";
+		row.button = new[] { button };
+		root.SetActive(true);
+		return root;
+	}
+
+	static T Child<T>(GameObject parent) where T : Component
+	{
+		var go = new GameObject(typeof(T).Name);
+		go.transform.parent = parent.transform;
+		return go.AddComponent<T>();
+	}
+}

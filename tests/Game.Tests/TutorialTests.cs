@@ -1,0 +1,223 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class TutorialTests : GameTest
+{
+	static T Child<T>(Transform parent, string name) where T : Component
+	{
+		var g = new GameObject(name);
+		g.transform.parent = parent;
+		if (typeof(T) == typeof(VALVIVEXSprite)) { g.AddComponent<MeshFilter>(); g.AddComponent<MeshRenderer>(); }
+		return g.AddComponent<T>();
+	}
+
+	static GameObject Make(string name, System.Action<GameObject> fill, bool prefab)
+	{
+		var g = new GameObject(name);
+		g.SetActive(false);
+		fill(g);
+		if (prefab) Resources.Register(name, g);
+		g.SetActive(true);
+		return g;
+	}
+
+	static string[] Captions()
+	{
+		return Object.FindObjectsOfType(typeof(NormalCaption)).Cast<NormalCaption>().Select(c => c.fgText.Text).ToArray();
+	}
+
+	static void ItemBar()
+	{
+		var slots = Add<ItemSlotNotification>();
+		slots.gameObject.SetActive(false);   // the item bar waits hidden during the first steps
+		slots.healCountText = slots.bombCountText = slots.acidCountText = slots.thunderCountText = slots.slowCountText = Child<fgSpriteTextMesh>(slots.transform, "count");
+		var bar = new VALVIVEXMenuItem[5];
+		for (int i = 0; i < 5; i++)
+		{
+			bar[i] = Child<VALVIVEXMenuItem>(slots.transform, "slot" + i);
+			bar[i].normalSprite = bar[i].selectedSprite = Child<VALVIVEXSprite>(bar[i].transform, "sprite");
+		}
+		slots.healBtn = bar[0]; slots.bombBtn = bar[1]; slots.acidBtn = bar[2]; slots.thunderBtn = bar[3]; slots.slowBtn = bar[4];
+	}
+
+	static VALVIVEXButton Button(Transform parent, string notification, string handler)
+	{
+		var b = Child<VALVIVEXButton>(parent, "button");
+		b.onClickNotification = "";
+		b.onReleaseNotification = notification;
+		b.onReleaseEventName = handler;
+		return b;
+	}
+
+	static void Sound()
+	{
+		Make("Sound", g => {
+			var source = g.AddComponent<AudioSource>();
+			g.AddComponent<MainAudioSource>();
+			var bank = g.AddComponent<SoundBank>();
+			bank.sound = new AudioClip[60];
+			bank.audioSource = source;
+		}, false);
+	}
+
+	static void Prefabs(params string[] prefabs)
+	{
+		Make("NormalCaption", g => {
+			var c = g.AddComponent<NormalCaption>();
+			c.fgText = Child<fgSpriteTextMesh>(g.transform, "text");
+			c.dialogBox = c.fgText.gameObject;
+			c.key = "CAPTION";
+			c.moveTime = 0.5f;
+		}, true);
+		foreach (var name in prefabs) Make(name, g => g.AddComponent(name), true);
+	}
+
+	[Fact]
+	public void TutorialStepsAdvanceOnTheirEvents()
+	{
+		Add<UserData>();
+		ItemBar();
+		Prefabs("Finger");
+		Assert.True(UserData.Instance().IsPlayFirstTime());
+
+		var tutorial = Add<TutorialManager>();
+		Run(3.1f);
+		Assert.True(Control.isInvulnerable);
+		Assert.Contains("WELCOME TO UNDEAD SOCCER!", Captions());
+		Run(2.2f);
+		Assert.Equal(1, tutorial.GetState());
+		Run(2.2f);
+		Assert.Equal(2, tutorial.GetState());
+		Assert.Contains("TRY TO FLICK THE BALL.", Captions());
+		Assert.NotNull(Object.FindObjectOfType(typeof(Finger)));
+		Assert.True(tutorial.AllowKick());
+
+		// An event step waits for its event: time and a tilt do not move it on.
+		tutorial.OnTiltDevice(-40f);
+		Run(3f);
+		Assert.Equal(2, tutorial.GetState());
+		tutorial.OnKickBall();
+		Run(0.1f);
+		Assert.Equal(3, tutorial.GetState());
+		Assert.Null(Object.FindObjectOfType(typeof(Finger)));
+		Assert.Contains(EngineLoop.Log, l => l.Contains("ON_TUTORIAL_PASS_FLICK1"));
+		Run(2.5f);
+		Assert.Equal(4, tutorial.GetState());
+		Assert.Contains("YOU CAN FLICK THE BALL TO ANY DIRECTION. TRY TO FLICK AGAIN.", Captions());
+	}
+
+	[Fact]
+	public void SkipEndsTheTutorialAndReloadsTheScene()
+	{
+		Add<UserData>();
+		Assert.True(UserData.Instance().IsPlayFirstTime());
+		Make("FadeIn", g => g.AddComponent<GUITexture>().gameObject.AddComponent<Fade>(), true);
+		Make("LoadScreen", g => {
+			var l = g.AddComponent<LoadScreen>();
+			l.spinSprite = Child<VALVIVEXSprite>(g.transform, "spin");
+			l.loadText = Child<TextMesh>(g.transform, "text");
+			l.fadeBg = l.loadText.gameObject.AddComponent<MeshRenderer>();
+		}, false);
+		Sound();
+		Make("IngameMenu", g => {
+			var m = g.AddComponent<IngameMenuNotification>();
+			var skip = Button(g.transform, "Skip", "SkipTabbed");
+			m.button = new[] { skip };
+			m.skipButton = skip.gameObject;
+			m.utilCountdownText = Child<TextMesh>(g.transform, "countdown");
+			m.shieldVALVIVEX = Child<VALVIVEXSprite>(g.transform, "shield");
+			m.lifeVALVIVEX = Child<VALVIVEXSprite>(g.transform, "life");
+			m.coinTextMesh = Child<TextMesh>(g.transform, "coin");
+			m.scoreTextMesh = Child<TextMesh>(g.transform, "score");
+			m.lifeTextMesh = Child<TextMesh>(g.transform, "lifeText");
+			m.waveTextMesh = Child<TextMesh>(g.transform, "wave");
+			var menus = new GameObject("menus");
+			menus.SetActive(false);
+			m.pauseNotification = Child<PauseNotification>(menus.transform, "pause");
+			m.pauseNotification.bgMultiply = Child<BGMultiply>(menus.transform, "bg");
+			m.pauseNotification.bgMultiply.mRender = m.pauseNotification.bgMultiply.gameObject.AddComponent<MeshRenderer>();
+			m.endgameNotification = Child<EndgameNotification>(menus.transform, "endgame");
+			m.buylifeNotification = Child<BuyLifeNotification>(menus.transform, "buylife");
+		}, false);
+		Run(0.1f);
+		Control.pause = true;
+		Time.timeScale = 0;
+
+		Tap("Skip");
+		Run(0.1f);
+		Assert.Equal(GameState.MAINMENU, Control.state);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(Control.pause);
+		Assert.True(LoadScreen.instance.gameObject.active);
+		Assert.NotNull(IngameMenuNotification.instance);
+		Run(1f);
+		Assert.Null(Object.FindObjectOfType(typeof(IngameMenuNotification)));   // the scene was loaded again
+		Assert.False(UserData.Instance().IsPlayFirstTime());
+	}
+
+	[Fact]
+	public void GuidedShopStepsTakeOnlyTheirOwnTaps()
+	{
+		Add<UserData>();
+		ItemBar();
+		Prefabs("TutorialPointer");
+		Sound();
+		Add<Camera>("Cam_gui");
+		Make("ShopTabItem", g => {
+			var t = g.AddComponent<ShopTabItem>();
+			t.buyBT = Child<VALVIVEXMenuItem>(g.transform, "buy");
+			t.buyBT.normalSprite = t.buyBT.selectedSprite = Child<VALVIVEXSprite>(t.buyBT.transform, "sprite");
+			t.buyBT.onReleaseNotification = "BuyItem";
+			t.buyBT.camName = "";
+			t.button = new[] { Button(g.transform, "BuyItem", "Tabbed") };
+			t.sprite = Child<VALVIVEXSprite>(g.transform, "icon");
+			t.textDiscription = Child<TextMesh>(g.transform, "text");
+			t.textPrice = Child<TextMesh>(g.transform, "price");
+			t.buyText = Child<TextMesh>(g.transform, "buyText");
+			t.itemCount = Child<fgSpriteTextMesh>(g.transform, "count");
+		}, true);
+		var shop = Make("TutorialShop", g => {
+			var m = g.AddComponent<TutorialShopNotification>();
+			m.button = new[] { Button(g.transform, "TutorialItem", "TutorialItemBtn") };
+			m.window = Child<UI_window>(g.transform, "window");
+			m.window.menuText = Child<TextMesh>(m.window.transform, "title");
+			m.window.ms_Exit = Child<UI_WindowExitButton>(m.window.transform, "exit");
+			m.window.ms_Exit.onClickNotification = m.window.ms_Exit.onReleaseNotification = "";
+			m.window.bgBackground = Child<BGMultiply>(m.window.transform, "bg");
+			m.buyConsumeableNotification = Child<TutorialConsumeableNotification>(g.transform, "items");
+			m.buyConsumeableNotification.button = new VALVIVEXButton[0];
+			m.defaultShopNotification = new GameObject("default");
+			m.renderTexture = new GameObject("render");
+			m.maskShop = new GameObject("mask");
+			m.shopCam = new GameObject("cam");
+			m.coinText = Child<TextMesh>(g.transform, "coins");
+		}, false).GetComponent<TutorialShopNotification>();
+
+		// The tutorial stands at the step before the shop (steps 0 to 17 are the play steps above).
+		var tutorial = Add<TutorialManager>();
+		tutorial.GoToState(18);
+		Tap("TutorialItem");                          // too early: the shop ignores it
+		Run(3.5f);
+		Assert.Equal(19, tutorial.GetState());
+		Assert.False(shop.buyConsumeableNotification.isAppear);
+		Tap("TutorialItem");
+		Run(0.1f);
+		Assert.Equal(20, tutorial.GetState());
+		Assert.True(shop.maskShop.active);
+		Assert.Equal(400, UserData.Instance().GetCoins());
+		Assert.Equal("400", shop.coinText.text);
+		var buy = ((ShopTabItem)Object.FindObjectOfType(typeof(ShopTabItem))).buyBT;
+		buy.notifyOnRelease();                         // buy the C4 the step asks for
+		Run(0.1f);
+		Assert.Equal(21, tutorial.GetState());
+		Assert.Equal(0, UserData.Instance().GetCoins());
+		Assert.Equal(1, UserData.Instance().GetItem(ITEM.BOMB));
+		UserData.Instance().AddCoins(400);
+		buy.notifyOnRelease();                         // past its step, a second tap buys nothing
+		Run(0.1f);
+		Assert.Equal(1, UserData.Instance().GetItem(ITEM.BOMB));
+		Assert.Equal(400, UserData.Instance().GetCoins());
+		Assert.Equal(21, tutorial.GetState());
+	}
+}
