@@ -517,6 +517,9 @@ public class CannonSpawn : YieldDelegateCtrl
 		// roll the same sequence.
 		UnityEngine.Random.seed = (int)Time.time;
 		humanSpawn = false;
+		// The civilian spawner lives beside this one; each level restarts its loop.
+		if (civilianSpawn == null) civilianSpawn = gameObject.AddComponent<CivilianSpawn>();
+		civilianSpawn.StartCoroutine(civilianSpawn.Init(spawnPoints));
 
 		if (bossStage)
 		{

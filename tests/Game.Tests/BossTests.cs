@@ -1,0 +1,193 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Job 34: bosses (EnemyBoss_01, EnemyBoss_02, EnemyTentacle, BossHp, BossBorn).</summary>
+public class BossTests : GameTest
+{
+	[Fact]
+	public void SceneThreeBringsTheGuardingBossWhichFallsToAnOpenHit()
+	{
+		Control.sceneId = 3;
+		Control.life = 5;
+		Scene();
+		var prefab = Boss<EnemyBoss_01>("EnemyBoss_01", Enemy.ZombieType.BOSS);
+		prefab.animation_intro = "intro";
+		prefab.animation_walk_unguard = "unguard";
+		prefab.animation_charge = "charge";
+		Spawner();
+		Assert.True(CannonSpawn.bossStage);
+		Assert.True(Control.bossExists);
+		Run(10.1f);
+		var boss = (EnemyBoss_01)Object.FindObjectOfType(typeof(EnemyBoss_01));
+		Assert.Equal(10, boss.hp);	// BOSS hp of the normal mode
+		Assert.NotNull(Object.FindObjectOfType(typeof(BossBorn)));	// the rising smoke
+		var bar = (BossHp)Object.FindObjectOfType(typeof(BossHp));
+		Assert.Equal(5f, bar.transform.position.y);	// waits above the screen
+		// While it walks guarded, a ball is blocked; a thunder hit does nothing to it.
+		boss.gameObject.SendMessage("OnCollisionEnter", new Collision(Ball()));
+		boss.OnHit(BallType.THUNDER);
+		Assert.Equal(10, boss.hp);
+		Run(1.6f);
+		Assert.Null(Object.FindObjectOfType(typeof(BossBorn)));
+		// Its footwork drops the guard now and then: a ball then hits, the bar slides in and empties.
+		for (int i = 0; i < 1000 && !boss.animate.IsPlaying("unguard"); i++)
+			EngineLoop.Frame();
+		NoErrors();
+		Assert.Equal(4, Control.life);	// meanwhile its charge from the front line cost a life
+		boss.gameObject.SendMessage("OnCollisionEnter", new Collision(Ball()));
+		Assert.True(boss.dead);
+		Assert.False(Control.bossExists);
+		Assert.Equal(0f, bar.gauge.transform.localScale.x);
+		Run(1f);
+		Assert.Equal(3.7f, bar.transform.position.y, 2);
+	}
+
+	[Fact]
+	public void TheBigBossOpensOnlyOnceItsTentaclesAreDown()
+	{
+		Control.sceneId = 7;
+		Control.life = 5;
+		Scene();
+		var prefab = Boss<EnemyBoss_02>("EnemyBoss_02", Enemy.ZombieType.BIGBOSS);
+		Boss<EnemyTentacle>("EnemyTentacle", Enemy.ZombieType.ETC);
+		Boss<EnemyTentacle>("EnemyTentacle_02", Enemy.ZombieType.ETC);
+		Spawner();
+		Run(10.1f);
+		var boss = EnemyBoss_02.enemyBoss_02;
+		Assert.Equal(20, boss.hp);
+		var arms = new[] { boss.tentacle01, boss.tentacle02, boss.tentacle03 }.Select(t => t.GetComponent<EnemyTentacle>()).ToArray();
+		Assert.True(arms.All(t => t.gameObject.active && t.hp == 1));
+		// A ball against the guarded boss is blocked.
+		Run(0.1f);
+		boss.gameObject.SendMessage("OnCollisionEnter", new Collision(Ball()));
+		Assert.Equal(20, boss.hp);
+		// A tentacle left alone strikes the player.
+		Run(10f);
+		Assert.True(Control.life < 5);
+		foreach (var arm in arms)
+			arm.gameObject.SendMessage("OnCollisionEnter", new Collision(Ball()));
+		Assert.True(arms.All(t => t.dead));
+		Run(7f);
+		Assert.True(boss.showWeakPoint);
+		boss.gameObject.SendMessage("OnCollisionEnter", new Collision(Ball()));
+		Assert.Equal(10, boss.hp);
+		Assert.Equal(0.5f, boss.hpGauge.gauge.transform.localScale.x);
+		// Ten seconds later it closes again behind new tentacles.
+		Run(10f);
+		Assert.False(boss.showWeakPoint);
+		Assert.True(boss.tentacle01.active);
+	}
+
+	static void Scene()
+	{
+		Control.state = GameState.BALL;
+		Add<UserData>();
+		Add<ObjectPool>();
+		var bank = Add<SoundBank>();
+		bank.sound = new AudioClip[60];
+		bank.audioSource = bank.gameObject.AddComponent<AudioSource>();
+		Add<AudioSource>("MainAudio").gameObject.AddComponent<MainAudioSource>();
+		Add<Camera>("Cam_gui").gameObject.AddComponent<UICam>();
+		var eye = new GameObject("Camera") { tag = "MainCamera" };
+		eye.AddComponent<Camera>();
+		eye.transform.position = new Vector3(0, 1, 116);
+		eye.transform.rotation = Quaternion.Euler(0, 180, 0);
+		var rig = new GameObject("Rig");
+		rig.SetActive(false);
+		var move = rig.AddComponent<MoveCam>();
+		move.camTransform = new GameObject("RigCamera").transform;
+		move.shake = rig.AddComponent<Shake>();
+		rig.SetActive(true);
+		var cannon = new GameObject("Cannon");
+		cannon.SetActive(false);
+		var control = cannon.AddComponent<ControlCannon>();
+		control.ball = new GameObject("ball");
+		control.ball.AddComponent<Rigidbody>();
+		cannon.SetActive(true);
+		var spells = new GameObject("SpellContainner");
+		spells.SetActive(false);
+		var bar = spells.AddComponent<SpellContainner>();
+		bar.bgScale = new GameObject("bg");
+		bar.stack01 = bar.stack02 = bar.stack03 = bar.stack04 = bar.stack05 = new GameObject("slot").AddComponent<VALVIVEXDragableButton>();
+		spells.SetActive(true);
+		var blood = Prefab("FxBlood");
+		blood.AddComponent<MeshFilter>();
+		blood.AddComponent<MeshRenderer>();
+		blood.AddComponent<VALVIVEXSprite>();
+		blood.AddComponent<FxBlood>();
+		var note = Prefab("GUI_ObjectiveText");
+		note.AddComponent<AudioSource>();
+		note.AddComponent<MeshFilter>();
+		var text = note.AddComponent<ObjectiveText>();
+		text.render = note.AddComponent<MeshRenderer>();
+		text.textMesh = note.AddComponent<TextMesh>();
+		text.valvivex = note.AddComponent<VALVIVEXSprite>();
+		text.dialogBox = note.transform;
+		var smoke = Prefab("FxBossSmoke");
+		smoke.AddComponent<MeshFilter>();
+		smoke.AddComponent<MeshRenderer>();
+		smoke.AddComponent<VALVIVEXSprite>();
+		smoke.AddComponent<BossBorn>();
+		var hp = new GameObject("BossHp");
+		var gauge = new GameObject("gauge");
+		gauge.transform.parent = hp.transform;
+		Resources.Register("BossHp", hp);
+		hp.AddComponent<BossHp>().gauge = gauge;
+		EngineLoop.Frame();
+		Control.gameState = "PLAY";
+	}
+
+	static CannonSpawn Spawner()
+	{
+		var spawner = Add<CannonSpawn>();
+		spawner.lastWave = 99;
+		spawner.spawnSize = 1;
+		spawner.spawnPoints = new[] { new GameObject("point").transform };
+		spawner.spawnPoints[0].position = new Vector3(0, -1, 90);
+		Boss<Enemy>("EnemyZombie", Enemy.ZombieType.ENEMYZOMBIE);	// the wave goes on beside the boss
+		spawner.myInit();
+		return spawner;
+	}
+
+	static GameObject Ball()
+	{
+		var ball = new GameObject("Ball") { tag = "Ball" };
+		ball.SetActive(false);
+		ball.AddComponent<Ball>();
+		return ball;
+	}
+
+	static GameObject Prefab(string name)
+	{
+		var prefab = new GameObject(name);
+		Resources.Register(name, prefab);
+		return prefab;
+	}
+
+	static T Boss<T>(string name, Enemy.ZombieType type) where T : Enemy
+	{
+		var prefab = new GameObject(name) { tag = "Enemy" };
+		var warn = new GameObject("warn");
+		warn.transform.parent = prefab.transform;
+		Resources.Register(name, prefab);
+		prefab.transform.position = new Vector3(0, 0, 105);
+		prefab.AddComponent<BoxCollider>();
+		prefab.AddComponent<Rigidbody>();
+		prefab.AddComponent<AudioSource>();
+		var enemy = prefab.AddComponent<T>();
+		enemy.zombieType = type;
+		enemy.animate = prefab.AddComponent<Animation>();
+		enemy.render = prefab.AddComponent<SkinnedMeshRenderer>();
+		enemy.shadowName = "Fx_shadow";
+		enemy.animation_walk = "walk";
+		enemy.animation_attack = "attack";
+		enemy.animation_death = "death";
+		enemy.animation_hit = "hit";
+		var b1 = enemy as EnemyBoss_01;
+		if (b1 != null) b1.warn01 = b1.warn02 = b1.warn03 = warn;
+		var b2 = enemy as EnemyBoss_02;
+		if (b2 != null) b2.warn01 = b2.warn02 = b2.warn03 = warn;
+		return enemy;
+	}
+}

@@ -1,0 +1,173 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Job 33: waves and enemies (CannonSpawn myInit/Spawn/SpawnPattern, CivilianSpawn, SpawnCheck, ObjectPool,
+/// Enemy.OnHit/AttackPlayer/HurtPlayer, civilian and spitter, PoisonSpit, TriggerDeadZone).</summary>
+public class WaveTests : GameTest
+{
+	[Fact]
+	public void LevelDataSendsAWaveThatAttacksThePlayerAndDies()
+	{
+		Control.state = GameState.KENDO;
+		Control.sceneId = 1;
+		Control.life = 5;
+		Scene();
+		var zombie = EnemyPrefab<Enemy>("EnemyZombie", Enemy.ZombieType.ENEMYZOMBIE);
+		EnemyPrefab<Civilian>("EnemyCivilian", Enemy.ZombieType.CIVILIAN).coin = 0;
+		var spitter = EnemyPrefab<EnemySpitter>("EnemySpitter", Enemy.ZombieType.ENEMYSPITTER);
+		spitter.spitTime = spitter.spitCount = 100;
+		spitter.spitCharge = 0.1f;
+		spitter.warn01 = spitter.warn02 = spitter.warn03 = new GameObject("warn");
+		Prefab("FxPoisonSpit").AddComponent<PoisonSpit>().type = "POISON";
+		var screen = Prefab("FxPoisonScreen");
+		screen.AddComponent<MeshFilter>();
+		screen.AddComponent<MeshRenderer>();
+		screen.AddComponent<VALVIVEXSprite>();
+		screen.AddComponent<FxPoisonScreen>();
+		var spawner = Add<CannonSpawn>();
+		spawner.lastWave = 99;
+		spawner.spawnPoints = Enumerable.Range(0, 10).Select(i => new GameObject("point") { transform = { position = new Vector3(i - 5, -1, 100) } }.transform).ToArray();
+		var deadZone = Add<TriggerDeadZone>();
+
+		// Scene 1, normal mode: three zombies to send, no boss; spawning starts after 2 s, a civilian first.
+		spawner.myInit();
+		Assert.Equal(3, CannonSpawn.monsterCount);
+		Assert.False(CannonSpawn.bossStage);
+		Run(2.1f);
+		Assert.True(spawner.spawn);
+		var civilian = (Civilian)Object.FindObjectOfType(typeof(Civilian));
+		Assert.Equal(1, civilian.hp);
+		// Pattern "01" every 150 physics steps: one zombie with the data's hp 1.
+		Run(3.5f);
+		var first = Object.FindObjectsOfType(typeof(Enemy)).Cast<Enemy>().Single(e => e.GetType() == typeof(Enemy));
+		Assert.Equal(2, CannonSpawn.monsterCount);
+		Assert.Equal(2, CannonSpawn.enemyInScene);
+		Assert.Equal(1, first.hp);
+		Assert.Equal(Enemy.EnemyState.WALK, first.enemyState);
+		// A paused game skips its turn.
+		Control.pause = true;
+		Run(3f);
+		Control.pause = false;
+		Assert.Equal(2, CannonSpawn.monsterCount);
+
+		// Hitting the civilian costs a life; the zombie reaching the dead zone hits the player once.
+		civilian.OnHit(BallType.NORMAL);
+		Assert.Equal(4, Control.life);
+		Control.gameState = "WIN";
+		deadZone.gameObject.SendMessage("OnTriggerEnter", first.collider);	// ignored out of play
+		Assert.Equal(Enemy.EnemyState.WALK, first.enemyState);
+		Control.gameState = "PLAY";
+		deadZone.gameObject.SendMessage("OnTriggerEnter", first.collider);
+		Assert.True(first.hitDeadZone);
+		Run(0.5f);
+		Assert.Equal(3, Control.life);
+		// The attack ends: the zombie falls without paying coins, then sinks back into the pool.
+		first.animate.CrossFade("idle", 0.1f);
+		Run(0.1f);
+		Assert.True(first.dead);
+		Assert.Equal(0, Control.coinGet);
+		Run(7f);
+		Assert.False(first.gameObject.active);
+		Assert.Same(first.gameObject, ObjectPool.instance.GetObjectForType("EnemyZombie", true));
+
+		// A spitter sent close by spits at the player.
+		spawner.SpawnName("EnemySpitter", new Vector3(0, -0.5f, 115.5f));
+		Run(4.5f);
+		Assert.Equal(2, Control.life);
+		Assert.NotNull(Object.FindObjectOfType(typeof(FxPoisonScreen)));
+		// A zombie killed by a ball pays its coin.
+		var spit = (EnemySpitter)Object.FindObjectOfType(typeof(EnemySpitter));
+		spit.OnHit(BallType.NORMAL);
+		Assert.Equal(1, Control.coinGet);
+	}
+
+	[Fact]
+	public void SpawnCheckFindsZombiesNearAPoint()
+	{
+		var zombie = new GameObject("EnemyZombie") { tag = "Enemy" };
+		zombie.AddComponent<BoxCollider>();
+		zombie.AddComponent<Rigidbody>();
+		zombie.transform.position = new Vector3(0, 0, 100);
+		var near = new GameObject("check") { transform = { position = new Vector3(1, 0, 100) } }.AddComponent<SpawnCheck>();
+		var far = new GameObject("check") { transform = { position = new Vector3(5, 0, 100) } }.AddComponent<SpawnCheck>();
+		EngineLoop.Frame();
+		Assert.False(near.allClear);
+		Assert.True(far.allClear);
+		Assert.True(near == null && far == null);
+	}
+
+	static void Scene()
+	{
+		Add<UserData>();
+		Add<ObjectPool>();
+		var bank = Add<SoundBank>();
+		bank.sound = new AudioClip[60];
+		bank.audioSource = bank.gameObject.AddComponent<AudioSource>();
+		Add<AudioSource>("MainAudio").gameObject.AddComponent<MainAudioSource>();
+		Add<Camera>("Cam_gui").gameObject.AddComponent<UICam>();
+		var eye = new GameObject("Camera") { tag = "MainCamera" };
+		eye.AddComponent<Camera>();
+		eye.transform.position = new Vector3(0, 1, 116);
+		eye.transform.rotation = Quaternion.Euler(0, 180, 0);
+		var rig = new GameObject("Rig");
+		rig.SetActive(false);
+		var move = rig.AddComponent<MoveCam>();
+		move.camTransform = new GameObject("RigCamera").transform;
+		move.shake = rig.AddComponent<Shake>();
+		rig.SetActive(true);
+		var cannon = new GameObject("Cannon");
+		cannon.SetActive(false);
+		var control = cannon.AddComponent<ControlCannon>();
+		control.ball = new GameObject("ball");
+		control.ball.AddComponent<Rigidbody>();
+		cannon.SetActive(true);
+		var bar = new GameObject("SpellContainner");
+		bar.SetActive(false);
+		var spells = bar.AddComponent<SpellContainner>();
+		spells.bgScale = new GameObject("bg");
+		spells.stack01 = spells.stack02 = spells.stack03 = spells.stack04 = spells.stack05 = new GameObject("slot").AddComponent<VALVIVEXDragableButton>();
+		bar.SetActive(true);
+		Prefab("Kendo/KendoAttackableSign").AddComponent<KendoSign>();
+		var note = Prefab("GUI_ObjectiveText");
+		note.AddComponent<AudioSource>();
+		note.AddComponent<MeshFilter>();
+		var text = note.AddComponent<ObjectiveText>();
+		text.render = note.AddComponent<MeshRenderer>();
+		text.textMesh = note.AddComponent<TextMesh>();
+		text.valvivex = note.AddComponent<VALVIVEXSprite>();
+		text.dialogBox = note.transform;
+		var blood = Prefab("FxBlood");
+		blood.AddComponent<MeshFilter>();
+		blood.AddComponent<MeshRenderer>();
+		blood.AddComponent<VALVIVEXSprite>();
+		blood.AddComponent<FxBlood>();
+		EngineLoop.Frame();
+		Control.gameState = "PLAY";
+	}
+
+	static GameObject Prefab(string name)
+	{
+		var prefab = new GameObject(name);
+		Resources.Register(name, prefab);
+		return prefab;
+	}
+
+	static T EnemyPrefab<T>(string name, Enemy.ZombieType type) where T : Enemy
+	{
+		var prefab = Prefab(name);
+		prefab.tag = "Enemy";
+		prefab.AddComponent<BoxCollider>();
+		prefab.AddComponent<Rigidbody>();
+		prefab.AddComponent<AudioSource>();
+		var enemy = prefab.AddComponent<T>();
+		enemy.zombieType = type;
+		enemy.animate = prefab.AddComponent<Animation>();
+		enemy.render = prefab.AddComponent<SkinnedMeshRenderer>();
+		enemy.shadowName = "Fx_shadow";
+		enemy.animation_attack = "attack";
+		enemy.animation_death = "death";
+		enemy.animation_hit = "hit";
+		return enemy;
+	}
+}
