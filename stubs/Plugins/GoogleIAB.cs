@@ -21,12 +21,6 @@ public static class GoogleIAB
 	/// <summary>Asks to buy sku: answered with purchaseFailedEvent on the next frame.</summary>
 	public static void purchaseProduct(string sku)
 	{
-		purchaseProduct(sku, "");
-	}
-
-	/// <summary>Asks to buy sku: answered with purchaseFailedEvent on the next frame.</summary>
-	public static void purchaseProduct(string sku, string developerPayload)
-	{
 		Debug.Log("GoogleIAB: purchaseProduct " + sku);
 		string error = "Billing is not available: " + sku + " was not bought";
 		PluginCallbacks.Later(() => GoogleIABManager.RaisePurchaseFailed(error));

@@ -19,12 +19,10 @@ namespace UnityEngine
 		internal static bool s_quit;
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		internal static readonly List<Object> pendingDestroy = new List<Object>();
-		internal static readonly List<KeyValuePair<Object, double>> timedDestroy = new List<KeyValuePair<Object, double>>();
 		internal static readonly List<AsyncOperation> pendingOps = new List<AsyncOperation>();
-		static int s_fixedSteps;
 		static double s_nextFixed;
 
-		// One frame: Start of new behaviours, FixedUpdate steps (then WaitForFixedUpdate coroutines), Update,
+		// One frame: Start of new behaviours, FixedUpdate steps, Update,
 		// due coroutines, LateUpdate, end-of-frame destroys, Input.EndFrame, then time advances.
 		public static void Frame()
 		{
@@ -44,7 +42,6 @@ namespace UnityEngine
 				try
 				{
 					foreach (var mb in ticking) if (Ticks(mb)) Send(mb, "FixedUpdate");
-					s_fixedSteps++;
 					ResumeCoroutines(true);
 				}
 				finally
@@ -57,7 +54,6 @@ namespace UnityEngine
 			foreach (var mb in ticking) if (Ticks(mb)) Send(mb, "LateUpdate");
 			EndOfFrame();
 			Input.EndFrame();
-			Time.s_unscaled += StepD;
 			Time.s_time += StepD * Time.s_timeScale;
 		}
 
@@ -83,9 +79,7 @@ namespace UnityEngine
 			foreach (var co in coroutines) co.m_done = true;
 			coroutines.Clear();
 			pendingDestroy.Clear();
-			timedDestroy.Clear();
 			pendingOps.Clear();
-			s_fixedSteps = 0;
 			s_nextFixed = 0;
 			s_quit = false;
 			Time.Reset();
@@ -113,8 +107,6 @@ namespace UnityEngine
 
 		static void EndOfFrame()
 		{
-			for (int i = 0; i < timedDestroy.Count; i++)
-				if (Time.s_time >= timedDestroy[i].Value - 1e-6) { Object.Destroy(timedDestroy[i].Key); timedDestroy.RemoveAt(i--); }
 			for (int guard = 0; pendingDestroy.Count > 0 && guard < 100; guard++)
 			{
 				var batch = pendingDestroy.ToArray();
@@ -223,7 +215,6 @@ namespace UnityEngine
 					if (y is IEnumerator nested) { co.m_stack.Push(nested); continue; }
 					co.m_wait = y;
 					co.m_waitFrame = Time.s_frameCount;
-					co.m_waitFixed = s_fixedSteps;
 					if (y is WaitForSeconds w) co.m_until = Time.s_time + w.m_seconds;
 					return;
 				}
@@ -253,8 +244,7 @@ namespace UnityEngine
 				if (co.m_done || !Alive(co)) continue;
 				object w = co.m_wait;
 				bool due;
-				if (w is WaitForFixedUpdate) due = fixedStep && s_fixedSteps > co.m_waitFixed;
-				else if (fixedStep || Time.s_frameCount <= co.m_waitFrame) due = false;
+				if (fixedStep || Time.s_frameCount <= co.m_waitFrame) due = false;
 				else if (w is WaitForSeconds) due = Time.s_time >= co.m_until - 1e-5;
 				else if (w is Coroutine) due = ((Coroutine)w).m_done;
 				else if (w is WWW) due = ((WWW)w).isDone;

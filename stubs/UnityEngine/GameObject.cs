@@ -1,5 +1,5 @@
 // Stand-in for Unity's engine API (UnityEngine.GameObject): not Unity itself.
-// Name, tag, layer, active state, components (by type, generic and class name), Find/FindWithTag over the
+// Name, tag, layer, active state, components (by type, generic and class name), Find/FindGameObject(s)WithTag over the
 // live scene, SendMessage by reflection.
 using System;
 using System.Collections.Generic;
@@ -131,7 +131,7 @@ namespace UnityEngine
 			foreach (var attr in componentType.GetCustomAttributes(true))
 			{
 				if (attr.GetType().Name != "RequireComponent") continue;
-				foreach (var f in attr.GetType().GetFields())
+				foreach (var f in attr.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 					if (f.GetValue(attr) is Type req && GetComponent(req) == null) AddComponent(req);
 				foreach (var p in attr.GetType().GetProperties())
 					if (p.PropertyType == typeof(Type) && p.GetIndexParameters().Length == 0 && p.GetValue(attr, null) is Type req && GetComponent(req) == null) AddComponent(req);
@@ -250,7 +250,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject FindGameObjectWithTag(string tag)
 		{
 			foreach (var g in all) if (g.Running && g.m_tag == tag) return g;

@@ -68,7 +68,7 @@ namespace UnityEngine
 		public static void SetAcceleration(Vector3 acceleration) { s_Acceleration = acceleration; }
 
 		/// <summary>Host side: clears the one-frame states (touches, mouse down/up, key up).</summary>
-		public static void EndFrame()
+		internal static void EndFrame()
 		{
 			s_Touches = new Touch[0];
 			s_MouseDown.Clear();
@@ -77,7 +77,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Host side: clears every input state.</summary>
-		public static void ResetState()
+		internal static void ResetState()
 		{
 			EndFrame();
 			s_MousePosition = new Vector3();

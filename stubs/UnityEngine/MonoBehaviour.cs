@@ -7,31 +7,26 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public class YieldInstruction { }
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal float m_seconds;
 		public WaitForSeconds(float seconds) { m_seconds = seconds; }
 	}
 
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
-
-	public class AsyncOperation : YieldInstruction
+	public class AsyncOperation
 	{
 		internal bool m_done;
-		public bool isDone { get { return m_done; } }
-		public float progress { get { return m_done ? 1f : 0f; } }
+		internal bool isDone { get { return m_done; } }
 	}
 
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour m_owner;
 		internal string m_method;                // set when started by name (StopCoroutine(string))
 		internal readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
 		internal bool m_done, m_running;
 		internal object m_wait;                  // what the routine yielded last
-		internal int m_waitFrame, m_waitFixed;   // frame / fixed step of that yield
+		internal int m_waitFrame;               // frame of that yield
 		internal double m_until;                 // WaitForSeconds: game time to resume at
 		internal Coroutine() { }
 	}
@@ -78,7 +73,7 @@ namespace UnityEngine
 		}
 
 		public void StopCoroutine(string methodName) { EngineLoop.StopRoutines(this, methodName); }
-		public void StopAllCoroutines() { EngineLoop.StopRoutines(this, null); }
+		internal void StopAllCoroutines() { EngineLoop.StopRoutines(this, null); }
 
 		public static void print(object message) { Debug.Log(message); }
 	}

@@ -143,12 +143,10 @@ namespace UnityEngine
 		}
 
 		// ---- Destroy ----
-		public static void Destroy(Object obj) { Destroy(obj, 0f); }
-		public static void Destroy(Object obj, float t)
+		public static void Destroy(Object obj)
 		{
 			if (ReferenceEquals(obj, null) || obj.m_destroyed) return;
-			if (t > 0f) EngineLoop.timedDestroy.Add(new KeyValuePair<Object, double>(obj, Time.s_time + t));
-			else if (!EngineLoop.pendingDestroy.Contains(obj)) EngineLoop.pendingDestroy.Add(obj);
+			if (!EngineLoop.pendingDestroy.Contains(obj)) EngineLoop.pendingDestroy.Add(obj);
 		}
 		public static void DestroyImmediate(Object obj)
 		{

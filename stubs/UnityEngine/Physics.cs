@@ -126,10 +126,6 @@ namespace UnityEngine
 	{
 		private GameObject m_GameObject;
 
-		public Collision()
-		{
-		}
-
 		/// <summary>Host side (stand-in only): a collision with the given object, for sending OnCollisionEnter.</summary>
 		public Collision(GameObject other)
 		{

@@ -11,17 +11,10 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		internal string m_text = "";
-		internal byte[] m_bytes = new byte[0];
 
 		public TextAsset() { }
-		public TextAsset(string text)
-		{
-			m_text = text ?? "";
-			m_bytes = Encoding.UTF8.GetBytes(m_text);
-		}
 
 		public string text { get { return m_text; } }
-		public byte[] bytes { get { return m_bytes; } }
 		public override string ToString() { return m_text; }
 	}
 
@@ -60,7 +53,7 @@ namespace UnityEngine
 			if (file != null)
 			{
 				byte[] bytes = File.ReadAllBytes(file);
-				var t = new TextAsset { m_bytes = bytes, m_text = new UTF8Encoding(false).GetString(bytes).TrimStart('\uFEFF') };
+				var t = new TextAsset { m_text = new UTF8Encoding(false).GetString(bytes).TrimStart('\uFEFF') };
 				t.m_name = last;
 				found = t;
 			}

@@ -6,7 +6,7 @@ namespace UnityEngine
 {
 	public sealed class Time
 	{
-		internal static double s_time, s_unscaled, s_fixedTime;
+		internal static double s_time, s_fixedTime;
 		internal static float s_timeScale = 1f, s_fixedDeltaTime = EngineLoop.FrameStep;
 		internal static int s_frameCount;
 		internal static bool s_inFixed;
@@ -21,12 +21,10 @@ namespace UnityEngine
 			get { return s_timeScale; }
 			set { s_timeScale = value < 0f ? 0f : value; }
 		}
-		public static float realtimeSinceStartup { get { return (float)s_unscaled; } }
-		public static int frameCount { get { return s_frameCount; } }
 
 		internal static void Reset()
 		{
-			s_time = s_unscaled = s_fixedTime = 0;
+			s_time = s_fixedTime = 0;
 			s_timeScale = 1f;
 			s_fixedDeltaTime = EngineLoop.FrameStep;
 			s_frameCount = 0;

@@ -32,16 +32,16 @@ namespace UnityEngine
 		}
 		public Quaternion rotation
 		{
-			get { return m_parent == null ? m_localRotation : m_parent.rotation * m_localRotation; }
-			set { m_localRotation = m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value; }
+			get { return m_parent == null ? m_localRotation : Quaternion.Mul(m_parent.rotation, m_localRotation); }
+			set { m_localRotation = m_parent == null ? value : Quaternion.Mul(Quaternion.Inverse(m_parent.rotation), value); }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
+		public Vector3 forward { get { return Quaternion.Mul(rotation, Vector3.forward); } set { rotation = Quaternion.LookRotation(value); } }
 
-		Vector3 PointToWorld(Vector3 p) { return position + rotation * Vector3.Scale(LossyScale, p); }
+		Vector3 PointToWorld(Vector3 p) { return position + Quaternion.Mul(rotation, Vector3.Scale(LossyScale, p)); }
 		Vector3 PointToLocal(Vector3 p)
 		{
-			Vector3 v = Quaternion.Inverse(rotation) * (p - position), s = LossyScale;
+			Vector3 v = Quaternion.Mul(Quaternion.Inverse(rotation), p - position), s = LossyScale;
 			return new Vector3(Div(v.x, s.x), Div(v.y, s.y), Div(v.z, s.z));
 		}
 		static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
@@ -69,10 +69,8 @@ namespace UnityEngine
 				});
 			}
 		}
-		public int childCount { get { return m_children.Count; } }
-		public Transform GetChild(int index) { return m_children[index]; }
 		public Transform FindChild(string name) { return Find(name); }
-		public Transform Find(string name)
+		internal Transform Find(string name)
 		{
 			Transform t = this;
 			foreach (var part in name.Split('/'))
@@ -90,7 +88,7 @@ namespace UnityEngine
 		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
 		public void Translate(Vector3 translation, Space relativeTo)
 		{
-			position += relativeTo == Space.World ? translation : rotation * translation;
+			position += relativeTo == Space.World ? translation : Quaternion.Mul(rotation, translation);
 		}
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
 		public void Translate(float x, float y, float z, Space relativeTo) { Translate(new Vector3(x, y, z), relativeTo); }
@@ -101,8 +99,8 @@ namespace UnityEngine
 		void Rotate(Vector3 eulers, Space relativeTo)
 		{
 			Quaternion q = Quaternion.Euler(eulers);
-			if (relativeTo == Space.Self) m_localRotation = m_localRotation * q;
-			else rotation = q * rotation;
+			if (relativeTo == Space.Self) m_localRotation = Quaternion.Mul(m_localRotation, q);
+			else rotation = Quaternion.Mul(q, rotation);
 		}
 
 		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }

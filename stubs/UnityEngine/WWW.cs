@@ -16,7 +16,6 @@ namespace UnityEngine
 
 		public WWWForm() { }
 		public void AddField(string fieldName, string value) { m_fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
 	}
 
 	public sealed class WWW : IDisposable
@@ -31,10 +30,8 @@ namespace UnityEngine
 
 		public WWW(string url) : this(url, (HttpContent)null) { }
 		public WWW(string url, WWWForm form) : this(url, form == null ? null : new FormUrlEncodedContent(form.m_fields)) { }
-		public WWW(string url, byte[] postData) : this(url, postData == null ? null : new ByteArrayContent(postData)) { }
 		WWW(string url, HttpContent post)
 		{
-			this.url = url;
 			m_frame = Time.s_frameCount;
 			string target = Redirect(url);
 			m_task = Task.Run(async () =>
@@ -85,13 +82,10 @@ namespace UnityEngine
 			return m_done;
 		}
 
-		public string url { get; private set; }
-		public bool isDone { get { return Settle(); } }
-		public float progress { get { return Settle() ? 1f : 0f; } }
+		internal bool isDone { get { return Settle(); } }
 		public string error { get { return Settle() ? m_error : null; } }
 		public string text { get { return Settle() ? m_text : ""; } }
 		public string data { get { return text; } }
-		public byte[] bytes { get { return Settle() ? m_bytes : new byte[0]; } }
 		public Texture2D texture { get { return m_texture ?? (m_texture = new Texture2D()); } }
 		public void Dispose() { }
 	}
