@@ -48,12 +48,4 @@ public class ActionTests : GameTest
 		Assert.Equal(new Vector3(2f, 1f, 0f), mover.position);
 		Assert.Equal(Color.red, mover.color);
 	}
-
-	static VALVIVEXSprite Sprite(string name)
-	{
-		var go = new GameObject(name);
-		go.AddComponent<MeshFilter>();
-		go.AddComponent<MeshRenderer>();
-		return go.AddComponent<VALVIVEXSprite>();
-	}
 }

@@ -19,7 +19,7 @@ public class BackKeyTests : GameTest
 		menu.SetActive(true);
 		var quit = Add<QuitGameNotification>("quitPopup");
 		quit.txtDescription = Add<fgSpriteTextMesh>();
-		quit.button = new[] { TitleMenuTests.Bind("Quit", "QuitTabbed"), TitleMenuTests.Bind("NoQuit", "NoQuitTabbed") };
+		quit.button = new[] { Bind("Quit", "QuitTabbed"), Bind("NoQuit", "NoQuitTabbed") };
 		var back = Add<BackAndroidButtCtrl>();
 		back.quitGamePopup = quit.gameObject;
 		var social = Add<SocialNotification>();
@@ -33,7 +33,7 @@ public class BackKeyTests : GameTest
 		Back();
 		Assert.True(quit.gameObject.active);
 		Assert.Equal("DO YOU WANT TO QUIT GAME?", quit.txtDescription.Text);
-		TitleMenuTests.Press("NoQuit");
+		Tap("NoQuit");
 		Assert.False(quit.gameObject.active);
 
 		MainMenuNotification.instance.allowTouch = false;
@@ -53,7 +53,7 @@ public class BackKeyTests : GameTest
 
 		BackAndroidButtCtrl.status = 0;
 		Back();
-		TitleMenuTests.Press("Quit");
+		Tap("Quit");
 		Assert.Contains("Quit", EngineLoop.Log);
 	}
 

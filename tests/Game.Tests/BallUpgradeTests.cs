@@ -8,15 +8,8 @@ public class BallUpgradeTests : GameTest
 	[Fact]
 	public void TappedRowsUpgradeAndUnlockBallsUntilTheCapOrTheCoinsStopThem()
 	{
-		PlayerPrefs.SetInt("COIN", 3600);
-		Add<UserData>().LoadCoinsData();
-		var bank = Add<SoundBank>();
-		bank.audioSource = bank.gameObject.AddComponent<AudioSource>();
-		bank.sound = new AudioClip[40];
-		bank.sound[35] = (AudioClip)Resources.Load("bought", typeof(AudioClip));
-		bank.sound[36] = (AudioClip)Resources.Load("refused", typeof(AudioClip));
-		Add<AudioSource>("MainAudio").gameObject.AddComponent<MainAudioSource>();
-		Resources.Register("BallPowerShopItem", Row("BallRowTabbed"));
+		ShopScene(3600);
+		Resources.Register("BallPowerShopItem", Row("BallPowerShopItem", "BallRowTabbed"));
 		var shop = Add<BuyBallNotification>();
 		shop.button = new VALVIVEXButton[0];
 		shop.window = Add<UI_window>();
@@ -58,46 +51,39 @@ public class BallUpgradeTests : GameTest
 		Run(0.1f);
 	}
 
-	// The BallPowerShopItem prefab: a row with its sprites, texts, gauge and a buy item whose
-	// release notification reaches the row's Tabbed.
-	static GameObject Row(string notification)
+	// The shop scene's save data holding these coins, its "bought" and "refused" sounds and the main audio source.
+	internal static void ShopScene(int coins)
 	{
-		var root = new GameObject("BallPowerShopItem");
+		PlayerPrefs.SetInt("COIN", coins);
+		Add<UserData>().LoadCoinsData();
+		var bank = Add<SoundBank>();
+		bank.audioSource = bank.gameObject.AddComponent<AudioSource>();
+		bank.sound = new AudioClip[40];
+		bank.sound[35] = (AudioClip)Resources.Load("bought", typeof(AudioClip));
+		bank.sound[36] = (AudioClip)Resources.Load("refused", typeof(AudioClip));
+		Add<AudioSource>("MainAudio").gameObject.AddComponent<MainAudioSource>();
+	}
+
+	// The BallPowerShopItem/UpgradeShopItem prefab: a row with its sprites, texts, gauge and a buy item whose
+	// release notification reaches the row's Tabbed.
+	internal static GameObject Row(string name, string notification)
+	{
+		var root = new GameObject(name);
 		root.SetActive(false);
 		var row = root.AddComponent<BallShopTabItem>();
-		row.sprite = Sprite(root);
-		row.upgradeTypeSprite = Sprite(root);
-		row.powerSwitch = Sprite(root);
+		row.sprite = Child<VALVIVEXSprite>(root);
+		row.upgradeTypeSprite = Child<VALVIVEXSprite>(root);
+		row.powerSwitch = Child<VALVIVEXSprite>(root);
 		row.textDiscription = Child<TextMesh>(root);
 		row.textPrice = Child<TextMesh>(root);
 		row.textProcess = Child<TextMesh>(root);
 		row.gaugebg = Child<Transform>(root).gameObject;
 		row.gaugeBar = Enumerable.Range(0, 5).Select(i => Child<Transform>(root).gameObject).ToArray();
-		var buy = Child<BoxCollider>(root);
-		row.buyButton = buy.gameObject;
-		row.buyBT = buy.gameObject.AddComponent<VALVIVEXMenuItem>();
-		row.buyBT.collider = buy;
-		row.buyBT.onReleaseNotification = notification;
-		var button = buy.gameObject.AddComponent<VALVIVEXButton>();
-		button.onClickNotification = "";
-		button.onReleaseNotification = notification;
-		button.onReleaseEventName = "Tabbed";
+		var button = ShopTests.TabItem(root, notification, "Tabbed");
+		row.buyButton = button.gameObject;
+		row.buyBT = button.GetComponent<VALVIVEXMenuItem>();
 		row.button = new[] { button };
 		root.SetActive(true);
 		return root;
-	}
-
-	static T Child<T>(GameObject parent) where T : Component
-	{
-		var go = new GameObject(typeof(T).Name);
-		go.transform.parent = parent.transform;
-		return go.AddComponent<T>();
-	}
-
-	static VALVIVEXSprite Sprite(GameObject parent)
-	{
-		var go = Child<MeshFilter>(parent).gameObject;
-		go.AddComponent<MeshRenderer>();
-		return go.AddComponent<VALVIVEXSprite>();
 	}
 }

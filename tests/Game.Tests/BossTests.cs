@@ -82,48 +82,8 @@ public class BossTests : GameTest
 	static void Scene()
 	{
 		Control.state = GameState.BALL;
-		Add<UserData>();
-		Add<ObjectPool>();
-		var bank = Add<SoundBank>();
-		bank.sound = new AudioClip[60];
-		bank.audioSource = bank.gameObject.AddComponent<AudioSource>();
-		Add<AudioSource>("MainAudio").gameObject.AddComponent<MainAudioSource>();
-		Add<Camera>("Cam_gui").gameObject.AddComponent<UICam>();
-		var eye = new GameObject("Camera") { tag = "MainCamera" };
-		eye.AddComponent<Camera>();
-		eye.transform.position = new Vector3(0, 1, 116);
-		eye.transform.rotation = Quaternion.Euler(0, 180, 0);
-		var rig = new GameObject("Rig");
-		rig.SetActive(false);
-		var move = rig.AddComponent<MoveCam>();
-		move.camTransform = new GameObject("RigCamera").transform;
-		move.shake = rig.AddComponent<Shake>();
-		rig.SetActive(true);
-		var cannon = new GameObject("Cannon");
-		cannon.SetActive(false);
-		var control = cannon.AddComponent<ControlCannon>();
-		control.ball = new GameObject("ball");
-		control.ball.AddComponent<Rigidbody>();
-		cannon.SetActive(true);
-		var spells = new GameObject("SpellContainner");
-		spells.SetActive(false);
-		var bar = spells.AddComponent<SpellContainner>();
-		bar.bgScale = new GameObject("bg");
-		bar.stack01 = bar.stack02 = bar.stack03 = bar.stack04 = bar.stack05 = new GameObject("slot").AddComponent<VALVIVEXDragableButton>();
-		spells.SetActive(true);
-		var blood = Prefab("FxBlood");
-		blood.AddComponent<MeshFilter>();
-		blood.AddComponent<MeshRenderer>();
-		blood.AddComponent<VALVIVEXSprite>();
-		blood.AddComponent<FxBlood>();
-		var note = Prefab("GUI_ObjectiveText");
-		note.AddComponent<AudioSource>();
-		note.AddComponent<MeshFilter>();
-		var text = note.AddComponent<ObjectiveText>();
-		text.render = note.AddComponent<MeshRenderer>();
-		text.textMesh = note.AddComponent<TextMesh>();
-		text.valvivex = note.AddComponent<VALVIVEXSprite>();
-		text.dialogBox = note.transform;
+		WaveTests.PlayScene();
+		WaveTests.SpellBar();
 		var smoke = Prefab("FxBossSmoke");
 		smoke.AddComponent<MeshFilter>();
 		smoke.AddComponent<MeshRenderer>();
@@ -156,13 +116,6 @@ public class BossTests : GameTest
 		ball.SetActive(false);
 		ball.AddComponent<Ball>();
 		return ball;
-	}
-
-	static GameObject Prefab(string name)
-	{
-		var prefab = new GameObject(name);
-		Resources.Register(name, prefab);
-		return prefab;
 	}
 
 	static T Boss<T>(string name, Enemy.ZombieType type) where T : Enemy

@@ -11,14 +11,7 @@ public class BowModeTests : GameTest
 		Add<UserData>();
 		Add<DecorateManager>();
 		Add<EventManager>();	// scene content: nothing in the game creates it
-		var eye = new GameObject("Camera") { tag = "MainCamera" };
-		eye.AddComponent<Camera>();
-		eye.transform.position = new Vector3(0, 10, 116);
-		eye.transform.rotation = Quaternion.Euler(90, 180, 0);	// looks down, screen up is -z
-		var ground = new GameObject("Ground") { layer = 8 };
-		ground.AddComponent<BoxCollider>();
-		ground.transform.localScale = new Vector3(10, 0.1f, 80);
-		ground.transform.position = new Vector3(0, 0, 100);
+		var ground = KickModeTests.Field(10);
 		var prefab = new GameObject("Bow_Normal") { tag = "Ball" };
 		prefab.AddComponent<MeshRenderer>();
 		prefab.AddComponent<Rigidbody>();

@@ -4,25 +4,6 @@ using Xunit;
 
 public class CollectibleTests : GameTest
 {
-	static T Child<T>(Transform parent, string name) where T : Component
-	{
-		var g = new GameObject(name);
-		g.transform.parent = parent;
-		if (typeof(T) == typeof(VALVIVEXSprite)) { g.AddComponent<MeshFilter>(); g.AddComponent<MeshRenderer>(); }
-		return g.AddComponent<T>();
-	}
-
-	// Builds an inactive object, lets fill set it up, then registers it as a prefab or switches it on.
-	static GameObject Make(string name, System.Action<GameObject> fill, bool prefab)
-	{
-		var g = new GameObject(name);
-		g.SetActive(false);
-		fill(g);
-		if (prefab) Resources.Register(name, g);
-		g.SetActive(true);
-		return g;
-	}
-
 	static CollectibleBox Box()
 	{
 		return Make("CollectibleBox", g => {
@@ -47,30 +28,24 @@ public class CollectibleTests : GameTest
 	{
 		Add<UserData>();
 		Add<DecorateManager>();
-		Make("Sound", g => {
-			var source = g.AddComponent<AudioSource>();
-			g.AddComponent<MainAudioSource>();
-			var bank = g.AddComponent<SoundBank>();
-			bank.sound = new AudioClip[60];
-			bank.audioSource = source;
-		}, false);
+		TutorialTests.Sound();
 		Make("CollectibleItem", g => {
 			var item = g.AddComponent<CollectibleItem>();
 			item.ballLight = new GameObject("light").transform;
 			item.ballLight.parent = g.transform;
-			item.moveGroup = Child<Transform>(g.transform, "move").gameObject;
-			item.sprite = Child<VALVIVEXSprite>(g.transform, "sprite");
+			item.moveGroup = Child<Transform>(g, "move").gameObject;
+			item.sprite = Child<VALVIVEXSprite>(g, "sprite");
 		}, true);
 		Make("GotCollectible", g => {
 			var got = g.AddComponent<GotCollectible>();
-			got.sprite = Child<VALVIVEXSprite>(g.transform, "sprite");
-			got.text = Child<fgSpriteTextMesh>(g.transform, "text");
+			got.sprite = Child<VALVIVEXSprite>(g, "sprite");
+			got.text = Child<fgSpriteTextMesh>(g, "text");
 		}, true);
 		Make("CollectButton", g => {
 			var b = g.AddComponent<CollectibleButton>();
-			b.collectibleSprite = Child<VALVIVEXSprite>(g.transform, "sprite");
-			b.count = Child<TextMesh>(g.transform, "count");
-			b.nameText = Child<fgSpriteTextMesh>(g.transform, "name");
+			b.collectibleSprite = Child<VALVIVEXSprite>(g, "sprite");
+			b.count = Child<TextMesh>(g, "count");
+			b.nameText = Child<fgSpriteTextMesh>(g, "name");
 		}, true);
 
 		// Two boxes dropped by enemies; a hit before the box is ready, or by a mini ball, opens nothing.
@@ -98,17 +73,17 @@ public class CollectibleTests : GameTest
 		var menu = Make("Collectibles", g => {
 			var m = g.AddComponent<CollectibleMenuNotification>();
 			m.button = new VALVIVEXButton[0];
-			m.window = Child<UI_window>(g.transform, "window");
-			m.window.menuText = Child<TextMesh>(m.window.transform, "title");
-			m.window.ms_Exit = Child<UI_WindowExitButton>(m.window.transform, "exit");
+			m.window = Child<UI_window>(g, "window");
+			m.window.menuText = Child<TextMesh>(m.window.gameObject, "title");
+			m.window.ms_Exit = Child<UI_WindowExitButton>(m.window.gameObject, "exit");
 			m.window.ms_Exit.onClickNotification = m.window.ms_Exit.onReleaseNotification = "";
-			m.window.bgBackground = Child<BGMultiply>(m.window.transform, "bg");
-			m.renderTexture = Child<CollectibleRenderTexture>(g.transform, "render").gameObject;
-			m.shopCam = Child<Camera>(g.transform, "cam").gameObject;
+			m.window.bgBackground = Child<BGMultiply>(m.window.gameObject, "bg");
+			m.renderTexture = Child<CollectibleRenderTexture>(g, "render").gameObject;
+			m.shopCam = Child<Camera>(g, "cam").gameObject;
 			m.scrollGroup = new GameObject("group");
-			m.scroll = Child<Scroll>(g.transform, "scroll");
+			m.scroll = Child<Scroll>(g, "scroll");
 			m.scroll.bound = new Boundary();
-			m.bgMultiply = Child<BGMultiply>(g.transform, "bgm");
+			m.bgMultiply = Child<BGMultiply>(g, "bgm");
 		}, false).GetComponent<CollectibleMenuNotification>();
 		Add<InputManager>();
 		menu.OnAppear();

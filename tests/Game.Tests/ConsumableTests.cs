@@ -8,14 +8,7 @@ public class ConsumableTests : GameTest
 	[Fact]
 	public void ItemsBoughtWithCoinsAreSpentFromTheSlotBarInPlay()
 	{
-		PlayerPrefs.SetInt("COIN", 1300);
-		Add<UserData>().LoadCoinsData();
-		var bank = Add<SoundBank>();
-		bank.audioSource = bank.gameObject.AddComponent<AudioSource>();
-		bank.sound = new AudioClip[40];
-		bank.sound[35] = (AudioClip)Resources.Load("bought", typeof(AudioClip));
-		bank.sound[36] = (AudioClip)Resources.Load("refused", typeof(AudioClip));
-		Add<AudioSource>("MainAudio").gameObject.AddComponent<MainAudioSource>();
+		BallUpgradeTests.ShopScene(1300);
 		Add<Camera>("Cam_gui");
 		Add<UI_window>().menuText = Add<TextMesh>();
 		Resources.Register("ShopTabItem", Row());
@@ -48,7 +41,7 @@ public class ConsumableTests : GameTest
 		bar.SetActive(false);
 		var slot = bar.AddComponent<ItemSlotNotification>();
 		string[] names = { "Heal", "Bomb", "Acid", "Thunder", "Slow" };
-		slot.button = names.Select(n => Button(bar, n)).ToArray();
+		slot.button = names.Select(n => Button(bar, n, n + "Tab")).ToArray();
 		var texts = names.Select(n => Child<fgSpriteTextMesh>(bar)).ToArray();
 		var items = names.Select(n => Item(bar)).ToArray();
 		slot.healCountText = texts[0]; slot.bombCountText = texts[1]; slot.acidCountText = texts[2];
@@ -61,13 +54,13 @@ public class ConsumableTests : GameTest
 		Run(0.1f);
 		Assert.Equal("1", texts[0].Text);
 
-		Press("Heal");
+		Tap("Heal");
 		Assert.Equal(3, Control.life);
 		Assert.Equal("FIRST AID KIT", caption.txt.Text);
 		Assert.False(slot.healBtn.buttonActive);	// 60 s cooldown
 		Run(2f);
-		Press("Acid");	// none owned: nothing happens
-		Press("Bomb");
+		Tap("Acid");	// none owned: nothing happens
+		Tap("Bomb");
 		Assert.Equal("C4", caption.txt.Text);
 		Assert.Equal(new[] { 0, 0, 0 }, new[] { "HEAL", "BOMB", "ACID" }.Select(k => PlayerPrefs.GetInt(k)));
 		Assert.Equal("0", texts[1].Text);
@@ -81,25 +74,13 @@ public class ConsumableTests : GameTest
 		Assert.True(slot.bombBtn.buttonActive);	// cooldown over
 	}
 
-	// Posts a release notification as a tapped item does. (GameTest.Tap's bare item throws in
-	// VALVIVEXMenuItem.OnEnable, which wants a collider or a normal sprite, so it is built inactive.)
-	static void Press(string notification)
-	{
-		var go = new GameObject("item");
-		go.SetActive(false);
-		var item = go.AddComponent<VALVIVEXMenuItem>();
-		item.onReleaseNotification = notification;
-		item.notifyOnRelease();
-		Object.Destroy(go);
-	}
-
 	// The ShopTabItem prefab: texts, icon, count and a buy item whose release reaches the row's Tabbed.
 	static GameObject Row()
 	{
 		var root = new GameObject("ShopTabItem");
 		root.SetActive(false);
 		var row = root.AddComponent<ShopTabItem>();
-		row.sprite = Sprite(root);
+		row.sprite = Child<VALVIVEXSprite>(root);
 		row.textDiscription = Child<TextMesh>(root);
 		row.textPrice = Child<TextMesh>(root);
 		row.itemCount = Child<fgSpriteTextMesh>(root);
@@ -111,36 +92,13 @@ public class ConsumableTests : GameTest
 		return root;
 	}
 
-	static VALVIVEXButton Button(GameObject parent, string notification, string handler = null)
-	{
-		var b = Child<VALVIVEXButton>(parent);
-		b.onClickNotification = "";
-		b.onReleaseNotification = notification;
-		b.onReleaseEventName = handler ?? notification + "Tab";
-		return b;
-	}
-
-	static VALVIVEXMenuItem Item(GameObject parent)
+	internal static VALVIVEXMenuItem Item(GameObject parent)
 	{
 		var go = Child<BoxCollider>(parent).gameObject;
 		var item = go.AddComponent<VALVIVEXMenuItem>();
 		item.collider = go.GetComponent<BoxCollider>();
-		item.normalSprite = Sprite(go);
-		item.selectedSprite = Sprite(go);
+		item.normalSprite = Child<VALVIVEXSprite>(go);
+		item.selectedSprite = Child<VALVIVEXSprite>(go);
 		return item;
-	}
-
-	static T Child<T>(GameObject parent) where T : Component
-	{
-		var go = new GameObject(typeof(T).Name);
-		go.transform.parent = parent.transform;
-		return go.AddComponent<T>();
-	}
-
-	static VALVIVEXSprite Sprite(GameObject parent)
-	{
-		var go = Child<MeshFilter>(parent).gameObject;
-		go.AddComponent<MeshRenderer>();
-		return go.AddComponent<VALVIVEXSprite>();
 	}
 }

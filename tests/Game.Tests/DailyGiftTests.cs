@@ -6,48 +6,31 @@ public class DailyGiftTests : GameTest
 {
 	static readonly ITEM[] items = { ITEM.HEAL, ITEM.BOMB, ITEM.ACID, ITEM.THUNDER, ITEM.SLOW };
 
-	static T Child<T>(Transform parent, string name) where T : Component
-	{
-		var g = new GameObject(name);
-		g.transform.parent = parent;
-		if (typeof(T) == typeof(VALVIVEXSprite)) { g.AddComponent<MeshFilter>(); g.AddComponent<MeshRenderer>(); }
-		return g.AddComponent<T>();
-	}
-
-	static VALVIVEXButton[] Button(Transform parent, string notification, string handler)
-	{
-		var b = Child<VALVIVEXButton>(parent, "Button");
-		b.onClickNotification = "";
-		b.onReleaseNotification = notification;
-		b.onReleaseEventName = handler;
-		return new[] { b };
-	}
-
 	// The calendar prefab as the scene holds it: ten day columns, a scroll and the popup.
 	static void RegisterCalendar()
 	{
 		var root = new GameObject("DailyGift");
 		root.SetActive(false);
 		var menu = root.AddComponent<DailyGiftNotification>();
-		menu.button = Button(root.transform, "DailyGift", "DailyTabbed");
-		menu.scroll = Child<Scroll>(root.transform, "Scroll");
+		menu.button = new[] { Button(root, "DailyGift", "DailyTabbed") };
+		menu.scroll = Child<Scroll>(root, "Scroll");
 		menu.scroll.bound = new Boundary();
 		var group = new GameObject("ScrollGroup").transform;
 		group.parent = root.transform;
 		for (int i = 0; i < DailyGiftManager.maxCollected; i++)
 		{
-			var col = Child<DailyItemColumn>(group, "Column" + i.ToString("00"));
-			col.spriteGift = Child<VALVIVEXSprite>(col.transform, "gift");
-			col.spriteHole = Child<VALVIVEXSprite>(col.transform, "hole");
-			col.spriteSign = Child<VALVIVEXSprite>(col.transform, "sign");
-			col.textDay = Child<TextMesh>(col.transform, "day");
-			col.textDescription = Child<TextMesh>(col.transform, "text");
+			var col = Child<DailyItemColumn>(group.gameObject, "Column" + i.ToString("00"));
+			col.spriteGift = Child<VALVIVEXSprite>(col.gameObject, "gift");
+			col.spriteHole = Child<VALVIVEXSprite>(col.gameObject, "hole");
+			col.spriteSign = Child<VALVIVEXSprite>(col.gameObject, "sign");
+			col.textDay = Child<TextMesh>(col.gameObject, "day");
+			col.textDescription = Child<TextMesh>(col.gameObject, "text");
 		}
-		menu.popUp = Child<DailyGiftPopup>(root.transform, "PopUp");
-		menu.popUp.button = Button(menu.popUp.transform, "GetGift", "GetGiftTabbed");
-		menu.popUp.spriteGift = Child<VALVIVEXSprite>(menu.popUp.transform, "gift");
-		menu.popUp.textDescription = Child<TextMesh>(menu.popUp.transform, "text");
-		menu.popUp.bg = Child<BGMultiply>(menu.popUp.transform, "bg");
+		menu.popUp = Child<DailyGiftPopup>(root, "PopUp");
+		menu.popUp.button = new[] { Button(menu.popUp.gameObject, "GetGift", "GetGiftTabbed") };
+		menu.popUp.spriteGift = Child<VALVIVEXSprite>(menu.popUp.gameObject, "gift");
+		menu.popUp.textDescription = Child<TextMesh>(menu.popUp.gameObject, "text");
+		menu.popUp.bg = Child<BGMultiply>(menu.popUp.gameObject, "bg");
 		menu.popUp.bg.mRender = menu.popUp.bg.gameObject.AddComponent<MeshRenderer>();
 		Resources.Register("DailyGift", root);
 		root.SetActive(true);

@@ -10,7 +10,7 @@ public class DifficultyTests : GameTest
 		var go = new GameObject("selectMode");
 		go.SetActive(false);
 		var s = go.AddComponent<SelectModeNotification>();
-		s.startMenuItem = TitleMenuTests.Item("start");
+		s.startMenuItem = Item("start");
 		s.window = new GameObject("window").AddComponent<BGMultiply>();
 		s.window.mRender = s.window.gameObject.AddComponent<MeshRenderer>();
 		s.highlight = new GameObject("highlight").transform;
@@ -21,14 +21,14 @@ public class DifficultyTests : GameTest
 		s.button = new VALVIVEXButton[4];
 		for (int i = 0; i < 3; i++)
 		{
-			var b = TitleMenuTests.Item(modes[i]).gameObject.AddComponent<VALVIVEXSelectModeButton>();
+			var b = Item(modes[i]).gameObject.AddComponent<VALVIVEXSelectModeButton>();
 			b.textMesh = new GameObject(modes[i] + "Label").AddComponent<TextMesh>();
 			b.onClickNotification = "";
 			b.onReleaseNotification = modes[i];
 			b.onReleaseEventName = modes[i] + "Tabbed";
 			s.button[i] = b;
 		}
-		s.button[3] = TitleMenuTests.Bind("ExitMode", "ExitSelectModeTabbed");
+		s.button[3] = Bind("ExitMode", "ExitSelectModeTabbed");
 		go.SetActive(true);
 		Run(0.1f);
 
@@ -41,7 +41,7 @@ public class DifficultyTests : GameTest
 			Assert.False(s.button[i].GetComponent<VALVIVEXMenuItem>().collider.enabled);
 			Assert.False(((VALVIVEXSelectModeButton)s.button[i]).textMesh.gameObject.active);
 		}
-		Press("Normal");
+		Tap("Normal");
 		Assert.Equal(GameMode.NORMAL, Control.gameMode);
 		Assert.Equal(2.51f, s.highlight.localPosition.y, 3);
 
@@ -62,16 +62,14 @@ public class DifficultyTests : GameTest
 		spawn.CheckUnlockDifficulty();                   // already unlocked: no second banner
 		Assert.Null(GameObject.Find("DifficultyUnlock(Clone)"));
 
-		Press("Hard");
+		Tap("Hard");
 		Assert.Equal(GameMode.HARD, Control.gameMode);
 		Assert.Equal(1.87f, s.highlight.localPosition.y, 3);
-		Press("ExitMode");
+		Tap("ExitMode");
 		Run(0.6f);
 		Assert.Equal(0, BackAndroidButtCtrl.status);
 		Assert.False(go.active);
 		Assert.True(s.startMenuItem.gameObject.active);
 		Assert.Equal(GameMode.HARD, Control.gameMode);   // the choice stays for the start button
 	}
-
-	static void Press(string n) { TitleMenuTests.Press(n); }
 }

@@ -66,29 +66,12 @@ public class DodgeballModeTests : GameTest
 		// The reload button and the menu's reload empty the clip and refill it after reloadTime.
 		foreach (var name in new[] { "ReloadButton", "Reload" })
 		{
-			Press(name);
+			Tap(name);
 			Run(0.5f);
 			Assert.True(manager.onReload);
 			Assert.Equal("Reloading...", manager.txtAmmo.text);
 			Run(0.6f);
 			Assert.Equal("Ammo 2/2", manager.txtAmmo.text);
 		}
-	}
-
-	/// <summary>Posts as a tapped VALVIVEXMenuItem does (with the normal sprite its OnEnable needs).</summary>
-	static void Press(string notification)
-	{
-		var item = new GameObject("item");
-		item.SetActive(false);
-		var menuItem = item.AddComponent<VALVIVEXMenuItem>();
-		var sprite = new GameObject("normal");
-		sprite.transform.parent = item.transform;
-		sprite.AddComponent<MeshFilter>();
-		sprite.AddComponent<MeshRenderer>();
-		menuItem.normalSprite = sprite.AddComponent<VALVIVEXSprite>();
-		menuItem.onReleaseNotification = notification;
-		item.SetActive(true);
-		menuItem.notifyOnRelease();
-		Object.DestroyImmediate(item);
 	}
 }

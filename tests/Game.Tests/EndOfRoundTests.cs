@@ -30,10 +30,10 @@ public class EndOfRoundTests : GameTest
 		Assert.True(endgame.btnNext.collider.enabled);
 		Assert.Equal(2, Control.sceneCount);                          // counted for the ad every 4th win
 		Control.hintShow = true;                                      // a hint on top: choices wait
-		Press("EndNext");
+		Tap("EndNext");
 		Assert.Equal(0, Control.sceneId);
 		Control.hintShow = false;
-		Press("EndNext");
+		Tap("EndNext");
 		Assert.Equal(1, Control.sceneId);
 		Assert.Equal(0, Control.coinGet);
 		Assert.False(endgame.gameObject.active);
@@ -55,7 +55,7 @@ public class EndOfRoundTests : GameTest
 		Assert.Equal(800, PlayerPrefs.GetInt("HISCORE"));
 		// Restart from the loss: stage 0 again, life refilled.
 		Control.life = 0;
-		Press("EndRestart");
+		Tap("EndRestart");
 		Assert.Equal(0, Control.sceneId);
 		Assert.Equal(1, Control.life);
 		Assert.False(endgame.gameObject.active);
@@ -77,10 +77,5 @@ public class EndOfRoundTests : GameTest
 		Assert.True(result.gameObject.active);
 		Assert.False(result.win.active || result.btnNext.active);
 		Assert.True(result.lose.active);
-	}
-
-	static void Press(string notification)
-	{
-		ScoreTests.Press(notification);
 	}
 }

@@ -2,10 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -19,33 +15,11 @@ public class FacebookTests : GameTest
 
 	void Serve(Action test)
 	{
-		var probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		var listener = new HttpListener();
-		listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-		listener.Start();
-		new Thread(() =>
+		Redirected("https://graph.facebook.com/", c =>
 		{
-			while (listener.IsListening)
-			{
-				HttpListenerContext c;
-				try { c = listener.GetContext(); } catch { return; }
-				lock (paths) paths.Add(c.Request.HttpMethod + " " + c.Request.Url.AbsolutePath);
-				byte[] bytes = Encoding.UTF8.GetBytes(body);
-				c.Response.StatusCode = status;
-				c.Response.OutputStream.Write(bytes, 0, bytes.Length);
-				c.Response.Close();
-			}
-		}) { IsBackground = true }.Start();
-		Environment.SetEnvironmentVariable("WWW_REDIRECT", "https://graph.facebook.com/=http://127.0.0.1:" + port + "/");
-		try { test(); }
-		finally
-		{
-			Environment.SetEnvironmentVariable("WWW_REDIRECT", null);
-			listener.Close();
-		}
+			lock (paths) paths.Add(c.Request.HttpMethod + " " + c.Request.Url.AbsolutePath);
+			Answer(c, status, body);
+		}, test);
 	}
 
 	int ServerTime(int time)

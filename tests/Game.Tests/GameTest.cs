@@ -3,7 +3,11 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -79,5 +83,116 @@ public abstract class GameTest : IDisposable
 	protected static T Add<T>(string name = null) where T : Component
 	{
 		return new GameObject(name ?? typeof(T).Name).AddComponent<T>();
+	}
+
+	/// <summary>A prefab: registered first, so the components added afterwards wake only in its clones.</summary>
+	protected static GameObject Prefab(string name)
+	{
+		var prefab = new GameObject(name);
+		Resources.Register(name, prefab);
+		return prefab;
+	}
+
+	/// <summary>Builds an inactive object, lets fill set it up, then registers it as a prefab or switches it on.</summary>
+	protected static GameObject Make(string name, Action<GameObject> fill, bool prefab)
+	{
+		var g = new GameObject(name);
+		g.SetActive(false);
+		fill(g);
+		if (prefab) Resources.Register(name, g);
+		g.SetActive(true);
+		return g;
+	}
+
+	/// <summary>A new child of parent (named after T if no name is given) with a T; a sprite gets its mesh first.</summary>
+	protected static T Child<T>(GameObject parent, string name = null) where T : Component
+	{
+		var g = new GameObject(name ?? typeof(T).Name);
+		if (parent != null) g.transform.parent = parent.transform;
+		if (typeof(T) == typeof(VALVIVEXSprite)) { g.AddComponent<MeshFilter>(); g.AddComponent<MeshRenderer>(); }
+		return g.AddComponent<T>();
+	}
+
+	protected static VALVIVEXSprite Sprite(string name)
+	{
+		return Child<VALVIVEXSprite>(null, name);
+	}
+
+	/// <summary>A menu item with its normal and selected sprites.</summary>
+	protected static VALVIVEXMenuItem Item(string name)
+	{
+		var go = new GameObject(name);
+		go.SetActive(false);
+		var item = go.AddComponent<VALVIVEXMenuItem>();
+		item.normalSprite = Sprite(name + "_n");
+		item.selectedSprite = Sprite(name + "_s");
+		item.normalSprite.transform.parent = go.transform;
+		item.selectedSprite.transform.parent = go.transform;
+		go.SetActive(true);
+		return item;
+	}
+
+	/// <summary>A menu button that sends handler to its menu when notification is posted.</summary>
+	protected static VALVIVEXButton Bind(string notification, string handler)
+	{
+		var b = Add<VALVIVEXButton>(notification);
+		b.onClickNotification = "";
+		b.onReleaseNotification = notification;
+		b.onReleaseEventName = handler;
+		return b;
+	}
+
+	/// <summary>The same as a child of parent, named after its handler.</summary>
+	protected static VALVIVEXButton Button(GameObject parent, string notification, string handler)
+	{
+		var b = Child<VALVIVEXButton>(parent, handler);
+		b.onClickNotification = "";
+		b.onReleaseNotification = notification;
+		b.onReleaseEventName = handler;
+		return b;
+	}
+
+	/// <summary>A listener on 127.0.0.1 at a free port (url is its base) answering each request with respond on a background thread.</summary>
+	protected static HttpListener Listen(Action<HttpListenerContext> respond, out string url)
+	{
+		var probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+		probe.Stop();
+		var listener = new HttpListener();
+		listener.Prefixes.Add(url);
+		listener.Start();
+		new Thread(() =>
+		{
+			while (listener.IsListening)
+			{
+				HttpListenerContext c;
+				try { c = listener.GetContext(); } catch { return; }
+				respond(c);
+				c.Response.Close();
+			}
+		}) { IsBackground = true }.Start();
+		return listener;
+	}
+
+	/// <summary>Runs test with the URLs starting with from redirected (WWW_REDIRECT) to a local listener; clears both after.</summary>
+	protected static void Redirected(string from, Action<HttpListenerContext> respond, Action test)
+	{
+		string url;
+		var listener = Listen(respond, out url);
+		Environment.SetEnvironmentVariable("WWW_REDIRECT", from + "=" + url);
+		try { test(); }
+		finally
+		{
+			Environment.SetEnvironmentVariable("WWW_REDIRECT", null);
+			listener.Close();
+		}
+	}
+
+	protected static void Answer(HttpListenerContext c, int status, string body)
+	{
+		byte[] bytes = Encoding.UTF8.GetBytes(body);
+		c.Response.StatusCode = status;
+		c.Response.OutputStream.Write(bytes, 0, bytes.Length);
 	}
 }

@@ -132,51 +132,16 @@ public class GunTests : GameTest
 		Control.state = GameState.BALL;
 		Control.life = 3;
 		CannonSpawn.monsterCount = 20;	// the wave is not over
-		Add<UserData>();
-		Add<ObjectPool>();
+		var move = WaveTests.PlayScene();
 		Add<EventManager>();
-		var bank = Add<SoundBank>();
-		bank.sound = new AudioClip[60];
-		bank.audioSource = bank.gameObject.AddComponent<AudioSource>();
-		Add<AudioSource>("MainAudio").gameObject.AddComponent<MainAudioSource>();
-		Add<Camera>("Cam_gui").gameObject.AddComponent<UICam>();
-		var eye = new GameObject("Camera") { tag = "MainCamera" };
-		eye.AddComponent<Camera>();
-		eye.transform.position = new Vector3(0, 1, 116);
-		eye.transform.rotation = Quaternion.Euler(0, 180, 0);
-		var rig = new GameObject("Rig");
-		rig.SetActive(false);
-		var move = rig.AddComponent<MoveCam>();
-		move.camTransform = new GameObject("RigCamera").transform;
-		move.shake = rig.AddComponent<Shake>();
 		move.rightCamTransform = move.harpoonTransform = new GameObject("Muzzle").transform;
 		move.rightCamTransform.position = new Vector3(0.5f, 0.5f, 115);
-		rig.SetActive(true);
-		var cannon = new GameObject("Cannon");
-		cannon.SetActive(false);
-		cannon.AddComponent<ControlCannon>().ball = new GameObject("ball");
-		cannon.GetComponent<ControlCannon>().ball.AddComponent<Rigidbody>();
-		cannon.SetActive(true);
 		Prefab("Ball_Normal").AddComponent<Rigidbody>();	// the cannon's next ball once the gun is gone
 		var box = new GameObject("HandgunBox");
 		for (int i = 0; i < 4; i++)
 			new GameObject("mesh0" + i).transform.parent = box.transform;
 		Resources.Register("HandgunBox", box);
 		box.AddComponent<HandgunBox>().bCollider = box.AddComponent<BoxCollider>();
-		var blood = new GameObject("FxBlood");
-		blood.AddComponent<MeshFilter>();
-		blood.AddComponent<MeshRenderer>();
-		blood.AddComponent<VALVIVEXSprite>();
-		blood.AddComponent<FxBlood>();
-		Resources.Register("FxBlood", blood);
-		var note = Prefab("GUI_ObjectiveText");
-		note.AddComponent<AudioSource>();
-		var text = note.AddComponent<ObjectiveText>();
-		note.AddComponent<MeshFilter>();
-		text.render = note.AddComponent<MeshRenderer>();
-		text.textMesh = note.AddComponent<TextMesh>();
-		text.valvivex = note.AddComponent<VALVIVEXSprite>();
-		text.dialogBox = note.transform;
 		Prefab("Fx_GunShot").AddComponent<GunShot>();
 		var panel = Prefab("UI_bullet");
 		var hand = new GameObject("Hand");
@@ -199,14 +164,6 @@ public class GunTests : GameTest
 		Control.gameState = "PLAY";
 	}
 
-	// A prefab: registered first, so the components added afterwards wake only in its clones.
-	static GameObject Prefab(string name)
-	{
-		var prefab = new GameObject(name);
-		Resources.Register(name, prefab);
-		return prefab;
-	}
-
 	static UI_bullet Gun(GUNTYPE type)
 	{
 		var box = ObjectPool.instance.GetObjectForType("HandgunBox", false, new Vector3(0, 1, 112), Quaternion.identity);
@@ -215,7 +172,8 @@ public class GunTests : GameTest
 		return (UI_bullet)Object.FindObjectOfType(typeof(UI_bullet));
 	}
 
-	static Enemy Zombie(Vector3 at)
+	// A zombie standing at the spot, awake as it is built.
+	internal static Enemy Zombie(Vector3 at)
 	{
 		var zombie = new GameObject("EnemyZombie") { tag = "Enemy" };
 		zombie.transform.position = at;

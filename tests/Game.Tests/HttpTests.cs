@@ -3,9 +3,6 @@ using System.Collections;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
-using System.Text;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -16,37 +13,21 @@ public class HttpTests : GameTest
 	// POST /secure decrypts the JSON in "_data" and answers an encrypted JSON greeting; else 404.
 	static HttpListener Serve(out string url)
 	{
-		var probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-		probe.Stop();
-		var listener = new HttpListener();
-		listener.Prefixes.Add(url);
-		listener.Start();
-		new Thread(() =>
+		return Listen(c =>
 		{
-			while (listener.IsListening)
+			string form = new StreamReader(c.Request.InputStream).ReadToEnd();
+			var fields = form.Split('&').Where(p => p.Contains("=")).ToDictionary(
+				p => WebUtility.UrlDecode(p.Substring(0, p.IndexOf('='))), p => WebUtility.UrlDecode(p.Substring(p.IndexOf('=') + 1)));
+			string answer = null;
+			if (c.Request.Url.AbsolutePath == "/hello") answer = "hello " + c.Request.QueryString["name"];
+			if (c.Request.Url.AbsolutePath == "/form") answer = string.Join(";", fields.OrderBy(f => f.Key).Select(f => f.Key + "=" + f.Value));
+			if (c.Request.Url.AbsolutePath == "/secure")
 			{
-				HttpListenerContext c;
-				try { c = listener.GetContext(); } catch { return; }
-				string form = new StreamReader(c.Request.InputStream).ReadToEnd();
-				var fields = form.Split('&').Where(p => p.Contains("=")).ToDictionary(
-					p => WebUtility.UrlDecode(p.Substring(0, p.IndexOf('='))), p => WebUtility.UrlDecode(p.Substring(p.IndexOf('=') + 1)));
-				string answer = null;
-				if (c.Request.Url.AbsolutePath == "/hello") answer = "hello " + c.Request.QueryString["name"];
-				if (c.Request.Url.AbsolutePath == "/form") answer = string.Join(";", fields.OrderBy(f => f.Key).Select(f => f.Key + "=" + f.Value));
-				if (c.Request.Url.AbsolutePath == "/secure")
-				{
-					Hashtable sent = CGMJSON.ToHashtable(Encryption.decrypt(fields["_data"]));
-					answer = Encryption.encrypt(CGMJSON.ToJSON(new Hashtable { { "greeting", "hi " + sent["user"] } }));
-				}
-				c.Response.StatusCode = answer == null ? 404 : 200;
-				byte[] bytes = Encoding.UTF8.GetBytes(answer ?? "none");
-				c.Response.OutputStream.Write(bytes, 0, bytes.Length);
-				c.Response.Close();
+				Hashtable sent = CGMJSON.ToHashtable(Encryption.decrypt(fields["_data"]));
+				answer = Encryption.encrypt(CGMJSON.ToJSON(new Hashtable { { "greeting", "hi " + sent["user"] } }));
 			}
-		}) { IsBackground = true }.Start();
-		return listener;
+			Answer(c, answer == null ? 404 : 200, answer ?? "none");
+		}, out url);
 	}
 
 	[Fact]

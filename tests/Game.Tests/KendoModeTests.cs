@@ -121,21 +121,12 @@ public class KendoModeTests : GameTest
 			slots[i] = Add<VALVIVEXDragableButton>("slot" + i);
 			slots[i].button = Add<VALVIVEXButton>("button" + i);
 			slots[i].button.onClickNotification = slots[i].button.onReleaseNotification = "";
-			slots[i].normalSp = Sprite(slots[i].transform);
-			slots[i].selectedSp = Sprite(slots[i].transform);
+			slots[i].normalSp = Child<VALVIVEXSprite>(slots[i].gameObject, "sprite");
+			slots[i].selectedSp = Child<VALVIVEXSprite>(slots[i].gameObject, "sprite");
 		}
 		spells.stack01 = slots[0]; spells.stack02 = slots[1]; spells.stack03 = slots[2]; spells.stack04 = slots[3]; spells.stack05 = slots[4];
 		bar.SetActive(true);
 		return spells;
-	}
-
-	static VALVIVEXSprite Sprite(Transform parent)
-	{
-		var sprite = new GameObject("sprite");
-		sprite.transform.parent = parent;
-		sprite.AddComponent<MeshFilter>();
-		sprite.AddComponent<MeshRenderer>();
-		return sprite.AddComponent<VALVIVEXSprite>();
 	}
 
 	static void Drag(float x)

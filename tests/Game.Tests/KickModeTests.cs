@@ -13,14 +13,7 @@ public class KickModeTests : GameTest
 		var bank = Add<SoundBank>();
 		bank.sound = new AudioClip[60];
 		bank.audioSource = bank.gameObject.AddComponent<AudioSource>();
-		var eye = new GameObject("Camera") { tag = "MainCamera" };
-		eye.AddComponent<Camera>();
-		eye.transform.position = new Vector3(0, 10, 116);
-		eye.transform.rotation = Quaternion.Euler(90, 180, 0);	// looks down, screen up is -z
-		var ground = new GameObject("Ground") { layer = 8 };
-		ground.AddComponent<BoxCollider>();
-		ground.transform.localScale = new Vector3(20, 0.1f, 80);
-		ground.transform.position = new Vector3(0, 0, 100);
+		Field(20);
 		BallPrefab("Ball_Normal", BallType.NORMAL);
 		var first = (GameObject)Object.Instantiate(BallPrefab("Ball_Shotgun", BallType.SHOTGUN));
 		var pellet = new GameObject("MiniBall");
@@ -97,6 +90,20 @@ public class KickModeTests : GameTest
 		Assert.Equal(0.2f, rig.transform.position.y, 2);
 		Assert.Equal(180f, rig.transform.eulerAngles.y, 1);
 		Assert.InRange(rig.transform.eulerAngles.z, 1f, 69f);
+	}
+
+	// The camera looking down on the field (screen up is -z) and the ground of the given width the ball lands on.
+	internal static GameObject Field(float width)
+	{
+		var eye = new GameObject("Camera") { tag = "MainCamera" };
+		eye.AddComponent<Camera>();
+		eye.transform.position = new Vector3(0, 10, 116);
+		eye.transform.rotation = Quaternion.Euler(90, 180, 0);
+		var ground = new GameObject("Ground") { layer = 8 };
+		ground.AddComponent<BoxCollider>();
+		ground.transform.localScale = new Vector3(width, 0.1f, 80);
+		ground.transform.position = new Vector3(0, 0, 100);
+		return ground;
 	}
 
 	static void Swipe(Vector3 from)

@@ -13,37 +13,37 @@ public class MainMenuTests : GameTest
 		ingame.enabled = false;
 		ingame.audioSource = ingame.gameObject.AddComponent<AudioSource>();
 		var mute = Add<Btn_mute>("mute");
-		mute.cgmm = TitleMenuTests.Item("muteItem");
+		mute.cgmm = Item("muteItem");
 		mute.onClickNotification = "";
 		mute.onReleaseNotification = "Mute";
 		var go = new GameObject("mainmenu");
 		go.SetActive(false);
 		var m = go.AddComponent<MainMenuNotification>();
-		m.soundVALVIVEXMenu = TitleMenuTests.Item("sound");
+		m.soundVALVIVEXMenu = Item("sound");
 		m.twitterCoins = new GameObject("tw");
 		m.facebookCoins = new GameObject("fb");
 		m.rateGameCoins = new GameObject("rate");
 		m.button = new[] { "SoundHit", "TwitterHit", "FacebookHit", "RategameHit", "CreditBtn", "HighscoreHit", "StatisticHit" }
-			.Select(h => TitleMenuTests.Bind(h, h)).ToArray();
+			.Select(h => Bind(h, h)).ToArray();
 		var social = new GameObject("social").AddComponent<SocialNotification>();
 		social.valvivexTWCoins = new GameObject("vtw");
 		social.bulkFBCoins = new GameObject("bfb");
-		social.button = new[] { TitleMenuTests.Bind("VTwitter", "ValvivexTwitterHit"), TitleMenuTests.Bind("BFacebook", "BulkFacebookHit") };
+		social.button = new[] { Bind("VTwitter", "ValvivexTwitterHit"), Bind("BFacebook", "BulkFacebookHit") };
 		var credits = Credits();
 		go.SetActive(true);
 		Run(0.1f);
 
-		Press("SoundHit");
+		Tap("SoundHit");
 		Assert.True(Control.mute && SoundBank.soundBank.audioSource.mute && MainAudioSource.mainAudioSource.mute);
-		Press("Mute");                                   // the in-game mute button turns it back on
+		Tap("Mute");                                   // the in-game mute button turns it back on
 		Assert.False(Control.mute || SoundBank.soundBank.audioSource.mute || ingame.audioSource.mute);
 
-		Press("TwitterHit");
-		Press("TwitterHit");                             // paid once, the link opens every time
-		Press("FacebookHit");
-		Press("RategameHit");
-		Press("VTwitter");                               // the same Twitter flag: no second reward
-		Press("BFacebook");
+		Tap("TwitterHit");
+		Tap("TwitterHit");                             // paid once, the link opens every time
+		Tap("FacebookHit");
+		Tap("RategameHit");
+		Tap("VTwitter");                               // the same Twitter flag: no second reward
+		Tap("BFacebook");
 		Assert.Equal(800, UserData.Instance().GetCoins());
 		Assert.Equal(800, PlayerPrefs.GetInt("COIN"));
 		Assert.Equal(1, PlayerPrefs.GetInt("TWITTERCLICKED"));
@@ -51,16 +51,16 @@ public class MainMenuTests : GameTest
 		Assert.Equal(3, EngineLoop.Log.Count(l => l.StartsWith("OpenURL:") && l.EndsWith("to=twitter")));
 		Assert.Contains("OpenURL: https://www.facebook.com/ExamplePublisher", EngineLoop.Log);
 
-		Press("HighscoreHit");
-		Press("StatisticHit");
+		Tap("HighscoreHit");
+		Tap("StatisticHit");
 		Assert.Contains("Log: Flurry: logEvent ON_MENUBAR_HIGHSCORE", EngineLoop.Log);
 		Assert.Contains("Log: Flurry: logEvent ON_MENUBAR_ACHIEVEMENT", EngineLoop.Log);
 
-		Press("CreditBtn");
+		Tap("CreditBtn");
 		var shown = credits.credit.GetComponent<CreditManager>();
 		Assert.Equal(((TextAsset)Resources.Load("credits")).text, shown.textMesh.text);
 		Assert.Equal(4, BackAndroidButtCtrl.status);
-		Press("TwitterHit");                             // menu taps are blocked while the credits show
+		Tap("TwitterHit");                             // menu taps are blocked while the credits show
 		Assert.Equal(3, EngineLoop.Log.Count(l => l.EndsWith("to=twitter")));
 		float y = shown.obj.transform.position.y;
 		Run(1f);
@@ -92,6 +92,4 @@ public class MainMenuTests : GameTest
 		c.close_ui.onClickNotification = c.close_ui.onReleaseNotification = "";
 		return c;
 	}
-
-	static void Press(string n) { TitleMenuTests.Press(n); }
 }

@@ -5,25 +5,7 @@ using Xunit;
 
 public class ObjectiveTests : GameTest
 {
-	static T Child<T>(Transform parent, string name) where T : Component
-	{
-		var g = new GameObject(name);
-		g.transform.parent = parent;
-		if (typeof(T) == typeof(VALVIVEXSprite)) { g.AddComponent<MeshFilter>(); g.AddComponent<MeshRenderer>(); }
-		return g.AddComponent<T>();
-	}
-
-	static GameObject Make(string name, System.Action<GameObject> fill, bool prefab)
-	{
-		var g = new GameObject(name);
-		g.SetActive(false);
-		fill(g);
-		if (prefab) Resources.Register(name, g);
-		g.SetActive(true);
-		return g;
-	}
-
-	static T[] Row<T>(Transform parent) where T : Component
+	static T[] Row<T>(GameObject parent) where T : Component
 	{
 		return Enumerable.Range(0, 3).Select(i => Child<T>(parent, "row" + i)).ToArray();
 	}
@@ -37,15 +19,15 @@ public class ObjectiveTests : GameTest
 		Make("GUI_ObjectiveText", g => {
 			var t = g.AddComponent<ObjectiveText>();
 			g.AddComponent<AudioSource>();
-			t.textMesh = Child<TextMesh>(g.transform, "text");
-			t.valvivex = Child<VALVIVEXSprite>(g.transform, "box");
+			t.textMesh = Child<TextMesh>(g, "text");
+			t.valvivex = Child<VALVIVEXSprite>(g, "box");
 			t.dialogBox = t.valvivex.transform;
 			t.render = t.textMesh.gameObject.AddComponent<MeshRenderer>();
 		}, true);
 		Make("GUI_ObjectiveClearText_NoUnlock", g => {
 			var t = g.AddComponent<ObjectiveClearText>();
-			t.txtLevel = Child<TextMesh>(g.transform, "level");
-			t.textMultiply = Child<TextMesh>(g.transform, "multiply");
+			t.txtLevel = Child<TextMesh>(g, "level");
+			t.textMultiply = Child<TextMesh>(g, "multiply");
 		}, true);
 		var objectives = ObjectiveControl.Instance();
 		var user = UserData.Instance();
@@ -88,14 +70,14 @@ public class ObjectiveTests : GameTest
 		objectives.CheckObjectiveKill(1, 1);
 		ObjectiveShow show = null;
 		Make("ObjectiveMenu", g => {
-			var texts = Row<fgSpriteTextMesh>(g.transform);
-			var process = Row<fgSpriteTextMesh>(g.transform);
-			var signs = Row<VALVIVEXSprite>(g.transform);
-			show = Child<ObjectiveShow>(g.transform, "show");
+			var texts = Row<fgSpriteTextMesh>(g);
+			var process = Row<fgSpriteTextMesh>(g);
+			var signs = Row<VALVIVEXSprite>(g);
+			show = Child<ObjectiveShow>(g, "show");
 			show.textObjectText = texts;
 			show.textObjectiveProcess = process;
 			show.objectiveSign = signs;
-			show.textObjLvl = Child<fgSpriteTextMesh>(g.transform, "level");
+			show.textObjLvl = Child<fgSpriteTextMesh>(g, "level");
 		}, false);
 		Run(6.5f);
 		Assert.Equal("KILL 3 ENEMYZOMBIE WITH NORMAL BALL", show.textObjectText[0].Text);

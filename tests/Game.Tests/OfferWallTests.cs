@@ -18,7 +18,7 @@ public class OfferWallTests : GameTest
 			Run(0.1f);
 			pause.OnAppear();	// unpaid: a banner is asked for
 			Assert.Equal(exit, Count("Log: MoPub: createBanner"));
-			Press("Title");
+			Tap("Title");
 			Assert.Equal(exit % 3, Control.restartCount);
 			Assert.Equal(exit == 3 ? 1 : 0, Count("Log: ChartBoost: showInterstitial default"));
 			EngineLoop.Frame();	// the title scene is loaded, the ad network answers: nothing to show
@@ -31,14 +31,14 @@ public class OfferWallTests : GameTest
 		Add<Control>();
 		var shop = Shop();
 		Run(0.1f);
-		Press("FreeCoins");
+		Tap("FreeCoins");
 		Assert.Equal(1, Count("Log: W3i: redeemCurrency"));
 		W3iEvent("onRedeemEvent").DynamicInvoke(new List<W3iBalance>());	// the wall answers the redeem
 		Assert.Contains("Log: W3i: showOfferWall True", EngineLoop.Log);
 		Control.redeemOfferWall(new ArrayList { new Hashtable { { "Amount", "150" } }, new Hashtable { { "Amount", 250 } } });
 		Assert.Equal(500, PlayerPrefs.GetInt("COIN"));
 		shop.ReceiveButton(0, null, 0);	// a pack is being bought: the wall is not opened meanwhile
-		Press("FreeCoins");
+		Tap("FreeCoins");
 		Assert.Equal(1, Count("Log: W3i: redeemCurrency"));
 		EngineLoop.Frame();	// billing: not paid
 		Assert.False(UserData.Instance().GetIsPlayerPurchaseIAP());
@@ -83,8 +83,8 @@ public class OfferWallTests : GameTest
 		pause.button = new[] { Button(go, "Title", "TitleTabbed") };
 		pause.buttonMenu = new VALVIVEXMenuItem[0];
 		pause.slideGroup = new GameObject("slide");
-		pause.tiltMenu = Item(go);
-		pause.touchMenu = Item(go);
+		pause.tiltMenu = ConsumableTests.Item(go);
+		pause.touchMenu = ConsumableTests.Item(go);
 		go.SetActive(true);
 		return pause;
 	}
@@ -92,14 +92,7 @@ public class OfferWallTests : GameTest
 	// The coin shop with its free-coins button, the loading overlay it shows and the doubler row.
 	static BuyCoinsNotification Shop()
 	{
-		var fade = new GameObject("FadeIn");
-		fade.AddComponent<GUITexture>();
-		fade.AddComponent<Fade>();
-		Resources.Register("FadeIn", fade);
-		var load = Add<LoadScreen>();
-		load.loadText = Add<TextMesh>();
-		load.fadeBg = load.gameObject.AddComponent<MeshRenderer>();
-		load.spinSprite = Sprite(load.gameObject);
+		RealMoneyPackTests.Loading();
 		var go = new GameObject("BuyCoins");
 		go.SetActive(false);
 		var shop = go.AddComponent<BuyCoinsNotification>();
@@ -110,52 +103,8 @@ public class OfferWallTests : GameTest
 		shop.coinButton.button = new VALVIVEXButton[0];
 		shop.coinButton.textPrice = Child<TextMesh>(go);
 		shop.coinButton.textDiscription = Child<TextMesh>(go);
-		shop.coinButton.buyBT = Item(go);
+		shop.coinButton.buyBT = ConsumableTests.Item(go);
 		go.SetActive(true);
 		return shop;
-	}
-
-	// Posts a release notification as a tapped item does (built inactive: a bare item throws in OnEnable).
-	static void Press(string notification)
-	{
-		var go = new GameObject("item");
-		go.SetActive(false);
-		var item = go.AddComponent<VALVIVEXMenuItem>();
-		item.onReleaseNotification = notification;
-		item.notifyOnRelease();
-		UnityEngine.Object.Destroy(go);
-	}
-
-	static VALVIVEXButton Button(GameObject parent, string notification, string handler)
-	{
-		var b = Child<VALVIVEXButton>(parent);
-		b.onClickNotification = "";
-		b.onReleaseNotification = notification;
-		b.onReleaseEventName = handler;
-		return b;
-	}
-
-	static VALVIVEXMenuItem Item(GameObject parent)
-	{
-		var go = Child<BoxCollider>(parent).gameObject;
-		var item = go.AddComponent<VALVIVEXMenuItem>();
-		item.collider = go.GetComponent<BoxCollider>();
-		item.normalSprite = Sprite(go);
-		item.selectedSprite = Sprite(go);
-		return item;
-	}
-
-	static T Child<T>(GameObject parent) where T : Component
-	{
-		var go = new GameObject(typeof(T).Name);
-		go.transform.parent = parent.transform;
-		return go.AddComponent<T>();
-	}
-
-	static VALVIVEXSprite Sprite(GameObject parent)
-	{
-		var go = Child<MeshFilter>(parent).gameObject;
-		go.AddComponent<MeshRenderer>();
-		return go.AddComponent<VALVIVEXSprite>();
 	}
 }

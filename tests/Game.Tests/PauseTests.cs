@@ -15,11 +15,11 @@ public class PauseTests : GameTest
 		var restart = RestartGameNotification.instance;
 		Run(0.1f);
 		Control.tutorialMode = true;                                 // no pause in the tutorial
-		Press("Pause");
+		Tap("Pause");
 		Assert.False(Control.pause);
 		Control.tutorialMode = false;
-		Press("Pause");
-		Press("Pause");
+		Tap("Pause");
+		Tap("Pause");
 		Assert.True(Control.pause);
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Equal(1, EngineLoop.Log.Count(l => l.Contains("logEvent ON_PAUSE")));
@@ -27,30 +27,30 @@ public class PauseTests : GameTest
 		Assert.Equal(0f, pause.transform.position.y, 3);
 
 		// Control setting: tilt and touch only once the slide is open.
-		Press("Touch");
+		Tap("Touch");
 		Assert.True(Control.tiltMode);
-		Press("Settings");
+		Tap("Settings");
 		Run(0.6f);
-		Press("Touch");
+		Tap("Touch");
 		Assert.False(Control.tiltMode);
 		Assert.Equal(0, PlayerPrefs.GetInt("TILTMODE"));
-		Press("Tilt");
+		Tap("Tilt");
 		Assert.True(Control.tiltMode);
 
 		// Restart asks first; "no" gives the pause menu back.
-		Press("PauseRestart");
+		Tap("PauseRestart");
 		Run(0.04f);                                                   // the popup registers its buttons as it starts
 		Assert.True(restart.gameObject.active);
 		Assert.False(pause.buttonMenu[0].buttonActive);
-		Press("NoRestart");
+		Tap("NoRestart");
 		Assert.False(restart.gameObject.active);
 		Assert.True(pause.buttonMenu[0].buttonActive);
 		Control.life = 0;
 		Control.score = 300;
 		Control.sceneId = 2;
-		Press("PauseRestart");
+		Tap("PauseRestart");
 		Run(0.04f);
-		Press("Restart");
+		Tap("Restart");
 		Assert.False(Control.pause);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(1, Control.life);                               // start life, no hearts bought
@@ -70,8 +70,8 @@ public class PauseTests : GameTest
 		Assert.Null(Object.FindObjectOfType(typeof(GUICountdown)));
 
 		// Resume slides the menu out, then counts down back into play.
-		Press("Pause");
-		Press("Resume");
+		Tap("Pause");
+		Tap("Resume");
 		Run(0.6f);
 		Assert.False(pause.gameObject.active);
 		var countdown = (GUICountdown)Object.FindObjectOfType(typeof(GUICountdown));
@@ -85,7 +85,7 @@ public class PauseTests : GameTest
 
 		// The older pause button and menu.
 		var menu = ScoreTests.Make<PauseMenu>("PauseMenu", m => {
-			m.pauseBack = ScoreTests.Sprite("back");
+			m.pauseBack = Sprite("back");
 			m.pauseHeader = new GameObject("header");
 			m.resumeBtn = new GameObject("resume");
 			m.restartBtn = new GameObject("restart");
@@ -94,23 +94,23 @@ public class PauseTests : GameTest
 		ScoreTests.Make<GUIPause>("oldPause", b => { b.pauseMenu = menu.gameObject; b.onClickNotification = ""; b.onReleaseNotification = "OldPause"; });
 		ScoreTests.Make<GUIPause_resume>("oldResume", b => { b.pauseMenu = menu; b.onClickNotification = ""; b.onReleaseNotification = "OldResume"; });
 		Run(0.1f);
-		Press("OldPause");
+		Tap("OldPause");
 		Assert.True(Control.pause);
 		Assert.Equal(0f, Time.timeScale);
 		Run(0.5f);
 		Assert.Equal("NORMAL", menu.state);
 		Assert.Equal(0.0055f, menu.pauseBack.scaleX, 4);
 		Assert.True(menu.resumeBtn.transform.localScale.x >= 0.9f);
-		Press("OldResume");
+		Tap("OldResume");
 		Run(0.5f);
 		Assert.False(Control.pause);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(menu.gameObject.active);
 
 		// Title: back to the main menu state, the scene reloaded, time running.
-		Press("Pause");
-		Press("Title");
-		Press("Title");
+		Tap("Pause");
+		Tap("Title");
+		Tap("Title");
 		Assert.Equal(GameState.MAINMENU, Control.state);
 		Assert.False(Control.pause);
 		Assert.Equal(1f, Time.timeScale);
@@ -120,13 +120,8 @@ public class PauseTests : GameTest
 		Assert.True(pause == null);
 		ScoreTests.Make<GUIPause_menu>("oldMenu", b => { b.onClickNotification = ""; b.onReleaseNotification = "OldMenu"; });
 		Run(0.1f);
-		Press("OldMenu");
+		Tap("OldMenu");
 		Run(0.1f);
 		Assert.Equal("MainMenu", Application.loadedLevelName);
-	}
-
-	static void Press(string notification)
-	{
-		ScoreTests.Press(notification);
 	}
 }

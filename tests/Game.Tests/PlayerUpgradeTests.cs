@@ -8,16 +8,10 @@ public class PlayerUpgradeTests : GameTest
 	[Fact]
 	public void TappedUpgradeRowsRaiseAndSaveLevelsUntilTheCapOrTheCoinsStopThem()
 	{
-		PlayerPrefs.SetInt("COIN", 1000);
 		PlayerPrefs.SetInt("SHIELDLEVEL", 5);
-		Add<UserData>().LoadCoinsData();
-		var bank = Add<SoundBank>();
-		bank.audioSource = bank.gameObject.AddComponent<AudioSource>();
-		bank.sound = new AudioClip[40];
-		bank.sound[36] = (AudioClip)Resources.Load("refused", typeof(AudioClip));
-		Add<AudioSource>("MainAudio").gameObject.AddComponent<MainAudioSource>();
+		BallUpgradeTests.ShopScene(1000);
 		Add<BuyBallNotification>().button = new VALVIVEXButton[0];
-		Resources.Register("UpgradeShopItem", Row("UpgradeRowTabbed"));
+		Resources.Register("UpgradeShopItem", BallUpgradeTests.Row("UpgradeShopItem", "UpgradeRowTabbed"));
 		var shop = Add<BuyUtillityNotification>();
 		shop.button = new VALVIVEXButton[0];
 		shop.window = Add<UI_window>();
@@ -58,48 +52,5 @@ public class PlayerUpgradeTests : GameTest
 		Assert.Equal(5, PlayerPrefs.GetInt("SHIELDLEVEL"));
 		Assert.Equal("refused", MainAudioSource.mainAudioSource.clip.name);
 		Run(0.1f);
-	}
-
-	// The UpgradeShopItem prefab: a row with its sprites, texts, gauge and a buy item whose
-	// release notification reaches the row's Tabbed.
-	static GameObject Row(string notification)
-	{
-		var root = new GameObject("UpgradeShopItem");
-		root.SetActive(false);
-		var row = root.AddComponent<BallShopTabItem>();
-		row.sprite = Sprite(root);
-		row.upgradeTypeSprite = Sprite(root);
-		row.powerSwitch = Sprite(root);
-		row.textDiscription = Child<TextMesh>(root);
-		row.textPrice = Child<TextMesh>(root);
-		row.textProcess = Child<TextMesh>(root);
-		row.gaugebg = Child<Transform>(root).gameObject;
-		row.gaugeBar = Enumerable.Range(0, 5).Select(i => Child<Transform>(root).gameObject).ToArray();
-		var buy = Child<BoxCollider>(root);
-		row.buyButton = buy.gameObject;
-		row.buyBT = buy.gameObject.AddComponent<VALVIVEXMenuItem>();
-		row.buyBT.collider = buy;
-		row.buyBT.onReleaseNotification = notification;
-		var button = buy.gameObject.AddComponent<VALVIVEXButton>();
-		button.onClickNotification = "";
-		button.onReleaseNotification = notification;
-		button.onReleaseEventName = "Tabbed";
-		row.button = new[] { button };
-		root.SetActive(true);
-		return root;
-	}
-
-	static T Child<T>(GameObject parent) where T : Component
-	{
-		var go = new GameObject(typeof(T).Name);
-		go.transform.parent = parent.transform;
-		return go.AddComponent<T>();
-	}
-
-	static VALVIVEXSprite Sprite(GameObject parent)
-	{
-		var go = Child<MeshFilter>(parent).gameObject;
-		go.AddComponent<MeshRenderer>();
-		return go.AddComponent<VALVIVEXSprite>();
 	}
 }

@@ -166,13 +166,6 @@ public class PowerupTests : GameTest
 		Control.gameState = "PLAY";
 	}
 
-	static GameObject Prefab(string name)
-	{
-		var prefab = new GameObject(name);
-		Resources.Register(name, prefab);
-		return prefab;
-	}
-
 	static Collider Ball()
 	{
 		var ball = new GameObject("Ball") { tag = "Ball" };
@@ -192,30 +185,15 @@ public class PowerupTests : GameTest
 		drag.button.onClickNotification = "Spell" + i;
 		drag.button.onClickeventName = "BegainTabbed";
 		drag.button.onReleaseNotification = "SpellUp" + i;
-		drag.normalSp = Sprite(slot);
-		drag.selectedSp = Sprite(slot);
+		drag.normalSp = Child<VALVIVEXSprite>(slot, "sprite");
+		drag.selectedSp = Child<VALVIVEXSprite>(slot, "sprite");
 		return drag;
-	}
-
-	static VALVIVEXSprite Sprite(GameObject parent)
-	{
-		var go = new GameObject("sprite");
-		go.transform.parent = parent.transform;
-		go.AddComponent<MeshFilter>();
-		go.AddComponent<MeshRenderer>();
-		return go.AddComponent<VALVIVEXSprite>();
 	}
 
 	static Enemy Zombie(Vector3 at)
 	{
-		var zombie = new GameObject("EnemyZombie") { tag = "Enemy" };
-		zombie.transform.position = at;
-		zombie.AddComponent<BoxCollider>();
-		zombie.AddComponent<Rigidbody>();
-		zombie.AddComponent<AudioSource>();
-		var enemy = zombie.AddComponent<Enemy>();
-		enemy.animate = zombie.AddComponent<Animation>();
-		enemy.render = zombie.AddComponent<SkinnedMeshRenderer>();
+		var enemy = GunTests.Zombie(at);
+		enemy.render = enemy.gameObject.AddComponent<SkinnedMeshRenderer>();
 		enemy.matt_normal = new Material(Shader.Find("Diffuse"));
 		enemy.matt_ice = new Material(Shader.Find("Diffuse"));
 		enemy.hp = 100;

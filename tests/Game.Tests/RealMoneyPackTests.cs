@@ -12,14 +12,7 @@ public class RealMoneyPackTests : GameTest
 		Add<UserData>().LoadCoinsData();
 		Add<Camera>("Cam_gui");
 		Add<UI_window>().menuText = Add<TextMesh>();
-		var fade = new GameObject("FadeIn");
-		fade.AddComponent<GUITexture>();
-		fade.AddComponent<Fade>();
-		Resources.Register("FadeIn", fade);
-		var load = Add<LoadScreen>();
-		load.loadText = Add<TextMesh>();
-		load.fadeBg = load.gameObject.AddComponent<MeshRenderer>();
-		load.spinSprite = Sprite(load.gameObject);
+		var load = Loading();
 		Add<BuyLifeNotification>().button = new VALVIVEXButton[0];
 		var go = new GameObject("BuyCoins");
 		go.SetActive(false);
@@ -65,6 +58,20 @@ public class RealMoneyPackTests : GameTest
 		Run(0.1f);
 	}
 
+	// The loading overlay a purchase shows, with the fade prefab it uses.
+	internal static LoadScreen Loading()
+	{
+		var fade = new GameObject("FadeIn");
+		fade.AddComponent<GUITexture>();
+		fade.AddComponent<Fade>();
+		Resources.Register("FadeIn", fade);
+		var load = Add<LoadScreen>();
+		load.loadText = Add<TextMesh>();
+		load.fadeBg = load.gameObject.AddComponent<MeshRenderer>();
+		load.spinSprite = Child<VALVIVEXSprite>(load.gameObject);
+		return load;
+	}
+
 	// A coin row of the shop scene: price, count and a buy item whose release reaches the row's Tabbed.
 	static ShopTabItem Row(BuyCoinsNotification shop, int index)
 	{
@@ -87,19 +94,5 @@ public class RealMoneyPackTests : GameTest
 		row.button = new[] { b };
 		root.SetActive(true);
 		return row;
-	}
-
-	static T Child<T>(GameObject parent) where T : Component
-	{
-		var go = new GameObject(typeof(T).Name);
-		go.transform.parent = parent.transform;
-		return go.AddComponent<T>();
-	}
-
-	static VALVIVEXSprite Sprite(GameObject parent)
-	{
-		var go = Child<MeshFilter>(parent).gameObject;
-		go.AddComponent<MeshRenderer>();
-		return go.AddComponent<VALVIVEXSprite>();
 	}
 }

@@ -36,7 +36,7 @@ public class ReviveTests : GameTest
 			Assert.Equal(price.ToString(), menu.priceText.Text);
 			for (int i = 0; i < 10; i++) EngineLoop.Frame();
 			Assert.Equal(2.8f / 3f, menu.gauge.localScale.x, 3);	// the countdown runs with time frozen
-			Press("BuyLife");
+			Tap("BuyLife");
 			Assert.Equal(price + 1, Control.crossPrice);
 			Assert.Equal(3, Control.life);	// start life 1 + 2 hearts
 			Assert.Equal("PLAY", Control.gameState);
@@ -49,41 +49,19 @@ public class ReviveTests : GameTest
 
 		Control.gameState = "NONE";
 		menu.OnAppear();
-		Press("BuyLife");	// 3 wanted, none left: the popup asks for more
+		Tap("BuyLife");	// 3 wanted, none left: the popup asks for more
 		var more = (GetMoreCross)Object.FindObjectOfType(typeof(GetMoreCross));
 		Assert.NotNull(more);
 		Assert.False(menu.menuActivate);
 		for (int i = 0; i < 200; i++) EngineLoop.Frame();	// the countdown waits for the popup
-		Press("NoLife");	// ignored while the popup is open
+		Tap("NoLife");	// ignored while the popup is open
 		Assert.True(go.active);
 		Assert.Equal("NONE", Control.gameState);
 		Assert.Equal(0, PlayerPrefs.GetInt("CROSS"));
-		Press("NoCross");
+		Tap("NoCross");
 		Assert.True(menu.menuActivate);
 		Assert.False(more.gameObject.active);
 		Assert.Equal(0f, Time.timeScale);
 		NoErrors();
-	}
-
-	// Posts a release notification as a tapped item does (built inactive: a bare item throws in OnEnable).
-	static void Press(string notification)
-	{
-		var go = new GameObject("item");
-		go.SetActive(false);
-		var item = go.AddComponent<VALVIVEXMenuItem>();
-		item.onReleaseNotification = notification;
-		item.notifyOnRelease();
-		Object.Destroy(go);
-	}
-
-	static VALVIVEXButton Button(GameObject parent, string notification, string handler)
-	{
-		var go = new GameObject(handler);
-		go.transform.parent = parent.transform;
-		var b = go.AddComponent<VALVIVEXButton>();
-		b.onClickNotification = "";
-		b.onReleaseNotification = notification;
-		b.onReleaseEventName = handler;
-		return b;
 	}
 }

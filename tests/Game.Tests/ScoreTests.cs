@@ -102,51 +102,6 @@ public class ScoreTests : GameTest
 		return c;
 	}
 
-	internal static VALVIVEXSprite Sprite(string name)
-	{
-		var go = new GameObject(name);
-		go.AddComponent<MeshFilter>();
-		go.AddComponent<MeshRenderer>();
-		return go.AddComponent<VALVIVEXSprite>();
-	}
-
-	internal static VALVIVEXMenuItem Item(string name)
-	{
-		return Make<VALVIVEXMenuItem>(name, i => {
-			i.normalSprite = Sprite(name + "_n");
-			i.selectedSprite = Sprite(name + "_s");
-			i.normalSprite.transform.parent = i.transform;
-			i.selectedSprite.transform.parent = i.transform;
-		});
-	}
-
-	internal static VALVIVEXButton Bind(string notification, string handler)
-	{
-		var b = Add<VALVIVEXButton>(notification);
-		b.onClickNotification = "";
-		b.onReleaseNotification = notification;
-		b.onReleaseEventName = handler;
-		return b;
-	}
-
-	/// <summary>Posts a release notification as a tapped menu item does (the item kept off so it needs no sprites).</summary>
-	internal static void Press(string notification)
-	{
-		var go = new GameObject("tap");
-		go.SetActive(false);
-		go.AddComponent<VALVIVEXMenuItem>().onReleaseNotification = notification;
-		go.GetComponent<VALVIVEXMenuItem>().notifyOnRelease();
-		Object.Destroy(go);
-		NoErrors();
-	}
-
-	static GameObject Prefab(string name)
-	{
-		var prefab = new GameObject(name);
-		Resources.Register(name, prefab);
-		return prefab;
-	}
-
 	/// <summary>The stage switcher with stage prefabs (each with its sky) and a resting spawner, as the game scene has them.</summary>
 	internal static GameSceneControl Stages()
 	{
@@ -196,22 +151,10 @@ public class ScoreTests : GameTest
 		fade.AddComponent<GUITexture>();
 		fade.AddComponent<Fade>();
 		Make<LoadScreen>("LoadScreen", l => { l.spinSprite = Sprite("spin"); l.loadText = Add<TextMesh>(); l.fadeBg = Add<MeshRenderer>(); });
-		var blood = Prefab("FxBlood");
-		blood.AddComponent<MeshFilter>();
-		blood.AddComponent<MeshRenderer>();
-		blood.AddComponent<VALVIVEXSprite>();
-		blood.AddComponent<FxBlood>();
+		WaveTests.HitPrefabs();
 		var coin = Prefab("CoinObj");
 		coin.tag = "Coin";
 		coin.AddComponent<CoinObject>();
-		var note = Prefab("GUI_ObjectiveText");
-		note.AddComponent<AudioSource>();
-		note.AddComponent<MeshFilter>();
-		var text = note.AddComponent<ObjectiveText>();
-		text.render = note.AddComponent<MeshRenderer>();
-		text.textMesh = note.AddComponent<TextMesh>();
-		text.valvivex = note.AddComponent<VALVIVEXSprite>();
-		text.dialogBox = note.transform;
 
 		ObjectiveControl.Instance().GetLevel((int)Control.gameMode, Control.sceneId);	// as CannonSpawn.myInit does
 		var pause = Make<PauseNotification>("Pause", p => {

@@ -51,7 +51,7 @@ public class ShieldTests : GameTest
 		Assert.False(Control.useShield);
 		var old = ScoreTests.Make<UtillityButton>("ballBtn", b => { b.onClickNotification = ""; b.onReleaseNotification = "OldShield"; });
 		Run(0.1f);
-		ScoreTests.Press("OldShield");
+		Tap("OldShield");
 		Assert.True(Control.useShield);
 		Run(3.1f);
 		Assert.False(Control.useShield);

@@ -70,17 +70,21 @@ public class ShopTests : GameTest
 
 	static VALVIVEXButton[] Tabs(GameObject parent, params string[] handlers)
 	{
-		return handlers.Select(h => {
-			var go = Child<BoxCollider>(parent).gameObject;
-			var item = go.AddComponent<VALVIVEXMenuItem>();
-			item.collider = (BoxCollider)go.collider;
-			item.onReleaseNotification = parent.name + h;
-			var button = go.AddComponent<VALVIVEXButton>();
-			button.onClickNotification = "";
-			button.onReleaseNotification = item.onReleaseNotification;
-			button.onReleaseEventName = h;
-			return button;
-		}).ToArray();
+		return handlers.Select(h => TabItem(parent, parent.name + h, h)).ToArray();
+	}
+
+	// A tappable item (collider, menu item) whose release notification its own button routes to handler.
+	internal static VALVIVEXButton TabItem(GameObject parent, string notification, string handler)
+	{
+		var go = Child<BoxCollider>(parent).gameObject;
+		var item = go.AddComponent<VALVIVEXMenuItem>();
+		item.collider = (BoxCollider)go.collider;
+		item.onReleaseNotification = notification;
+		var button = go.AddComponent<VALVIVEXButton>();
+		button.onClickNotification = "";
+		button.onReleaseNotification = notification;
+		button.onReleaseEventName = handler;
+		return button;
 	}
 
 	static TitleMenuNotification Title()
@@ -142,9 +146,7 @@ public class ShopTests : GameTest
 		var root = Inactive("Hint", null);
 		var hint = root.AddComponent<Hint>();
 		hint.button = Tabs(root, "GoToTabbed");
-		var sprite = Child<MeshFilter>(root).gameObject;
-		sprite.AddComponent<MeshRenderer>();
-		hint.sprite = sprite.AddComponent<VALVIVEXSprite>();
+		hint.sprite = Child<VALVIVEXSprite>(root);
 		hint.textDescription = Child<fgSpriteTextMesh>(root);
 		hint.textButton = Child<TextMesh>(root);
 		hint.bgm = Child<BGMultiply>(root);
@@ -165,9 +167,7 @@ public class ShopTests : GameTest
 	{
 		var root = Inactive("ShopTabItem", null);
 		var row = root.AddComponent<ShopTabItem>();
-		var sprite = Child<MeshFilter>(root).gameObject;
-		sprite.AddComponent<MeshRenderer>();
-		row.sprite = sprite.AddComponent<VALVIVEXSprite>();
+		row.sprite = Child<VALVIVEXSprite>(root);
 		row.textDiscription = Child<TextMesh>(root);
 		row.textPrice = Child<TextMesh>(root);
 		row.itemCount = Child<fgSpriteTextMesh>(root);
@@ -183,12 +183,5 @@ public class ShopTests : GameTest
 		if (parent != null) go.transform.parent = parent.transform;
 		go.SetActive(false);
 		return go;
-	}
-
-	static T Child<T>(GameObject parent) where T : Component
-	{
-		var go = new GameObject(typeof(T).Name);
-		go.transform.parent = parent.transform;
-		return go.AddComponent<T>();
 	}
 }

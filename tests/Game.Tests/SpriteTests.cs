@@ -1,7 +1,4 @@
 using System.Collections.Generic;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -33,23 +30,15 @@ public class SpriteTests : GameTest
 		Assert.False(star.gameObject.active);
 
 		var requests = new List<string>();
-		int port = FreePort();
-		using (var listener = new HttpListener())
+		string url;
+		using (Listen(c =>
 		{
-			listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-			listener.Start();
-			Task.Run(() =>
-			{
-				while (listener.IsListening)
-				{
-					var context = listener.GetContext();
-					lock (requests) requests.Add(context.Request.Url.AbsolutePath);
-					context.Response.OutputStream.Write(new byte[] { 137, 80, 78, 71 }, 0, 4);
-					context.Response.Close();
-				}
-			});
+			lock (requests) requests.Add(c.Request.Url.AbsolutePath);
+			c.Response.OutputStream.Write(new byte[] { 137, 80, 78, 71 }, 0, 4);
+		}, out url))
+		{
 			var photo = Sprite<VALVIVEXSpriteAsyn>("star1_0000.png");
-			photo.urlString = "http://127.0.0.1:" + port + "/face.png";
+			photo.urlString = url + "face.png";
 			Run(0.1f);
 			Assert.Equal(new[] { "/face.png" }, requests);
 			Assert.Contains("Log: response Pic", EngineLoop.Log);
@@ -70,14 +59,5 @@ public class SpriteTests : GameTest
 		var sprite = go.AddComponent<T>();
 		sprite.inspectorFramename = frame;
 		return sprite;
-	}
-
-	static int FreePort()
-	{
-		var probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		return port;
 	}
 }

@@ -8,13 +8,7 @@ public class StyleTests : GameTest
 	[Fact]
 	public void TappedStyleRowsBuyThenEquipAndRefuseWithoutCoins()
 	{
-		PlayerPrefs.SetInt("COIN", 6000);
-		Add<UserData>().LoadCoinsData();
-		var bank = Add<SoundBank>();
-		bank.audioSource = bank.gameObject.AddComponent<AudioSource>();
-		bank.sound = new AudioClip[40];
-		bank.sound[36] = (AudioClip)Resources.Load("refused", typeof(AudioClip));
-		Add<AudioSource>("MainAudio").gameObject.AddComponent<MainAudioSource>();
+		BallUpgradeTests.ShopScene(6000);
 		Add<PriceCountManager>();
 		var decorate = Add<DecorateManager>();
 		decorate.ballShopTextures = Enumerable.Range(0, 15).Select(i => (Texture)Resources.Load("ball_dec_" + i, typeof(Texture2D))).ToArray();
@@ -80,30 +74,15 @@ public class StyleTests : GameTest
 		var root = new GameObject("StyleRow");
 		root.SetActive(false);
 		var row = root.AddComponent<ShopTabItem>();
-		var sprite = Child<MeshFilter>(root).gameObject;
-		sprite.AddComponent<MeshRenderer>();
-		row.sprite = sprite.AddComponent<VALVIVEXSprite>();
+		row.sprite = Child<VALVIVEXSprite>(root);
 		row.ballMatt = Child<MeshRenderer>(root);
 		row.textDiscription = Child<TextMesh>(root);
 		row.textPrice = Child<TextMesh>(root);
 		row.buyText = Child<TextMesh>(root);
-		var buy = Child<BoxCollider>(root);
-		row.buyBT = buy.gameObject.AddComponent<VALVIVEXMenuItem>();
-		row.buyBT.collider = buy;
-		row.buyBT.onReleaseNotification = notification;
-		var button = buy.gameObject.AddComponent<VALVIVEXButton>();
-		button.onClickNotification = "";
-		button.onReleaseNotification = notification;
-		button.onReleaseEventName = "Tabbed";
+		var button = ShopTests.TabItem(root, notification, "Tabbed");
+		row.buyBT = button.GetComponent<VALVIVEXMenuItem>();
 		row.button = new[] { button };
 		root.SetActive(true);
 		return root;
-	}
-
-	static T Child<T>(GameObject parent) where T : Component
-	{
-		var go = new GameObject(typeof(T).Name);
-		go.transform.parent = parent.transform;
-		return go.AddComponent<T>();
 	}
 }

@@ -16,35 +16,35 @@ public class TitleMenuTests : GameTest
 		t.OnEnable();
 		Assert.Equal("20", t.fg_buyableCount.Text);     // upgrades, items, balls and styles priced at most 500
 
-		Press("Shop");
+		Tap("Shop");
 		Assert.True(t.shopNotification.gameObject.active);
 		Assert.Equal(GameState.SHOP, Control.state);
 		Assert.False(t.shop.GetComponent<VALVIVEXMenuItem>().buttonActive);
-		Press("Select");                                 // another panel is open: refused
-		Press("Start");
+		Tap("Select");                                 // another panel is open: refused
+		Tap("Start");
 		Assert.False(t.selectModeNotification.gameObject.active);
 		Assert.False(t.startKicked);
 		t.shopNotification.OnDisappear();
 
-		Press("MainMenu");                               // the drop-down opens, hides collect
+		Tap("MainMenu");                               // the drop-down opens, hides collect
 		Assert.True(t.mainMenuNotification.isAppear);
 		Assert.False(t.collect.active);
 		Assert.Same(t.main.GetComponent<VALVIVEXMenuItem>(), BackAndroidButtCtrl.buttToBack);
-		Press("Select");
+		Tap("Select");
 		Assert.False(t.selectModeNotification.gameObject.active);
-		Press("MainMenu");
+		Tap("MainMenu");
 		Assert.True(t.collect.active);
-		Press("Select");
+		Tap("Select");
 		Assert.True(t.selectModeNotification.isAppear);
 		t.selectModeNotification.OnDisappear();
 
-		Press("Start");                                  // first play: the tutorial run starts
+		Tap("Start");                                  // first play: the tutorial run starts
 		Assert.True(t.startKicked);
 		Assert.Equal("PLAY", Control.gameState);
 		Assert.True(t.ingameNotification.isAppear);
 		Assert.Equal(Control.startLife, Control.life);
 		Assert.NotNull(GameObject.Find("TutorialManager(Clone)"));
-		Press("Start");                                  // a second tap while starting does nothing
+		Tap("Start");                                  // a second tap while starting does nothing
 		Assert.Single(Object.FindObjectsOfType(typeof(Transform)), o => o.name == "TutorialManager(Clone)");
 		Run(1.5f);
 		Assert.NotNull(GameObject.Find("GUICountdown(Clone)"));
@@ -87,15 +87,6 @@ public class TitleMenuTests : GameTest
 		return m;
 	}
 
-	internal static VALVIVEXButton Bind(string notification, string handler)
-	{
-		var b = Add<VALVIVEXButton>(notification);
-		b.onClickNotification = "";
-		b.onReleaseNotification = notification;
-		b.onReleaseEventName = handler;
-		return b;
-	}
-
 	// What every menu of the title scene reaches: saved data, the sound bank, the main audio source, the GUI cameras.
 	internal static void Scene()
 	{
@@ -111,36 +102,5 @@ public class TitleMenuTests : GameTest
 		new GameObject("Cam_gui").AddComponent<Camera>();
 		new GameObject("UICam").AddComponent<Camera>().gameObject.AddComponent<UICam>();
 		EngineLoop.Frame();
-	}
-
-	internal static VALVIVEXSprite Sprite(string name)
-	{
-		var go = new GameObject(name);
-		go.AddComponent<MeshFilter>();
-		go.AddComponent<MeshRenderer>();
-		return go.AddComponent<VALVIVEXSprite>();
-	}
-
-	internal static VALVIVEXMenuItem Item(string name)
-	{
-		var go = new GameObject(name);
-		go.SetActive(false);
-		var item = go.AddComponent<VALVIVEXMenuItem>();
-		item.normalSprite = Sprite(name + "_n");
-		item.selectedSprite = Sprite(name + "_s");
-		item.normalSprite.transform.parent = go.transform;
-		item.selectedSprite.transform.parent = go.transform;
-		go.SetActive(true);
-		return item;
-	}
-
-	// Posts a release notification as a tapped menu item does (the item kept off so it needs no sprites).
-	internal static void Press(string notification)
-	{
-		var go = new GameObject("tap");
-		go.SetActive(false);
-		go.AddComponent<VALVIVEXMenuItem>().onReleaseNotification = notification;
-		go.GetComponent<VALVIVEXMenuItem>().notifyOnRelease();
-		Object.Destroy(go);
 	}
 }

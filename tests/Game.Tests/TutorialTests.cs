@@ -4,24 +4,6 @@ using Xunit;
 
 public class TutorialTests : GameTest
 {
-	static T Child<T>(Transform parent, string name) where T : Component
-	{
-		var g = new GameObject(name);
-		g.transform.parent = parent;
-		if (typeof(T) == typeof(VALVIVEXSprite)) { g.AddComponent<MeshFilter>(); g.AddComponent<MeshRenderer>(); }
-		return g.AddComponent<T>();
-	}
-
-	static GameObject Make(string name, System.Action<GameObject> fill, bool prefab)
-	{
-		var g = new GameObject(name);
-		g.SetActive(false);
-		fill(g);
-		if (prefab) Resources.Register(name, g);
-		g.SetActive(true);
-		return g;
-	}
-
 	static string[] Captions()
 	{
 		return Object.FindObjectsOfType(typeof(NormalCaption)).Cast<NormalCaption>().Select(c => c.fgText.Text).ToArray();
@@ -31,26 +13,17 @@ public class TutorialTests : GameTest
 	{
 		var slots = Add<ItemSlotNotification>();
 		slots.gameObject.SetActive(false);   // the item bar waits hidden during the first steps
-		slots.healCountText = slots.bombCountText = slots.acidCountText = slots.thunderCountText = slots.slowCountText = Child<fgSpriteTextMesh>(slots.transform, "count");
+		slots.healCountText = slots.bombCountText = slots.acidCountText = slots.thunderCountText = slots.slowCountText = Child<fgSpriteTextMesh>(slots.gameObject, "count");
 		var bar = new VALVIVEXMenuItem[5];
 		for (int i = 0; i < 5; i++)
 		{
-			bar[i] = Child<VALVIVEXMenuItem>(slots.transform, "slot" + i);
-			bar[i].normalSprite = bar[i].selectedSprite = Child<VALVIVEXSprite>(bar[i].transform, "sprite");
+			bar[i] = Child<VALVIVEXMenuItem>(slots.gameObject, "slot" + i);
+			bar[i].normalSprite = bar[i].selectedSprite = Child<VALVIVEXSprite>(bar[i].gameObject, "sprite");
 		}
 		slots.healBtn = bar[0]; slots.bombBtn = bar[1]; slots.acidBtn = bar[2]; slots.thunderBtn = bar[3]; slots.slowBtn = bar[4];
 	}
 
-	static VALVIVEXButton Button(Transform parent, string notification, string handler)
-	{
-		var b = Child<VALVIVEXButton>(parent, "button");
-		b.onClickNotification = "";
-		b.onReleaseNotification = notification;
-		b.onReleaseEventName = handler;
-		return b;
-	}
-
-	static void Sound()
+	internal static void Sound()
 	{
 		Make("Sound", g => {
 			var source = g.AddComponent<AudioSource>();
@@ -65,7 +38,7 @@ public class TutorialTests : GameTest
 	{
 		Make("NormalCaption", g => {
 			var c = g.AddComponent<NormalCaption>();
-			c.fgText = Child<fgSpriteTextMesh>(g.transform, "text");
+			c.fgText = Child<fgSpriteTextMesh>(g, "text");
 			c.dialogBox = c.fgText.gameObject;
 			c.key = "CAPTION";
 			c.moveTime = 0.5f;
@@ -115,30 +88,30 @@ public class TutorialTests : GameTest
 		Make("FadeIn", g => g.AddComponent<GUITexture>().gameObject.AddComponent<Fade>(), true);
 		Make("LoadScreen", g => {
 			var l = g.AddComponent<LoadScreen>();
-			l.spinSprite = Child<VALVIVEXSprite>(g.transform, "spin");
-			l.loadText = Child<TextMesh>(g.transform, "text");
+			l.spinSprite = Child<VALVIVEXSprite>(g, "spin");
+			l.loadText = Child<TextMesh>(g, "text");
 			l.fadeBg = l.loadText.gameObject.AddComponent<MeshRenderer>();
 		}, false);
 		Sound();
 		Make("IngameMenu", g => {
 			var m = g.AddComponent<IngameMenuNotification>();
-			var skip = Button(g.transform, "Skip", "SkipTabbed");
+			var skip = Button(g, "Skip", "SkipTabbed");
 			m.button = new[] { skip };
 			m.skipButton = skip.gameObject;
-			m.utilCountdownText = Child<TextMesh>(g.transform, "countdown");
-			m.shieldVALVIVEX = Child<VALVIVEXSprite>(g.transform, "shield");
-			m.lifeVALVIVEX = Child<VALVIVEXSprite>(g.transform, "life");
-			m.coinTextMesh = Child<TextMesh>(g.transform, "coin");
-			m.scoreTextMesh = Child<TextMesh>(g.transform, "score");
-			m.lifeTextMesh = Child<TextMesh>(g.transform, "lifeText");
-			m.waveTextMesh = Child<TextMesh>(g.transform, "wave");
+			m.utilCountdownText = Child<TextMesh>(g, "countdown");
+			m.shieldVALVIVEX = Child<VALVIVEXSprite>(g, "shield");
+			m.lifeVALVIVEX = Child<VALVIVEXSprite>(g, "life");
+			m.coinTextMesh = Child<TextMesh>(g, "coin");
+			m.scoreTextMesh = Child<TextMesh>(g, "score");
+			m.lifeTextMesh = Child<TextMesh>(g, "lifeText");
+			m.waveTextMesh = Child<TextMesh>(g, "wave");
 			var menus = new GameObject("menus");
 			menus.SetActive(false);
-			m.pauseNotification = Child<PauseNotification>(menus.transform, "pause");
-			m.pauseNotification.bgMultiply = Child<BGMultiply>(menus.transform, "bg");
+			m.pauseNotification = Child<PauseNotification>(menus, "pause");
+			m.pauseNotification.bgMultiply = Child<BGMultiply>(menus, "bg");
 			m.pauseNotification.bgMultiply.mRender = m.pauseNotification.bgMultiply.gameObject.AddComponent<MeshRenderer>();
-			m.endgameNotification = Child<EndgameNotification>(menus.transform, "endgame");
-			m.buylifeNotification = Child<BuyLifeNotification>(menus.transform, "buylife");
+			m.endgameNotification = Child<EndgameNotification>(menus, "endgame");
+			m.buylifeNotification = Child<BuyLifeNotification>(menus, "buylife");
 		}, false);
 		Run(0.1f);
 		Control.pause = true;
@@ -166,32 +139,32 @@ public class TutorialTests : GameTest
 		Add<Camera>("Cam_gui");
 		Make("ShopTabItem", g => {
 			var t = g.AddComponent<ShopTabItem>();
-			t.buyBT = Child<VALVIVEXMenuItem>(g.transform, "buy");
-			t.buyBT.normalSprite = t.buyBT.selectedSprite = Child<VALVIVEXSprite>(t.buyBT.transform, "sprite");
+			t.buyBT = Child<VALVIVEXMenuItem>(g, "buy");
+			t.buyBT.normalSprite = t.buyBT.selectedSprite = Child<VALVIVEXSprite>(t.buyBT.gameObject, "sprite");
 			t.buyBT.onReleaseNotification = "BuyItem";
 			t.buyBT.camName = "";
-			t.button = new[] { Button(g.transform, "BuyItem", "Tabbed") };
-			t.sprite = Child<VALVIVEXSprite>(g.transform, "icon");
-			t.textDiscription = Child<TextMesh>(g.transform, "text");
-			t.textPrice = Child<TextMesh>(g.transform, "price");
-			t.buyText = Child<TextMesh>(g.transform, "buyText");
-			t.itemCount = Child<fgSpriteTextMesh>(g.transform, "count");
+			t.button = new[] { Button(g, "BuyItem", "Tabbed") };
+			t.sprite = Child<VALVIVEXSprite>(g, "icon");
+			t.textDiscription = Child<TextMesh>(g, "text");
+			t.textPrice = Child<TextMesh>(g, "price");
+			t.buyText = Child<TextMesh>(g, "buyText");
+			t.itemCount = Child<fgSpriteTextMesh>(g, "count");
 		}, true);
 		var shop = Make("TutorialShop", g => {
 			var m = g.AddComponent<TutorialShopNotification>();
-			m.button = new[] { Button(g.transform, "TutorialItem", "TutorialItemBtn") };
-			m.window = Child<UI_window>(g.transform, "window");
-			m.window.menuText = Child<TextMesh>(m.window.transform, "title");
-			m.window.ms_Exit = Child<UI_WindowExitButton>(m.window.transform, "exit");
+			m.button = new[] { Button(g, "TutorialItem", "TutorialItemBtn") };
+			m.window = Child<UI_window>(g, "window");
+			m.window.menuText = Child<TextMesh>(m.window.gameObject, "title");
+			m.window.ms_Exit = Child<UI_WindowExitButton>(m.window.gameObject, "exit");
 			m.window.ms_Exit.onClickNotification = m.window.ms_Exit.onReleaseNotification = "";
-			m.window.bgBackground = Child<BGMultiply>(m.window.transform, "bg");
-			m.buyConsumeableNotification = Child<TutorialConsumeableNotification>(g.transform, "items");
+			m.window.bgBackground = Child<BGMultiply>(m.window.gameObject, "bg");
+			m.buyConsumeableNotification = Child<TutorialConsumeableNotification>(g, "items");
 			m.buyConsumeableNotification.button = new VALVIVEXButton[0];
 			m.defaultShopNotification = new GameObject("default");
 			m.renderTexture = new GameObject("render");
 			m.maskShop = new GameObject("mask");
 			m.shopCam = new GameObject("cam");
-			m.coinText = Child<TextMesh>(g.transform, "coins");
+			m.coinText = Child<TextMesh>(g, "coins");
 		}, false).GetComponent<TutorialShopNotification>();
 
 		// The tutorial stands at the step before the shop (steps 0 to 17 are the play steps above).

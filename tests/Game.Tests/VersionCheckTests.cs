@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -15,32 +11,6 @@ public class VersionCheckTests : GameTest
 	volatile int status = 200;
 	volatile string body = "";
 	readonly List<string> paths = new List<string>();
-
-	HttpListener Serve()
-	{
-		var probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		var listener = new HttpListener();
-		listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-		listener.Start();
-		new Thread(() =>
-		{
-			while (listener.IsListening)
-			{
-				HttpListenerContext c;
-				try { c = listener.GetContext(); } catch { return; }
-				lock (paths) paths.Add(c.Request.Url.AbsolutePath);
-				byte[] bytes = Encoding.UTF8.GetBytes(body);
-				c.Response.StatusCode = status;
-				c.Response.OutputStream.Write(bytes, 0, bytes.Length);
-				c.Response.Close();
-			}
-		}) { IsBackground = true }.Start();
-		Environment.SetEnvironmentVariable("WWW_REDIRECT", "http://203.0.113.10/=http://127.0.0.1:" + port + "/");
-		return listener;
-	}
 
 	static string Plist(string app, string asset)
 	{
@@ -61,8 +31,11 @@ public class VersionCheckTests : GameTest
 	public void NewerAppOrAssetVersionIsReportedAndABadPlistRefused()
 	{
 		new GameObject("UserData").AddComponent<UserData>(); // assets of version 1.0
-		HttpListener listener = Serve();
-		try
+		Redirected("http://203.0.113.10/", c =>
+		{
+			lock (paths) paths.Add(c.Request.Url.AbsolutePath);
+			Answer(c, status, body);
+		}, () =>
 		{
 			body = Plist("1.0", "1.5");
 			GUIText text = Check();
@@ -93,11 +66,6 @@ public class VersionCheckTests : GameTest
 			text = Check();
 			Assert.Contains("Log: 404 Not Found", EngineLoop.Log);
 			Assert.Equal("None", text.text);
-		}
-		finally
-		{
-			Environment.SetEnvironmentVariable("WWW_REDIRECT", null);
-			listener.Close();
-		}
+		});
 	}
 }

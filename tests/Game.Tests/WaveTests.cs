@@ -99,6 +99,17 @@ public class WaveTests : GameTest
 
 	static void Scene()
 	{
+		PlayScene();
+		SpellBar();
+		Prefab("Kendo/KendoAttackableSign").AddComponent<KendoSign>();
+		EngineLoop.Frame();
+		Control.gameState = "PLAY";
+	}
+
+	// The play scene round the enemies: save data, pool, sounds, cameras and rig, a loaded cannon, the blood and
+	// objective-text prefabs (shared with the boss and gun tests).
+	internal static MoveCam PlayScene()
+	{
 		Add<UserData>();
 		Add<ObjectPool>();
 		var bank = Add<SoundBank>();
@@ -122,13 +133,13 @@ public class WaveTests : GameTest
 		control.ball = new GameObject("ball");
 		control.ball.AddComponent<Rigidbody>();
 		cannon.SetActive(true);
-		var bar = new GameObject("SpellContainner");
-		bar.SetActive(false);
-		var spells = bar.AddComponent<SpellContainner>();
-		spells.bgScale = new GameObject("bg");
-		spells.stack01 = spells.stack02 = spells.stack03 = spells.stack04 = spells.stack05 = new GameObject("slot").AddComponent<VALVIVEXDragableButton>();
-		bar.SetActive(true);
-		Prefab("Kendo/KendoAttackableSign").AddComponent<KendoSign>();
+		HitPrefabs();
+		return move;
+	}
+
+	// The prefabs a hit spawns: the blood splash and the objective text.
+	internal static void HitPrefabs()
+	{
 		var note = Prefab("GUI_ObjectiveText");
 		note.AddComponent<AudioSource>();
 		note.AddComponent<MeshFilter>();
@@ -142,15 +153,16 @@ public class WaveTests : GameTest
 		blood.AddComponent<MeshRenderer>();
 		blood.AddComponent<VALVIVEXSprite>();
 		blood.AddComponent<FxBlood>();
-		EngineLoop.Frame();
-		Control.gameState = "PLAY";
 	}
 
-	static GameObject Prefab(string name)
+	internal static void SpellBar()
 	{
-		var prefab = new GameObject(name);
-		Resources.Register(name, prefab);
-		return prefab;
+		var bar = new GameObject("SpellContainner");
+		bar.SetActive(false);
+		var spells = bar.AddComponent<SpellContainner>();
+		spells.bgScale = new GameObject("bg");
+		spells.stack01 = spells.stack02 = spells.stack03 = spells.stack04 = spells.stack05 = new GameObject("slot").AddComponent<VALVIVEXDragableButton>();
+		bar.SetActive(true);
 	}
 
 	static T EnemyPrefab<T>(string name, Enemy.ZombieType type) where T : Enemy

@@ -10,8 +10,8 @@ public class WordBonusTests : GameTest
 	{
 		ScoreTests.InGame();
 		var word = ScoreTests.Make<WordRandomCheck>("AlphabetGroup", w => {
-			w.alphabetVALVIVEXSprite = ScoreTests.Sprite("alphabet");
-			w.letterSprite = Enumerable.Range(0, 13).Select(i => ScoreTests.Sprite("letter" + i)).ToArray();
+			w.alphabetVALVIVEXSprite = Sprite("alphabet");
+			w.letterSprite = Enumerable.Range(0, 13).Select(i => Sprite("letter" + i)).ToArray();
 			w.bgLTrans = new GameObject("bgL").transform;
 			w.bgCTrans = new GameObject("bgC").transform;
 			w.bgRTrans = new GameObject("bgR").transform;

@@ -23,8 +23,8 @@ public class WorldMapTests : GameTest
 		pop.scroll = scroll.AddComponent<Scroll>();
 		foreach (var n in new[] { "txtDescription", "txtTitle", "txtDifficulty", "txtTimeLeft", "txtWeapon" })
 			typeof(WorldMapPopup).GetField(n).SetValue(pop, new GameObject(n).AddComponent<fgSpriteTextMesh>());
-		pop.btnButton = TitleMenuTests.Item("startMission");
-		pop.button = new[] { TitleMenuTests.Bind("StartMission", "StartTabbed"), TitleMenuTests.Bind("ExitPopup", "ExitPopupTabbed") };
+		pop.btnButton = Item("startMission");
+		pop.button = new[] { Bind("StartMission", "StartTabbed"), Bind("ExitPopup", "ExitPopupTabbed") };
 		pop.btnMenu = new VALVIVEXMenuItem[0];
 		var go = new GameObject("worldmap");
 		go.SetActive(false);
@@ -55,14 +55,14 @@ public class WorldMapTests : GameTest
 		Run(1.5f);                                       // energy 10 gains one as its timer runs out
 		Assert.Equal(11, WorldMapNotification.energy);
 		Assert.Equal("Energy 11/30: 60", map.txtEnergy.text);
-		Press("WorldBack");                              // not in the world map state: stays
+		Tap("WorldBack");                              // not in the world map state: stays
 		Assert.False(title.gameObject.active);
 		Control.ChangeState(GameState.WORLDMAP);         // as the map's opener would
 		Assert.True(map.scroll.enabled);
 		Run(4f);
 		Assert.Equal(new[] { 4, 9, 14, 0, 0, 9, 0, 4 }, WorldMapNotification.mapCooldown);
 
-		Press("Mission3");                               // the popup shows the mission data of stage 3
+		Tap("Mission3");                               // the popup shows the mission data of stage 3
 		Run(0.1f);
 		Assert.True(popGo.active);
 		Assert.Equal(3, pop.mapId);
@@ -73,15 +73,15 @@ public class WorldMapTests : GameTest
 		Assert.True(pop.btnButton.buttonActive);         // map 3 has cooled down
 
 		WorldMapNotification.energy = 3;
-		Press("StartMission");                           // not enough energy: nothing starts
+		Tap("StartMission");                           // not enough energy: nothing starts
 		Assert.Equal(3, WorldMapNotification.energy);
 		Assert.True(popGo.active && go.active);
-		Press("ExitPopup");
+		Tap("ExitPopup");
 		Assert.False(popGo.active);
-		Press("Refill");
+		Tap("Refill");
 		Assert.Equal(30, WorldMapNotification.energy);
 		Assert.StartsWith("Energy 30/30", map.txtEnergy.text);
-		Press("WorldBack");                              // back: the title shows again over the map
+		Tap("WorldBack");                              // back: the title shows again over the map
 		Run(0.5f);
 		Assert.True(title.gameObject.active);
 		Assert.Equal(GameState.MAINMENU, Control.state);
@@ -89,9 +89,9 @@ public class WorldMapTests : GameTest
 
 		title.gameObject.SetActive(false);
 		Control.ChangeState(GameState.WORLDMAP);
-		Press("Mission4");                               // CHINATOWN, HARD, no cooldown
+		Tap("Mission4");                               // CHINATOWN, HARD, no cooldown
 		Run(0.1f);
-		Press("StartMission");                           // the run starts: 5 energy spent and saved
+		Tap("StartMission");                           // the run starts: 5 energy spent and saved
 		Assert.Equal(25, WorldMapNotification.energy);
 		Assert.Equal(25, PlayerPrefs.GetInt("ENERGYDATA"));
 		Assert.Equal(4, WorldMapNotification.playMapId);
@@ -110,6 +110,4 @@ public class WorldMapTests : GameTest
 		Run(10f);                                        // then the boss comes
 		Assert.NotNull(GameObject.Find("EnemyBoss_01(Clone)"));
 	}
-
-	static void Press(string n) { TitleMenuTests.Press(n); }
 }
