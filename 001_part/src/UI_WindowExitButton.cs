@@ -26,17 +26,9 @@ public class UI_WindowExitButton : VALVIVEXButton
     }
 
     /// <summary>
-    /// Closes the window and the optional shop panels at once, without the purchase check of
-    /// OnHit.
+    /// Closing without the checks of OnHit, done by UI_exitInstance; a plain exit button closes in OnHit.
     /// </summary>
     public virtual void Exit()
     {
-        MainAudioSource.mainAudioSource.clip = SoundBank.soundBank.sound[38];
-        MainAudioSource.mainAudioSource.Play();
-        activeObject.OnDisappear();
-        if (UI_Shop != null)
-            UI_Shop.SetActiveRecursively(false);
-        if (UI_Shop_Catagory != null)
-            UI_Shop_Catagory.SetActiveRecursively(false);
     }
 }
