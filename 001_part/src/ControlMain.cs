@@ -15,7 +15,8 @@ public class ControlMain : MonoBehaviour {
 			coin = PlayerPrefs.GetInt("Coin");
 		else
 		{
-			PlayerPrefs.SetInt("Coin", 10000);
+			coin = 10000;
+			PlayerPrefs.SetInt("Coin", coin);
 			PlayerPrefs.Save();
 		}
 		

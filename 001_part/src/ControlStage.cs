@@ -55,16 +55,16 @@ public class ControlStage : MonoBehaviour
 	
 	/// <summary>
 	/// A rightward swipe moves the stage one unit left. The tween targets the absolute x equal to
-	/// currentDirection and runs for 1 second.
+	/// currentPosition (shared with GUI_SelectStageBtn) and runs for 1 second.
 	/// </summary>
 	virtual public void Swipe (int direction)
 	{
 		if (direction > 0) {
-			currentDirection--;
-			iTween.MoveTo(stage.gameObject, (new Hashtable(){{"x", currentDirection}, {"time", 1}}));
+			currentPosition--;
+			iTween.MoveTo(stage.gameObject, (new Hashtable(){{"x", currentPosition}, {"time", 1}}));
 		} else if (direction < 0) {
-			currentDirection++;
-			iTween.MoveTo(stage.gameObject, (new Hashtable(){{"x", currentDirection}, {"time", 1}}));
+			currentPosition++;
+			iTween.MoveTo(stage.gameObject, (new Hashtable(){{"x", currentPosition}, {"time", 1}}));
 		}
 	}
 }

@@ -28,7 +28,7 @@ public class GUIPause_next : VALVIVEXButton
     {
         // Picks a random direction from 0 to 6. Range excludes the upper bound 7.
         int resetRange = UnityEngine.Random.Range(0, 7);
-        GameSceneControl.Instance().AddNextScene(0, (MOVEDIRECTION)resetRange);
+        GameSceneControl.Instance().AddNextScene(Control.sceneId + 1, (MOVEDIRECTION)resetRange);
         Control.sceneId++;
         // Coin count resets for the new stage.
         Control.coinGet = 0;

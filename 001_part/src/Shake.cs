@@ -54,11 +54,6 @@ public class Shake : MonoBehaviour
 				isShaking = false;
 				shakeTimer = 0;
 				magnitudeNow = magnitudeInit;
-
-				// On finish the y offset is removed even in 3D mode, where it had been applied to
-				// z.
-				pos.x -= translationVector.x;
-				pos.y -= translationVector.y;
 			}
 			transform.position = pos;
 		}

@@ -80,4 +80,25 @@ public class EffectsTests : GameTest
 		bank.Mute();
 		Assert.False(bank.audioSource.mute);
 	}
+
+	[Fact]
+	public void TheCameraComesBackToRestAfterAShake()
+	{
+		var rig = Make("Rig", g =>
+		{
+			var move = g.AddComponent<MoveCam>();
+			move.shake = Child<Shake>(g, "Camera");
+			move.camTransform = move.shake.transform;
+		}, false);
+		var eye = rig.GetComponent<MoveCam>().shake;
+		eye.smoothShaking = false;
+		Run(0.1f);
+		var rest = eye.transform.position;
+		MoveCam.instance.Shake(0.5f, 0.2f);
+		Run(0.1f);
+		Assert.True((eye.transform.position - rest).magnitude > 0.01f);
+		Run(0.2f);
+		Assert.False(eye.isShaking);
+		Assert.Equal(0f, (eye.transform.position - rest).magnitude, 4);
+	}
 }

@@ -77,5 +77,29 @@ public class EndOfRoundTests : GameTest
 		Assert.True(result.gameObject.active);
 		Assert.False(result.win.active || result.btnNext.active);
 		Assert.True(result.lose.active);
+		// Its "next" button: the stage after this one, none past the last.
+		ScoreTests.Make<GUIPause_next>("oldNext", b => { b.UIEndgame = result.gameObject; b.onClickNotification = ""; b.onReleaseNotification = "OldNext"; });
+		Run(0.1f);
+		Tap("OldNext");
+		Assert.Equal(1, Control.sceneId);
+		Assert.False(result.gameObject.active);
+		Run(0.6f);
+		Assert.EndsWith("stage_01(Clone)", stages.currentScene.name);
+		Control.sceneId = 7;
+		Tap("OldNext");
+		Assert.Equal(7, Control.sceneId);
+		// Its OK button leaves for the main menu, though not while paused.
+		var ok = new GameObject("OK");
+		ok.AddComponent<GUITexture>().pixelInset = new Rect(0, 0, 100, 50);
+		ok.AddComponent<GUIResultOKButton>();
+		for (int paused = 1; paused >= 0; paused--)
+		{
+			Control.pause = paused == 1;
+			Input.SetTouches(new Touch(0, new Vector2(5, 5), Vector2.zero, TouchPhase.Began));
+			EngineLoop.Frame();
+			Input.SetTouches(new Touch(0, new Vector2(5, 5), Vector2.zero, TouchPhase.Ended));
+			EngineLoop.Frame();
+			Assert.Equal(paused == 1 ? "" : "MainMenu", Application.loadedLevelName);
+		}
 	}
 }

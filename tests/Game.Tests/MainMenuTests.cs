@@ -23,13 +23,15 @@ public class MainMenuTests : GameTest
 		m.twitterCoins = new GameObject("tw");
 		m.facebookCoins = new GameObject("fb");
 		m.rateGameCoins = new GameObject("rate");
-		m.button = new[] { "SoundHit", "TwitterHit", "FacebookHit", "RategameHit", "CreditBtn", "HighscoreHit", "StatisticHit" }
+		m.button = new[] { "SoundHit", "TwitterHit", "FacebookHit", "RategameHit", "CreditBtn", "HighscoreHit", "StatisticHit", "ObjectiveHit" }
 			.Select(h => Bind(h, h)).ToArray();
 		var social = new GameObject("social").AddComponent<SocialNotification>();
 		social.valvivexTWCoins = new GameObject("vtw");
 		social.bulkFBCoins = new GameObject("bfb");
 		social.button = new[] { Bind("VTwitter", "ValvivexTwitterHit"), Bind("BFacebook", "BulkFacebookHit") };
+		var objectives = Objectives();
 		var credits = Credits();
+		m.objectiveNotification = objectives;
 		go.SetActive(true);
 		Run(0.1f);
 
@@ -71,6 +73,40 @@ public class MainMenuTests : GameTest
 		Assert.Null(credits.credit);
 		Assert.True(shown == null);
 		Assert.Equal(2, BackAndroidButtCtrl.status);
+
+		// The objectives screen blocks the menu until the back key closes it; it slides out, then hides.
+		Tap("ObjectiveHit");
+		Assert.Equal(3, BackAndroidButtCtrl.status);
+		Assert.Equal("OBJECTIVES", objectives.window.menuText.text);
+		Assert.False(m.allowTouch);
+		Run(0.6f);
+		Input.SetKeyUp(KeyCode.Escape);
+		Run(0.1f);
+		Assert.Equal(2, BackAndroidButtCtrl.status);
+		Assert.True(m.allowTouch);
+		Assert.True(objectives.gameObject.active);
+		Run(0.6f);
+		Assert.False(objectives.gameObject.active || objectives.isAppear);
+	}
+
+	// The objectives screen in its window; closing a window refreshes the title and end-game badges.
+	static ObjectiveNotification Objectives()
+	{
+		TitleMenuTests.Title();
+		var end = Add<EndgameNotification>();
+		end.fg_buyableCount = end.gameObject.AddComponent<fgSpriteTextMesh>();
+		end.gameObject.SetActive(false);
+		Add<BackAndroidButtCtrl>();
+		var o = Add<ObjectiveNotification>();
+		o.button = new VALVIVEXButton[0];
+		o.window = Add<UI_window>("objectiveWindow");
+		o.window.menuText = Child<TextMesh>(o.window.gameObject, "title");
+		o.window.ms_Exit = Child<UI_WindowExitButton>(o.window.gameObject, "exit");
+		o.window.ms_Exit.onClickNotification = o.window.ms_Exit.onReleaseNotification = "";
+		o.window.bgBackground = Child<BGMultiply>(o.window.gameObject, "bg");
+		o.window.bgBackground.mRender = o.window.bgBackground.gameObject.AddComponent<MeshRenderer>();
+		o.gameObject.SetActive(false);
+		return o;
 	}
 
 	// The credits screen with its window and close button; "Credit" is the scrolling text prefab it instantiates.

@@ -51,5 +51,67 @@ public class OlderMenuTests : GameTest
 		Touch(TouchPhase.Ended, new Vector2(450, 300), Vector2.zero);
 		Run(1.1f);
 		Assert.Equal(1f, stages.transform.position.x, 3);
+
+		// The arrow button goes on from where the swipe left the stages, up to its bound.
+		var arrow = Btn<GUI_SelectStageBtn>(800);
+		arrow.target = stages.transform;
+		arrow.goToPos = 1;
+		arrow.minX = -3;
+		arrow.maxX = 2;
+		EngineLoop.Frame();
+		TapAt(810);
+		Run(1.1f);
+		Assert.Equal(2f, stages.transform.position.x, 3);
+		TapAt(810);
+		Run(1.1f);
+		Assert.Equal(2, ControlStage.currentPosition);
+		Assert.Equal(2f, stages.transform.position.x, 3);
+	}
+
+	static T Btn<T>(float x) where T : GUI_Button
+	{
+		var g = new GameObject(typeof(T).Name);
+		g.AddComponent<GUITexture>().pixelInset = new Rect(x, 0, 100, 50);
+		return g.AddComponent<T>();
+	}
+
+	static void TapAt(float x)
+	{
+		Touch(TouchPhase.Began, new Vector2(x, 10), Vector2.zero);
+		Touch(TouchPhase.Ended, new Vector2(x, 10), Vector2.zero);
+	}
+
+	[Fact]
+	public void OldShopSeedsCoinsAndSpendsThemOnItemsAndUpgrades()
+	{
+		Add<ControlMain>();                                          // first run: 10000 coins seeded
+		var coins = Add<GUIText>("Coins").gameObject.AddComponent<ShowCoin>();
+		var item = Btn<GUI_BuyItemButton>(200);
+		item.prefKey = "Item3";
+		item.price = 500;
+		item.updateCoin = coins;
+		item.priceText = Add<GUIText>();
+		var upgrade = Btn<GUIBallUpgradeBtn>(0);
+		upgrade.prefKey = "BallPower";
+		upgrade.basePrice = 5000;
+		upgrade.updateCoin = coins;
+		upgrade.priceText = Add<GUIText>();
+		upgrade.blackMask = Add<GUITexture>();
+		EngineLoop.Frame();
+		Assert.Equal("10000", coins.guiText.text);
+		TapAt(210);
+		Assert.False(item.gameObject.active);
+		Assert.Equal(1, PlayerPrefs.GetInt("Item3"));
+		Assert.Equal(9500, PlayerPrefs.GetInt("Coin"));
+		TapAt(10);
+		Assert.Equal(1, PlayerPrefs.GetInt("BallPower"));
+		Assert.Equal(4500, ControlMain.coin);
+		Assert.Equal("4500", coins.guiText.text);
+		Assert.Equal("10000", upgrade.priceText.text);
+		TapAt(10);                                                   // level 2 costs 10000: refused
+		Assert.Contains("Log: Can't buy item. not enough coin", EngineLoop.Log);
+		Assert.Equal(1, upgrade.level);
+		Assert.Equal(4500, PlayerPrefs.GetInt("Coin"));
+		NoErrors();
 	}
 }

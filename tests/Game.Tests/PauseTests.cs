@@ -123,5 +123,16 @@ public class PauseTests : GameTest
 		Tap("OldMenu");
 		Run(0.1f);
 		Assert.Equal("MainMenu", Application.loadedLevelName);
+		// The older reset button: time runs again, then the level reloads.
+		ScoreTests.Make<GUIPause_reset>("oldReset", b => { b.onClickNotification = ""; b.onReleaseNotification = "OldReset"; });
+		Run(0.1f);
+		Control.pause = true;
+		Time.timeScale = 0;
+		Tap("OldReset");
+		Assert.False(Control.pause);
+		Assert.Equal(1f, Time.timeScale);
+		var marker = new GameObject("marker");
+		Run(1.1f);
+		Assert.True(marker == null);
 	}
 }

@@ -64,4 +64,34 @@ public class ReviveTests : GameTest
 		Assert.Equal(0f, Time.timeScale);
 		NoErrors();
 	}
+
+	[Fact]
+	public void WhenTheCountdownRunsOutTheRoundIsLost()
+	{
+		var hud = ScoreTests.InGame();
+		ScoreTests.Stages();
+		Add<Scroll>().enabled = false;
+		ScoreTests.Make<Clip>("Clip", c => { c.gameObject.AddComponent<Camera>(); c.textLog = Add<TextMesh>(); });
+		ScoreTests.Make<LeaderBoardButtManager>("Ranking", l => { l.scrollScript = Object.FindObjectOfType(typeof(Scroll)) as Scroll; l.leaderBoardButtonGroup = new LeaderBoardButtGroup[0]; });
+		var bullet = new GameObject("UI_bullet");
+		Control.handgunMode = true;
+		Control.coinGet = 12;
+		Run(0.1f);
+
+		Control.life = 0;
+		BuyLifeNotification.Instance().OnAppear();	// as a deadly hit calls it
+		for (int i = 0; i < 140; i++) EngineLoop.Frame();
+		Assert.True(hud.buylifeNotification.gameObject.active);	// 3 s of frames with time frozen
+		for (int i = 0; i < 20; i++) EngineLoop.Frame();
+		Assert.False(hud.buylifeNotification.gameObject.active);
+		Assert.Contains("Log: Flurry: logEvent ON_GAMEOVER_TIMEOUT", EngineLoop.Log);
+		Assert.Equal("NONE", Control.gameState);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.True(bullet == null);	// the gun's ammo display goes with the lost round
+		Assert.False(hud.endgameNotification.isAppear);	// the camera falls first
+		Run(2.5f);
+		Assert.True(hud.endgameNotification.isAppear);
+		Assert.False(hud.endgameNotification.win.active);
+		Assert.Equal(12, PlayerPrefs.GetInt("COIN"));
+	}
 }
