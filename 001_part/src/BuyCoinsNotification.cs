@@ -112,31 +112,31 @@ public class BuyCoinsNotification : VALVIVEXMenuShop
 				UserData.Instance().BuyCoin2X();
 			break;
 			case 6:
-				if(BuyLifeNotification.instance.gameObject.active)FlurryBinding.logEvent("ON_SHOP_GETCOINS_CROSS_PACK1", false);
+				if(!BuyLifeNotification.instance.gameObject.active)FlurryBinding.logEvent("ON_SHOP_GETCOINS_CROSS_PACK1", false);
 				else FlurryBinding.logEvent("ON_SHOP_GETCOINSWHENDEAD_CROSS_PACK1", false);
 				UserData.Instance().AddCross(5);
 				UpdateCrossCount();
 			break;
 			case 7:
-				if(BuyLifeNotification.instance.gameObject.active)FlurryBinding.logEvent("ON_SHOP_GETCOINS_CROSS_PACK2", false);
+				if(!BuyLifeNotification.instance.gameObject.active)FlurryBinding.logEvent("ON_SHOP_GETCOINS_CROSS_PACK2", false);
 				else FlurryBinding.logEvent("ON_SHOP_GETCOINSWHENDEAD_CROSS_PACK2", false);
 				UserData.Instance().AddCross(60);
 				UpdateCrossCount();
 			break;
 			case 8:
-				if(BuyLifeNotification.instance.gameObject.active)FlurryBinding.logEvent("ON_SHOP_GETCOINS_CROSS_PACK3", false);
+				if(!BuyLifeNotification.instance.gameObject.active)FlurryBinding.logEvent("ON_SHOP_GETCOINS_CROSS_PACK3", false);
 				else FlurryBinding.logEvent("ON_SHOP_GETCOINSWHENDEAD_CROSS_PACK3", false);
 				UserData.Instance().AddCross(170);
 				UpdateCrossCount();
 			break;
 			case 9:
-				if(BuyLifeNotification.instance.gameObject.active)FlurryBinding.logEvent("ON_SHOP_GETCOINS_CROSS_PACK4", false);
+				if(!BuyLifeNotification.instance.gameObject.active)FlurryBinding.logEvent("ON_SHOP_GETCOINS_CROSS_PACK4", false);
 				else FlurryBinding.logEvent("ON_SHOP_GETCOINSWHENDEAD_CROSS_PACK4", false);
 				UserData.Instance().AddCross(600);
 				UpdateCrossCount();
 			break;
 			case 10:
-				if(BuyLifeNotification.instance.gameObject.active)FlurryBinding.logEvent("ON_SHOP_GETCOINS_CROSS_PACK5", false);
+				if(!BuyLifeNotification.instance.gameObject.active)FlurryBinding.logEvent("ON_SHOP_GETCOINS_CROSS_PACK5", false);
 				else FlurryBinding.logEvent("ON_SHOP_GETCOINSWHENDEAD_CROSS_PACK5", false);
 				UserData.Instance().AddCross(1500);
 				UpdateCrossCount();
@@ -180,27 +180,27 @@ public class BuyCoinsNotification : VALVIVEXMenuShop
 				UserData.Instance().BuyCoin2X();
 			break;
 			case 6:
-				if(BuyLifeNotification.instance.gameObject.active)FlurryBinding.logEvent("ON_SHOP_GETCOINS_CROSS_PACK1", false);
+				if(!BuyLifeNotification.instance.gameObject.active)FlurryBinding.logEvent("ON_SHOP_GETCOINS_CROSS_PACK1", false);
 				else FlurryBinding.logEvent("ON_SHOP_GETCOINSWHENDEAD_CROSS_PACK1", false);
 				UserData.Instance().AddCross(5);
 			break;
 			case 7:
-				if(BuyLifeNotification.instance.gameObject.active)FlurryBinding.logEvent("ON_SHOP_GETCOINS_CROSS_PACK2", false);
+				if(!BuyLifeNotification.instance.gameObject.active)FlurryBinding.logEvent("ON_SHOP_GETCOINS_CROSS_PACK2", false);
 				else FlurryBinding.logEvent("ON_SHOP_GETCOINSWHENDEAD_CROSS_PACK2", false);
 				UserData.Instance().AddCross(60);
 			break;
 			case 8:
-				if(BuyLifeNotification.instance.gameObject.active)FlurryBinding.logEvent("ON_SHOP_GETCOINS_CROSS_PACK3", false);
+				if(!BuyLifeNotification.instance.gameObject.active)FlurryBinding.logEvent("ON_SHOP_GETCOINS_CROSS_PACK3", false);
 				else FlurryBinding.logEvent("ON_SHOP_GETCOINSWHENDEAD_CROSS_PACK3", false);
 				UserData.Instance().AddCross(170);
 			break;
 			case 9:
-				if(BuyLifeNotification.instance.gameObject.active)FlurryBinding.logEvent("ON_SHOP_GETCOINS_CROSS_PACK4", false);
+				if(!BuyLifeNotification.instance.gameObject.active)FlurryBinding.logEvent("ON_SHOP_GETCOINS_CROSS_PACK4", false);
 				else FlurryBinding.logEvent("ON_SHOP_GETCOINSWHENDEAD_CROSS_PACK4", false);
 				UserData.Instance().AddCross(600);
 			break;
 			case 10:
-				if(BuyLifeNotification.instance.gameObject.active)FlurryBinding.logEvent("ON_SHOP_GETCOINS_CROSS_PACK5", false);
+				if(!BuyLifeNotification.instance.gameObject.active)FlurryBinding.logEvent("ON_SHOP_GETCOINS_CROSS_PACK5", false);
 				else FlurryBinding.logEvent("ON_SHOP_GETCOINSWHENDEAD_CROSS_PACK5", false);
 				UserData.Instance().AddCross(1500);
 			break;

@@ -177,6 +177,8 @@ public class HandgunBox : MonoBehaviour {
 	}
 	
 	private void ShowMesh(int _id){
+		// A pooled box comes back with every mesh switched on, as PowerupBox.Init knows.
+		for (int i=0; i<4; ++i) gunMesh[i].SetActive(false);
 		gunMesh[_id].SetActive(true);
 	}
 	

@@ -92,18 +92,21 @@ public class PriceCountManager : MonoBehaviour
         AddBallActivate(BallType.PUSH);
         AddBallActivate(BallType.THUNDER);
         AddBallActivate(BallType.ICE);
+        AddBallActivate(BallType.SHOTGUN);
         AddBallActivate(BallType.ACID);
         
         AddBallUpgrade(BallType.CANNON, BALLUPGRADETYPEKEY.TIME);
         AddBallUpgrade(BallType.PUSH, BALLUPGRADETYPEKEY.TIME);
         AddBallUpgrade(BallType.THUNDER, BALLUPGRADETYPEKEY.TIME);
         AddBallUpgrade(BallType.ICE, BALLUPGRADETYPEKEY.TIME);
+        AddBallUpgrade(BallType.SHOTGUN, BALLUPGRADETYPEKEY.TIME);
         AddBallUpgrade(BallType.ACID, BALLUPGRADETYPEKEY.TIME);
         
         AddBallUpgrade(BallType.CANNON, BALLUPGRADETYPEKEY.AREA);
         AddBallUpgrade(BallType.PUSH, BALLUPGRADETYPEKEY.AREA);
         AddBallUpgrade(BallType.THUNDER, BALLUPGRADETYPEKEY.AREA);
         AddBallUpgrade(BallType.ICE, BALLUPGRADETYPEKEY.AREA);
+        AddBallUpgrade(BallType.SHOTGUN, BALLUPGRADETYPEKEY.AREA);
         AddBallUpgrade(BallType.ACID, BALLUPGRADETYPEKEY.AREA);
     }
 

@@ -127,6 +127,7 @@ public class SelectModeNotification : VALVIVEXMenu
 		if (!shopNotification.gameObject.active)
 		{
 			Control.gameMode = mode;
+			CannonSpawn.gameMode = mode;
 		}
 	}
 

@@ -144,6 +144,7 @@ public class VALVIVEXDragableButton : MonoBehaviour
 		BallGauge ballGauge = (BallGauge)gauge.GetComponent(typeof(BallGauge));
 		ballGauge.ChangeBallPic(ballPicNum);
 		ballGauge.ballNum = ballPicNum;
+		ballGauge.SetSpeed(ballPicNum);
 		
 		GameObject ball;
 		Ball ballObj;

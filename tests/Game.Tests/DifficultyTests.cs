@@ -64,6 +64,7 @@ public class DifficultyTests : GameTest
 
 		Tap("Hard");
 		Assert.Equal(GameMode.HARD, Control.gameMode);
+		Assert.Equal(GameMode.HARD, CannonSpawn.gameMode);   // the round's end reads the mode from here
 		Assert.Equal(1.87f, s.highlight.localPosition.y, 3);
 		Tap("ExitMode");
 		Run(0.6f);

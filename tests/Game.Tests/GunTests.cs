@@ -34,6 +34,7 @@ public class GunTests : GameTest
 		Assert.False(spawned.active);
 		Assert.Same(spawned, ObjectPool.instance.GetObjectForType("HandgunBox", false, new Vector3(0, 1, 112), Quaternion.identity));
 		Assert.True(spawned.collider.enabled);
+		Assert.Equal(1, gunBox.gunMesh.Count(m => m.active));	// only the new gun shows
 		Run(0.3f);
 		spawned.SendMessage("OnTriggerEnter", ballCollider);
 		Run(0.1f);

@@ -8,14 +8,15 @@ public class KickModeTests : GameTest
 	public void SwipeKicksBallWhichHitsFadesAndIsReplaced()
 	{
 		Control.state = GameState.BALL;
+		PlayerPrefs.SetInt("SHOTGUN_TIME", 1);	// the shotgun gauge lasts 6 s
 		Add<UserData>();
 		Add<DecorateManager>();
 		var bank = Add<SoundBank>();
 		bank.sound = new AudioClip[60];
 		bank.audioSource = bank.gameObject.AddComponent<AudioSource>();
 		Field(20);
-		BallPrefab("Ball_Normal", BallType.NORMAL);
-		var first = (GameObject)Object.Instantiate(BallPrefab("Ball_Shotgun", BallType.SHOTGUN));
+		var normal = (GameObject)Object.Instantiate(BallPrefab("Ball_Normal", BallType.NORMAL));
+		BallPrefab("Ball_Shotgun", BallType.SHOTGUN);
 		var pellet = new GameObject("MiniBall");
 		pellet.AddComponent<Rigidbody>();
 		pellet.AddComponent<MiniBall>();
@@ -23,25 +24,39 @@ public class KickModeTests : GameTest
 		var cannon = new GameObject("Cannon");
 		cannon.AddComponent<AudioSource>();
 		var control = cannon.AddComponent<ControlCannon>();
-		control.ball = first;
+		control.ball = normal;
 		control.ballSwipeArea = new GameObject("SwipeArea");
 		control.ballSwipeArea.transform.position = new Vector3(0, 0, 116);
 		control.layerMask = 1 << 8;
-		control.SetPowerup(BallType.SHOTGUN);
-		var follow = Add<CamControl>();
-		follow.b = first.GetComponent<Ball>();
-		follow.target = first.transform;
 		var rig = Add<MoveCam>();
 		rig.camTransform = new GameObject("RigCamera").transform;
 		rig.transform.eulerAngles = new Vector3(0, 180, 0);
-		var gaugeObject = new GameObject("BallGauge") { tag = "BallGauge" };
-		gaugeObject.SetActive(false);
-		var gauge = gaugeObject.AddComponent<BallGauge>();
-		gauge.gaugeCountdown = gaugeObject.AddComponent<TextMesh>();
-		gauge.ballIce = gauge.ballShotgun = gauge.ballPush = gauge.ballCannon = gauge.ballThunder = gauge.ballAcid = new GameObject("pic");
-		gauge.ballNum = 2;
-		gaugeObject.SetActive(true);	// shotgun gauge: level 0 gives 5 s
+		Make("BallGaugeGrp", g =>
+		{
+			g.tag = "BallGauge";
+			var gauge = g.AddComponent<BallGauge>();
+			gauge.gaugeCountdown = g.AddComponent<TextMesh>();
+			gauge.ballIce = gauge.ballShotgun = gauge.ballPush = gauge.ballCannon = gauge.ballThunder = gauge.ballAcid = new GameObject("pic");
+		}, true);
+		Make("BallFx", g => g.AddComponent<BallFx>().meshRenderer = g.AddComponent<MeshRenderer>(), true);
+		var caption = Add<ActivateText>();
+		caption.txt = caption.gameObject.AddComponent<fgSpriteTextMesh>();
+		caption.group = new GameObject("group");
+		var spell = new GameObject("ShotgunSpell");
+		spell.SetActive(false);	// a dragged spell hides itself, then powers the ball
+		var drag = spell.AddComponent<VALVIVEXDragableButton>();
+		drag.ballPicNum = 2;
 		EngineLoop.Frame();
+		Control.activateShotgun = false;	// its spray is not unlocked: only the ball changes
+		drag.ActivateBall();
+		var gaugeObject = GameObject.FindGameObjectWithTag("BallGauge");
+		Run(0.7f);
+		Assert.True(normal == null);
+		var first = control.ballTemp;
+		Assert.Equal(BallType.SHOTGUN, first.GetComponent<Ball>().ballType);
+		var follow = Add<CamControl>();
+		follow.b = first.GetComponent<Ball>();
+		follow.target = first.transform;
 		Control.gameState = "PLAY";
 
 		// A press off the ball's swipe area and an upward swipe from there launch nothing.
@@ -77,8 +92,12 @@ public class KickModeTests : GameTest
 		// The next ball was queued with the power-up in force.
 		Assert.Equal(BallType.SHOTGUN, control.ballTemp.GetComponent<Ball>().ballType);
 
-		// The gauge runs out: power-up back to normal, balls removed, a normal ball queued, gauge gone.
-		Run(4.5f);
+		// The gauge counts the shotgun's 6 s, then runs out: power-up back to normal, balls removed,
+		// a normal ball queued, gauge gone.
+		Run(3f);
+		Assert.Equal(BallType.SHOTGUN, control.GetPowerup());
+		Assert.Equal("1", gaugeObject.GetComponent<TextMesh>().text);
+		Run(1.5f);
 		Assert.Contains("Log: BallGaugeResetBall", EngineLoop.Log);
 		Assert.Equal(BallType.NORMAL, control.GetPowerup());
 		Assert.Equal(BallType.NORMAL, control.ballTemp.GetComponent<Ball>().ballType);

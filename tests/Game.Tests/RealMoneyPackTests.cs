@@ -46,6 +46,7 @@ public class RealMoneyPackTests : GameTest
 		GoogleIABManager.RaiseConsumePurchaseSucceeded(new GooglePurchase { productId = IAPHelper.productIdentifiers[6] });
 		Assert.Equal(5, PlayerPrefs.GetInt("CROSS"));
 		Assert.Equal("x 5", shop.crossText.text);
+		Assert.Contains("Log: Flurry: logEvent ON_SHOP_GETCOINSWHENDEAD_CROSS_PACK1", EngineLoop.Log);	// bought over the buy-life screen
 		Assert.True(UserData.Instance().GetIsPlayerPurchaseIAP());
 		Assert.False(shop.buying);
 		GoogleIABManager.RaiseConsumePurchaseSucceeded(new GooglePurchase { productId = IAPHelper.productIdentifiers[1] });

@@ -30,7 +30,8 @@ public class ShopTests : GameTest
 		shop.OnAppear();
 		Run(0.6f);
 		Assert.Equal("450", shop.coinText.text);
-		Assert.Equal(new[] { "4", "5", "10", "0", "0" }, new[] { shop.bItem, shop.bPlayerUpgrade, shop.bBallUpgrade, shop.bBallDec, shop.bShieldDec }.Select(t => t.Text));
+		// balls: the duration and radius rows of all six powers the ball shop sells, shotgun too
+		Assert.Equal(new[] { "4", "5", "12", "0", "0" }, new[] { shop.bItem, shop.bPlayerUpgrade, shop.bBallUpgrade, shop.bBallDec, shop.bShieldDec }.Select(t => t.Text));
 		Tab(shop, "ItemBtn");
 		Assert.False(shop.defaultShopNotification.active);
 		Assert.True(shop.backButton.gameObject.active, "back");
@@ -50,7 +51,7 @@ public class ShopTests : GameTest
 		Tab(hint, "GoToTabbed");
 		Run(1f);
 		Assert.True(title.gameObject.active, "title");
-		Assert.Equal("19", title.fg_buyableCount.Text);	// 4 + 5 + 10 + 0 + 0, as in the shop
+		Assert.Equal("21", title.fg_buyableCount.Text);	// 4 + 5 + 12 + 0 + 0, as in the shop
 		Assert.False(shop.defaultShopNotification.active);
 		Assert.Equal(5, Rows().Length);
 		Assert.True(hint == null);

@@ -14,7 +14,7 @@ public class TitleMenuTests : GameTest
 		Assert.Equal("0", t.fg_buyableCount.Text);      // nothing affordable with no coins
 		UserData.Instance().BuyCoins(500);
 		t.OnEnable();
-		Assert.Equal("20", t.fg_buyableCount.Text);     // upgrades, items, balls and styles priced at most 500
+		Assert.Equal("22", t.fg_buyableCount.Text);     // upgrades, items, balls and styles priced at most 500
 
 		Tap("Shop");
 		Assert.True(t.shopNotification.gameObject.active);

@@ -97,6 +97,86 @@ public class WaveTests : GameTest
 		Assert.True(near == null && far == null);
 	}
 
+	[Fact]
+	public void BombsBlastTheirNeighboursWhileOtherKindsRegenerateShieldOrBlock()
+	{
+		Control.state = GameState.BALL;
+		Control.sceneId = 1;
+		Control.life = 5;
+		Scene();
+		Control.tutorialBomb = Control.tutorialRegenerator = Control.tutorialArmor = Control.tutorialInvincible = true;
+		EnemyPrefab<Enemy>("EnemyZombie", Enemy.ZombieType.ENEMYZOMBIE);
+		EnemyPrefab<EnemyBomb>("EnemyBomb", Enemy.ZombieType.ENEMYBOMB);
+		EnemyPrefab<EnemyRegenerator>("EnemyRegenerator", Enemy.ZombieType.ENEMYREGENERATOR);
+		EnemyPrefab<EnemyInvincible>("EnemyInvincible", Enemy.ZombieType.ENEMYINVINCIBLE).zombieColor = Enemy.ZombieColor.RED;
+		var armor = EnemyPrefab<EnemyZombieArmor>("EnemyArmorZombie", Enemy.ZombieType.ENEMYARMOR);
+		var helmet = new GameObject("helmet");
+		helmet.transform.parent = armor.transform;
+		helmet.AddComponent<BoxCollider>();
+		helmet.AddComponent<Rigidbody>();
+		armor.shieldRenderrer = helmet.AddComponent<MeshRenderer>();
+		armor.shield = helmet.AddComponent<ZombieHelmet>();
+		armor.shield.parent = armor.transform;
+		Prefab("BlastForce").AddComponent<BlastForce>();
+		Prefab("FxBlock");
+		Prefab("Fx/FxBomb2");
+		var spawner = Add<CannonSpawn>();
+		spawner.maxEnemyInScene = 0;	// only the kinds sent by name below
+		spawner.myInit();
+		CannonSpawn.monsterCount = 20;
+		var kinds = new[] { "EnemyBomb", "EnemyZombie", "EnemyRegenerator", "EnemyInvincible", "EnemyArmorZombie" };
+		for (int i = 0; i < kinds.Length; i++)
+			spawner.SpawnName(kinds[i], new Vector3(i < 2 ? -1 : i * 4, -0.5f, i == 1 ? 99 : 100));	// the zombie 1 m behind the bomb
+		Run(1f);
+		var all = Object.FindObjectsOfType(typeof(Enemy)).Cast<Enemy>().ToList();
+		var zombie = all.Single(e => e.GetType() == typeof(Enemy));
+		var regen = all.OfType<EnemyRegenerator>().Single();
+		var immortal = all.OfType<EnemyInvincible>().Single();
+		var armored = all.OfType<EnemyZombieArmor>().Single();
+
+		// A ball sets the bomb off: it leaves the count at once, its blast kills the zombie beside it; both pay.
+		all.OfType<EnemyBomb>().Single().gameObject.SendMessage("OnCollisionEnter", new Collision(Ball("Ball", BallType.NORMAL)));
+		Assert.Equal(4, CannonSpawn.enemyInScene);
+		Run(0.1f);
+		Assert.True(zombie.dead);
+		Assert.Equal(2, Control.coinGet);
+		// A regenerator that survives a hit is back to full health 5 s later.
+		regen.hp = regen.baseHp = 30;
+		regen.gameObject.SendMessage("OnCollisionEnter", new Collision(Ball("Ball", BallType.NORMAL)));
+		Assert.Equal(20, regen.hp);
+		Run(5.1f);
+		Assert.Equal(30, regen.hp);
+		// An immortal blocks a ball of another colour; thunder gets through.
+		immortal.gameObject.SendMessage("OnCollisionEnter", new Collision(Ball("Ball", BallType.NORMAL)));
+		Assert.Equal(3, immortal.hp);
+		Assert.NotNull(GameObject.Find("FxBlock(Clone)"));
+		immortal.gameObject.SendMessage("OnCollisionEnter", new Collision(Ball("Ball", BallType.THUNDER)));
+		Assert.True(immortal.dead);
+		// The armoured zombie walks shielded by turns; its raised shield stops a ball, a cannon ball goes through.
+		for (int i = 0; i < 500 && !armored.useShield; i++)
+			EngineLoop.Frame();
+		armored.gameObject.SendMessage("OnCollisionEnter", new Collision(Ball("Ball", BallType.NORMAL)));
+		Assert.Equal(2, armored.hp);
+		armored.gameObject.SendMessage("OnCollisionEnter", new Collision(Ball("Ball_Cannon(Clone)", BallType.CANNON)));
+		Assert.True(armored.dead);
+		Assert.Null(armored.shield.transform.parent);	// the helmet is knocked off the body
+		// A bomb that reaches the player blows up on him.
+		spawner.SpawnName("EnemyBomb", new Vector3(0, -0.5f, 115));
+		Run(1f);
+		Add<TriggerDeadZone>().gameObject.SendMessage("OnTriggerEnter", ((EnemyBomb)Object.FindObjectOfType(typeof(EnemyBomb))).collider);
+		Assert.Equal(4, Control.life);
+		Assert.Null(Object.FindObjectOfType(typeof(EnemyBomb)));
+		NoErrors();
+	}
+
+	static GameObject Ball(string name, BallType type)
+	{
+		var ball = new GameObject(name) { tag = "Ball", layer = 11 };
+		ball.SetActive(false);
+		ball.AddComponent<Ball>().ballType = type;
+		return ball;
+	}
+
 	static void Scene()
 	{
 		PlayScene();
