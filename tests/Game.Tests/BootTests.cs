@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -6,35 +5,13 @@ using Xunit;
 /// <summary>Job 1: the boot, InstantiateScene.Awake → Init → LoadNextScene → StartScene.</summary>
 public class BootTests : GameTest
 {
-	static void Prefab(string name, params Type[] components)
-	{
-		var g = new GameObject(name);
-		foreach (var t in components) g.AddComponent(t);
-		Resources.Register(name, g);
-	}
-
 	static bool Logged(string text) { return EngineLoop.Log.Any(l => l.Contains(text)); }
-
-	static InstantiateScene Boot()
-	{
-		// the boot's own objects, as host/Program.cs creates them
-		new GameObject("UserData").AddComponent<UserData>();
-		new GameObject("LoadScreen").AddComponent<LoadScreen>();
-		new GameObject("DailyGiftManager").AddComponent<DailyGiftManager>();
-		return new GameObject("InstantiateScene").AddComponent<InstantiateScene>();
-	}
 
 	[Fact]
 	public void BootShowsSplashesThenStartsTheGameAndCountsPlaysForTheRatePrompt()
 	{
 		PlayerPrefs.SetInt("TIMEPLAYED", 6); // six plays counted before: this one passes the default threshold 6
-		Prefab("FadeIn", typeof(GUITexture), typeof(Fade));
-		foreach (string s in new[] { "Splash_Elvonex", "Splash_VALVIVEX", "Splash_InGame" }) Prefab(s, typeof(SplashScript));
-		Prefab("DailyGift");
-		Prefab("GameControl", typeof(Control));
-		Prefab("GUIScene");
-		new GameObject("Cam_gui").AddComponent<Camera>();
-		InstantiateScene boot = Boot();
+		Program.Scene(); // the first scene, as the start creates it
 
 		Run(1f); // unpaid player: ads cached, first splash up
 		Assert.True(Logged("ChartBoost: cacheInterstitial default"));
@@ -58,15 +35,15 @@ public class BootTests : GameTest
 		Assert.Equal(0, PlayerPrefs.GetInt("TIMEPLAYED"));
 		Assert.True(Logged("NativeAlertView: Please help rate UndeadSoccer."));
 
-		boot.gameObject.SendMessage("RateLater"); // "Maybe later": asked again after 2 more plays
+		GameObject.Find("GameManager").SendMessage("RateLater"); // "Maybe later": asked again after 2 more plays
 		Assert.Equal(8, PlayerPrefs.GetInt("COUNTRATE"));
-		boot.gameObject.SendMessage("RateNow");
+		GameObject.Find("GameManager").SendMessage("RateNow");
 		Assert.True(Logged("OpenURL: http://www.games-studio.example/redirect.php?product=undeadsoccer&to=rategame"));
 		Assert.Equal(-1, PlayerPrefs.GetInt("TIMEPLAYED"));
 
 		// a later entry skips the splashes and, with the prompt turned off, counts no play
 		EngineLoop.Log.Clear();
-		Boot();
+		Program.Scene();
 		Run(1f);
 		Assert.True(Logged("already shown SplashScreen"));
 		Assert.Null(GameObject.Find("Splash_Elvonex(Clone)"));
