@@ -2,8 +2,7 @@
 // replacement written for this project from the game's calls, not that script's code.
 // A <dict> becomes a Hashtable, an <array> a UnityScript.Lang.Array (ObjectiveControl casts plist
 // arrays to it, UserData coerces them to typed arrays), <string> a string, <integer> an int,
-// <real> a float, <true/>/<false/> a bool and <date> a DateTime (UTC).
-using System;
+// <real> a float and <true/>/<false/> a bool.
 using System.Collections;
 using System.Globalization;
 using System.Xml;
@@ -108,14 +107,6 @@ public static class PropertyListSerializer
 				return true;
 			case "false":
 				value = false;
-				return true;
-			case "date":
-				DateTime d;
-				if (!DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal, out d))
-				{
-					return false;
-				}
-				value = d;
 				return true;
 			default:
 				return false;

@@ -51,10 +51,8 @@ public class iTween : MonoBehaviour
 	private Dictionary<string, object> args;
 	private Func<float, float> ease;
 	private float duration;
-	private float delayLeft;
 	private float elapsed;
 	private bool ignoreTimeScale;
-	private bool isLocal;
 	private bool started;
 	private bool finished;
 	private Vector3 from3;
@@ -183,9 +181,7 @@ public class iTween : MonoBehaviour
 		tween.kind = kind;
 		tween.args = a;
 		tween.duration = Math.Max(0f, Number(a, "time", DefaultTime));
-		tween.delayLeft = Math.Max(0f, Number(a, "delay", 0f));
 		tween.ignoreTimeScale = Flag(a, "ignoretimescale");
-		tween.isLocal = Flag(a, "islocal");
 		tween.ease = EaseFor(a);
 		if (kind == Kind.ScaleFrom)
 		{
@@ -204,23 +200,12 @@ public class iTween : MonoBehaviour
 		{
 			return;
 		}
-		float dt = ignoreTimeScale ? EngineLoop.FrameStep : Time.deltaTime;
-		if (delayLeft > 0f)
-		{
-			delayLeft -= dt;
-			if (delayLeft > 0f)
-			{
-				return;
-			}
-			dt = -delayLeft;
-			delayLeft = 0f;
-		}
 		if (!started)
 		{
 			Begin();
 			started = true;
 		}
-		elapsed += dt;
+		elapsed += ignoreTimeScale ? EngineLoop.FrameStep : Time.deltaTime;
 		float p = duration <= 0f ? 1f : Mathf.Clamp01(elapsed / duration);
 		if (p > 0.9999f)
 		{
@@ -234,14 +219,14 @@ public class iTween : MonoBehaviour
 		}
 	}
 
-	/// <summary>Reads the start values when the tween begins (after its delay).</summary>
+	/// <summary>Reads the start values when the tween begins.</summary>
 	private void Begin()
 	{
 		Transform t = transform;
 		switch (kind)
 		{
 			case Kind.MoveTo:
-				from3 = Position();
+				from3 = transform.position;
 				to3 = Vector(args, "position", from3);
 				break;
 			case Kind.MoveBy:
@@ -254,9 +239,8 @@ public class iTween : MonoBehaviour
 				to3 = Vector(args, "scale", from3);
 				break;
 			case Kind.RotateTo:
-				from3 = isLocal ? t.localEulerAngles : t.eulerAngles;
-				Vector3 target = Vector(args, "rotation", from3);
-				to3 = new Vector3(from3.x + ShortestTurn(from3.x, target.x), from3.y + ShortestTurn(from3.y, target.y), from3.z + ShortestTurn(from3.z, target.z));
+				from3 = t.eulerAngles;
+				to3 = new Vector3(from3.x + ShortestTurn(from3.x, Number(args, "x", from3.x)), from3.y + ShortestTurn(from3.y, Number(args, "y", from3.y)), from3.z + ShortestTurn(from3.z, Number(args, "z", from3.z)));
 				break;
 			case Kind.FadeTo:
 			case Kind.ColorTo:
@@ -286,7 +270,7 @@ public class iTween : MonoBehaviour
 				break;
 			case Kind.PunchPosition:
 			case Kind.ShakePosition:
-				from3 = Position();
+				from3 = transform.position;
 				to3 = Vector(args, "amount", Vector3.zero);
 				shakeRandom = new System.Random(0);
 				break;
@@ -300,7 +284,7 @@ public class iTween : MonoBehaviour
 		switch (kind)
 		{
 			case Kind.MoveTo:
-				SetPosition(Lerp(from3, to3, e));
+				transform.position = Lerp(from3, to3, e);
 				break;
 			case Kind.MoveBy:
 				Vector3 now = to3 * e;
@@ -312,14 +296,7 @@ public class iTween : MonoBehaviour
 				transform.localScale = Lerp(from3, to3, e);
 				break;
 			case Kind.RotateTo:
-				if (isLocal)
-				{
-					transform.localEulerAngles = Lerp(from3, to3, e);
-				}
-				else
-				{
-					transform.eulerAngles = Lerp(from3, to3, e);
-				}
+				transform.eulerAngles = Lerp(from3, to3, e);
 				break;
 			case Kind.FadeTo:
 			case Kind.ColorTo:
@@ -339,17 +316,17 @@ public class iTween : MonoBehaviour
 			case Kind.PunchPosition:
 				// A swing that starts towards amount, overshoots back, and dies away by the end.
 				float swing = p >= 1f ? 0f : (float)Math.Sin(p * Math.PI * 4) * (1f - p);
-				SetPosition(from3 + to3 * swing);
+				transform.position = from3 + to3 * swing;
 				break;
 			case Kind.ShakePosition:
 				if (p >= 1f)
 				{
-					SetPosition(from3);
+					transform.position = from3;
 				}
 				else
 				{
 					float fade = 1f - p;
-					SetPosition(from3 + new Vector3(to3.x * Jitter(), to3.y * Jitter(), to3.z * Jitter()) * fade);
+					transform.position = from3 + new Vector3(to3.x * Jitter(), to3.y * Jitter(), to3.z * Jitter()) * fade;
 				}
 				break;
 		}
@@ -368,14 +345,7 @@ public class iTween : MonoBehaviour
 		string oncomplete = Text(args, "oncomplete");
 		if (oncomplete != null)
 		{
-			object target;
-			GameObject receiver = args.TryGetValue("oncompletetarget", out target) ? target as GameObject : gameObject;
-			object value;
-			args.TryGetValue("oncompleteparams", out value);
-			if (receiver != null)
-			{
-				receiver.SendMessage(oncomplete, value, SendMessageOptions.DontRequireReceiver);
-			}
+			gameObject.SendMessage(oncomplete, null, SendMessageOptions.DontRequireReceiver);
 		}
 		Destroy(this);
 	}
@@ -391,23 +361,6 @@ public class iTween : MonoBehaviour
 	{
 		Renderer r = gameObject.renderer;
 		return r != null ? r.material : null;
-	}
-
-	private Vector3 Position()
-	{
-		return isLocal ? transform.localPosition : transform.position;
-	}
-
-	private void SetPosition(Vector3 p)
-	{
-		if (isLocal)
-		{
-			transform.localPosition = p;
-		}
-		else
-		{
-			transform.position = p;
-		}
 	}
 
 	private float Jitter()

@@ -41,8 +41,7 @@ namespace UnityEngine
 		public static Color grey { get { return gray; } }
 
 		public override bool Equals(object o) { return o is Color c && r == c.r && g == c.g && b == c.b && a == c.a; }
-		public override int GetHashCode() { return r.GetHashCode() ^ (g.GetHashCode() << 2) ^ (b.GetHashCode() >> 2) ^ (a.GetHashCode() >> 1); }
-		public override string ToString() { return string.Format("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
+		public override int GetHashCode() { return r.GetHashCode() ^ g.GetHashCode() ^ b.GetHashCode() ^ a.GetHashCode(); }
 	}
 
 	public struct Rect
@@ -57,8 +56,7 @@ namespace UnityEngine
 		public float height { get { return m_height; } set { m_height = value; } }
 
 		public override bool Equals(object o) { return o is Rect r && m_x == r.m_x && m_y == r.m_y && m_width == r.m_width && m_height == r.m_height; }
-		public override int GetHashCode() { return m_x.GetHashCode() ^ (m_width.GetHashCode() << 2) ^ (m_y.GetHashCode() >> 2) ^ (m_height.GetHashCode() >> 1); }
-		public override string ToString() { return string.Format("(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", m_x, m_y, m_width, m_height); }
+		public override int GetHashCode() { return m_x.GetHashCode() ^ m_y.GetHashCode() ^ m_width.GetHashCode() ^ m_height.GetHashCode(); }
 	}
 
 	public struct Bounds
@@ -66,8 +64,6 @@ namespace UnityEngine
 		Vector3 m_center, m_extents;
 
 		internal Bounds(Vector3 center, Vector3 size) { m_center = center; m_extents = size * 0.5f; }
-
-		public override string ToString() { return "Center: " + m_center + ", Extents: " + m_extents; }
 	}
 
 	public struct Ray
@@ -79,7 +75,6 @@ namespace UnityEngine
 		public Vector3 origin { get { return m_origin; } set { m_origin = value; } }
 		public Vector3 direction { get { return m_direction; } set { m_direction = value.normalized; } }
 		internal Vector3 GetPoint(float distance) { return m_origin + m_direction * distance; }
-		public override string ToString() { return "Origin: " + m_origin + ", Dir: " + m_direction; }
 	}
 
 	public struct LayerMask

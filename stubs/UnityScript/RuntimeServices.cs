@@ -2,7 +2,6 @@
 using System;
 using System.Collections;
 using System.Globalization;
-using System.Reflection;
 
 namespace Boo.Lang.Runtime
 {
@@ -12,7 +11,7 @@ namespace Boo.Lang.Runtime
 		/// <summary>
 		/// Turns value into toType: null stays null, an assignable value is returned as is, a list
 		/// becomes a typed array (each element coerced), a dictionary a Hashtable, a primitive is
-		/// converted through Convert, else a user-defined conversion operator; otherwise InvalidCastException.
+		/// converted through Convert; otherwise InvalidCastException.
 		/// </summary>
 		public static object Coerce(object value, Type toType)
 		{
@@ -41,41 +40,16 @@ namespace Boo.Lang.Runtime
 				{
 					return Convert.ToString(value, CultureInfo.InvariantCulture);
 				}
-				if (toType.IsEnum && IsNumeric(Type.GetTypeCode(value.GetType())))
-				{
-					return Enum.ToObject(toType, value);
-				}
 				if (toType.IsPrimitive || toType == typeof(decimal))
 				{
 					return Convert.ChangeType(value, toType, CultureInfo.InvariantCulture);
 				}
 			}
-			MethodInfo op = FindConversion(toType, value.GetType(), toType) ?? FindConversion(value.GetType(), value.GetType(), toType);
-			if (op != null)
-			{
-				return op.Invoke(null, new object[] { value });
-			}
 			throw new InvalidCastException("Cannot coerce " + value.GetType() + " to " + toType + ".");
 		}
 
-		private static MethodInfo FindConversion(Type owner, Type from, Type to)
-		{
-			foreach (MethodInfo m in owner.GetMethods(BindingFlags.Public | BindingFlags.Static))
-			{
-				if ((m.Name == "op_Implicit" || m.Name == "op_Explicit") && to.IsAssignableFrom(m.ReturnType))
-				{
-					ParameterInfo[] p = m.GetParameters();
-					if (p.Length == 1 && p[0].ParameterType.IsAssignableFrom(from))
-					{
-						return m;
-					}
-				}
-			}
-			return null;
-		}
-
 		/// <summary>
-		/// Boo's ==: numbers compare by value across types (1 == 1.0f), arrays element by element,
+		/// Boo's ==: numbers compare by value across types (1 == 1.0f),
 		/// anything else through Equals either way round (so a destroyed engine object equals null).
 		/// </summary>
 		public static bool EqualityOperator(object lhs, object rhs)
@@ -101,23 +75,6 @@ namespace Boo.Lang.Runtime
 					return Convert.ToDouble(lhs) == Convert.ToDouble(rhs);
 				}
 				return Convert.ToDecimal(lhs) == Convert.ToDecimal(rhs);
-			}
-			System.Array la = lhs as System.Array;
-			System.Array ra = rhs as System.Array;
-			if (la != null && ra != null)
-			{
-				if (la.Length != ra.Length)
-				{
-					return false;
-				}
-				for (int i = 0; i < la.Length; i++)
-				{
-					if (!EqualityOperator(la.GetValue(i), ra.GetValue(i)))
-					{
-						return false;
-					}
-				}
-				return true;
 			}
 			return lhs.Equals(rhs) || rhs.Equals(lhs);
 		}
