@@ -97,14 +97,10 @@ public class DailyGiftNotification : VALVIVEXMenu {
     }
 
     /// <summary>
-    /// On the last day the amount is doubled here at grant time. ReplaceAllGift also stores a
-    /// doubled amount for that day, so the last gift is applied at four times the rolled value.
+    /// Grants the amount as stored and shown; the last day's amount was stored doubled by
+    /// ReplaceAllGift.
     /// </summary>
     public virtual void GiveGift(int _id, int _amount) {
-        if (giftCollected >= DailyGiftManager.maxCollected - 1) {
-            _amount *= 2;
-        }
-
         // Ids 0-4 are items and 5 is coins, matching RandomGiftType. Any other id grants nothing.
         switch (_id) {
             case 0:

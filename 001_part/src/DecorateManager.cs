@@ -130,6 +130,9 @@ public class DecorateManager : MonoBehaviour{
 		AddCollectibleName("HAUNTING DOLL");
 		AddCollectibleName("POISONED VEST");
 		AddCollectibleName("BLOODED SCARF");
+		// The HELL ids 30-44 have no names yet: blank placeholders.
+		for(int i = 30; i < 45; i++)
+			AddCollectibleName(string.Empty);
 	}
 	
 	public virtual void AddCollectibleName (string name){

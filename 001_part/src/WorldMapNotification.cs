@@ -55,6 +55,7 @@ public class WorldMapNotification : VALVIVEXMenu {
 		
 		scroll.enabled = false;
 		allowTouch = false;
+		Control.ChangeState(GameState.WORLDMAP);
 		
 		SetEnergy(energy);
 	}
@@ -184,6 +185,8 @@ public class WorldMapNotification : VALVIVEXMenu {
 	}
 	
 	public virtual void SetCooldown(){
+		UserData.Instance().LoadCooldownData();
+		UserData.Instance().LoadEnergyData();
 	}
 
 	/// <summary>

@@ -50,6 +50,8 @@ public class WorldMapPopup : VALVIVEXMenu {
 			WorldMapNotification.instance.ChangeEnergy(-energyCost);
 			HidePopup();
 			WorldMapNotification.instance.cooldown = cooldownRate;
+			WorldMapNotification.mapCooldown[mapId] = UserData.Instance().GetCooldown();
+			UserData.Instance().SaveCooldownData();
 			WorldMapNotification.instance.gameObject.SetActiveRecursively(false);
 			
 			SoundBank.soundBank.audioSource.clip = SoundBank.soundBank.sound[22];
@@ -72,10 +74,9 @@ public class WorldMapPopup : VALVIVEXMenu {
             
             CannonSpawn.instance.StartCoroutine ( CannonSpawn.instance.CreateBoss("EnemyBoss_01") );
 			
+			Control.ChangeState(weaponType);
 			Debug.Log("gameState :" + Control.state);
 			
-			// Which extra manager is spawned depends on the current game state, not on the popup's
-			// stored weapon type.
 			switch(Control.state) {
 				case GameState.BALL : Instantiate(Resources.Load("Manager/SoccerManager")); break;
 				case GameState.DODGEBALL : Instantiate(Resources.Load("Manager/DodgeBallManager")); break;

@@ -56,7 +56,10 @@ public class CollectibleTests : GameTest
 		boxes[1].gameObject.SendMessage("OnTriggerEnter", Ball("MiniBall(Clone)"));
 		Run(0.1f);
 		Assert.Empty(Object.FindObjectsOfType(typeof(CollectibleItem)));
-		foreach (var box in boxes) box.gameObject.SendMessage("OnTriggerEnter", Ball("Ball"));
+		boxes[0].gameObject.SendMessage("OnTriggerEnter", Ball("Ball"));
+		Run(0.3f);
+		Control.gameMode = GameMode.HELL;                // the second box opens in a HELL run
+		boxes[1].gameObject.SendMessage("OnTriggerEnter", Ball("Ball"));
 		Run(0.3f);
 		var banners = Object.FindObjectsOfType(typeof(GotCollectible)).Cast<GotCollectible>().Select(b => b.text.Text).ToList();
 		Assert.Equal(2, banners.Count);
@@ -66,7 +69,7 @@ public class CollectibleTests : GameTest
 		var owned = Enumerable.Range(0, 45).Where(i => UserData.Instance().GetCollectible(i) > 0).ToList();
 		Assert.Equal(2, owned.Sum(i => UserData.Instance().GetCollectible(i)));
 		Assert.Equal(2, Control.collectibleCount);
-		Assert.True(owned.All(i => i < 15));   // normal mode draws the first fifteen
+		Assert.True(owned[0] < 15 && owned[1] >= 30);   // NORMAL draws the first fifteen, HELL the last
 		Assert.True(owned.All(i => banners.Contains((string)DecorateManager.instance.GetCollectibleName(i))));
 
 		// The gallery, opened from the title menu.

@@ -80,8 +80,10 @@ public class DailyGiftTests : GameTest
 		Assert.True(Launch(0));
 		Assert.Equal(0, PlayerPrefs.GetInt("FIRSTGIFT", 1));
 		Assert.False(Launch(0));   // same day: no popup, nothing granted
-		PlayerPrefs.SetString("LASTDATETIME", DateTime.Now.AddDays(-1).ToString());
-		Assert.True(Launch(1));    // next day: the second gift
-		Assert.Equal(2, PlayerPrefs.GetInt("DAILYGIFTCOLLECTED"));
+		for (int day = 1; day < DailyGiftManager.maxCollected; day++)
+		{
+			PlayerPrefs.SetString("LASTDATETIME", DateTime.Now.AddDays(-1).ToString());
+			Assert.True(Launch(day));    // each next day its gift; on day 10 the stored, doubled amount, as shown
+		}
 	}
 }

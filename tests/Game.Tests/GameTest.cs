@@ -27,6 +27,12 @@ public abstract class GameTest : IDisposable
 		prefsDir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(prefsDir);
 		Environment.SetEnvironmentVariable("PLAYERPREFS_DIR", prefsDir);
+		Restart();
+	}
+
+	/// <summary>A restart: every object and the game's static fields dropped, PlayerPrefs read again from the file.</summary>
+	protected static void Restart()
+	{
 		EngineLoop.Reset();
 		foreach (var entry in statics)
 			entry.Key.SetValue(null, Copy(entry.Value));

@@ -3,18 +3,13 @@ using Xunit;
 
 public class WorldMapTests : GameTest
 {
-	[Fact]
-	public void EnergyRegeneratesCooldownsTickAndAMissionStartsARunOrBackGoesToTitle()
+	// The play scene and the title, with the map opened over the title: its popup, missions 3 and 4, refill and back.
+	static WorldMapNotification Map(out TitleMenuNotification title, out IngameMenuNotification hud)
 	{
-		var hud = ScoreTests.InGame();
-		var title = TitleMenuTests.Title();
-		var stages = ScoreTests.Stages();                // its idle spawner is CannonSpawn.instance
-		var stage = new GameObject("stage_04");
-		new GameObject("sky").transform.parent = stage.transform;
-		Resources.Register("Scene/Scene00/stage_04", stage);
-		Resources.Register("EnemyBoss_01", new GameObject("EnemyBoss_01"));
+		hud = ScoreTests.InGame();
+		title = TitleMenuTests.Title();
 		EngineLoop.Frame();
-		title.gameObject.SetActive(false);               // the map was opened over the title
+		title.gameObject.SetActive(false);
 		var scroll = new GameObject("scroll");
 		scroll.SetActive(false);
 		var popGo = new GameObject("popup");
@@ -35,14 +30,13 @@ public class WorldMapTests : GameTest
 		map.scroll = scroll.GetComponent<Scroll>();
 		map.buttonMenu = new VALVIVEXMenuItem[0];
 		map.button = new VALVIVEXButton[0];
-		var mission = Add<MissionButton>("mission3");
-		mission.mapId = 3;
-		mission.onClickNotification = "";
-		mission.onReleaseNotification = "Mission3";
-		var hard = Add<MissionButton>("mission4");
-		hard.mapId = 4;
-		hard.onClickNotification = "";
-		hard.onReleaseNotification = "Mission4";
+		foreach (int id in new[] { 3, 4 })
+		{
+			var mission = Add<MissionButton>("mission" + id);
+			mission.mapId = id;
+			mission.onClickNotification = "";
+			mission.onReleaseNotification = "Mission" + id;
+		}
 		var refill = Add<EnergyButton>("energyButton");
 		refill.onClickNotification = "";
 		refill.onReleaseNotification = "Refill";
@@ -50,53 +44,58 @@ public class WorldMapTests : GameTest
 		back.onClickNotification = "";
 		back.onReleaseNotification = "WorldBack";
 		go.SetActive(true);
-		Assert.False(popGo.active);
+		return map;
+	}
 
-		Run(1.5f);                                       // energy 10 gains one as its timer runs out
-		Assert.Equal(11, WorldMapNotification.energy);
-		Assert.Equal("Energy 11/30: 60", map.txtEnergy.text);
-		Tap("WorldBack");                              // not in the world map state: stays
-		Assert.False(title.gameObject.active);
-		Control.ChangeState(GameState.WORLDMAP);         // as the map's opener would
+	[Fact]
+	public void EnergyRegeneratesAMissionStartsARunWithItsCooldownAndBothAreKeptAcrossARestart()
+	{
+		TitleMenuNotification title;
+		IngameMenuNotification hud;
+		var map = Map(out title, out hud);
+		var stages = ScoreTests.Stages();                // its idle spawner is CannonSpawn.instance
+		var stage = new GameObject("stage_04");
+		new GameObject("sky").transform.parent = stage.transform;
+		Resources.Register("Scene/Scene00/stage_04", stage);
+		Resources.Register("EnemyBoss_01", new GameObject("EnemyBoss_01"));
+		Resources.Register("Manager/SoccerManager", new GameObject("SoccerManager"));
+		var pop = map.popup;
+		Assert.False(pop.gameObject.active);
+
+		Run(1.5f);                                       // the map starts: nothing saved, energy 0 gains one as its timer runs out
+		Assert.Equal(GameState.WORLDMAP, Control.state);
 		Assert.True(map.scroll.enabled);
-		Run(4f);
-		Assert.Equal(new[] { 4, 9, 14, 0, 0, 9, 0, 4 }, WorldMapNotification.mapCooldown);
+		Assert.Equal(1, WorldMapNotification.energy);
+		Assert.Equal("Energy 1/30: 60", map.txtEnergy.text);
 
 		Tap("Mission3");                               // the popup shows the mission data of stage 3
 		Run(0.1f);
-		Assert.True(popGo.active);
+		Assert.True(pop.gameObject.active);
 		Assert.Equal(3, pop.mapId);
 		Assert.Equal("COLLOSIUM", pop.txtTitle.Text);
 		Assert.Equal("KENDO", pop.txtWeapon.Text);
 		Assert.Equal("NORMAL", pop.txtDifficulty.Text);
 		Assert.Equal("KILL ALL ZOMBIES. USE 5 ENERGY. REWARD 100 G", pop.txtDescription.Text);
-		Assert.True(pop.btnButton.buttonActive);         // map 3 has cooled down
-
-		WorldMapNotification.energy = 3;
+		Assert.True(pop.btnButton.buttonActive);         // map 3 has no cooldown
 		Tap("StartMission");                           // not enough energy: nothing starts
-		Assert.Equal(3, WorldMapNotification.energy);
-		Assert.True(popGo.active && go.active);
+		Assert.Equal(1, WorldMapNotification.energy);
+		Assert.True(pop.gameObject.active && map.gameObject.active);
 		Tap("ExitPopup");
-		Assert.False(popGo.active);
+		Assert.False(pop.gameObject.active);
 		Tap("Refill");
 		Assert.Equal(30, WorldMapNotification.energy);
 		Assert.StartsWith("Energy 30/30", map.txtEnergy.text);
-		Tap("WorldBack");                              // back: the title shows again over the map
-		Run(0.5f);
-		Assert.True(title.gameObject.active);
-		Assert.Equal(GameState.MAINMENU, Control.state);
-		Assert.False(map.scroll.enabled);
 
-		title.gameObject.SetActive(false);
-		Control.ChangeState(GameState.WORLDMAP);
-		Tap("Mission4");                               // CHINATOWN, HARD, no cooldown
+		Tap("Mission4");                               // CHINATOWN, BALL, HARD
 		Run(0.1f);
-		Tap("StartMission");                           // the run starts: 5 energy spent and saved
-		Assert.Equal(25, WorldMapNotification.energy);
+		Tap("StartMission");                           // the run starts: 5 energy spent, the map's cooldown set, both saved
 		Assert.Equal(25, PlayerPrefs.GetInt("ENERGYDATA"));
+		Assert.Equal(60, WorldMapNotification.mapCooldown[4]);
+		Assert.Equal(60, PlayerPrefs.GetInt("COOLDOWN_04"));
 		Assert.Equal(4, WorldMapNotification.playMapId);
-		Assert.Equal(30, map.cooldown);
-		Assert.False(go.active || popGo.active);
+		Assert.Equal(GameState.BALL, Control.state);
+		Assert.NotNull(GameObject.Find("SoccerManager(Clone)"));
+		Assert.False(map.gameObject.active || pop.gameObject.active);
 		Assert.Equal("PLAY", Control.gameState);
 		Assert.Equal(Control.startLife, Control.life);
 		Assert.True(hud.isAppear);
@@ -109,5 +108,16 @@ public class WorldMapTests : GameTest
 		Assert.Null(GameObject.Find("EnemyBoss_01(Clone)"));
 		Run(10f);                                        // then the boss comes
 		Assert.NotNull(GameObject.Find("EnemyBoss_01(Clone)"));
+
+		Restart();
+		map = Map(out title, out hud);                   // energy and cooldowns come back as saved
+		Assert.Equal(25, WorldMapNotification.energy);
+		Assert.Equal(new[] { 0, 0, 0, 0, 60, 0, 0, 0 }, WorldMapNotification.mapCooldown);
+		Run(0.5f);
+		Tap("WorldBack");                              // back: the title shows again over the map
+		Run(0.5f);
+		Assert.True(title.gameObject.active);
+		Assert.Equal(GameState.MAINMENU, Control.state);
+		Assert.False(map.scroll.enabled);
 	}
 }
