@@ -61,14 +61,6 @@ public class GUI_Button : UnityEngine.MonoBehaviour
         {
         }
 
-        /// <summary>
-        /// Locks nothing here; a button that blocks presses while it tweens overrides it.
-        /// </summary>
-        public virtual System.Collections.IEnumerator ITweenDelay()
-        {
-                yield break;
-        }
-
         public virtual void OnRelease()
         {
         }

@@ -67,16 +67,10 @@ public class IAPHelper
 	}
 
 	/// <summary>
-	/// Asks the store to buy the product of that shop index; an index with no product is only
-	/// logged.
+	/// Asks the store to buy the product of that shop index.
 	/// </summary>
 	public void AndroidPurchase(int index)
 	{
-		if (index < 0 || index >= productIdentifiers.Length)
-		{
-			Debug.LogWarning("IAP no product for index " + index);
-			return;
-		}
 		GoogleIAB.purchaseProduct(productIdentifiers[index]);
 	}
 

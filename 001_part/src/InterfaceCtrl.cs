@@ -17,8 +17,6 @@ public static class InterfaceCtrl
 	{
 		float w = Screen.width;
 		float h = Screen.height;
-		if (w <= 0f || h <= 0f)
-			return 1.5f;
 		aspectRatio = (w > h) ? w / h : h / w;
 		return aspectRatio;
 	}

@@ -53,7 +53,7 @@ using System.Collections;
 	}
 	
 	//reset itween able to stop user from spamming the menu
-	public override IEnumerator ITweenDelay ()
+	public virtual IEnumerator ITweenDelay ()
 	{
 		// The shared flag blocks every tweening button, not only this one.
 		Control.itweenAble = false;

@@ -24,11 +24,4 @@ public class UI_WindowExitButton : VALVIVEXButton
                 UI_Shop_Catagory.SetActiveRecursively(false);
         }
     }
-
-    /// <summary>
-    /// Closing without the checks of OnHit, done by UI_exitInstance; a plain exit button closes in OnHit.
-    /// </summary>
-    public virtual void Exit()
-    {
-    }
 }

@@ -18,7 +18,7 @@ public class UI_exitInstance : UI_WindowExitButton {
 			Exit();
 	}
 
-	public override void Exit() {
+	public virtual void Exit() {
         MainAudioSource.mainAudioSource.clip = SoundBank.soundBank.sound[38];
         MainAudioSource.mainAudioSource.Play();
 		// Hides the window before the optional shop panels, which may be unassigned.

@@ -49,11 +49,4 @@ public class VALVIVEXButton : MonoBehaviour
 	public virtual void ChangePic ()
 	{
 	}
-
-	/// <summary>
-	/// Shows the button as locked. A plain button has no locked look.
-	/// </summary>
-	public virtual void SetLockItem ()
-	{
-	}
 }

@@ -10,7 +10,7 @@ public class VALVIVEXSelectModeButton : VALVIVEXButton
 	/// <summary>
 	/// Sets the lock item.
 	/// </summary>
-	public override void SetLockItem ()
+	public virtual void SetLockItem ()
 	{
 		// Lock shows the same frame for normal and selected, hides the label and turns off the
 		// collider so it cannot be pressed.

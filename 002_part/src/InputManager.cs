@@ -65,12 +65,6 @@ public class InputManager : MonoBehaviour
 			{
 				inputPositionDelta = lastPosition - position;
 			}
-			else
-			{
-				// A finger already down when this started counts from now on.
-				inputActive = true;
-				touching = true;
-			}
 			lastPosition = position;
 			return;
 		}

@@ -28,21 +28,7 @@ public class ObjectPool : MonoBehaviour
 	/// </summary>
 	public GameObject GetObjectForType (string objectType, bool onlyPooled)
 	{
-		GameObject obj = TakePooled(objectType);
-		if (obj != null)
-		{
-			obj.SetActiveRecursively(true);
-			return obj;
-		}
-		if (onlyPooled)
-			return null;
-
-		GameObject prefab = Resources.Load(objectType) as GameObject;
-		if (prefab == null)
-			return null;
-		obj = (GameObject)Instantiate(prefab);
-		obj.name = objectType;
-		return obj;
+		return GetObjectForType(objectType, onlyPooled, false, Vector3.zero, Quaternion.identity);
 	}
 
 	/// <summary>
@@ -51,13 +37,23 @@ public class ObjectPool : MonoBehaviour
 	/// </summary>
 	public GameObject GetObjectForType (string objectType, bool onlyPooled, Vector3 position, Quaternion rotation)
 	{
-		GameObject obj = TakePooled(objectType);
-		if (obj != null)
+		return GetObjectForType(objectType, onlyPooled, true, position, rotation);
+	}
+
+	GameObject GetObjectForType (string objectType, bool onlyPooled, bool place, Vector3 position, Quaternion rotation)
+	{
+		List<GameObject> pool;
+		if (pooledObjects.TryGetValue(objectType, out pool) && pool.Count > 0)
 		{
-			obj.transform.position = position;
-			obj.transform.rotation = rotation;
-			obj.SetActiveRecursively(true);
-			return obj;
+			GameObject pooled = pool[0];
+			pool.RemoveAt(0);
+			if (place)
+			{
+				pooled.transform.position = position;
+				pooled.transform.rotation = rotation;
+			}
+			pooled.SetActiveRecursively(true);
+			return pooled;
 		}
 		if (onlyPooled)
 			return null;
@@ -65,14 +61,13 @@ public class ObjectPool : MonoBehaviour
 		GameObject prefab = Resources.Load(objectType) as GameObject;
 		if (prefab == null)
 			return null;
-		obj = (GameObject)Instantiate(prefab, position, rotation);
+		GameObject obj = (GameObject)(place ? Instantiate(prefab, position, rotation) : Instantiate(prefab));
 		obj.name = objectType;
 		return obj;
 	}
 
 	/// <summary>
-	/// Deactivates the object and keeps it under its name for the next GetObjectForType. Pooling
-	/// an object twice keeps it once.
+	/// Deactivates the object and keeps it under its name for the next GetObjectForType.
 	/// </summary>
 	public void PoolObject (GameObject obj)
 	{
@@ -86,26 +81,6 @@ public class ObjectPool : MonoBehaviour
 			pool = new List<GameObject>();
 			pooledObjects[obj.name] = pool;
 		}
-		if (!pool.Contains(obj))
-			pool.Add(obj);
-	}
-
-	/// <summary>
-	/// Takes the first pooled object of that name that still exists and is still inactive, or
-	/// null. Objects destroyed while pooled (for example by a scene load) are dropped.
-	/// </summary>
-	GameObject TakePooled (string objectType)
-	{
-		List<GameObject> pool;
-		if (!pooledObjects.TryGetValue(objectType, out pool))
-			return null;
-		while (pool.Count > 0)
-		{
-			GameObject obj = pool[0];
-			pool.RemoveAt(0);
-			if (obj != null && !obj.active)
-				return obj;
-		}
-		return null;
+		pool.Add(obj);
 	}
 }

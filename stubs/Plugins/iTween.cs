@@ -71,10 +71,6 @@ public class iTween : MonoBehaviour
 	public static Hashtable Hash(params object[] args)
 	{
 		Hashtable table = new Hashtable();
-		if (args.Length % 2 != 0)
-		{
-			Debug.LogError("iTween.Hash: an odd number of arguments; the last one is ignored");
-		}
 		for (int i = 0; i + 1 < args.Length; i += 2)
 		{
 			table[args[i]] = args[i + 1];

@@ -11,7 +11,8 @@ public class BossTests : GameTest
 		Control.sceneId = 3;
 		Control.life = 5;
 		Scene();
-		var prefab = Boss<EnemyBoss_01>("EnemyBoss_01", Enemy.ZombieType.BOSS);
+		var prefab = EnemyPrefab<EnemyBoss_01>("EnemyBoss_01", Enemy.ZombieType.BOSS);
+		prefab.warn01 = prefab.warn02 = prefab.warn03 = new GameObject("warn");
 		prefab.animation_intro = "intro";
 		prefab.animation_walk_unguard = "unguard";
 		prefab.animation_charge = "charge";
@@ -49,9 +50,10 @@ public class BossTests : GameTest
 		Control.sceneId = 7;
 		Control.life = 5;
 		Scene();
-		var prefab = Boss<EnemyBoss_02>("EnemyBoss_02", Enemy.ZombieType.BIGBOSS);
-		Boss<EnemyTentacle>("EnemyTentacle", Enemy.ZombieType.ETC);
-		Boss<EnemyTentacle>("EnemyTentacle_02", Enemy.ZombieType.ETC);
+		var prefab = EnemyPrefab<EnemyBoss_02>("EnemyBoss_02", Enemy.ZombieType.BIGBOSS);
+		prefab.warn01 = prefab.warn02 = prefab.warn03 = new GameObject("warn");
+		EnemyPrefab<EnemyTentacle>("EnemyTentacle", Enemy.ZombieType.ETC);
+		EnemyPrefab<EnemyTentacle>("EnemyTentacle_02", Enemy.ZombieType.ETC);
 		Spawner();
 		Run(10.1f);
 		var boss = EnemyBoss_02.enemyBoss_02;
@@ -82,8 +84,7 @@ public class BossTests : GameTest
 	static void Scene()
 	{
 		Control.state = GameState.BALL;
-		WaveTests.PlayScene();
-		WaveTests.SpellBar();
+		PlayScene();
 		var smoke = Prefab("FxBossSmoke");
 		smoke.AddComponent<MeshFilter>();
 		smoke.AddComponent<MeshRenderer>();
@@ -105,7 +106,7 @@ public class BossTests : GameTest
 		spawner.spawnSize = 1;
 		spawner.spawnPoints = new[] { new GameObject("point").transform };
 		spawner.spawnPoints[0].position = new Vector3(0, -1, 90);
-		Boss<Enemy>("EnemyZombie", Enemy.ZombieType.ENEMYZOMBIE);	// the wave goes on beside the boss
+		EnemyPrefab<Enemy>("EnemyZombie", Enemy.ZombieType.ENEMYZOMBIE);	// the wave goes on beside the boss
 		spawner.myInit();
 		return spawner;
 	}
@@ -116,31 +117,5 @@ public class BossTests : GameTest
 		ball.SetActive(false);
 		ball.AddComponent<Ball>();
 		return ball;
-	}
-
-	static T Boss<T>(string name, Enemy.ZombieType type) where T : Enemy
-	{
-		var prefab = new GameObject(name) { tag = "Enemy" };
-		var warn = new GameObject("warn");
-		warn.transform.parent = prefab.transform;
-		Resources.Register(name, prefab);
-		prefab.transform.position = new Vector3(0, 0, 105);
-		prefab.AddComponent<BoxCollider>();
-		prefab.AddComponent<Rigidbody>();
-		prefab.AddComponent<AudioSource>();
-		var enemy = prefab.AddComponent<T>();
-		enemy.zombieType = type;
-		enemy.animate = prefab.AddComponent<Animation>();
-		enemy.render = prefab.AddComponent<SkinnedMeshRenderer>();
-		enemy.shadowName = "Fx_shadow";
-		enemy.animation_walk = "walk";
-		enemy.animation_attack = "attack";
-		enemy.animation_death = "death";
-		enemy.animation_hit = "hit";
-		var b1 = enemy as EnemyBoss_01;
-		if (b1 != null) b1.warn01 = b1.warn02 = b1.warn03 = warn;
-		var b2 = enemy as EnemyBoss_02;
-		if (b2 != null) b2.warn01 = b2.warn02 = b2.warn03 = warn;
-		return enemy;
 	}
 }

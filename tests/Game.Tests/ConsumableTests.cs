@@ -43,7 +43,7 @@ public class ConsumableTests : GameTest
 		string[] names = { "Heal", "Bomb", "Acid", "Thunder", "Slow" };
 		slot.button = names.Select(n => Button(bar, n, n + "Tab")).ToArray();
 		var texts = names.Select(n => Child<fgSpriteTextMesh>(bar)).ToArray();
-		var items = names.Select(n => Item(bar)).ToArray();
+		var items = names.Select(n => Item(n)).ToArray();
 		slot.healCountText = texts[0]; slot.bombCountText = texts[1]; slot.acidCountText = texts[2];
 		slot.thunderCountText = texts[3]; slot.slowCountText = texts[4];
 		slot.healBtn = items[0]; slot.bombBtn = items[1]; slot.acidBtn = items[2];
@@ -90,15 +90,5 @@ public class ConsumableTests : GameTest
 		row.button = new[] { Button(root, "ItemRow", "Tabbed") };
 		root.SetActive(true);
 		return root;
-	}
-
-	internal static VALVIVEXMenuItem Item(GameObject parent)
-	{
-		var go = Child<BoxCollider>(parent).gameObject;
-		var item = go.AddComponent<VALVIVEXMenuItem>();
-		item.collider = go.GetComponent<BoxCollider>();
-		item.normalSprite = Child<VALVIVEXSprite>(go);
-		item.selectedSprite = Child<VALVIVEXSprite>(go);
-		return item;
 	}
 }

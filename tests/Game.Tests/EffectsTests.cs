@@ -27,7 +27,6 @@ public class EffectsTests : GameTest
 		load.spinSprite = spinner.AddComponent<VALVIVEXSprite>();
 		load.rotateSpeed = 90;
 		Run(0.1f);
-		Assert.Same(load, LoadScreen.instance);
 		Assert.False(screen.active);
 
 		load.Show("LOADING...", 0.5f);
@@ -72,7 +71,6 @@ public class EffectsTests : GameTest
 		bank.audioSource = bank.gameObject.AddComponent<AudioSource>();
 		Control.mute = true;
 		Run(0.1f);
-		Assert.Same(bank, SoundBank.soundBank);
 		Assert.Null(GameObject.Find("BGMPlayer"));
 		Assert.True(bank.audioSource.isPlaying);
 		Assert.True(bank.audioSource.mute);

@@ -12,10 +12,10 @@ public class EndOfRoundTests : GameTest
 		var hud = ScoreTests.InGame();
 		var stages = ScoreTests.Stages();
 		Add<Scroll>().enabled = false;
-		ScoreTests.Make<Clip>("Clip", c => { c.gameObject.AddComponent<Camera>(); c.textLog = Add<TextMesh>(); });
-		ScoreTests.Make<LeaderBoardButtManager>("Ranking", l => { l.scrollScript = Object.FindObjectOfType(typeof(Scroll)) as Scroll; l.leaderBoardButtonGroup = new LeaderBoardButtGroup[0]; });
+		Make("Clip", g => { g.AddComponent<Camera>(); g.AddComponent<Clip>().textLog = Add<TextMesh>(); }, false);
+		Make("Ranking", g => { var l = g.AddComponent<LeaderBoardButtManager>(); l.scrollScript = Object.FindObjectOfType(typeof(Scroll)) as Scroll; l.leaderBoardButtonGroup = new LeaderBoardButtGroup[0]; }, false);
 		var endgame = hud.endgameNotification;
-		var zombie = ScoreTests.Zombie(new Vector3(0, 0, 110));
+		var zombie = Zombie(new Vector3(0, 0, 110));
 		Run(0.1f);
 		Assert.False(endgame.gameObject.active);
 
@@ -68,17 +68,18 @@ public class EndOfRoundTests : GameTest
 		Assert.Equal(900, PlayerPrefs.GetInt("HISCORE"));
 
 		// The older result screen.
-		var result = ScoreTests.Make<GUIResult>("GUIResult", r => {
+		var result = Make("GUIResult", g => {
+			var r = g.AddComponent<GUIResult>();
 			r.win = new GameObject("win"); r.lose = new GameObject("lose");
 			r.btnMenu = new GameObject("menu"); r.btnReset = new GameObject("reset"); r.btnNext = new GameObject("next");
-		});
+		}, false).GetComponent<GUIResult>();
 		result.gameObject.SetActive(false);
 		GUIResult.guiResult.Activate("LOSE");
 		Assert.True(result.gameObject.active);
 		Assert.False(result.win.active || result.btnNext.active);
 		Assert.True(result.lose.active);
 		// Its "next" button: the stage after this one, none past the last.
-		ScoreTests.Make<GUIPause_next>("oldNext", b => { b.UIEndgame = result.gameObject; b.onClickNotification = ""; b.onReleaseNotification = "OldNext"; });
+		Make("oldNext", g => { var b = g.AddComponent<GUIPause_next>(); b.UIEndgame = result.gameObject; b.onClickNotification = ""; b.onReleaseNotification = "OldNext"; }, false);
 		Run(0.1f);
 		Tap("OldNext");
 		Assert.Equal(1, Control.sceneId);

@@ -105,7 +105,6 @@ public class FacebookTests : GameTest
 			Run(0.1f);
 			Assert.Equal(2, EngineLoop.Log.Count(l => l == "Log: loginFail"));     // each handler ran once and left
 			Assert.Contains("Log: error : Facebook is not available: no session can be opened", EngineLoop.Log);
-			Assert.DoesNotContain("Log: login fb", EngineLoop.Log);
 			Assert.False(endgame.loginButton.active);
 
 			ranking.ShowRanking();

@@ -152,6 +152,97 @@ public abstract class GameTest : IDisposable
 		return b;
 	}
 
+	/// <summary>The play scene round the enemies: save data, pool, sounds, cameras and rig, a loaded cannon, the blood and
+	/// objective-text prefabs, the spell bar, the stage's objective data.</summary>
+	protected static MoveCam PlayScene()
+	{
+		Add<UserData>();
+		Add<ObjectPool>();
+		Add<DecorateManager>();
+		var bank = Add<SoundBank>();
+		bank.sound = Enumerable.Range(0, 60).Select(i => new AudioClip()).ToArray();
+		bank.audioSource = bank.gameObject.AddComponent<AudioSource>();
+		Add<AudioSource>("MainAudio").gameObject.AddComponent<MainAudioSource>();
+		Add<Camera>("Cam_gui").gameObject.AddComponent<UICam>();
+		var eye = new GameObject("Camera") { tag = "MainCamera" };
+		eye.AddComponent<Camera>();
+		eye.transform.position = new Vector3(0, 1, 116);
+		eye.transform.rotation = Quaternion.Euler(0, 180, 0);
+		var rig = new GameObject("Rig");
+		rig.SetActive(false);
+		var move = rig.AddComponent<MoveCam>();
+		move.camTransform = new GameObject("RigCamera").transform;
+		move.shake = rig.AddComponent<Shake>();
+		rig.SetActive(true);
+		var cannon = new GameObject("Cannon");
+		cannon.SetActive(false);
+		var control = cannon.AddComponent<ControlCannon>();
+		control.ball = new GameObject("ball") { tag = "Ball" };
+		control.ball.AddComponent<Rigidbody>();
+		control.ball.AddComponent<MeshRenderer>();
+		control.ball.AddComponent<Ball>();
+		cannon.SetActive(true);
+		var bar = new GameObject("SpellContainner");
+		bar.SetActive(false);
+		var spells = bar.AddComponent<SpellContainner>();
+		spells.bgScale = new GameObject("bg");
+		spells.stack01 = spells.stack02 = spells.stack03 = spells.stack04 = spells.stack05 = new GameObject("slot").AddComponent<VALVIVEXDragableButton>();
+		bar.SetActive(true);
+		var note = Prefab("GUI_ObjectiveText");
+		note.AddComponent<AudioSource>();
+		note.AddComponent<MeshFilter>();
+		var text = note.AddComponent<ObjectiveText>();
+		text.render = note.AddComponent<MeshRenderer>();
+		text.textMesh = note.AddComponent<TextMesh>();
+		text.valvivex = note.AddComponent<VALVIVEXSprite>();
+		text.dialogBox = note.transform;
+		var blood = Prefab("FxBlood");
+		blood.AddComponent<MeshFilter>();
+		blood.AddComponent<MeshRenderer>();
+		blood.AddComponent<VALVIVEXSprite>();
+		blood.AddComponent<FxBlood>();
+		ObjectiveControl.Instance().GetLevel((int)Control.gameMode, Control.sceneId);	// as CannonSpawn.myInit does
+		return move;
+	}
+
+	/// <summary>An enemy prefab of that name and kind, as a spawner loads it.</summary>
+	protected static T EnemyPrefab<T>(string name, Enemy.ZombieType type) where T : Enemy
+	{
+		var prefab = Prefab(name);
+		prefab.tag = "Enemy";
+		prefab.AddComponent<BoxCollider>();
+		prefab.AddComponent<Rigidbody>();
+		prefab.AddComponent<AudioSource>();
+		var enemy = prefab.AddComponent<T>();
+		enemy.zombieType = type;
+		enemy.animate = prefab.AddComponent<Animation>();
+		enemy.render = prefab.AddComponent<SkinnedMeshRenderer>();
+		enemy.shadowName = "Fx_shadow";
+		enemy.animation_walk = "walk";
+		enemy.animation_attack = "attack";
+		enemy.animation_death = "death";
+		enemy.animation_hit = "hit";
+		return enemy;
+	}
+
+	/// <summary>A zombie standing at the spot, set up as CannonSpawn sets up each spawn.</summary>
+	protected static Enemy Zombie(Vector3 at)
+	{
+		var zombie = new GameObject("EnemyZombie") { tag = "Enemy" };
+		zombie.SetActive(false);
+		zombie.transform.position = at;
+		zombie.AddComponent<BoxCollider>();
+		zombie.AddComponent<Rigidbody>();
+		zombie.AddComponent<AudioSource>();
+		var enemy = zombie.AddComponent<Enemy>();
+		enemy.animate = zombie.AddComponent<Animation>();
+		enemy.render = zombie.AddComponent<SkinnedMeshRenderer>();
+		enemy.shadowName = "Shadow";
+		zombie.SetActive(true);
+		enemy.Init();
+		return enemy;
+	}
+
 	/// <summary>A listener on 127.0.0.1 at a free port (url is its base) answering each request with respond on a background thread.</summary>
 	protected static HttpListener Listen(Action<HttpListenerContext> respond, out string url)
 	{

@@ -55,7 +55,7 @@ public class GunTests : GameTest
 		Assert.Equal(8, Control.shotKillCount);
 		Click(new Vector3(10, 10, 0));
 		Assert.Contains("Log: killshotCount = 80", EngineLoop.Log);
-		Assert.Equal(10, Control.coinGet);
+		Assert.Equal(8 + 10, Control.coinGet);	// a coin a kill and the spree bonus
 		Run(1f);
 		Assert.True(gun == null);
 		Assert.False(Control.handgunMode);
@@ -133,7 +133,7 @@ public class GunTests : GameTest
 		Control.state = GameState.BALL;
 		Control.life = 3;
 		CannonSpawn.monsterCount = 20;	// the wave is not over
-		var move = WaveTests.PlayScene();
+		var move = PlayScene();
 		Add<EventManager>();
 		move.rightCamTransform = move.harpoonTransform = new GameObject("Muzzle").transform;
 		move.rightCamTransform.position = new Vector3(0.5f, 0.5f, 115);
@@ -171,19 +171,6 @@ public class GunTests : GameTest
 		box.GetComponent<HandgunBox>().GiveGun(type);
 		Run(0.6f);
 		return (UI_bullet)Object.FindObjectOfType(typeof(UI_bullet));
-	}
-
-	// A zombie standing at the spot, awake as it is built.
-	internal static Enemy Zombie(Vector3 at)
-	{
-		var zombie = new GameObject("EnemyZombie") { tag = "Enemy" };
-		zombie.transform.position = at;
-		zombie.AddComponent<BoxCollider>();
-		zombie.AddComponent<Rigidbody>();
-		zombie.AddComponent<AudioSource>();
-		var enemy = zombie.AddComponent<Enemy>();
-		enemy.animate = zombie.AddComponent<Animation>();
-		return enemy;
 	}
 
 	static void Click(Vector3 at)

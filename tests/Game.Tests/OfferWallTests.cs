@@ -83,8 +83,8 @@ public class OfferWallTests : GameTest
 		pause.button = new[] { Button(go, "Title", "TitleTabbed") };
 		pause.buttonMenu = new VALVIVEXMenuItem[0];
 		pause.slideGroup = new GameObject("slide");
-		pause.tiltMenu = ConsumableTests.Item(go);
-		pause.touchMenu = ConsumableTests.Item(go);
+		pause.tiltMenu = Item("tilt");
+		pause.touchMenu = Item("touch");
 		go.SetActive(true);
 		return pause;
 	}
@@ -103,7 +103,7 @@ public class OfferWallTests : GameTest
 		shop.coinButton.button = new VALVIVEXButton[0];
 		shop.coinButton.textPrice = Child<TextMesh>(go);
 		shop.coinButton.textDiscription = Child<TextMesh>(go);
-		shop.coinButton.buyBT = ConsumableTests.Item(go);
+		shop.coinButton.buyBT = Item("buy");
 		go.SetActive(true);
 		return shop;
 	}

@@ -84,15 +84,16 @@ public class PauseTests : GameTest
 		Assert.Equal("PLAY", Control.gameState);
 
 		// The older pause button and menu.
-		var menu = ScoreTests.Make<PauseMenu>("PauseMenu", m => {
+		var menu = Make("PauseMenu", g => {
+			var m = g.AddComponent<PauseMenu>();
 			m.pauseBack = Sprite("back");
 			m.pauseHeader = new GameObject("header");
 			m.resumeBtn = new GameObject("resume");
 			m.restartBtn = new GameObject("restart");
 			m.menuBtn = new GameObject("menu");
-		});
-		ScoreTests.Make<GUIPause>("oldPause", b => { b.pauseMenu = menu.gameObject; b.onClickNotification = ""; b.onReleaseNotification = "OldPause"; });
-		ScoreTests.Make<GUIPause_resume>("oldResume", b => { b.pauseMenu = menu; b.onClickNotification = ""; b.onReleaseNotification = "OldResume"; });
+		}, false).GetComponent<PauseMenu>();
+		Make("oldPause", g => { var b = g.AddComponent<GUIPause>(); b.pauseMenu = menu.gameObject; b.onClickNotification = ""; b.onReleaseNotification = "OldPause"; }, false);
+		Make("oldResume", g => { var b = g.AddComponent<GUIPause_resume>(); b.pauseMenu = menu; b.onClickNotification = ""; b.onReleaseNotification = "OldResume"; }, false);
 		Run(0.1f);
 		Tap("OldPause");
 		Assert.True(Control.pause);
@@ -118,13 +119,13 @@ public class PauseTests : GameTest
 		Assert.Equal(1, EngineLoop.Log.Count(l => l == "Log: TITLE TAB"));
 		Run(0.1f);
 		Assert.True(pause == null);
-		ScoreTests.Make<GUIPause_menu>("oldMenu", b => { b.onClickNotification = ""; b.onReleaseNotification = "OldMenu"; });
+		Make("oldMenu", g => { var b = g.AddComponent<GUIPause_menu>(); b.onClickNotification = ""; b.onReleaseNotification = "OldMenu"; }, false);
 		Run(0.1f);
 		Tap("OldMenu");
 		Run(0.1f);
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 		// The older reset button: time runs again, then the level reloads.
-		ScoreTests.Make<GUIPause_reset>("oldReset", b => { b.onClickNotification = ""; b.onReleaseNotification = "OldReset"; });
+		Make("oldReset", g => { var b = g.AddComponent<GUIPause_reset>(); b.onClickNotification = ""; b.onReleaseNotification = "OldReset"; }, false);
 		Run(0.1f);
 		Control.pause = true;
 		Time.timeScale = 0;

@@ -12,7 +12,7 @@ public class PowerupTests : GameTest
 		PlayerPrefs.SetInt("POWERSLOT", 1);	// two slots unlocked
 		Scene();
 		UserData.Instance().LoadPowerSlotData();	// as Control.Start does
-		var ui = Add<Camera>("Cam_gui");
+		var ui = GameObject.Find("Cam_gui").GetComponent<Camera>();
 		var caption = Add<ActivateText>();
 		caption.txt = caption.gameObject.AddComponent<fgSpriteTextMesh>();
 		caption.group = new GameObject("group");
@@ -44,6 +44,7 @@ public class PowerupTests : GameTest
 		Prefab("BlastForce").AddComponent<BlastForce>();
 		var hit = Zombie(new Vector3(0, 0, 115));
 		var away = Zombie(new Vector3(0, 0, 105));
+		hit.hp = away.hp = 100;
 
 		// Three boxes (cannon, thunder, acid) hit by the ball: with two slots the third replaces the second.
 		foreach (int seed in new[] { 14, 0, 6 })
@@ -94,6 +95,9 @@ public class PowerupTests : GameTest
 		var acid = Zombie(new Vector3(3, 0, 110));
 		var struck = Zombie(new Vector3(0, 1, 100));
 		var far = Zombie(new Vector3(0, 0, 90));
+		ice.hp = acid.hp = struck.hp = far.hp = 100;
+		ice.matt_normal = new Material(Shader.Find("Diffuse"));
+		ice.matt_ice = new Material(Shader.Find("Diffuse"));
 
 		// Ice: a zombie touched by the ice sphere is frozen for 2 s.
 		var iceFx = new GameObject("IceFx");
@@ -141,25 +145,7 @@ public class PowerupTests : GameTest
 		Control.state = GameState.BALL;
 		Control.life = 3;
 		CannonSpawn.monsterCount = 20;
-		Add<UserData>();
-		Add<ObjectPool>();
-		Add<DecorateManager>();
-		var bank = Add<SoundBank>();
-		bank.sound = new AudioClip[60];
-		bank.audioSource = bank.gameObject.AddComponent<AudioSource>();
-		Add<AudioSource>("MainAudio").gameObject.AddComponent<MainAudioSource>();
-		var eye = new GameObject("Camera") { tag = "MainCamera" };
-		eye.AddComponent<Camera>();
-		eye.transform.position = new Vector3(0, 1, 116);
-		eye.transform.rotation = Quaternion.Euler(0, 180, 0);
-		var cannon = new GameObject("Cannon");
-		cannon.SetActive(false);
-		var control = cannon.AddComponent<ControlCannon>();
-		control.ball = new GameObject("ball") { tag = "Ball" };
-		control.ball.AddComponent<Rigidbody>();
-		control.ball.AddComponent<MeshRenderer>();
-		control.ball.AddComponent<Ball>();
-		cannon.SetActive(true);
+		PlayScene();
 		Prefab("Ball_Cannon").AddComponent<Rigidbody>();
 		Prefab("Tail").AddComponent<TrailRenderer>();
 		EngineLoop.Frame();
@@ -188,15 +174,5 @@ public class PowerupTests : GameTest
 		drag.normalSp = Child<VALVIVEXSprite>(slot, "sprite");
 		drag.selectedSp = Child<VALVIVEXSprite>(slot, "sprite");
 		return drag;
-	}
-
-	static Enemy Zombie(Vector3 at)
-	{
-		var enemy = GunTests.Zombie(at);
-		enemy.render = enemy.gameObject.AddComponent<SkinnedMeshRenderer>();
-		enemy.matt_normal = new Material(Shader.Find("Diffuse"));
-		enemy.matt_ice = new Material(Shader.Find("Diffuse"));
-		enemy.hp = 100;
-		return enemy;
 	}
 }

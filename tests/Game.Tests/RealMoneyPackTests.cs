@@ -42,8 +42,11 @@ public class RealMoneyPackTests : GameTest
 		Assert.Equal(500, PlayerPrefs.GetInt("COIN"));
 		Assert.False(UserData.Instance().GetIsPlayerPurchaseIAP());
 
-		rows[2].buyBT.notifyOnRelease();	// a cross pack, paid this time
-		GoogleIABManager.RaiseConsumePurchaseSucceeded(new GooglePurchase { productId = IAPHelper.productIdentifiers[6] });
+		rows[2].buyBT.notifyOnRelease();	// a cross pack, paid this time: the bought pack is consumed
+		var pack = new GooglePurchase { productId = IAPHelper.productIdentifiers[6] };
+		GoogleIABManager.RaisePurchaseSucceeded(pack);
+		Assert.Contains("Log: GoogleIAB: consumeProduct " + pack.productId, EngineLoop.Log);
+		GoogleIABManager.RaiseConsumePurchaseSucceeded(pack);
 		Assert.Equal(5, PlayerPrefs.GetInt("CROSS"));
 		Assert.Equal("x 5", shop.crossText.text);
 		Assert.Contains("Log: Flurry: logEvent ON_SHOP_GETCOINSWHENDEAD_CROSS_PACK1", EngineLoop.Log);	// bought over the buy-life screen

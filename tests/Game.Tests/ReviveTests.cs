@@ -71,8 +71,8 @@ public class ReviveTests : GameTest
 		var hud = ScoreTests.InGame();
 		ScoreTests.Stages();
 		Add<Scroll>().enabled = false;
-		ScoreTests.Make<Clip>("Clip", c => { c.gameObject.AddComponent<Camera>(); c.textLog = Add<TextMesh>(); });
-		ScoreTests.Make<LeaderBoardButtManager>("Ranking", l => { l.scrollScript = Object.FindObjectOfType(typeof(Scroll)) as Scroll; l.leaderBoardButtonGroup = new LeaderBoardButtGroup[0]; });
+		Make("Clip", g => { g.AddComponent<Camera>(); g.AddComponent<Clip>().textLog = Add<TextMesh>(); }, false);
+		Make("Ranking", g => { var l = g.AddComponent<LeaderBoardButtManager>(); l.scrollScript = Object.FindObjectOfType(typeof(Scroll)) as Scroll; l.leaderBoardButtonGroup = new LeaderBoardButtGroup[0]; }, false);
 		var bullet = new GameObject("UI_bullet");
 		Control.handgunMode = true;
 		Control.coinGet = 12;

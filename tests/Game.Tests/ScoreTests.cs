@@ -73,34 +73,7 @@ public class ScoreTests : GameTest
 		return ball;
 	}
 
-	internal static Enemy Zombie(Vector3 at)
-	{
-		var zombie = new GameObject("EnemyZombie") { tag = "Enemy" };
-		zombie.SetActive(false);
-		zombie.transform.position = at;
-		zombie.AddComponent<BoxCollider>();
-		zombie.AddComponent<Rigidbody>();
-		zombie.AddComponent<AudioSource>();
-		var enemy = zombie.AddComponent<Enemy>();
-		enemy.animate = zombie.AddComponent<Animation>();
-		enemy.render = zombie.AddComponent<SkinnedMeshRenderer>();
-		enemy.shadowName = "Shadow";
-		zombie.SetActive(true);
-		enemy.Init();                                           // as CannonSpawn does for each spawn
-		return enemy;
-	}
-
 	// ---- the play scene shared by the tests of jobs 35-38 ----
-
-	internal static T Make<T>(string name, Action<T> fill) where T : Component
-	{
-		var go = new GameObject(name);
-		go.SetActive(false);
-		var c = go.AddComponent<T>();
-		fill(c);
-		go.SetActive(true);
-		return c;
-	}
 
 	/// <summary>The stage switcher with stage prefabs (each with its sky) and a resting spawner, as the game scene has them.</summary>
 	internal static GameSceneControl Stages()
@@ -117,66 +90,51 @@ public class ScoreTests : GameTest
 		return Add<GameSceneControl>();
 	}
 
-	/// <summary>The play scene: saved data, pool, sounds, cameras, the in-game HUD with its pause, restart, end-of-round and buy-life panels.</summary>
+	/// <summary>The play scene with the in-game HUD and its pause, restart, end-of-round and buy-life panels.</summary>
 	internal static IngameMenuNotification InGame()
 	{
 		Control.state = GameState.BALL;
 		Control.life = 3;
 		CannonSpawn.monsterCount = 20;
-		Add<UserData>();
-		Add<ObjectPool>();
+		PlayScene();
 		Add<PriceCountManager>();
-		var bank = Add<SoundBank>();
-		bank.sound = Enumerable.Range(0, 60).Select(i => new AudioClip()).ToArray();
-		bank.audioSource = bank.gameObject.AddComponent<AudioSource>();
-		Add<AudioSource>("MainAudio").gameObject.AddComponent<MainAudioSource>();
-		Add<Camera>("Cam_gui").gameObject.AddComponent<UICam>();
-		var eye = new GameObject("Camera") { tag = "MainCamera" };
-		eye.AddComponent<Camera>();
-		eye.transform.position = new Vector3(0, 1, 116);
-		eye.transform.rotation = Quaternion.Euler(0, 180, 0);
-		Make<MoveCam>("Rig", m => { m.camTransform = new GameObject("RigCamera").transform; m.shake = m.gameObject.AddComponent<Shake>(); });
-		Make<SpellContainner>("Spells", s => {
-			s.bgScale = new GameObject("bg");
-			s.stack01 = Add<VALVIVEXDragableButton>(); s.stack02 = Add<VALVIVEXDragableButton>(); s.stack03 = Add<VALVIVEXDragableButton>();
-			s.stack04 = Add<VALVIVEXDragableButton>(); s.stack05 = Add<VALVIVEXDragableButton>();
-			foreach (var d in new[] { s.stack01, s.stack02, s.stack03, s.stack04, s.stack05 }) d.enabled = false;
-		});
-		Make<ItemSlotNotification>("ItemSlot", s => {
+		Make("ItemSlot", g => {
+			var s = g.AddComponent<ItemSlotNotification>();
 			s.button = new VALVIVEXButton[0];
 			s.healBtn = Item("heal"); s.bombBtn = Item("bomb"); s.acidBtn = Item("acid"); s.thunderBtn = Item("thunder"); s.slowBtn = Item("slow");
 			s.healCountText = s.bombCountText = s.acidCountText = s.thunderCountText = s.slowCountText = Add<fgSpriteTextMesh>();
-		});
+		}, false);
 		var fade = Prefab("FadeIn");
 		fade.AddComponent<GUITexture>();
 		fade.AddComponent<Fade>();
-		Make<LoadScreen>("LoadScreen", l => { l.spinSprite = Sprite("spin"); l.loadText = Add<TextMesh>(); l.fadeBg = Add<MeshRenderer>(); });
-		WaveTests.HitPrefabs();
+		Make("LoadScreen", g => { var l = g.AddComponent<LoadScreen>(); l.spinSprite = Sprite("spin"); l.loadText = Add<TextMesh>(); l.fadeBg = Add<MeshRenderer>(); }, false);
 		var coin = Prefab("CoinObj");
 		coin.tag = "Coin";
 		coin.AddComponent<CoinObject>();
 
-		ObjectiveControl.Instance().GetLevel((int)Control.gameMode, Control.sceneId);	// as CannonSpawn.myInit does
-		var pause = Make<PauseNotification>("Pause", p => {
+		var pause = Make("Pause", g => {
+			var p = g.AddComponent<PauseNotification>();
 			p.button = new[] { Bind("Resume", "ResumeTabbed"), Bind("PauseRestart", "RestartTabbed"), Bind("Title", "TitleTabbed"),
 				Bind("Settings", "SettingsTabbed"), Bind("Tilt", "TiltTabbed"), Bind("Touch", "TouchTabbed") };
 			p.buttonMenu = new[] { Item("resume"), Item("restart"), Item("title") };
-			p.bgMultiply = p.gameObject.AddComponent<BGMultiply>();
-			p.bgMultiply.mRender = p.gameObject.AddComponent<MeshRenderer>();
+			p.bgMultiply = g.AddComponent<BGMultiply>();
+			p.bgMultiply.mRender = g.AddComponent<MeshRenderer>();
 			p.tiltMenu = Item("tilt");
 			p.touchMenu = Item("touch");
 			p.slideGroup = new GameObject("slide");
 			p.close_ui = Item("close");
-		});
+		}, false).GetComponent<PauseNotification>();
 		pause.transform.position = new Vector3(0, 12, 0);
-		Make<RestartGameNotification>("Restart", r => {
+		Make("Restart", g => {
+			var r = g.AddComponent<RestartGameNotification>();
 			r.button = new[] { Bind("Restart", "RestartTabbed"), Bind("NoRestart", "ExitPopupTabbed") };
-			r.gameObject.AddComponent<AudioSource>();
+			g.AddComponent<AudioSource>();
 			r.txtDescription = r.txtEnergy = r.txtEnergyCost = Add<fgSpriteTextMesh>();
 			r.restartButton = Item("restartYes");
-		});
+		}, false);
 		var next = Item("VALVIVEX_pause_next");
-		var endgame = Make<EndgameNotification>("Endgame", e => {
+		var endgame = Make("Endgame", g => {
+			var e = g.AddComponent<EndgameNotification>();
 			var nextButton = next.gameObject.AddComponent<VALVIVEXButton>();
 			nextButton.onClickNotification = "";
 			nextButton.onReleaseNotification = "EndNext";
@@ -192,14 +150,16 @@ public class ScoreTests : GameTest
 			e.txtEnergy = e.txtEnergyCost = Add<TextMesh>();
 			e.fg_buyableCount = Add<fgSpriteTextMesh>();
 			e.loginButton = new GameObject("login");
-		});
-		var buyLife = Make<BuyLifeNotification>("BuyLife", b => {
+		}, false).GetComponent<EndgameNotification>();
+		var buyLife = Make("BuyLife", g => {
+			var b = g.AddComponent<BuyLifeNotification>();
 			b.button = new VALVIVEXButton[0];
 			b.priceText = b.buyBtnText = Add<fgSpriteTextMesh>();
 			b.buyLifeButton = Item("buyLife");
 			b.gauge = new GameObject("gauge").transform;
-		});
-		var hud = Make<IngameMenuNotification>("IngameMenuNotification", h => {
+		}, false).GetComponent<BuyLifeNotification>();
+		var hud = Make("IngameMenuNotification", g => {
+			var h = g.AddComponent<IngameMenuNotification>();
 			var util = Add<VALVIVEXButton>("utilButton");
 			util.onClickNotification = "UtilPress";
 			util.onClickeventName = "UtilTabbed";
@@ -222,9 +182,9 @@ public class ScoreTests : GameTest
 			h.scoreTextMesh = Add<TextMesh>("score");
 			h.lifeTextMesh = Add<TextMesh>("life");
 			h.waveTextMesh = Add<TextMesh>("wave");
-			h.audioSource = h.gameObject.AddComponent<AudioSource>();
+			h.audioSource = g.AddComponent<AudioSource>();
 			h.skipButton = new GameObject("skip");
-		});
+		}, false).GetComponent<IngameMenuNotification>();
 		EngineLoop.Frame();
 		Control.gameState = "PLAY";
 		return hud;

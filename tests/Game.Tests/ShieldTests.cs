@@ -49,7 +49,7 @@ public class ShieldTests : GameTest
 		// The older shield button holds the shield for 3 seconds.
 		Run(3f);
 		Assert.False(Control.useShield);
-		var old = ScoreTests.Make<UtillityButton>("ballBtn", b => { b.onClickNotification = ""; b.onReleaseNotification = "OldShield"; });
+		Make("ballBtn", g => { var b = g.AddComponent<UtillityButton>(); b.onClickNotification = ""; b.onReleaseNotification = "OldShield"; }, false);
 		Run(0.1f);
 		Tap("OldShield");
 		Assert.True(Control.useShield);

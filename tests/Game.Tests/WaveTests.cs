@@ -180,86 +180,8 @@ public class WaveTests : GameTest
 	static void Scene()
 	{
 		PlayScene();
-		SpellBar();
 		Prefab("Kendo/KendoAttackableSign").AddComponent<KendoSign>();
 		EngineLoop.Frame();
 		Control.gameState = "PLAY";
-	}
-
-	// The play scene round the enemies: save data, pool, sounds, cameras and rig, a loaded cannon, the blood and
-	// objective-text prefabs (shared with the boss and gun tests).
-	internal static MoveCam PlayScene()
-	{
-		Add<UserData>();
-		Add<ObjectPool>();
-		var bank = Add<SoundBank>();
-		bank.sound = new AudioClip[60];
-		bank.audioSource = bank.gameObject.AddComponent<AudioSource>();
-		Add<AudioSource>("MainAudio").gameObject.AddComponent<MainAudioSource>();
-		Add<Camera>("Cam_gui").gameObject.AddComponent<UICam>();
-		var eye = new GameObject("Camera") { tag = "MainCamera" };
-		eye.AddComponent<Camera>();
-		eye.transform.position = new Vector3(0, 1, 116);
-		eye.transform.rotation = Quaternion.Euler(0, 180, 0);
-		var rig = new GameObject("Rig");
-		rig.SetActive(false);
-		var move = rig.AddComponent<MoveCam>();
-		move.camTransform = new GameObject("RigCamera").transform;
-		move.shake = rig.AddComponent<Shake>();
-		rig.SetActive(true);
-		var cannon = new GameObject("Cannon");
-		cannon.SetActive(false);
-		var control = cannon.AddComponent<ControlCannon>();
-		control.ball = new GameObject("ball");
-		control.ball.AddComponent<Rigidbody>();
-		cannon.SetActive(true);
-		HitPrefabs();
-		return move;
-	}
-
-	// The prefabs a hit spawns: the blood splash and the objective text.
-	internal static void HitPrefabs()
-	{
-		var note = Prefab("GUI_ObjectiveText");
-		note.AddComponent<AudioSource>();
-		note.AddComponent<MeshFilter>();
-		var text = note.AddComponent<ObjectiveText>();
-		text.render = note.AddComponent<MeshRenderer>();
-		text.textMesh = note.AddComponent<TextMesh>();
-		text.valvivex = note.AddComponent<VALVIVEXSprite>();
-		text.dialogBox = note.transform;
-		var blood = Prefab("FxBlood");
-		blood.AddComponent<MeshFilter>();
-		blood.AddComponent<MeshRenderer>();
-		blood.AddComponent<VALVIVEXSprite>();
-		blood.AddComponent<FxBlood>();
-	}
-
-	internal static void SpellBar()
-	{
-		var bar = new GameObject("SpellContainner");
-		bar.SetActive(false);
-		var spells = bar.AddComponent<SpellContainner>();
-		spells.bgScale = new GameObject("bg");
-		spells.stack01 = spells.stack02 = spells.stack03 = spells.stack04 = spells.stack05 = new GameObject("slot").AddComponent<VALVIVEXDragableButton>();
-		bar.SetActive(true);
-	}
-
-	static T EnemyPrefab<T>(string name, Enemy.ZombieType type) where T : Enemy
-	{
-		var prefab = Prefab(name);
-		prefab.tag = "Enemy";
-		prefab.AddComponent<BoxCollider>();
-		prefab.AddComponent<Rigidbody>();
-		prefab.AddComponent<AudioSource>();
-		var enemy = prefab.AddComponent<T>();
-		enemy.zombieType = type;
-		enemy.animate = prefab.AddComponent<Animation>();
-		enemy.render = prefab.AddComponent<SkinnedMeshRenderer>();
-		enemy.shadowName = "Fx_shadow";
-		enemy.animation_attack = "attack";
-		enemy.animation_death = "death";
-		enemy.animation_hit = "hit";
-		return enemy;
 	}
 }

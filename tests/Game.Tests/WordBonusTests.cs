@@ -9,14 +9,15 @@ public class WordBonusTests : GameTest
 	public void LettersOfTheWordAreSpawnedCollectedAndPaid()
 	{
 		ScoreTests.InGame();
-		var word = ScoreTests.Make<WordRandomCheck>("AlphabetGroup", w => {
+		var word = Make("AlphabetGroup", g => {
+			var w = g.AddComponent<WordRandomCheck>();
 			w.alphabetVALVIVEXSprite = Sprite("alphabet");
 			w.letterSprite = Enumerable.Range(0, 13).Select(i => Sprite("letter" + i)).ToArray();
 			w.bgLTrans = new GameObject("bgL").transform;
 			w.bgCTrans = new GameObject("bgC").transform;
 			w.bgRTrans = new GameObject("bgR").transform;
 			w.groupProgress = new GameObject("progress");
-		});
+		}, false).GetComponent<WordRandomCheck>();
 		var ball = new GameObject("Ball") { layer = 11 }.AddComponent<BoxCollider>();
 		var other = new GameObject("Enemy") { layer = 8 }.AddComponent<BoxCollider>();
 		Run(0.1f);
