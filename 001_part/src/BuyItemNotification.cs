@@ -93,7 +93,7 @@ public class BuyItemNotification : VALVIVEXMenuShop
 	/// Receives the button.
 	/// </summary>
 	/// <param name="indexItem">Index item.</param>
-	public override void ReceiveButton (int indexItem, ShopTabItem item)
+	public override void ReceiveButton (int indexItem, ShopTabItem item, int price)
 	{
 		Debug.Log("decorate recieve button");
 		Ball ball = null;

@@ -84,11 +84,13 @@ namespace UnityEngine
 
 		/// <summary>
 		/// Hits the collider's axis-aligned box (rotation ignored) from outside it: centred on the
-		/// transform, its size by the world scale (a plain collider is a unit box).
+		/// transform, its size by the world scale (a plain collider is a unit box). A disabled
+		/// collider is not hit.
 		/// </summary>
 		public bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
 		{
 			hitInfo = new RaycastHit();
+			if (!enabled) return false;
 			Vector3 size = Vector3.Scale(transform.LossyScale, this is BoxCollider ? ((BoxCollider)this).size : Vector3.one);
 			Vector3 min = transform.position - size * 0.5f, max = transform.position + size * 0.5f;
 			float near = float.NegativeInfinity, far = float.PositiveInfinity;

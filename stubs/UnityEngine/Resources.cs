@@ -1,6 +1,7 @@
 // Stand-in for Unity's engine API (UnityEngine.Resources, TextAsset): not Unity itself.
 // Load answers a registered asset (host side: Register), else a TextAsset from a file Resources/<path>.<ext>
-// next to the assemblies, else a blank placeholder of the kind asked.
+// next to the assemblies, else a blank placeholder of the kind asked (a TextAsset without its file answers
+// null, as in Unity).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -65,7 +66,7 @@ namespace UnityEngine
 			{
 				found = AssetObject(last).AddComponent(type);
 			}
-			else if (typeof(Object).IsAssignableFrom(type) && !type.IsAbstract)
+			else if (typeof(Object).IsAssignableFrom(type) && !type.IsAbstract && type != typeof(TextAsset))
 			{
 				found = (Object)Activator.CreateInstance(type);
 				found.m_name = path;

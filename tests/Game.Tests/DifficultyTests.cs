@@ -21,7 +21,9 @@ public class DifficultyTests : GameTest
 		s.button = new VALVIVEXButton[4];
 		for (int i = 0; i < 3; i++)
 		{
-			var b = Item(modes[i]).gameObject.AddComponent<VALVIVEXSelectModeButton>();
+			var item = Item(modes[i]);
+			item.onReleaseNotification = modes[i];
+			var b = item.gameObject.AddComponent<VALVIVEXSelectModeButton>();
 			b.textMesh = new GameObject(modes[i] + "Label").AddComponent<TextMesh>();
 			b.onClickNotification = "";
 			b.onReleaseNotification = modes[i];
@@ -41,6 +43,11 @@ public class DifficultyTests : GameTest
 			Assert.False(s.button[i].GetComponent<VALVIVEXMenuItem>().collider.enabled);
 			Assert.False(((VALVIVEXSelectModeButton)s.button[i]).textMesh.gameObject.active);
 		}
+		GameObject.Find("Cam_gui").transform.position = new Vector3(0f, 0f, -10f);
+		s.button[1].transform.position = new Vector3(3f, 0f, 0f);	// around screen point (672, 320)
+		MenuRoutingTests.Touch(0, 672f, 320f, TouchPhase.Began);
+		MenuRoutingTests.Touch(0, 672f, 320f, TouchPhase.Ended);
+		Assert.Equal(GameMode.NORMAL, Control.gameMode);	// locked HARD is not pressed
 		Tap("Normal");
 		Assert.Equal(GameMode.NORMAL, Control.gameMode);
 		Assert.Equal(2.51f, s.highlight.localPosition.y, 3);

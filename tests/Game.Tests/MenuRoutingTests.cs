@@ -51,7 +51,7 @@ public class MenuRoutingTests : GameTest
 		NoErrors();
 	}
 
-	static void Touch(int finger, float x, float y, TouchPhase phase)
+	internal static void Touch(int finger, float x, float y, TouchPhase phase)
 	{
 		Input.SetTouches(new Touch(finger, new Vector2(x, y), Vector2.zero, phase));
 		EngineLoop.Frame();

@@ -1,8 +1,5 @@
-using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -33,9 +30,9 @@ public class OfferWallTests : GameTest
 		Run(0.1f);
 		Tap("FreeCoins");
 		Assert.Equal(1, Count("Log: W3i: redeemCurrency"));
-		W3iEvent("onRedeemEvent").DynamicInvoke(new List<W3iBalance>());	// the wall answers the redeem
+		W3iAndroidManager.RaiseRedeem(new List<W3iBalance>());	// the wall answers the redeem
 		Assert.Contains("Log: W3i: showOfferWall True", EngineLoop.Log);
-		Control.redeemOfferWall(new ArrayList { new Hashtable { { "Amount", "150" } }, new Hashtable { { "Amount", 250 } } });
+		W3iAndroidManager.RaiseTransferBalances(new List<W3iBalance> { new W3iBalance { { "Amount", "150" } }, new W3iBalance { { "Amount", 250 } } });
 		Assert.Equal(500, PlayerPrefs.GetInt("COIN"));
 		shop.ReceiveButton(0, null, 0);	// a pack is being bought: the wall is not opened meanwhile
 		Tap("FreeCoins");
@@ -54,14 +51,6 @@ public class OfferWallTests : GameTest
 	static int Count(string line)
 	{
 		return EngineLoop.Log.Count(l => l.StartsWith(line));
-	}
-
-	// The W3i plugin's own event, raised as the plugin raises it.
-	static Delegate W3iEvent(string name)
-	{
-		var handlers = (Delegate)typeof(W3iAndroidManager).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-		Assert.NotNull(handlers);
-		return handlers;
 	}
 
 	// The game scene's part: sounds, the GUI camera, the save data, the pause screen and the restart popup.

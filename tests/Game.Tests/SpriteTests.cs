@@ -10,7 +10,7 @@ public class SpriteTests : GameTest
 	{
 		var loader = new GameObject("loader");
 		loader.SetActive(false);
-		loader.AddComponent<VALVIVEXSpriteFrameCacheLoader>().preloadSpriteSheetFilename = new[] { "fx_star" };
+		loader.AddComponent<VALVIVEXSpriteFrameCacheLoader>().preloadSpriteSheetFilename = new[] { "fx_none", "fx_star" };
 		loader.SetActive(true);
 		Add<ObjectPool>();
 		var cache = VALVIVEXSpriteFrameCache.sharedSpriteFrameCache();
@@ -22,6 +22,7 @@ public class SpriteTests : GameTest
 		Run(0.2f);
 		Assert.Equal(new Vector2(0.25f, 1f), still.mesh.uv[0]); // frame x 128 of the 512 wide sheet
 		Assert.Same(VALVIVEXMaterialCache.sharedMaterialCache().getMaterial("fx_star"), still.renderer.material);
+		Assert.Contains("Warning: File fx_none.txt is not found in Asset/Resources/", EngineLoop.Log);	// a missing sheet is passed over
 		Assert.Null(missing.currentFrame);
 		Assert.Contains("Warning: SpriteFrameCache : Sprite Frame star9.png is not cache yet.", EngineLoop.Log);
 		Assert.Same(cache.getSpriteFrame("star1_0002.png"), star.currentFrame);

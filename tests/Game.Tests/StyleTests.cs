@@ -53,6 +53,20 @@ public class StyleTests : GameTest
 		row(shields, 0).buyBT.notifyOnRelease();	// 1000 wanted
 		Assert.Equal(0, PlayerPrefs.GetInt("SHIELDSTYLEUNLOCK00"));
 		Assert.Equal("BUY", row(shields, 0).buyText.text);
+
+		// The older style shop's rows are set in the scene: with no coins left, a tap unlocks and the next equips.
+		var items = Menu<BuyItemNotification>(1);
+		var visor = Row("ItemRowTabbed").GetComponent<ShopTabItem>();
+		visor.menuShop = items;
+		visor.shopType = ShopType.SHIELDDEC;
+		visor.indexItem = 2;
+		items.shopItem[0] = visor;
+		Run(0.1f);
+		visor.buyBT.notifyOnRelease();
+		Assert.Equal(1, PlayerPrefs.GetInt("SHIELDSTYLEUNLOCK02"));
+		visor.buyBT.notifyOnRelease();	// equip
+		Assert.Equal(2, PlayerPrefs.GetInt("SHIELDSTYLE"));
+		Assert.Equal("USED", visor.buyText.text);
 		Run(0.1f);
 	}
 
