@@ -279,7 +279,7 @@ public partial class WordRandomCheck : MonoBehaviour {
 
     public void GetReward(float multiplier)
     {
-        if (UserData.Instance().IsCoin2X())
+        if (UserData.Instance() != null)
         {
             multiplier *= 2;
         }
@@ -293,7 +293,7 @@ public partial class WordRandomCheck : MonoBehaviour {
             multiplier *= 2.0f;
         }
 
-        // Example: 50 doubled to 100 with the 2x coin bonus, times 1.5 in HARD gives 150, and 5 letters give 750 coins.
+        // Example: 50 doubled to 100, times 1.5 in HARD gives 150, and 5 letters give 750 coins.
         // CeilToInt rounds any fraction up.
         var reward = Mathf.CeilToInt(numOfChar * multiplier);
         ObjectiveControl.instance.ShowNotification("WORD COMPLETED, YOU GOT " +reward+" COINS!");

@@ -53,13 +53,13 @@ public class WordBonusTests : GameTest
 			}
 			if (i < 5) Run(10f);                                  // the next letter comes 10 s after a pickup
 		}
-		// The whole word pays 50 per letter, once (doubled only with the 2x coin bonus).
+		// The whole word pays 50 x 2 per letter, once.
 		Assert.False(WordRandomCheck.isDoing);
-		Assert.Equal(300, UserData.Instance().GetCoins());
-		Assert.Equal(300, PlayerPrefs.GetInt("COIN"));
-		Assert.Equal("WORD COMPLETED, YOU GOT 300 COINS!", ((ObjectiveText)Object.FindObjectOfType(typeof(ObjectiveText))).textMesh.text);
+		Assert.Equal(600, UserData.Instance().GetCoins());
+		Assert.Equal(600, PlayerPrefs.GetInt("COIN"));
+		Assert.Equal("WORD COMPLETED, YOU GOT 600 COINS!", ((ObjectiveText)Object.FindObjectOfType(typeof(ObjectiveText))).textMesh.text);
 		Run(3.5f);
-		Assert.Equal(300, UserData.Instance().GetCoins());
+		Assert.Equal(600, UserData.Instance().GetCoins());
 		Assert.False(word.groupProgress.active);
 	}
 }
