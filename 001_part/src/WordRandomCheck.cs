@@ -63,13 +63,16 @@ public partial class WordRandomCheck : MonoBehaviour {
 
 	public void Start()
 	{
-		groupProgress.SetActiveRecursively(false);
+		Init();
 	}
 
 	public void Update()
 	{
 		if (this.isInit)
 		{
+			if (Control.gameState == "PLAY" && !Control.pause)
+				SpawnLetter();
+
 			// Letters are collected in order, so the last flag means the whole word is done.
 			// Clearing isDoing keeps the reward from being paid twice. numOfChar must be at least
 			// 1 once Init has run.

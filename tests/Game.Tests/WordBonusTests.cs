@@ -19,9 +19,7 @@ public class WordBonusTests : GameTest
 		});
 		var ball = new GameObject("Ball") { layer = 11 }.AddComponent<BoxCollider>();
 		var other = new GameObject("Enemy") { layer = 8 }.AddComponent<BoxCollider>();
-		Run(0.1f);
-
-		word.Init();                                                   // the saved word list has one word
+		Run(0.1f);                                                     // Start picks the word from the saved list (one word)
 		Assert.Equal("ZOMBIE", WordRandomCheck.inputWord);
 		Assert.Equal(new[] { true, true, true, true, true, true, false }, word.letterRend.Take(7).Select(r => r.enabled));
 		Assert.Equal(Color.white, word.letterSprite[0].color);
@@ -30,10 +28,9 @@ public class WordBonusTests : GameTest
 
 		for (int i = 0; i < 6; i++)
 		{
-			word.SpawnLetter();
-			float z = word.transform.position.z;
+			float z = word.transform.position.z;                       // a letter is out while playing
 			Assert.InRange(z, 105f, 112f);
-			word.SpawnLetter();                                        // one letter at a time
+			Run(0.1f);                                                 // one letter at a time
 			Assert.Equal(z, word.transform.position.z);
 			word.gameObject.SendMessage("OnTriggerEnter", other);                 // only a ball picks it up
 			Run(0.1f);
@@ -46,12 +43,13 @@ public class WordBonusTests : GameTest
 			if (i == 1)
 			{
 				Assert.True(word.groupProgress.active);
-				word.Init();                                           // a new run keeps the word under way
-				Assert.Equal(2, WordRandomCheck.indexOfNowChar);
-				Assert.Equal(Color.white, word.letterSprite[1].color);
-				Assert.Equal(0, UserData.Instance().GetCoins());
+				Control.pause = true;                                  // no letter comes while paused
+				Run(10f);
+				Assert.Equal(-1000f, word.transform.position.y);
+				Control.pause = false;
+				EngineLoop.Frame();                                    // and one comes when play goes on
 			}
-			if (i < 5) Run(10f);                                  // the next letter comes 10 s after a pickup
+			else if (i < 5) Run(10f);                             // the next letter comes 10 s after a pickup
 		}
 		// The whole word pays 50 x 2 per letter, once.
 		Assert.False(WordRandomCheck.isDoing);
