@@ -101,6 +101,9 @@ public class BallGauge : MonoBehaviour
 	public virtual void ResetBall()
 	{
 		ControlCannon.instance.SetPowerup(BallType.NORMAL);
+		if(KendoManager.instance != null) KendoManager.instance.currentPower = BallType.NORMAL;
+		if(BowManager.instance != null) BowManager.instance.currentPower = BallType.NORMAL;
+		if(BaseBallManager.instance != null) BaseBallManager.instance.currentPower = BallType.NORMAL;
 		// Stops a pending recreation before destroying all balls, so only the explicit
 		// ReCreateBall below makes a new one.
 		ControlCannon.instance.StopCoroutine("ReCreateBall");

@@ -195,6 +195,10 @@ public class VALVIVEXDragableButton : MonoBehaviour
 		}
 		
 		ControlCannon.instance.SetPowerup(ballType);
+		// The running mode's manager takes the same power; the other modes' managers removed themselves.
+		if(KendoManager.instance != null) KendoManager.instance.currentPower = ballType;
+		if(BowManager.instance != null) BowManager.instance.currentPower = ballType;
+		if(BaseBallManager.instance != null) BaseBallManager.instance.currentPower = ballType;
 		
 		// The ball is recreated after the powerup is set so it gets the new type.
 		ControlCannon.instance.ReCreateBall();

@@ -40,12 +40,15 @@ public class KendoModeTests : GameTest
 		kendo.kendoHilt.localPosition = new Vector3(0, -1, 0);
 		kendo.kendoHit = new GameObject("HitPoint").transform;
 		var spells = Spells();
+		PowerupTests.Cannon();
+		PowerupTests.SpellEffects();
 		var box = new GameObject("PowerupBox") { tag = "powerUp" };
 		box.transform.position = new Vector3(2, 1, 110);	// on screen at (352, 320)
 		box.SetActive(false);
 		var powerup = box.AddComponent<PowerupBox>();
 		powerup.bCollider = box.AddComponent<BoxCollider>();
 		powerup.ballCannon = powerup.ballIce = powerup.ballShotgun = powerup.ballPush = powerup.ballThunder = powerup.ballAcid = new GameObject("pic");
+		Random.seed = 0;	// the box holds a thunder spell
 		box.SetActive(true);
 		EngineLoop.Frame();
 		Control.gameState = "PLAY";
@@ -85,16 +88,28 @@ public class KendoModeTests : GameTest
 		Run(0.6f);
 		Assert.False(powerup.bCollider.enabled);
 		Assert.True(spells.stack01.gameObject.active);
-		Assert.Contains(spells.stack01.spriteName, new[] { "CANNON", "ICE", "SHOTGUN", "PUSH", "THUNDER", "ACID" });
+		Assert.Equal("THUNDER", spells.stack01.spriteName);
 
-		// The thunder power sends a bolt from the cut away from the camera, striking every 0.2 s for 1.5 s.
-		sword.PowerupEffect(BallType.THUNDER, zombie.transform.position);
+		// Dragged onto play, the spell powers the sword: a fast cut sends a bolt from the cut away from the camera,
+		// striking every 0.2 s for 1.5 s.
+		Tap(spells.stack01.button.onClickNotification);
+		Input.SetTouches(new Touch(0, new Vector2(700, 320), Vector2.zero, TouchPhase.Ended));
+		Run(0.6f);
+		Input.SetMouseButtonDown(0);
+		EngineLoop.Frame();
+		Drag(580);
+		sword.gameObject.SendMessage("OnTriggerEnter", hitBox);
 		var bolt = (KendoThunder)Object.FindObjectsOfType(typeof(KendoThunder)).Single();
 		Run(0.1f);
 		Assert.True(bolt.transform.position.z < 113);
 		Run(1.5f);
 		Assert.True(bolt == null);
 		Assert.Equal(8, EngineLoop.Log.Count(line => line == "Log: Create thunder"));
+		// When the spell's gauge runs out (5 s at level 0), a cut is plain again.
+		Run(3.5f);
+		Drag(620);
+		sword.gameObject.SendMessage("OnTriggerEnter", hitBox);
+		Assert.Empty(Object.FindObjectsOfType(typeof(KendoThunder)));
 
 		// The sign leaves with its zombie.
 		zombie.SetActive(false);
@@ -115,15 +130,7 @@ public class KendoModeTests : GameTest
 		bar.SetActive(false);
 		var spells = bar.AddComponent<SpellContainner>();
 		spells.bgScale = new GameObject("bg");
-		var slots = new VALVIVEXDragableButton[5];
-		for (int i = 0; i < 5; i++)
-		{
-			slots[i] = Add<VALVIVEXDragableButton>("slot" + i);
-			slots[i].button = Add<VALVIVEXButton>("button" + i);
-			slots[i].button.onClickNotification = slots[i].button.onReleaseNotification = "";
-			slots[i].normalSp = Child<VALVIVEXSprite>(slots[i].gameObject, "sprite");
-			slots[i].selectedSp = Child<VALVIVEXSprite>(slots[i].gameObject, "sprite");
-		}
+		var slots = Enumerable.Range(1, 5).Select(i => PowerupTests.Slot(bar, i, null)).ToArray();
 		spells.stack01 = slots[0]; spells.stack02 = slots[1]; spells.stack03 = slots[2]; spells.stack04 = slots[3]; spells.stack05 = slots[4];
 		bar.SetActive(true);
 		return spells;

@@ -13,9 +13,7 @@ public class PowerupTests : GameTest
 		Scene();
 		UserData.Instance().LoadPowerSlotData();	// as Control.Start does
 		var ui = Add<Camera>("Cam_gui");
-		var caption = Add<ActivateText>();
-		caption.txt = caption.gameObject.AddComponent<fgSpriteTextMesh>();
-		caption.group = new GameObject("group");
+		var caption = SpellEffects();
 		var bar = new GameObject("SpellContainner");
 		bar.SetActive(false);
 		var spells = bar.AddComponent<SpellContainner>();
@@ -32,15 +30,6 @@ public class PowerupTests : GameTest
 		var pics = box.transform.Cast<Transform>().Select(t => t.gameObject).ToArray();
 		script.ballCannon = pics[0]; script.ballIce = pics[1]; script.ballShotgun = pics[2]; script.ballPush = pics[3];
 		script.ballThunder = pics[4]; script.ballAcid = pics[5]; script.handGun = pics[6];
-		var fx = new GameObject("BallFx");
-		fx.transform.position = new Vector3(0, 0, 115);
-		Resources.Register("BallFx", fx);
-		fx.AddComponent<BallFx>().meshRenderer = fx.AddComponent<MeshRenderer>();
-		var gauge = new GameObject("BallGaugeGrp") { tag = "BallGauge" };
-		Resources.Register("BallGaugeGrp", gauge);
-		var gaugeScript = gauge.AddComponent<BallGauge>();
-		gaugeScript.gaugeCountdown = gauge.AddComponent<TextMesh>();
-		gaugeScript.ballIce = gaugeScript.ballShotgun = gaugeScript.ballPush = gaugeScript.ballCannon = gaugeScript.ballThunder = gaugeScript.ballAcid = new GameObject("pic");
 		Prefab("BlastForce").AddComponent<BlastForce>();
 		var hit = Zombie(new Vector3(0, 0, 115));
 		var away = Zombie(new Vector3(0, 0, 105));
@@ -143,7 +132,6 @@ public class PowerupTests : GameTest
 		CannonSpawn.monsterCount = 20;
 		Add<UserData>();
 		Add<ObjectPool>();
-		Add<DecorateManager>();
 		var bank = Add<SoundBank>();
 		bank.sound = new AudioClip[60];
 		bank.audioSource = bank.gameObject.AddComponent<AudioSource>();
@@ -152,6 +140,16 @@ public class PowerupTests : GameTest
 		eye.AddComponent<Camera>();
 		eye.transform.position = new Vector3(0, 1, 116);
 		eye.transform.rotation = Quaternion.Euler(0, 180, 0);
+		Cannon();
+		Prefab("Ball_Cannon").AddComponent<Rigidbody>();
+		EngineLoop.Frame();
+		Control.gameState = "PLAY";
+	}
+
+	/// <summary>The cannon with its ball (dressed by DecorateManager), which a dragged spell powers.</summary>
+	internal static void Cannon()
+	{
+		Add<DecorateManager>();
 		var cannon = new GameObject("Cannon");
 		cannon.SetActive(false);
 		var control = cannon.AddComponent<ControlCannon>();
@@ -160,10 +158,25 @@ public class PowerupTests : GameTest
 		control.ball.AddComponent<MeshRenderer>();
 		control.ball.AddComponent<Ball>();
 		cannon.SetActive(true);
-		Prefab("Ball_Cannon").AddComponent<Rigidbody>();
+	}
+
+	/// <summary>What a dragged spell shows: its tail, its caption, the flash at the spot and the gauge that times it.</summary>
+	internal static ActivateText SpellEffects()
+	{
 		Prefab("Tail").AddComponent<TrailRenderer>();
-		EngineLoop.Frame();
-		Control.gameState = "PLAY";
+		var caption = Add<ActivateText>();
+		caption.txt = caption.gameObject.AddComponent<fgSpriteTextMesh>();
+		caption.group = new GameObject("group");
+		var fx = new GameObject("BallFx");
+		fx.transform.position = new Vector3(0, 0, 115);
+		Resources.Register("BallFx", fx);
+		fx.AddComponent<BallFx>().meshRenderer = fx.AddComponent<MeshRenderer>();
+		var gauge = new GameObject("BallGaugeGrp") { tag = "BallGauge" };
+		Resources.Register("BallGaugeGrp", gauge);
+		var gaugeScript = gauge.AddComponent<BallGauge>();
+		gaugeScript.gaugeCountdown = gauge.AddComponent<TextMesh>();
+		gaugeScript.ballIce = gaugeScript.ballShotgun = gaugeScript.ballPush = gaugeScript.ballCannon = gaugeScript.ballThunder = gaugeScript.ballAcid = new GameObject("pic");
+		return caption;
 	}
 
 	static Collider Ball()
@@ -174,7 +187,7 @@ public class PowerupTests : GameTest
 		return ball.AddComponent<BoxCollider>();
 	}
 
-	static VALVIVEXDragableButton Slot(GameObject bar, int i, Camera ui)
+	internal static VALVIVEXDragableButton Slot(GameObject bar, int i, Camera ui)
 	{
 		var slot = new GameObject("stack0" + i);
 		slot.transform.parent = bar.transform;
