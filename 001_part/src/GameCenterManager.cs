@@ -15,11 +15,12 @@ public class GameCenterManager : MonoBehaviour{
 	}
 	
 	public virtual void Start (){
+		Social.localUser.Authenticate(ProcessAuthentication);
 	}
 	
 	/// <summary>
-	/// Meant as the callback of an authentication request; on success it loads achievements and
-	/// turns on the completion banner.
+	/// The callback of the authentication request made in Start; on success it loads achievements
+	/// and turns on the completion banner.
 	/// </summary>
 	public virtual void ProcessAuthentication (bool success){
 		if(success){

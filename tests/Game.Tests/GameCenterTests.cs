@@ -34,12 +34,14 @@ public class GameCenterTests : GameTest
 	[Fact]
 	public void GameCenterManagerShowsAndReportsNothingWhileSignedOut()
 	{
-		var manager = Add<GameCenterManager>();
-		Assert.Same(manager, GameCenterManager.instance);
+		Add<UserData>();
+		Add<Camera>("Cam_gui");
+		Add<Control>();                                      // adds the manager, which asks to sign in as it starts
+		Run(0.1f);
+		var manager = GameCenterManager.instance;
 		manager.ShowLeaderboard();
 		manager.ShowAchievement();
 		manager.ReportScore(VALVIVEXGameCenter.leaderboardsName[1], 10);
-		manager.ProcessAuthentication(false);
 		Run(0.1f);
 		Assert.DoesNotContain(EngineLoop.Log, l => l.Contains("Social: Show") || l.Contains("HandleScoreReported"));
 		Assert.Contains("Log: Failed to authenticate", EngineLoop.Log);
