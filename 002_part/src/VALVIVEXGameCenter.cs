@@ -475,9 +475,9 @@ public class VALVIVEXGameCenter {
 		// ceil(0.5) = 1, and 50000 gives 500.
 		multiplyCount = Mathf.CeilToInt((float)limitCount*0.01f);
 		
-		// Once the count passes the target, nothing more is reported. Progress should already be
-		// 100 from the step that reached it.
-		if(amountCount <= limitCount)
+		// A step that reaches or passes the target reports it complete; once the count had already
+		// reached it, nothing more is reported.
+		if(oldAmountCount < limitCount)
 		{
 			// An identifier with no target has a limit of 0, so any increase reports it as
 			// complete.

@@ -11,6 +11,8 @@ public class GameCenterTests : GameTest
 		center.setLeaderBoard(LEADERBOARDS.ARCADE_NORMAL, 500);
 		center.setLeaderBoard(LEADERBOARDS.ARCADE_NORMAL, 300);
 		center.increaseAchievement(ACHIEVEMENTS.ALL_100, 50);
+		center.increaseAchievement(ACHIEVEMENTS.GETACOIN, 15);
+		center.increaseAchievement(ACHIEVEMENTS.GETACOIN, 1530);	// passes the target of 20 in one step
 		center.setAchievement(ACHIEVEMENTS.PLAY_HELL, 100f);
 		center.showLeaderboard();
 
@@ -20,6 +22,7 @@ public class GameCenterTests : GameTest
 		Assert.False(bool.Parse(board["sync"].ToString()));
 		var achievements = MiniJsonExtensions.hashtableFromJson(PlayerPrefs.GetString("achievements"));
 		Assert.Equal(50f, float.Parse(((Hashtable)achievements[VALVIVEXGameCenter.achievementName[34]])["progress"].ToString()));
+		Assert.Equal(100f, float.Parse(((Hashtable)achievements[VALVIVEXGameCenter.achievementName[42]])["progress"].ToString()));
 		Assert.Equal(100f, float.Parse(((Hashtable)achievements[VALVIVEXGameCenter.achievementName[13]])["progress"].ToString()));
 		Assert.False(center.isAuthenticated());
 		Assert.DoesNotContain("Log: Social: ShowLeaderboardUI (no social platform)", EngineLoop.Log);
