@@ -61,8 +61,13 @@ public void Start ()
 
 
 
+public void Update ()
+	{
+	TouchEvent();
+	}
+
 /// <summary>
-/// Not called here; expects to be driven once per frame by another script.
+/// Driven once per frame by Update.
 /// </summary>
 public void TouchEvent()
 	{ 

@@ -68,6 +68,22 @@ public class OlderMenuTests : GameTest
 		Assert.Equal(2f, stages.transform.position.x, 3);
 	}
 
+	[Fact]
+	public void TappedStoreItemShowsPressedAndADragDoesNot()
+	{
+		var item = new GameObject("Item") { tag = "StoreItem" }.AddComponent<StoreItemScr>();
+		item.background = new Texture2D();
+		item.background_press = new Texture2D();
+		EngineLoop.Frame();
+		Touch(TouchPhase.Moved, new Vector2(60, 210), new Vector2(30, 0));
+		Touch(TouchPhase.Ended, new Vector2(60, 210), Vector2.zero);
+		Assert.Same(item.background, item.guiTexture.texture);
+		Touch(TouchPhase.Began, new Vector2(60, 210), Vector2.zero);
+		Touch(TouchPhase.Ended, new Vector2(60, 210), Vector2.zero);
+		Assert.Same(item.background_press, item.guiTexture.texture);
+		NoErrors();
+	}
+
 	static T Btn<T>(float x) where T : GUI_Button
 	{
 		var g = new GameObject(typeof(T).Name);
