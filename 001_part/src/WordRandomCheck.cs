@@ -63,13 +63,16 @@ public partial class WordRandomCheck : MonoBehaviour {
 
 	public void Start()
 	{
-		groupProgress.SetActiveRecursively(false);
+		Init();
 	}
 
 	public void Update()
 	{
 		if (this.isInit)
 		{
+			if (Control.gameState == "PLAY" && !Control.pause)
+				SpawnLetter();
+
 			// Letters are collected in order, so the last flag means the whole word is done.
 			// Clearing isDoing keeps the reward from being paid twice. numOfChar must be at least
 			// 1 once Init has run.
@@ -279,7 +282,7 @@ public partial class WordRandomCheck : MonoBehaviour {
 
     public void GetReward(float multiplier)
     {
-        if (UserData.Instance().IsCoin2X())
+        if (UserData.Instance() != null)
         {
             multiplier *= 2;
         }
@@ -293,7 +296,7 @@ public partial class WordRandomCheck : MonoBehaviour {
             multiplier *= 2.0f;
         }
 
-        // Example: 50 doubled to 100 with the 2x coin bonus, times 1.5 in HARD gives 150, and 5 letters give 750 coins.
+        // Example: 50 doubled to 100, times 1.5 in HARD gives 150, and 5 letters give 750 coins.
         // CeilToInt rounds any fraction up.
         var reward = Mathf.CeilToInt(numOfChar * multiplier);
         ObjectiveControl.instance.ShowNotification("WORD COMPLETED, YOU GOT " +reward+" COINS!");

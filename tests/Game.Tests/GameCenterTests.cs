@@ -11,6 +11,8 @@ public class GameCenterTests : GameTest
 		center.setLeaderBoard(LEADERBOARDS.ARCADE_NORMAL, 500);
 		center.setLeaderBoard(LEADERBOARDS.ARCADE_NORMAL, 300);
 		center.increaseAchievement(ACHIEVEMENTS.ALL_100, 50);
+		center.increaseAchievement(ACHIEVEMENTS.GETACOIN, 15);
+		center.increaseAchievement(ACHIEVEMENTS.GETACOIN, 1530);	// passes the target of 20 in one step
 		center.setAchievement(ACHIEVEMENTS.PLAY_HELL, 100f);
 		center.showLeaderboard();
 
@@ -20,6 +22,7 @@ public class GameCenterTests : GameTest
 		Assert.False(bool.Parse(board["sync"].ToString()));
 		var achievements = MiniJsonExtensions.hashtableFromJson(PlayerPrefs.GetString("achievements"));
 		Assert.Equal(50f, float.Parse(((Hashtable)achievements[VALVIVEXGameCenter.achievementName[34]])["progress"].ToString()));
+		Assert.Equal(100f, float.Parse(((Hashtable)achievements[VALVIVEXGameCenter.achievementName[42]])["progress"].ToString()));
 		Assert.Equal(100f, float.Parse(((Hashtable)achievements[VALVIVEXGameCenter.achievementName[13]])["progress"].ToString()));
 
 		// After a restart the cache is read back, and a lower score still does not replace it.
@@ -32,12 +35,16 @@ public class GameCenterTests : GameTest
 	[Fact]
 	public void GameCenterManagerShowsAndReportsNothingWhileSignedOut()
 	{
-		var manager = Add<GameCenterManager>();
+		Add<UserData>();
+		Add<Camera>("Cam_gui");
+		Add<Control>();                                      // adds the manager, which asks to sign in as it starts
+		Run(0.1f);
+		var manager = GameCenterManager.instance;
 		manager.ShowLeaderboard();
 		manager.ShowAchievement();
 		manager.ReportScore(VALVIVEXGameCenter.leaderboardsName[1], 10);
-		manager.ProcessAuthentication(false);
 		Run(0.1f);
+		Assert.DoesNotContain(EngineLoop.Log, l => l.Contains("Social: Show") || l.Contains("HandleScoreReported"));
 		Assert.Contains("Log: Failed to authenticate", EngineLoop.Log);
 	}
 }

@@ -158,6 +158,19 @@ public abstract class GameTest : IDisposable
 		return b;
 	}
 
+	/// <summary>The cannon with its ball (dressed by DecorateManager), which a dragged spell powers.</summary>
+	protected static void Cannon()
+	{
+		var cannon = new GameObject("Cannon");
+		cannon.SetActive(false);
+		var control = cannon.AddComponent<ControlCannon>();
+		control.ball = new GameObject("ball") { tag = "Ball" };
+		control.ball.AddComponent<Rigidbody>();
+		control.ball.AddComponent<MeshRenderer>();
+		control.ball.AddComponent<Ball>();
+		cannon.SetActive(true);
+	}
+
 	/// <summary>The play scene round the enemies: save data, pool, sounds, cameras and rig, a loaded cannon, the blood and
 	/// objective-text prefabs, the spell bar, the stage's objective data.</summary>
 	protected static MoveCam PlayScene()
@@ -180,14 +193,7 @@ public abstract class GameTest : IDisposable
 		move.camTransform = new GameObject("RigCamera").transform;
 		move.shake = rig.AddComponent<Shake>();
 		rig.SetActive(true);
-		var cannon = new GameObject("Cannon");
-		cannon.SetActive(false);
-		var control = cannon.AddComponent<ControlCannon>();
-		control.ball = new GameObject("ball") { tag = "Ball" };
-		control.ball.AddComponent<Rigidbody>();
-		control.ball.AddComponent<MeshRenderer>();
-		control.ball.AddComponent<Ball>();
-		cannon.SetActive(true);
+		Cannon();
 		var bar = new GameObject("SpellContainner");
 		bar.SetActive(false);
 		var spells = bar.AddComponent<SpellContainner>();
