@@ -49,7 +49,7 @@ public class SaveLoadTests : GameTest
 		Assert.Equal(400, ud.GetCoins());
 		NoErrors();
 
-		EngineLoop.Reset(); // restart: every object gone, PlayerPrefs read again from the file
+		Restart();
 		ud = StartGame();
 		Assert.Equal(400, ud.GetCoins());
 		Assert.Equal(1, ud.GetBallData(BallType.ICE, BALLUPGRADETYPEKEY.AREA));
