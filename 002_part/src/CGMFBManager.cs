@@ -86,9 +86,10 @@ public class CGMFBManager
 		meRequest.finishDelegate = (CGMHTTPRequest request) => {
 			if (request.error != null) {
 				Debug.Log ("error : " + (request.error));
-				// Retries immediately and without limit on any error, so a persistent failure
-				// keeps issuing requests.
-				getMe ();
+				// Only timeouts are asked again, as the reports do; other errors wait for the next
+				// call, so an offline device does not keep issuing requests.
+				if (request.error.Contains ("timed out"))
+					getMe ();
 			} else {
 				string str = request.responseString;
 				Debug.Log ("request me : " + str);
@@ -201,10 +202,24 @@ public class CGMFBManager
 	public void FBAuthenticate (Action loginFinish, Action<string> loginFaild)
 	{
 		if (!GetSessionValid ()) {
-			// The caller's action is added to the session event, while only the private
-			// loginFinish and loginFailed ever unsubscribe.
-			FacebookManager.sessionOpenedEvent += loginFinish;
-			FacebookManager.loginFailedEvent += loginFailed;
+			// The private loginFinish and loginFailed refresh the session first; then the caller's
+			// action for the answer runs once, and both of this attempt's listeners leave.
+			Action opened = null;
+			Action<string> failed = null;
+			opened = delegate() {
+				FacebookManager.sessionOpenedEvent -= opened;
+				FacebookManager.loginFailedEvent -= failed;
+				loginFinish ();
+			};
+			failed = delegate(string error) {
+				FacebookManager.sessionOpenedEvent -= opened;
+				FacebookManager.loginFailedEvent -= failed;
+				loginFaild (error);
+			};
+			FacebookManager.sessionOpenedEvent += this.loginFinish;
+			FacebookManager.loginFailedEvent += this.loginFailed;
+			FacebookManager.sessionOpenedEvent += opened;
+			FacebookManager.loginFailedEvent += failed;
 			// Restores the default permission set if it was emptied, so a login never asks for
 			// none.
 			if (permissions.Length == 0)
@@ -233,13 +248,13 @@ public class CGMFBManager
 	{
 		//facebook don't authentice
 		if (!GetSessionValid ()) {
-			// Both login success and failure call back into this method, so if login keeps failing
-			// the retry repeats.
+			// A login calls back into this method; a failed one is passed to errorHandler.
 			FBAuthenticate (delegate() {				
 				sendInviteFriend (friendUserIDList, sendInviteHandler, errorHandler);
 			},
 				delegate(string error) {
-				sendInviteFriend (friendUserIDList, sendInviteHandler, errorHandler);
+				if (errorHandler != null)
+					errorHandler (error);
 			});
 			return;
 		}		
@@ -309,7 +324,8 @@ public class CGMFBManager
 				getFriends (isAppUser, getFriendHandler, errorHandler);
 			},
 				delegate (string error) {
-				getFriends (isAppUser, getFriendHandler, errorHandler);
+				if (errorHandler != null)
+					errorHandler (error);
 			});
 			return;
 		}
@@ -435,7 +451,8 @@ public class CGMFBManager
 				GetPic (userId, picUrlHandler, errorHandler);
 			},
 			delegate(string error) {
-				GetPic (userId, picUrlHandler, errorHandler);
+				if (errorHandler != null)
+					errorHandler (error);
 			});
 			return;
 		}
@@ -643,9 +660,11 @@ public class CGMFBManager
 			if (errorHandler != null)
 				FacebookManager.dialogFailedEvent += errorHandler;
 
-			// These anonymous listeners are never removed, because they cannot be referenced
-			// again; each call adds another pair that also runs for later dialogs.
-			FacebookManager.dialogCompletedWithUrlEvent += delegate(string obj) {
+			// This call's pair of listeners leaves with the caller's handlers after the first
+			// answer, so later dialogs do not run them again.
+			Action<string> completed = null;
+			Action<string> failed = null;
+			completed = delegate(string obj) {
 				if (obj != null) {
 					// Any choice other than 0 or 1 sent a counter-offer, so the placeholder item
 					// "03" is taken out of the local collectables once the dialog succeeds.
@@ -665,17 +684,23 @@ public class CGMFBManager
 					//del this istner
 					if (completeHandler != null)FacebookManager.dialogCompletedWithUrlEvent -= completeHandler;
 					if (errorHandler != null)	FacebookManager.dialogFailedEvent -= errorHandler;
+					FacebookManager.dialogCompletedWithUrlEvent -= completed;
+					FacebookManager.dialogFailedEvent -= failed;
 				}				
 			};
 			
-			FacebookManager.dialogFailedEvent += delegate(string obj) {
+			failed = delegate(string obj) {
 				if (obj != null) {
 					Debug.Log ("send trading error " + obj);
 					//del this instener
 					if (completeHandler != null)FacebookManager.dialogCompletedWithUrlEvent -= completeHandler;
 					if (errorHandler != null)FacebookManager.dialogFailedEvent -= errorHandler;
+					FacebookManager.dialogCompletedWithUrlEvent -= completed;
+					FacebookManager.dialogFailedEvent -= failed;
 				}				
 			};
+			FacebookManager.dialogCompletedWithUrlEvent += completed;
+			FacebookManager.dialogFailedEvent += failed;
 			showDialog ("apprequests", messageOffer);
 			
 		}// if trade
@@ -712,7 +737,9 @@ public class CGMFBManager
 			if (errorHandler != null)
 				FacebookManager.dialogFailedEvent += errorHandler;
 			
-			FacebookManager.dialogCompletedWithUrlEvent += delegate(string obj) {
+			Action<string> completed = null;
+			Action<string> failed = null;
+			completed = delegate(string obj) {
 				if (obj != null) {
 					//delete request_id original ,was accepted or rejected
 					SocialData.removeTradingRequest (data.tradeRequestID);
@@ -729,17 +756,23 @@ public class CGMFBManager
 					//del this istner
 					if (completeHandler != null)FacebookManager.dialogCompletedWithUrlEvent -= completeHandler;
 					if (errorHandler != null)FacebookManager.dialogFailedEvent -= errorHandler;
+					FacebookManager.dialogCompletedWithUrlEvent -= completed;
+					FacebookManager.dialogFailedEvent -= failed;
 				}				
 			};
 			
-			FacebookManager.dialogFailedEvent += delegate(string obj) {
+			failed = delegate(string obj) {
 				if (obj != null) {
 					Debug.Log ("send trading error " + obj);
 					//del this instener
 					if (completeHandler != null)FacebookManager.dialogCompletedWithUrlEvent -= completeHandler;
 					if (errorHandler != null)FacebookManager.dialogFailedEvent -= errorHandler;
+					FacebookManager.dialogCompletedWithUrlEvent -= completed;
+					FacebookManager.dialogFailedEvent -= failed;
 				}				
 			};
+			FacebookManager.dialogCompletedWithUrlEvent += completed;
+			FacebookManager.dialogFailedEvent += failed;
 
 			showDialog ("apprequests", messageOffer);
 		}// if offer

@@ -104,6 +104,7 @@ public class FacebookTests : GameTest
 			Assert.Equal(2, EngineLoop.Log.Count(l => l == "Log: Facebook: loginWithReadPermissions user_games_activity, publish_actions, friends_games_activity, user_likes"));
 			Run(0.1f);
 			Assert.Equal(2, EngineLoop.Log.Count(l => l == "Log: loginFail"));     // each handler ran once and left
+			Assert.Equal(2, EngineLoop.Log.Count(l => l == "Log: login fb failed"));   // and each tap heard of it
 			Assert.Contains("Log: error : Facebook is not available: no session can be opened", EngineLoop.Log);
 			Assert.False(endgame.loginButton.active);
 
@@ -113,13 +114,14 @@ public class FacebookTests : GameTest
 			Assert.False(screen.active);
 			Assert.True(ranking.leaderBoardButtonGroup.All(g => !g.gameObject.active));
 
-			// Invites, friends and the trade dialog: no session, so no request and no item moves.
+			// Invites, friends and the trade dialog: no session, so the login fails once for each and no item moves.
 			var answers = new List<string>();
 			CGMFBManager.Instance().sendInviteFriend(new ArrayList { "11", "12" }, answers.Add, answers.Add);
 			CGMFBManager.Instance().getFriends(true, f => answers.Add("friends"), answers.Add);
 			Run(0.1f);
-			Assert.Empty(answers);
+			Assert.Equal(new[] { "Facebook is not available: no session can be opened", "Facebook is not available: no session can be opened" }, answers);
 			Assert.DoesNotContain("Log: Facebook: showDialog apprequests", EngineLoop.Log);
+			answers.Clear();
 			SocialData.addCollectable("05");
 			var trade = new InboxData { type = "trade", requestID = "r1", senderID = "77", itemSendID = "02", itemRequestID = "05" };
 			CGMFBManager.Instance().choiceSelectTabbed(new ArrayList { trade }, 0, 0, answers.Add, e => answers.Add("failed: " + e));
@@ -133,6 +135,33 @@ public class FacebookTests : GameTest
 			Assert.Equal(1200, SocialData.getFBScore());
 			Assert.False(SocialData.getFBScoreSync());
 			Assert.Empty(paths);
+		});
+	}
+
+	[Fact]
+	public void EachTradeOrOfferAnswerListensForItsOwnDialogOnly()
+	{
+		var answers = new List<string>();
+		var trade = new InboxData { type = "trade", requestID = "r1", senderID = "77", itemSendID = "02", itemRequestID = "05" };
+		var offer = new InboxData { type = "offer", requestID = "r2", senderID = "78", itemSendID = "03", itemRequestID = "04", tradeRequestID = "r0" };
+		foreach (var data in new[] { trade, offer, trade })
+		{
+			CGMFBManager.Instance().choiceSelectTabbed(new ArrayList { data }, 0, 1, answers.Add, answers.Add);
+			Run(0.1f);
+		}
+		Assert.Equal(3, answers.Count);
+		Assert.Equal(3, EngineLoop.Log.Count(l => l.StartsWith("Log: send trading error")));	// one per dialog
+	}
+
+	[Fact]
+	public void AFailedProfileRequestIsNotSentAgainAndAgain()
+	{
+		Serve(() =>
+		{
+			status = 500;
+			CGMFBManager.Instance().getMe();
+			Run(0.5f);
+			Assert.Equal(new[] { "GET /me" }, paths);
 		});
 	}
 }
