@@ -26,13 +26,13 @@ public class VALVIVEXMaterialCache {
 	}
 
 	/// <summary>
-	/// Dictionary.Add throws on a duplicate name, so each name may be added once.
+	/// A name added again (a sheet listed twice) replaces its material.
 	/// </summary>
 	public void addMaterial(string name,Material material){
 		if(material == null){	
 			throw new System.Exception("Error : addMaterial null");
 		}
 		
-		materials.Add(name,material);
+		materials[name] = material;
 	}
 }

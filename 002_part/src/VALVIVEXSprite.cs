@@ -174,9 +174,14 @@ public class VALVIVEXSprite : MonoBehaviour {
 		displayFrame(frame);
 	}
 	
+	/// <summary>
+	/// Refreshes only the vertex colors of the frame shown; its vertices and UVs stay, so a
+	/// downloaded picture keeps its whole-texture UVs.
+	/// </summary>
 	protected void updateMesh(){
 		if(currentFrame != null){
-			updateMesh(currentFrame);
+			colors[0]=colors[1]=colors[2]=colors[3]=lastColor=color;
+			mesh.colors = colors;
 		}
 	}
 	/// <summary>

@@ -29,8 +29,9 @@ public class VALVIVEXSpriteAsyn : VALVIVEXSprite {
 		materialNow = tempMaterial;
 		renderer.material = materialNow;
 		
-		// Reverts to the placeholder frame while the new image loads.
-		displayFrame(inspectorFramename);
+		// Reverts to the placeholder frame, if there is one, while the new image loads.
+		if( inspectorFramename != null && inspectorFramename.Length > 0)
+			displayFrame(inspectorFramename);
 		
 		if(VALVIVEXSpriteFrameCache.sharedSpriteFrameCache().getSpriteFrame(urlString) != null){
 			displayFrame(urlString);

@@ -64,7 +64,7 @@ public class VALVIVEXSpriteFrameCache
                 Texture2D spriteTexture = Resources.Load(filename , typeof(Texture2D)) as Texture2D;
                 Material textureMaterial = new Material (Shader.Find ("Mobile/Particles/Alpha Blended"));
                 textureMaterial.mainTexture = spriteTexture ;
-                textureMaterial.name = spriteTexture.name;
+                textureMaterial.name = filename;
                 textureMaterial.mainTextureScale= new Vector2( 1.0f, 1.0f );
                 textureMaterial.mainTextureOffset= new Vector2( 0.0f, 0.0f );
 
@@ -90,7 +90,7 @@ public class VALVIVEXSpriteFrameCache
 
                         VALVIVEXSpriteFrame spriteFrame = new VALVIVEXSpriteFrame( filename , frame , meta );
 
-                        spriteFrames.Add(key, spriteFrame )  ;
+                        spriteFrames[key] = spriteFrame;
                 }
         }
 

@@ -8,10 +8,7 @@ public class SpriteTests : GameTest
 	[Fact]
 	public void AtlasFramesAreShownAnimatedAndReplacedByDownload()
 	{
-		var loader = new GameObject("loader");
-		loader.SetActive(false);
-		loader.AddComponent<VALVIVEXSpriteFrameCacheLoader>().preloadSpriteSheetFilename = new[] { "fx_none", "fx_star" };
-		loader.SetActive(true);
+		Loader("fx_none", "fx_star");
 		Add<ObjectPool>();
 		var cache = VALVIVEXSpriteFrameCache.sharedSpriteFrameCache();
 
@@ -50,6 +47,44 @@ public class SpriteTests : GameTest
 			Assert.Same(cache.getSpriteFrame("star1_0003.png"), photo.currentFrame);
 			Assert.Single(requests);
 		}
+	}
+
+	[Fact]
+	public void ASheetListedTwiceIsCachedOnce()
+	{
+		Loader("fx_star", "fx_star");
+		Loader("fx_star");
+		var still = Sprite<VALVIVEXSprite>("star1_0002.png");
+		Run(0.1f);
+		Assert.Same(VALVIVEXSpriteFrameCache.sharedSpriteFrameCache().getSpriteFrame("star1_0002.png"), still.currentFrame);
+	}
+
+	[Fact]
+	public void ADownloadedPictureKeepsItsMeshAndWholeTexture()
+	{
+		Loader("fx_star");
+		string url;
+		using (Listen(c => c.Response.OutputStream.Write(new byte[] { 137, 80, 78, 71 }, 0, 4), out url))
+		{
+			var photo = Sprite<VALVIVEXSpriteAsyn>(null);  // no placeholder frame
+			photo.urlString = "star1_0003.png";
+			Run(0.1f);
+			photo.setURL(url + "face.png");
+			Run(0.1f);
+			Assert.Same(photo.mesh, photo.GetComponent<MeshFilter>().mesh);
+			photo.opacity = 0.5f;
+			Run(0.1f);
+			Assert.Equal(new Vector2(1f, 1f), photo.mesh.uv[1]);
+			Assert.Equal(0.5f, photo.mesh.colors[0].a);
+		}
+	}
+
+	static void Loader(params string[] sheets)
+	{
+		var loader = new GameObject("loader");
+		loader.SetActive(false);
+		loader.AddComponent<VALVIVEXSpriteFrameCacheLoader>().preloadSpriteSheetFilename = sheets;
+		loader.SetActive(true);
 	}
 
 	static T Sprite<T>(string frame) where T : VALVIVEXSprite
