@@ -60,8 +60,7 @@ public class VALVIVEXMenuItem : MonoBehaviour {
 	}
 	
 	void OnEnable(){
-		if(collider == null){
-			// Assumes normalSprite is set; unlike Start there is no null check here.
+		if(normalSprite != null && collider == null){
 			collider			= normalSprite.gameObject.AddComponent("BoxCollider") as BoxCollider;
 			collider.size		= new Vector3(1f, 1f, 0);
 			collider.isTrigger	= true;
@@ -231,9 +230,10 @@ public class VALVIVEXMenuItem : MonoBehaviour {
 	{
 		buttonActive = true;
 
-		// Both sprites are required here; a null selectedSprite throws.
+		// An item without a selected sprite dims or lights its normal one alone.
 		normalSprite.color.a = 1.0f;
-		selectedSprite.color.a = 1.0f;
+		if(selectedSprite != null)
+			selectedSprite.color.a = 1.0f;
 	}
 	
 	public void DeactivateButton() 
@@ -241,7 +241,8 @@ public class VALVIVEXMenuItem : MonoBehaviour {
 		buttonActive = false;
 
 		normalSprite.color.a = 0.5f;
-		selectedSprite.color.a = 0.5f;
+		if(selectedSprite != null)
+			selectedSprite.color.a = 0.5f;
 	}
 
 	/// <summary>

@@ -51,6 +51,21 @@ public class MenuRoutingTests : GameTest
 		NoErrors();
 	}
 
+	[Fact]
+	public void AnItemStartedOffWithoutASelectedSpriteIsDimmed()
+	{
+		Add<Camera>("Cam_gui");
+		var itemObject = new GameObject("item");
+		itemObject.SetActive(false);
+		var item = itemObject.AddComponent<VALVIVEXMenuItem>();
+		item.normalSprite = Child<VALVIVEXSprite>(itemObject, "face");
+		item.buttonActive = false;
+		itemObject.SetActive(true);
+		Run(0.1f);
+		Assert.Equal(0.5f, item.normalSprite.color.a);
+		Assert.True(item.normalSprite.visible);
+	}
+
 	internal static void Touch(int finger, float x, float y, TouchPhase phase)
 	{
 		Input.SetTouches(new Touch(finger, new Vector2(x, y), Vector2.zero, phase));
