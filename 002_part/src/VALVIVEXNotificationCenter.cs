@@ -49,9 +49,9 @@ public class VALVIVEXNotificationCenter {
 	public void postNotification(string notificationName,object value1){
 		if(observerDict.ContainsKey(notificationName)){
 			ArrayList list	= observerDict[notificationName];
-			// Observers added or removed from inside a handler for this same name change the list
-			// during the loop and make enumeration throw.
-			foreach (VALVIVEXNotificationObserver obs in list) {
+			// The loop walks a copy, so a handler may add or remove observers of this same name;
+			// the observers as they were when posting began are all notified.
+			foreach (VALVIVEXNotificationObserver obs in list.ToArray()) {
 				// Receivers without the method are ignored; a destroyed target makes SendMessage
 				// fail.
 				obs.target.SendMessage(obs.selector,new VALVIVEXNotification(value1),SendMessageOptions.DontRequireReceiver);
