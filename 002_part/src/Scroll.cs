@@ -44,7 +44,7 @@ public class Scroll : MonoBehaviour
 		position =transform.position;
         
 		worldAndCameraSizeRatio.x = inputManager.worldAndCameraSizeRatio.x;
-		worldAndCameraSizeRatio.y = inputManager.worldAndCameraSizeRatio.x;
+		worldAndCameraSizeRatio.y = inputManager.worldAndCameraSizeRatio.y;
 		inputPositionDelta =inputManager.inputPositionDelta;
             
 		if (inputManager.inputActive && scrollX) {
