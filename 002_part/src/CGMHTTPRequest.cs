@@ -2,7 +2,8 @@ using UnityEngine;
 using System.Collections;
  
 /// <summary>
-/// One-shot GET or cached download; the GameObject is destroyed when finished or cancelled.
+/// One-shot GET (SendDownloadWithCacth downloads as Send does); the GameObject is destroyed when
+/// finished or cancelled.
 /// </summary>
 public class CGMHTTPRequest : MonoBehaviour {
 	public delegate void	RequestFinishDelegate(CGMHTTPRequest request);
@@ -44,8 +45,9 @@ public class CGMHTTPRequest : MonoBehaviour {
 			return;
 		}
 		isSend	= true;
-		// Version 0 is passed to the cache, so a URL already cached is served from the cache.
-		www= WWW.LoadFromCacheOrDownload(url,0);
+		// The engine's cache (WWW.LoadFromCacheOrDownload) keeps asset bundles only, whose data
+		// cannot be read as the text and picture that WaitForRequest hands on, so this downloads.
+		www= new WWW(url);
 		StartCoroutine(WaitForRequest(www));
 	}
 	
