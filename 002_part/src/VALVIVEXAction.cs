@@ -51,9 +51,10 @@ public class VALVIVEXRepeatForever : VALVIVEXAction
 		if(other.isDone())
 		{
 			// Carries the time overshoot into the next cycle so repeats don't drift. Duration 1,
-			// elapsed 1.2 after dt 0.2 gives diff 0.
-			float diff = dt + other.duration - other.elapsed;
+			// elapsed 1.2 gives diff 0.2; the restarted action's first tick takes 0, the next the diff.
+			float diff = other.elapsed - other.duration;
 			other.start(target);
+			other.step(0f);
 			other.step(diff);
 		}
 	}
