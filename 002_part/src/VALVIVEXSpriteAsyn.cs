@@ -26,6 +26,7 @@ public class VALVIVEXSpriteAsyn : VALVIVEXSprite {
 	}
 	
 	public  void  setURL (string urlString  ){
+		this.urlString = urlString;
 		materialNow = tempMaterial;
 		renderer.material = materialNow;
 		
@@ -37,8 +38,11 @@ public class VALVIVEXSpriteAsyn : VALVIVEXSprite {
 			displayFrame(urlString);
 		}else if(urlString != null && urlString != string.Empty){
 			CGMHTTPRequest req	= CGMHTTPRequest.requestWithURL(urlString);
-			// An older request still in flight can finish later and overwrite this image.
+			// An older request still in flight that finishes after a newer URL was set is dropped,
+			// so it cannot overwrite the newer image.
 			req.finishPictureDelegate = delegate(Texture2D tex2D) {
+				if(this.urlString != urlString)
+					return;
 				if(tex2D == null){
 					Debug.Log ("null");
 				}else{
