@@ -479,8 +479,8 @@ public class VALVIVEXGameCenter {
 		// reached it, nothing more is reported.
 		if(oldAmountCount < limitCount)
 		{
-			// An identifier with no target has a limit of 0, so any increase reports it as
-			// complete.
+			// An identifier with no target has a limit of 0 and passes the check above only with a
+			// count below 0; otherwise it just keeps its running count and reports nothing.
 			if(limitCount <= 0 || multiplyCount <= 0)
 			{
 				setAchievement(identifier,100);
