@@ -110,10 +110,13 @@ public class BuyItemNotification : VALVIVEXMenuShop
 				UserData.Instance().EquipBall(indexItem);
 				
 				// change ball style
-				ball = (Ball) ControlCannon.instance.ball.GetComponent(typeof(Ball));					
-				// The cannon's current ball must take the new style at once, not only after
-				// reload.
-				ball.EquipBall();
+				if (ControlCannon.instance.ball)
+				{
+					ball = (Ball) ControlCannon.instance.ball.GetComponent(typeof(Ball));					
+					// The cannon's current ball must take the new style at once, not only after
+					// reload; with no ball loaded the next one takes it as it is made.
+					ball.EquipBall();
+				}
 				UserData.Instance().SaveStyleData();
 			}
 			

@@ -55,12 +55,7 @@ public class StyleTests : GameTest
 		Assert.Equal("BUY", row(shields, 0).buyText.text);
 
 		// The older style shop's rows are set in the scene: with no coins left, a tap unlocks and the next equips.
-		var items = Menu<BuyItemNotification>(1);
-		var visor = Row("ItemRowTabbed").GetComponent<ShopTabItem>();
-		visor.menuShop = items;
-		visor.shopType = ShopType.SHIELDDEC;
-		visor.indexItem = 2;
-		items.shopItem[0] = visor;
+		var visor = OlderRow(ShopType.SHIELDDEC, 2);
 		Run(0.1f);
 		visor.buyBT.notifyOnRelease();
 		Assert.Equal(1, PlayerPrefs.GetInt("SHIELDSTYLEUNLOCK02"));
@@ -68,6 +63,36 @@ public class StyleTests : GameTest
 		Assert.Equal(2, PlayerPrefs.GetInt("SHIELDSTYLE"));
 		Assert.Equal("USED", visor.buyText.text);
 		Run(0.1f);
+	}
+
+	[Fact]
+	public void TheOlderStyleShopEquipsABallWhileTheCannonHasNone()
+	{
+		BallUpgradeTests.ShopScene(0);
+		var ball = new GameObject("Ball") { tag = "Ball" };
+		ball.AddComponent<Rigidbody>();
+		Add<ControlCannon>().ball = ball;
+		var pirate = OlderRow(ShopType.BALLDEC, 0);
+		Run(0.1f);
+		Object.Destroy(ball);	// the round's end clears the balls: none loaded
+		Run(0.1f);
+		pirate.buyBT.notifyOnRelease();	// unlock
+		pirate.buyBT.notifyOnRelease();	// equip
+		NoErrors();
+		Assert.Equal(0, PlayerPrefs.GetInt("BALLSTYLE", -1));
+		Assert.Equal("USED", pirate.buyText.text);
+	}
+
+	// A row of the older style shop, whose rows are set in the scene.
+	static ShopTabItem OlderRow(ShopType type, int index)
+	{
+		var items = Menu<BuyItemNotification>(1);
+		var row = Row("ItemRowTabbed").GetComponent<ShopTabItem>();
+		row.menuShop = items;
+		row.shopType = type;
+		row.indexItem = index;
+		items.shopItem[0] = row;
+		return row;
 	}
 
 	static T Menu<T>(int rows) where T : VALVIVEXMenuShop
