@@ -20,9 +20,9 @@ public class ControlMain : MonoBehaviour {
 			PlayerPrefs.Save();
 		}
 		
-		// resetObjectives is 0 here, so the block below runs on every Awake and puts every
-		// objective's progress back to 0.
-		int resetObjectives = 0;
+		// resetObjectives is 0 until the objectives are first set up, so the block below runs on
+		// the first run only and later progress is kept.
+		int resetObjectives = PlayerPrefs.GetInt("InitObjective", 0);
 		if(resetObjectives == 0)
 		{
 			PlayerPrefs.SetInt("InitObjective", 1);

@@ -130,4 +130,22 @@ public class OlderMenuTests : GameTest
 		Assert.Equal(4500, PlayerPrefs.GetInt("Coin"));
 		NoErrors();
 	}
+
+	[Fact]
+	public void ObjectiveProgressIsKeptAtTheNextLaunch()
+	{
+		Add<ControlMain>();                                          // first run: objectives set up at level 1
+		PlayerPrefs.SetInt("Objective01", 25);                       // the level's three objectives done
+		PlayerPrefs.SetInt("Objective02", 10);
+		PlayerPrefs.SetInt("Objective03", 1);
+		var check = Add<GUIText>("ObjectiveCheck").gameObject.AddComponent<ObjectiveCheck>();
+		check.coinBounsText = Add<GUIText>();
+		EngineLoop.Frame();
+		Assert.Equal(2, PlayerPrefs.GetInt("ObjectiveLevel"));
+		Restart();
+		Add<ControlMain>();                                          // the next launch
+		Assert.Equal(2, PlayerPrefs.GetInt("ObjectiveLevel"));
+		Assert.Equal(25, PlayerPrefs.GetInt("Objective01"));
+		NoErrors();
+	}
 }
