@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Xml;
 using Boo.Lang.Runtime;
@@ -68,13 +69,13 @@ public class GameManager : MonoBehaviour{
 				object appVersionValue = (data[USERDATAKEY.VERSION.ToString()] as Hashtable)["APPVERSION"];
 				// Versions are compared as floats, so "1.10" parses the same as "1.1" and ranks
 				// below "1.2".
-				float appVersion = float.Parse((string)RuntimeServices.Coerce(appVersionValue, typeof(string)));
+				float appVersion = float.Parse((string)RuntimeServices.Coerce(appVersionValue, typeof(string)), CultureInfo.InvariantCulture);
 				if (!(userAppVersion >= appVersion)) {
 					Debug.Log(RuntimeServices.op_Addition("require app version : ", appVersion));
 					UpdateApp();
 				} else {
 					object assetVersionValue = (data[USERDATAKEY.VERSION.ToString()] as Hashtable)["ASSETVERSION"];
-					float assetVersion = float.Parse((string)RuntimeServices.Coerce(assetVersionValue, typeof(string)));
+					float assetVersion = float.Parse((string)RuntimeServices.Coerce(assetVersionValue, typeof(string)), CultureInfo.InvariantCulture);
 					float userVersion = RuntimeServices.UnboxSingle(UserData.Instance().data[USERDATAKEY.VERSION.ToString()]);
 					if (!(userVersion >= assetVersion)) {
 						Debug.Log(RuntimeServices.op_Addition("require asset version : ", assetVersion));

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -67,5 +69,23 @@ public class VersionCheckTests : GameTest
 			Assert.Contains("Log: 404 Not Found", EngineLoop.Log);
 			Assert.Equal("None", text.text);
 		});
+	}
+
+	[Fact]
+	public void VersionsReadTheSameOnADeviceWithADecimalComma()
+	{
+		new GameObject("UserData").AddComponent<UserData>(); // assets of version 1.0
+		CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+		Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			Redirected("http://203.0.113.10/", c => Answer(c, 200, Plist("1.0", "1.5")), () =>
+			{
+				Check();
+				Assert.DoesNotContain("Log: Load new  App Here.", EngineLoop.Log);
+				Assert.Contains("Log: Load New Asset Here.", EngineLoop.Log);
+			});
+		}
+		finally { Thread.CurrentThread.CurrentCulture = culture; }
 	}
 }
