@@ -63,11 +63,11 @@ public class EndgameNotification : VALVIVEXMenu {
 				break;
         case "WIN":
 
-                // The no-death achievements for scenes 5/10/15 are checked in every mode. The
-                // clear achievements below depend on the mode.
-                if ((Control.sceneId == 5) && !Control.isLoseLife) VALVIVEXGameCenter.Instance().setAchievement(ACHIEVEMENTS.NIGHTMARE_5_NO_DEAD_COMPLETE, 100);
-                if ((Control.sceneId == 10) && !Control.isLoseLife) VALVIVEXGameCenter.Instance().setAchievement(ACHIEVEMENTS.NIGHTMARE_10_NO_DEAD_COMPLETE, 100);
-                if ((Control.sceneId == 15) && !Control.isLoseLife) VALVIVEXGameCenter.Instance().setAchievement(ACHIEVEMENTS.NIGHTMARE_15_NO_DEAD_COMPLETE, 100);
+                // The no-death achievements for scenes 5/10/15 are nightmare (HARD) ones. The
+                // clear achievements below depend on the mode too.
+                if ((Control.gameMode == GameMode.HARD) && (Control.sceneId == 5) && !Control.isLoseLife) VALVIVEXGameCenter.Instance().setAchievement(ACHIEVEMENTS.NIGHTMARE_5_NO_DEAD_COMPLETE, 100);
+                if ((Control.gameMode == GameMode.HARD) && (Control.sceneId == 10) && !Control.isLoseLife) VALVIVEXGameCenter.Instance().setAchievement(ACHIEVEMENTS.NIGHTMARE_10_NO_DEAD_COMPLETE, 100);
+                if ((Control.gameMode == GameMode.HARD) && (Control.sceneId == 15) && !Control.isLoseLife) VALVIVEXGameCenter.Instance().setAchievement(ACHIEVEMENTS.NIGHTMARE_15_NO_DEAD_COMPLETE, 100);
 
                 if (Control.gameMode == GameMode.NORMAL)
                 {

@@ -103,4 +103,20 @@ public class EndOfRoundTests : GameTest
 			Assert.Equal(paused == 1 ? "" : "MainMenu", Application.loadedLevelName);
 		}
 	}
+
+	[Fact]
+	public void OnlyANightmareWinWithoutDeathEarnsTheNightmareNoDeathAchievement()
+	{
+		ScoreTests.InGame();
+		ScoreTests.Stages();
+		Run(0.1f);
+		string noDeath = VALVIVEXGameCenter.achievementName[(int)ACHIEVEMENTS.NIGHTMARE_5_NO_DEAD_COMPLETE];
+		Control.sceneId = 5;
+		Control.ShowEndGame("WIN");                                   // NORMAL, no life lost
+		Assert.DoesNotContain(noDeath, PlayerPrefs.GetString("achievements"));
+		Control.gameMode = GameMode.HARD;
+		Control.ShowEndGame("WIN");
+		Assert.Contains(noDeath, PlayerPrefs.GetString("achievements"));
+		NoErrors();
+	}
 }
