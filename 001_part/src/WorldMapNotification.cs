@@ -128,6 +128,7 @@ public class WorldMapNotification : VALVIVEXMenu {
 	
 	public override void OnDestroy() {
 		instance = null;
+		EventManager.OnChangeState -= this.OnChangeState;
 	}
 	
 	/// <summary>

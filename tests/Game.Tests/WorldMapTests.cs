@@ -119,5 +119,9 @@ public class WorldMapTests : GameTest
 		Assert.True(title.gameObject.active);
 		Assert.Equal(GameState.MAINMENU, Control.state);
 		Assert.False(map.scroll.enabled);
+		Object.Destroy(map.gameObject);                  // gone with its scene: later state changes leave its scroll alone
+		Run(0.1f);
+		Control.ChangeState(GameState.WORLDMAP);
+		Assert.False(map.scroll.enabled);
 	}
 }
