@@ -84,7 +84,10 @@ public class BuyDecorateballNotification : VALVIVEXMenuShop
 
 	public virtual void ChangeTextItem(int indexItem, string state)
 	{
-		shopItem[indexItem].ChangeBuyText(state);
+		foreach (ShopTabItem item in shopItem)
+		{
+			if (item.indexItem == indexItem) item.ChangeBuyText(state);
+		}
 	}
 	
 	public override void ReceiveButton(int indexItem, ShopTabItem item, int price)

@@ -116,7 +116,9 @@ public class BuyShieldDecorateNotification : VALVIVEXMenuShop
 	/// <param name="state">State.</param>
 	public virtual void ChangeTextItem (int indexItem, string state)
 	{
-		shopItem[indexItem].ChangeBuyText(state);
+		foreach(ShopTabItem tabItem in shopItem) 
+			if(tabItem.indexItem == indexItem)
+				tabItem.ChangeBuyText(state);
 	}
 
 	/// <summary>
