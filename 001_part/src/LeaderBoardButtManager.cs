@@ -90,6 +90,7 @@ public class LeaderBoardButtManager : MonoBehaviour
 				if(Control.score > int.Parse(tableTemp["score"].ToString()))
 					leaderBoardButtonGroup[index % 8].SetScore(Control.score);
 			}
+			else leaderBoardButtonGroup[index % 8].ForceSetBg(false);
 				
 			
 			
@@ -225,6 +226,9 @@ public class LeaderBoardButtManager : MonoBehaviour
 					if(activeNow)
 					{
 						scrollScript.enabled = true;
+						// Rows hidden by an earlier failed fetch show again; SetFriend hides the unused ones.
+						foreach(LeaderBoardButtGroup groupTemp in leaderBoardButtonGroup)
+							if(!groupTemp.gameObject.active) groupTemp.gameObject.SetActive(true);
 						GetFriendList(friendList as ArrayList);
 						SetFriend(0);
 						SetFriend(1);
