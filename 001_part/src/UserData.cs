@@ -723,12 +723,9 @@ public class UserData : MonoBehaviour
 		}
 	}
 	
-	/// <summary>
-	/// Always reports difficulty 0, whatever id is passed.
-	/// </summary>
 	public virtual bool GetUnlockDifficulty(int id)
 	{
-		return this.difficultyUnLocked[0];
+		return this.difficultyUnLocked[id];
 	}
 	
 	public virtual void UnlockDifficulty(int id)
