@@ -57,6 +57,7 @@ public class GUICoinResult : MonoBehaviour
             if (Mathf.Abs(diff) < 50)
             {
                 this.currentCoin = (int)(this.currentCoin + this.speed * Mathf.Sign(diff));
+                this.currentCoin = Mathf.Clamp(this.currentCoin, 0, Control.coinGet);
             }
             else if (diff < 100)
             {
