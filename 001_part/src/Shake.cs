@@ -71,8 +71,11 @@ public class Shake : MonoBehaviour
 		magnitudeInit = shakeMagnitude;
 	}
 	
+	/// <summary>
+	/// Ends the shake on the next Update, which takes the last offset back off.
+	/// </summary>
 	public virtual void StopShake ()
     {
-        if(isShaking)	isShaking = false;
+        if(isShaking)	shakeTimer = shakeDuration;
     }
 }

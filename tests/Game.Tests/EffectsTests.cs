@@ -98,5 +98,12 @@ public class EffectsTests : GameTest
 		Run(0.2f);
 		Assert.False(eye.isShaking);
 		Assert.Equal(0f, (eye.transform.position - rest).magnitude, 4);
+		// A shake stopped half way, as the end of a round stops it, takes its offset back too.
+		MoveCam.instance.Shake(0.5f, 1f);
+		Run(0.1f);
+		MoveCam.instance.StopShake();
+		EngineLoop.Frame();
+		Assert.False(eye.isShaking);
+		Assert.Equal(0f, (eye.transform.position - rest).magnitude, 4);
 	}
 }
