@@ -116,16 +116,15 @@ public class CannonSpawn : YieldDelegateCtrl
 		if (Control.pause) return;
 		if (Control.gameState != "PLAY") return;
 
-		// Once every enemy has been handed out, this branch runs on every later interval while the
-		// state stays "PLAY". Coins are added to the saved total again each time, and it saves
-		// each time.
+		// Once every enemy of the last wave has been handed out, the coins are added to the saved
+		// total once and spawning stops.
 		if (monsterCount <= 0)
 		{
 			if (Control.difficulty >= lastWave)
 			{
 				int userdataCoin = System.Convert.ToInt32(UserData.Instance().data[USERDATAKEY.COIN.ToString()]);
-				// coinGet is added to the stored coin count; it is not cleared here, so a repeat
-				// of this branch adds the same amount again.
+				// coinGet is added to the stored coin count; it is not cleared here, and spawning
+				// stops below, so it is added once.
 				UserData.Instance().data[USERDATAKEY.COIN.ToString()] = Control.coinGet + userdataCoin;
 				// The objective level goes up only when all three objective flags are true. Then
 				// all three are reset to false, so this block cannot fire twice for the same set.
@@ -141,6 +140,7 @@ public class CannonSpawn : YieldDelegateCtrl
 					}
 				}
 				UserData.Instance().Save();
+				spawn = false;
 			}
 		}
 		else if (enemyInScene < maxEnemyInScene && Control.difficulty <= lastWave)
@@ -160,8 +160,9 @@ public class CannonSpawn : YieldDelegateCtrl
 	}
 
 	/// <summary>
-	/// This is the coroutine form of Spawn, with the same end-of-level bookkeeping. The loop ends
-	/// for good as soon as the game pauses or leaves "PLAY"; it does not resume by itself.
+	/// This is the coroutine form of Spawn, with the same end-of-level bookkeeping, after which it
+	/// ends. The loop ends for good as soon as the game pauses or leaves "PLAY"; it does not resume
+	/// by itself.
 	/// </summary>
 	public virtual IEnumerator CoSpawn()
 	{
@@ -185,6 +186,7 @@ public class CannonSpawn : YieldDelegateCtrl
 						}
 					}
 					UserData.Instance().Save();
+					yield break;
 				}
 			}
 			else if (enemyInScene < maxEnemyInScene && Control.difficulty <= lastWave)

@@ -169,6 +169,22 @@ public class WaveTests : GameTest
 		NoErrors();
 	}
 
+	[Fact]
+	public void TheLastWaveOnceAllSentBanksTheCoinsOnce()
+	{
+		Control.state = GameState.BALL;
+		Control.sceneId = 1;
+		Scene();
+		var spawner = Add<CannonSpawn>();
+		spawner.lastWave = 0;	// a level of one wave
+		spawner.myInit();
+		CannonSpawn.monsterCount = 0;	// every zombie sent
+		Control.coinGet = 5;
+		int coins = System.Convert.ToInt32(UserData.Instance().data["COIN"]);
+		Run(11f);	// spawning starts after 2 s, then three of its 3 s turns
+		Assert.Equal(coins + 5, System.Convert.ToInt32(UserData.Instance().data["COIN"]));
+	}
+
 	static GameObject Ball(string name, BallType type)
 	{
 		var ball = new GameObject(name) { tag = "Ball", layer = 11 };
