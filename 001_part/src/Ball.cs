@@ -47,6 +47,7 @@ public class Ball : MonoBehaviour {
 	public int bounceSpeed=0;
 	
 	public bool isHit=false;
+	protected bool useCounted=false;
 	
 	public Transform thisTransform;
 	public bool ballOutOfRange = false;
@@ -325,9 +326,10 @@ public class Ball : MonoBehaviour {
 					}
 				}
 					
+				// A launch counts once, on the ball's first physics step in flight.
+				if(!useCounted)
 				switch(ballType)
 				{
-					// This counts once per physics step while the ball moves, not once per launch.
 					case BallType.CANNON:
 						(VALVIVEXGameCenter.Instance() as VALVIVEXGameCenter).increaseAchievement(ACHIEVEMENTS.USE_CANNON_BALLS,1);
 					break;
@@ -349,6 +351,7 @@ public class Ball : MonoBehaviour {
 					default:
 					break;
 				}
+				useCounted = true;
 				
 				// Leaving the lane (|x| > 8) or falling behind z 80 destroys the ball without
 				// recreating it.

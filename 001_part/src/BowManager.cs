@@ -228,7 +228,7 @@ public class BowManager : MonoBehaviour {
 	public virtual void InvulnerableControl () {
 		if (Control.gameState == "PLAY" && !Control.pause) {
 			if (Control.invulnerableTime > 0) {
-				Control.invulnerableTime = Control.invulnerableTime - Time.fixedDeltaTime;
+				Control.invulnerableTime = Control.invulnerableTime - Time.deltaTime;
 				Control.isInvulnerable = true;
 			} else {
 				if (Control.isInvulnerable)

@@ -106,9 +106,7 @@ public class ControlCannon : MonoBehaviour {
 			}else isMouseReleased = false;
 			
 			if (Control.invulnerableTime > 0) {
-				// Uses fixedDeltaTime inside Update, so the countdown runs by the fixed step per
-				// frame, not by real frame time.
-				Control.invulnerableTime -= Time.fixedDeltaTime;
+				Control.invulnerableTime -= Time.deltaTime;
 				Control.isInvulnerable = true;
 			}
 			else {
@@ -188,10 +186,10 @@ public class ControlCannon : MonoBehaviour {
 					Ray castRay;
 					castRay = ray;
 					allHits = Physics.RaycastAll(castRay, 100, layerMask);
-					// Only the last hit in the array decides isHitBall, so an earlier hit inside
-					// the area can be overridden.
+					// Any hit inside the area makes isHitBall true; the hits after it are not looked at.
 					foreach (RaycastHit hit in allHits) {
 						isHitBall = IsIn(hit.point, ballSwipeArea.transform.position, 0.5f);
+						if (isHitBall) break;
 					}
 				}
 				

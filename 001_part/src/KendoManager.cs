@@ -222,9 +222,7 @@ public class KendoManager : MonoBehaviour
 		if(Control.gameState == "PLAY" && !Control.pause) {
 			if(Control.invulnerableTime > 0) 
 			{
-				// Counts down by the fixed step once per Update, so the timer tracks frames rather
-				// than real time when the frame rate differs from the physics rate.
-				Control.invulnerableTime -= Time.fixedDeltaTime;
+				Control.invulnerableTime -= Time.deltaTime;
 				Control.isInvulnerable = true;
 			}
 			else if(Control.isInvulnerable) {

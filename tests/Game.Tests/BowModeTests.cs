@@ -58,6 +58,15 @@ public class BowModeTests : GameTest
 		Assert.True(arrow == null);
 	}
 
+	[Fact]
+	public void TheBowEndsInvulnerabilityAfterItsTime()
+	{
+		Control.state = GameState.BOW;
+		Add<BowManager>();
+		EngineLoop.Frame();
+		KickModeTests.InvulnerabilityEndsOnTime();
+	}
+
 	static void Near(Vector3 expected, Vector3 actual)
 	{
 		Assert.True((expected - actual).magnitude < 0.01f, "expected " + expected + ", got " + actual);

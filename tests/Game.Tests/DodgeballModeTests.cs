@@ -74,4 +74,13 @@ public class DodgeballModeTests : GameTest
 			Assert.Equal("Ammo 2/2", manager.txtAmmo.text);
 		}
 	}
+
+	[Fact]
+	public void TheThrowerEndsInvulnerabilityAfterItsTime()
+	{
+		Control.state = GameState.DODGEBALL;
+		Add<BaseBallManager>();
+		EngineLoop.Frame();
+		KickModeTests.InvulnerabilityEndsOnTime();
+	}
 }

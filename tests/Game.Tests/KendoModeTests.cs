@@ -119,6 +119,21 @@ public class KendoModeTests : GameTest
 	}
 
 	/// <summary>The spell bar with its five slots, and the sound it plays.</summary>
+	[Fact]
+	public void TheSwordEndsInvulnerabilityAfterItsTime()
+	{
+		Control.state = GameState.KENDO;
+		var eye = new GameObject("Camera") { tag = "MainCamera" };
+		eye.AddComponent<Camera>();
+		eye.transform.parent = new GameObject("CameraRig").transform;
+		var kendo = Add<KendoManager>();
+		kendo.kendo = new GameObject("Sword");
+		kendo.kendoTip = new GameObject("Tip").transform;
+		kendo.kendoHilt = new GameObject("Hilt").transform;
+		EngineLoop.Frame();
+		KickModeTests.InvulnerabilityEndsOnTime();
+	}
+
 	static SpellContainner Spells()
 	{
 		var audio = new GameObject("MainAudio");

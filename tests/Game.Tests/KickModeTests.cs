@@ -9,25 +9,14 @@ public class KickModeTests : GameTest
 	{
 		Control.state = GameState.BALL;
 		PlayerPrefs.SetInt("SHOTGUN_TIME", 1);	// the shotgun gauge lasts 6 s
-		Add<UserData>();
-		Add<DecorateManager>();
-		var bank = Add<SoundBank>();
-		bank.sound = new AudioClip[60];
-		bank.audioSource = bank.gameObject.AddComponent<AudioSource>();
-		Field(20);
+		Pitch();
 		var normal = (GameObject)Object.Instantiate(BallPrefab("Ball_Normal", BallType.NORMAL));
 		BallPrefab("Ball_Shotgun", BallType.SHOTGUN);
 		var pellet = new GameObject("MiniBall");
 		pellet.AddComponent<Rigidbody>();
 		pellet.AddComponent<MiniBall>();
 		Resources.Register("MiniBall", pellet);
-		var cannon = new GameObject("Cannon");
-		cannon.AddComponent<AudioSource>();
-		var control = cannon.AddComponent<ControlCannon>();
-		control.ball = normal;
-		control.ballSwipeArea = new GameObject("SwipeArea");
-		control.ballSwipeArea.transform.position = new Vector3(0, 0, 116);
-		control.layerMask = 1 << 8;
+		var control = Kicker(normal);
 		var rig = Add<MoveCam>();
 		rig.camTransform = new GameObject("RigCamera").transform;
 		rig.transform.eulerAngles = new Vector3(0, 180, 0);
@@ -81,6 +70,9 @@ public class KickModeTests : GameTest
 		Assert.Equal(185.5f, rig.transform.eulerAngles.y, 1);
 		Run(0.1f);
 		Assert.True(follow.transform.position.y > camY);
+		// The launch counts once towards the shotgun-ball achievement, however many steps the ball flies.
+		var counters = (System.Collections.Hashtable)MiniJsonExtensions.hashtableFromJson(PlayerPrefs.GetString("achievements"))["counters"];
+		Assert.Equal("1", counters[VALVIVEXGameCenter.achievementName[(int)ACHIEVEMENTS.USE_SHOT_BALLS]].ToString());
 
 		// Hitting an enemy: HIT, then DESTROY (trail left behind), then the faded ball is removed.
 		first.SendMessage("OnCollisionEnter", new Collision(new GameObject("Zombie") { tag = "Enemy" }));
@@ -109,6 +101,71 @@ public class KickModeTests : GameTest
 		Assert.Equal(0.2f, rig.transform.position.y, 2);
 		Assert.Equal(180f, rig.transform.eulerAngles.y, 1);
 		Assert.InRange(rig.transform.eulerAngles.z, 1f, 69f);
+	}
+
+	[Fact]
+	public void APressOnTheBallStartsASwipeWhateverElseItsRayCrosses()
+	{
+		Control.state = GameState.BALL;
+		Pitch();
+		var eye = Camera.mainCamera.transform;
+		eye.position = new Vector3(0, 6, 122);
+		eye.rotation = Quaternion.Euler(45, 180, 0);	// looks down on the ball from behind
+		var post = new GameObject("Post") { layer = 8 };	// on the ground layer, between the camera and the ball
+		post.AddComponent<BoxCollider>();
+		post.transform.position = new Vector3(0, 4, 120);
+		var control = Kicker((GameObject)Object.Instantiate(BallPrefab("Ball_Normal", BallType.NORMAL)));
+		EngineLoop.Frame();
+		Control.gameState = "PLAY";
+		Swipe(new Vector3(480, 320, 0));
+		Assert.Equal(State.MOVE, control.ball.GetComponent<Ball>().state);
+	}
+
+	[Fact]
+	public void TheCannonEndsInvulnerabilityAfterItsTime()
+	{
+		Control.state = GameState.BALL;
+		Add<UserData>();
+		Add<DecorateManager>();
+		Cannon();
+		EngineLoop.Frame();
+		InvulnerabilityEndsOnTime();
+	}
+
+	/// <summary>A revive's five seconds of invulnerability, with physics at 100 steps a second and frames at 50, end after five seconds of play.</summary>
+	internal static void InvulnerabilityEndsOnTime()
+	{
+		Time.fixedDeltaTime = 0.01f;
+		Control.gameState = "PLAY";
+		Control.invulnerableTime = 5;	// as BuyLifeNotification sets it
+		Run(4.9f);
+		Assert.True(Control.isInvulnerable);
+		Run(0.2f);
+		Assert.False(Control.isInvulnerable);
+	}
+
+	// The save data, ball dressing and sounds of a kick, and the field below.
+	static void Pitch()
+	{
+		Add<UserData>();
+		Add<DecorateManager>();
+		var bank = Add<SoundBank>();
+		bank.sound = new AudioClip[60];
+		bank.audioSource = bank.gameObject.AddComponent<AudioSource>();
+		Field(20);
+	}
+
+	// The cannon holding that ball, its swipe area round the ball's spot and the ground layer its presses read.
+	static ControlCannon Kicker(GameObject ball)
+	{
+		var cannon = new GameObject("Cannon");
+		cannon.AddComponent<AudioSource>();
+		var control = cannon.AddComponent<ControlCannon>();
+		control.ball = ball;
+		control.ballSwipeArea = new GameObject("SwipeArea");
+		control.ballSwipeArea.transform.position = new Vector3(0, 0, 116);
+		control.layerMask = 1 << 8;
+		return control;
 	}
 
 	// The camera looking down on the field (screen up is -z) and the ground of the given width the ball lands on.
