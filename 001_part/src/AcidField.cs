@@ -31,9 +31,9 @@ public class AcidField : MonoBehaviour
 		// Lifetime is counted in frames, not seconds, so 300 frames lasts longer at lower frame
 		// rates.
 		count++;
-		if(count >= duration)
+		if(count == duration)
 		{
-			// Restarts the shrink tween every frame after duration until Delete runs.
+			// The shrink tween starts once, on the last frame of the lifetime; Delete runs when it ends.
 			iTween.ScaleTo(this.gameObject, iTween.Hash("scale", new Vector3(0,0,0), "time", 5f, "oncomplete", "Delete")); 
 		}
 	}

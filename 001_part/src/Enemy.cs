@@ -564,15 +564,16 @@ public class Enemy : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// One ACID hit lands every 2 seconds until poisonDuration runs out or hp reaches 0.
+	/// One ACID hit lands every 2 seconds until poisonDuration hits are done or hp reaches 0.
 	/// </summary>
 	public virtual IEnumerator Poison()
 	{
-		while(poisonDuration > 0 && hp > 0)
+		int duration = poisonDuration;
+		while(duration > 0 && hp > 0)
 		{
 			yield return new WaitForSeconds(2);
 			OnHit(BallType.ACID);
-			poisonDuration--;
+			duration--;
 		}
 	}
 	

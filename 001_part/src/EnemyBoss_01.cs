@@ -323,9 +323,9 @@ public class EnemyBoss_01 : Enemy
 		{
 			animate.CrossFade(animation_charge, 0.1f);
 		}
-		// The charge lasts 0.5 s; a hit during that time stops the attack before Attack runs.
+		// The charge lasts 0.5 s; a hit during that time clears prepareAttack, so Attack does not run.
 		yield return new WaitForSeconds(0.5f);
-		if (!isHit)
+		if (!isHit && prepareAttack)
 		{
 			Attack();
 		}

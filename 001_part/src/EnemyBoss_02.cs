@@ -200,6 +200,8 @@ public class EnemyBoss_02 : Enemy
 	}
 	public virtual IEnumerator Attack()
 	{
+		// A charge that a ball or the weak point cancelled also ends here, so the countdown runs again.
+		if(enemyState == EnemyState.PREATTACK) enemyState = EnemyState.WALK;
 		// Skips the spit if a ball cancelled the charge, the boss is mid hit or it died during the
 		// warning.
 		if(!isHit && prepareAttack == true && !isDead)

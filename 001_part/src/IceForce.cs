@@ -19,8 +19,17 @@ public class IceForce : MonoBehaviour
     {
         radius = (1f * UserData.Instance().GetBallData(BallType.ICE, BALLUPGRADETYPEKEY.AREA)) + baseRadius;
         power = GetPower((object)UserData.Instance().GetPower());
-        new Vector2(baseDuration, power);
+        Vector2 freezePackage = new Vector2(baseDuration, power);
         Vector3 pos = transform.position;
+        // Every enemy within the radius is frozen for baseDuration at the upgrade's speed factor.
+        foreach (Collider hit in Physics.OverlapSphere(pos, radius))
+        {
+            if (hit && hit.tag == "Enemy")
+            {
+                Enemy enemy = (Enemy)hit.gameObject.GetComponent(typeof(Enemy));
+                enemy.StartCoroutine(enemy.OnFreeze(freezePackage));
+            }
+        }
         Destroy(gameObject);
     }
 

@@ -8,15 +8,7 @@ public class BossTests : GameTest
 	[Fact]
 	public void SceneThreeBringsTheGuardingBossWhichFallsToAnOpenHit()
 	{
-		Control.sceneId = 3;
-		Control.life = 5;
-		Scene();
-		var prefab = EnemyPrefab<EnemyBoss_01>("EnemyBoss_01", Enemy.ZombieType.BOSS);
-		prefab.warn01 = prefab.warn02 = prefab.warn03 = new GameObject("warn");
-		prefab.animation_intro = "intro";
-		prefab.animation_walk_unguard = "unguard";
-		prefab.animation_charge = "charge";
-		Spawner();
+		GuardingBoss();
 		Assert.True(CannonSpawn.bossStage);
 		Assert.True(Control.bossExists);
 		Run(10.1f);
@@ -47,16 +39,7 @@ public class BossTests : GameTest
 	[Fact]
 	public void TheBigBossOpensOnlyOnceItsTentaclesAreDown()
 	{
-		Control.sceneId = 7;
-		Control.life = 5;
-		Scene();
-		var prefab = EnemyPrefab<EnemyBoss_02>("EnemyBoss_02", Enemy.ZombieType.BIGBOSS);
-		prefab.warn01 = prefab.warn02 = prefab.warn03 = new GameObject("warn");
-		EnemyPrefab<EnemyTentacle>("EnemyTentacle", Enemy.ZombieType.ETC);
-		EnemyPrefab<EnemyTentacle>("EnemyTentacle_02", Enemy.ZombieType.ETC);
-		Spawner();
-		Run(10.1f);
-		var boss = EnemyBoss_02.enemyBoss_02;
+		var boss = BigBoss();
 		Assert.Equal(20, boss.hp);
 		var arms = new[] { boss.tentacle01, boss.tentacle02, boss.tentacle03 }.Select(t => t.GetComponent<EnemyTentacle>()).ToArray();
 		Assert.True(arms.All(t => t.gameObject.active && t.hp == 1));
@@ -79,6 +62,69 @@ public class BossTests : GameTest
 		Run(10f);
 		Assert.False(boss.showWeakPoint);
 		Assert.True(boss.tentacle01.active);
+	}
+
+	[Fact]
+	public void TheBigBossChargesAgainAfterABallBreaksItsCharge()
+	{
+		var boss = BigBoss();
+		for (int i = 0; i < 1000 && !boss.prepareAttack; i++)
+			EngineLoop.Frame();
+		boss.gameObject.SendMessage("OnCollisionEnter", new Collision(Ball()));
+		Assert.False(boss.prepareAttack);
+		Run(5f);	// the 4.5 s warning is over
+		Assert.Equal(Enemy.EnemyState.WALK, boss.enemyState);
+		for (int i = 0; i < 1000 && !boss.prepareAttack; i++)
+			EngineLoop.Frame();
+		Assert.True(boss.prepareAttack);
+	}
+
+	[Fact]
+	public void TheGuardingBossHitInItsChargeDoesNotStrike()
+	{
+		GuardingBoss();
+		Run(10.1f);
+		var boss = (EnemyBoss_01)Object.FindObjectOfType(typeof(EnemyBoss_01));
+		boss.hp = 30;	// a boss that outlives a ball
+		for (int i = 0; i < 3000 && !boss.prepareAttack; i++)
+			EngineLoop.Frame();
+		boss.gameObject.SendMessage("OnCollisionEnter", new Collision(Ball()));
+		Assert.Equal(20, boss.hp);
+		Run(0.6f);	// past the 0.5 s charge
+		Assert.NotSame(SoundBank.soundBank.sound[46], boss.audio.clip);	// no swing
+		Assert.False(boss.animate.IsPlaying("attack"));
+	}
+
+	// Scene three with the guarding boss's prefab and the spawner started.
+	static void GuardingBoss()
+	{
+		var prefab = BossScene<EnemyBoss_01>(3, Enemy.ZombieType.BOSS);
+		prefab.warn01 = prefab.warn02 = prefab.warn03 = new GameObject("warn");
+		prefab.animation_intro = "intro";
+		prefab.animation_walk_unguard = "unguard";
+		prefab.animation_charge = "charge";
+		Spawner();
+	}
+
+	// The big boss's scene, 10 s on: the boss up with its three tentacles.
+	static EnemyBoss_02 BigBoss()
+	{
+		var prefab = BossScene<EnemyBoss_02>(7, Enemy.ZombieType.BIGBOSS);
+		prefab.warn01 = prefab.warn02 = prefab.warn03 = new GameObject("warn");
+		EnemyPrefab<EnemyTentacle>("EnemyTentacle", Enemy.ZombieType.ETC);
+		EnemyPrefab<EnemyTentacle>("EnemyTentacle_02", Enemy.ZombieType.ETC);
+		Spawner();
+		Run(10.1f);
+		return EnemyBoss_02.enemyBoss_02;
+	}
+
+	// The scene of that number with five lives, and the prefab of the boss it brings.
+	static T BossScene<T>(int sceneId, Enemy.ZombieType type) where T : Enemy
+	{
+		Control.sceneId = sceneId;
+		Control.life = 5;
+		Scene();
+		return EnemyPrefab<T>(typeof(T).Name, type);
 	}
 
 	static void Scene()

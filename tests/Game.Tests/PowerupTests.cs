@@ -129,6 +129,39 @@ public class PowerupTests : GameTest
 		Assert.Equal(100, far.hp);
 	}
 
+	[Fact]
+	public void APooledZombieIsPoisonedAgainInItsNextLife()
+	{
+		Scene();
+		var zombie = Zombie(new Vector3(0, 0, 110));
+		zombie.hp = 100;
+		Add<AcidField>().gameObject.SendMessage("OnTriggerEnter", zombie.collider);
+		Run(10.1f);
+		Assert.Equal(80, zombie.hp);	// four acid hits, then the poison is over
+		ObjectPool.instance.PoolObject(zombie.gameObject);
+		var again = ObjectPool.instance.GetObjectForType("EnemyZombie", true).GetComponent<Enemy>();
+		again.Init();	// as the spawner sends it
+		again.hp = 100;
+		Add<AcidField>().gameObject.SendMessage("OnTriggerEnter", again.collider);
+		Run(2.1f);
+		Assert.Equal(95, again.hp);
+	}
+
+	[Fact]
+	public void AnIceForceFreezesTheZombiesWithinItsRadius()
+	{
+		Scene();
+		var near = Zombie(new Vector3(0, 0, 110));
+		var far = Zombie(new Vector3(0, 0, 100));
+		var ice = new GameObject("IceForce");
+		ice.transform.position = new Vector3(0, 0, 110.3f);
+		ice.AddComponent<IceForce>();
+		EngineLoop.Frame();
+		Assert.True(ice == null);
+		Assert.True(near.freeze);
+		Assert.False(far.freeze);
+	}
+
 	static void Scene()
 	{
 		Control.state = GameState.BALL;
