@@ -29,8 +29,8 @@ public class CivilianSpawn : MonoBehaviour
 		while(Control.gameState == "PLAY") {
 			if ( (Control.state == GameState.KENDO) || (Control.state == GameState.DODGEBALL) ) {
 				// Random.Range with int arguments excludes the upper bound, so with n points this
-				// picks an index from 0 to n-2 and the last spawn point is never used.
-				float _pos = Random.Range(0,(spawnPoints).Length-1);
+				// picks an index from 0 to n-1.
+				float _pos = Random.Range(0,(spawnPoints).Length);
 				Vector3 pos = spawnPoints[(int)_pos].position;
 				
 				// In dodgeball the spawn point is replaced by a fixed lane at x -5; for example

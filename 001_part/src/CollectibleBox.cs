@@ -65,10 +65,7 @@ public class CollectibleBox : MonoBehaviour
 		}
 	}
 	
-	/// <summary>
-	/// Unity does not call this name as a message, so it runs only when called directly.
-	/// </summary>
-	public void OnDisabled ()
+	public void OnDisable ()
 	{
 		if(shadow != null)
 		{

@@ -40,7 +40,7 @@ public class CrossBox:MonoBehaviour {
 		}
 	}
 
-	public virtual void OnDisabled(){
+	public virtual void OnDisable(){
 		if(shadow!=null){
 			Destroy(shadow);
 			shadow=null;

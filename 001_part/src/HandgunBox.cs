@@ -37,7 +37,7 @@ public class HandgunBox : MonoBehaviour {
 		}
 	}
 	
-	public void OnDisabled(){
+	public void OnDisable(){
 		
 		
 		if(shadow!=null){

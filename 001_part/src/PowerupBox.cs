@@ -17,6 +17,7 @@ public class PowerupBox : MonoBehaviour {
 	public GameObject bc;
 	public Ball ballCurrent;
 	public int timeBeforeDestroy = 300;
+	protected int setTimeBeforeDestroy;
 	protected int timeCount;
 	public int setHitDelay = 10;
 	protected int hitDelay = 10;
@@ -30,6 +31,8 @@ public class PowerupBox : MonoBehaviour {
 	//////////////////////////////////////////////
 	public void Awake () {
 		myTransform = gameObject.transform;
+		// Kept, for Init to undo the tutorial's longer life on a pooled box.
+		setTimeBeforeDestroy = timeBeforeDestroy;
 	}
 	
 	public void OnEnable(){
@@ -92,7 +95,7 @@ public class PowerupBox : MonoBehaviour {
 		}
 	}
 	
-	public void OnDisabled(){
+	public void OnDisable(){
 		
 		
 		if(shadow!=null){
@@ -295,6 +298,7 @@ public class PowerupBox : MonoBehaviour {
 		ChangePic(randBallType);
 		timeCount = 0;
 		hitDelay = setHitDelay;
+		timeBeforeDestroy = setTimeBeforeDestroy;
 	}
 	
 	
