@@ -113,5 +113,6 @@ public class EnemyBomb : Enemy
 			BuyLifeNotification.Instance().OnAppear();
 		}
 		animate.CrossFade(animation_death, 0.1f);
+		UnityEngine.Object.Instantiate(Resources.Load("Fx/FxBomb2"), new Vector3(transform.position.x, 0.85f, transform.position.z), Quaternion.identity);
 	}
 }

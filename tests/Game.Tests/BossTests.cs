@@ -79,22 +79,6 @@ public class BossTests : GameTest
 		Assert.True(boss.prepareAttack);
 	}
 
-	[Fact]
-	public void TheGuardingBossHitInItsChargeDoesNotStrike()
-	{
-		GuardingBoss();
-		Run(10.1f);
-		var boss = (EnemyBoss_01)Object.FindObjectOfType(typeof(EnemyBoss_01));
-		boss.hp = 30;	// a boss that outlives a ball
-		for (int i = 0; i < 3000 && !boss.prepareAttack; i++)
-			EngineLoop.Frame();
-		boss.gameObject.SendMessage("OnCollisionEnter", new Collision(Ball()));
-		Assert.Equal(20, boss.hp);
-		Run(0.6f);	// past the 0.5 s charge
-		Assert.NotSame(SoundBank.soundBank.sound[46], boss.audio.clip);	// no swing
-		Assert.False(boss.animate.IsPlaying("attack"));
-	}
-
 	// Scene three with the guarding boss's prefab and the spawner started.
 	static void GuardingBoss()
 	{

@@ -118,7 +118,6 @@ public class KendoModeTests : GameTest
 		Assert.Empty(Object.FindObjectsOfType(typeof(KendoSign)));
 	}
 
-	/// <summary>The spell bar with its five slots, and the sound it plays.</summary>
 	[Fact]
 	public void TheSwordEndsInvulnerabilityAfterItsTime()
 	{
@@ -134,6 +133,7 @@ public class KendoModeTests : GameTest
 		KickModeTests.InvulnerabilityEndsOnTime();
 	}
 
+	/// <summary>The spell bar with its five slots, and the sound it plays.</summary>
 	static SpellContainner Spells()
 	{
 		var audio = new GameObject("MainAudio");

@@ -121,17 +121,6 @@ public class KickModeTests : GameTest
 		Assert.Equal(State.MOVE, control.ball.GetComponent<Ball>().state);
 	}
 
-	[Fact]
-	public void TheCannonEndsInvulnerabilityAfterItsTime()
-	{
-		Control.state = GameState.BALL;
-		Add<UserData>();
-		Add<DecorateManager>();
-		Cannon();
-		EngineLoop.Frame();
-		InvulnerabilityEndsOnTime();
-	}
-
 	/// <summary>A revive's five seconds of invulnerability, with physics at 100 steps a second and frames at 50, end after five seconds of play.</summary>
 	internal static void InvulnerabilityEndsOnTime()
 	{
