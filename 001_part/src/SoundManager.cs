@@ -32,10 +32,14 @@ public class SoundManager : MonoBehaviour {
 
 		StartCoroutine( FadeOut(bgm[currentBgmSlot]));
 
+		// The other slot plays the asked track, fades in and becomes the current slot.
+		bgm[1 - currentBgmSlot].clip = SoundBank.soundBank.sound[soundId];
+		bgm[1 - currentBgmSlot].Play();
 		if (currentBgmSlot == 0)
 			StartCoroutine( FadeIn(bgm[1]));
 		else
 			StartCoroutine( FadeIn(bgm[0]));
+		currentBgmSlot = 1 - currentBgmSlot;
 	}
 	
 	public IEnumerator FadeOut(AudioSource source)
@@ -65,6 +69,6 @@ public class SoundManager : MonoBehaviour {
 		}
 		
 
-		source.volume = 0;	// for avoid + when Fade out at the same time
+		source.volume = 1;	// the last step may pass 1
 	}
 }

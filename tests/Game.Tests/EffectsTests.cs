@@ -80,6 +80,32 @@ public class EffectsTests : GameTest
 	}
 
 	[Fact]
+	public void ChangingTheMusicFadesTheAskedTrackInOnTheOtherSlot()
+	{
+		var bank = Add<SoundBank>();
+		bank.audioSource = bank.gameObject.AddComponent<AudioSource>();
+		bank.sound = new[] { new AudioClip(), new AudioClip(), new AudioClip() };
+		var sound = Add<SoundManager>();
+		sound.bgm = new[] { Child<AudioSource>(sound.gameObject, "bgm0"), Child<AudioSource>(sound.gameObject, "bgm1") };
+		sound.bgm[0].Play();
+		Run(0.1f);
+
+		sound.ChangeBGM(1);
+		Run(2.5f);
+		Assert.Same(bank.sound[1], sound.bgm[1].clip);
+		Assert.True(sound.bgm[1].isPlaying);
+		Assert.Equal(1f, sound.bgm[1].volume);
+		Assert.False(sound.bgm[0].isPlaying);
+
+		sound.ChangeBGM(2);                               // and back to the first slot
+		Run(2.5f);
+		Assert.Same(bank.sound[2], sound.bgm[0].clip);
+		Assert.True(sound.bgm[0].isPlaying);
+		Assert.Equal(1f, sound.bgm[0].volume);
+		Assert.False(sound.bgm[1].isPlaying);
+	}
+
+	[Fact]
 	public void TheCameraComesBackToRestAfterAShake()
 	{
 		var rig = Make("Rig", g =>
