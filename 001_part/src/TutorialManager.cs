@@ -384,13 +384,19 @@ public class TutorialManager : YieldDelegateCtrl {
 			kickCount += 1;
 		}
 		
+		// The kill, power-up and sneezer steps count their kicks for the logged count.
+		if(state == 10 || state == 12 || state == 14 || state == 27)
+			kickCount += 1;
+		
 		if(state == 16) {
 			AddYieldDelegate( delegate() {
 				// Clears the ball gauge's temporary power after the lightning flick.
 				var gaugeObj = GameObject.FindGameObjectWithTag("BallGauge");
 				BallGauge gauge = (BallGauge)gaugeObj.GetComponent(typeof(BallGauge));
 				gauge.ForceCountTemp(0);
-				NextState();
+				// Only the first flick's delay moves the step on; a second flick finds it passed.
+				if(state == 16)
+					NextState();
 				kickCount += 1;
 			},0.5f);
 		}

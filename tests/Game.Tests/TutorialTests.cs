@@ -81,6 +81,31 @@ public class TutorialTests : GameTest
 	}
 
 	[Fact]
+	public void TwoQuickFlicksOnTheLightningStepMoveItOnOnce()
+	{
+		Add<UserData>();
+		ItemBar();
+		Prefabs("Finger");
+		Make("BallGaugeGrp", g => {
+			g.tag = "BallGauge";
+			var gauge = g.AddComponent<BallGauge>();
+			gauge.ballNum = 4;                         // the lightning power's countdown
+			gauge.gaugeCountdown = g.AddComponent<TextMesh>();
+			gauge.ballIce = gauge.ballShotgun = gauge.ballPush = gauge.ballCannon = gauge.ballThunder = gauge.ballAcid = new GameObject("pic");
+		}, false);
+		Add<DecorateManager>();
+		Cannon();
+		var tutorial = Add<TutorialManager>();
+		tutorial.GoToState(16);
+		tutorial.OnKickBall();
+		Run(0.2f);
+		tutorial.OnKickBall();
+		Run(0.6f);
+		Assert.Equal(17, tutorial.GetState());
+		Assert.Contains("NICE!", Captions());
+	}
+
+	[Fact]
 	public void SkipEndsTheTutorialAndReloadsTheScene()
 	{
 		Add<UserData>();
