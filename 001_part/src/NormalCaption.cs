@@ -125,6 +125,8 @@ public class NormalCaption : YieldDelegateCtrl
                 {
                     if (state == "FINISHTEXT")
                     {
+                        // Leaves FINISHTEXT so a tap during the exit tween does not end it again.
+                        state = "MOVEOUT";
                         MoveOut();
                     }
                 }
@@ -173,7 +175,14 @@ public class NormalCaption : YieldDelegateCtrl
         {
             // Shows the whole text at once and never sets "FINISHTEXT", so TOUCH mode cannot
             // dismiss a caption whose runText is off.
-            fgText.Text = text;
+            if (useFg)
+            {
+                fgText.Text = text;
+            }
+            else
+            {
+                textMesh.text = text;
+            }
         }
     }
 

@@ -58,14 +58,15 @@ public class PicCaption : NormalCaption
 	}
 	
 	/// <summary>
-	/// Rotation runs every frame even while paused, because RotatePic uses a fixed step per frame
-	/// rather than Time.deltaTime.
+	/// With rotatePicGroup on, rotation runs every frame even while paused, because RotatePic uses a
+	/// fixed step per frame rather than Time.deltaTime.
 	/// </summary>
 	public override void Update()
 	{
 		base.Update();
 		CheckTouch();
-		RotatePic(1);
+		if(rotatePicGroup)
+			RotatePic(1);
 	}
 	
 	public virtual void RotatePic(float _speed)
@@ -97,6 +98,8 @@ public class PicCaption : NormalCaption
 	
 	public override void MoveOut()
 	{
+		// A tap during the exit tween must not end the caption again.
+		moveFinished = false;
 		Control.pause = false; 
 		// Restores the game speed from SpellContainner rather than 1, so any slow or fast spell
 		// effect resumes after the pause.

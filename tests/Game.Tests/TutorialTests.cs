@@ -34,9 +34,20 @@ public class TutorialTests : GameTest
 		}, false);
 	}
 
-	static void Prefabs(params string[] prefabs)
+	// A tap, then a second one a frame later, while the caption the first one ended still slides out.
+	static void TapTwice()
 	{
-		Make("NormalCaption", g => {
+		foreach (var phase in new[] { TouchPhase.Ended, TouchPhase.Began, TouchPhase.Ended })
+		{
+			Input.SetTouches(new Touch(0, Vector2.zero, Vector2.zero, phase));
+			EngineLoop.Frame();
+		}
+		Input.SetTouches();
+	}
+
+	static NormalCaption Prefabs(params string[] prefabs)
+	{
+		var caption = Make("NormalCaption", g => {
 			var c = g.AddComponent<NormalCaption>();
 			c.fgText = Child<fgSpriteTextMesh>(g, "text");
 			c.dialogBox = c.fgText.gameObject;
@@ -44,6 +55,7 @@ public class TutorialTests : GameTest
 			c.moveTime = 0.5f;
 		}, true);
 		foreach (var name in prefabs) Make(name, g => g.AddComponent(name), true);
+		return caption.GetComponent<NormalCaption>();
 	}
 
 	[Fact]
@@ -78,6 +90,66 @@ public class TutorialTests : GameTest
 		Run(2.5f);
 		Assert.Equal(4, tutorial.GetState());
 		Assert.Contains("YOU CAN FLICK THE BALL TO ANY DIRECTION. TRY TO FLICK AGAIN.", Captions());
+	}
+
+	[Fact]
+	public void ATouchCaptionTappedAgainWhileLeavingEndsItsStepOnce()
+	{
+		Add<UserData>();
+		ItemBar();
+		var caption = Prefabs("Finger");
+		caption.action = ActionMode.TOUCH;
+		caption.runText = true;
+		caption.textDelay = 1;
+		var tutorial = Add<TutorialManager>();
+		tutorial.CreateCaption("GO", true);
+		Run(0.2f);                                     // typed out
+		TapTwice();
+		Run(0.5f);
+		Assert.Equal(1, tutorial.GetState());
+	}
+
+	[Fact]
+	public void APictureCaptionTappedAgainWhileLeavingEndsItsStepOnce()
+	{
+		Add<UserData>();
+		ItemBar();
+		Prefabs("Finger");
+		Make("SpellContainner", g => {
+			var spells = g.AddComponent<SpellContainner>();
+			spells.bgScale = new GameObject("bg");
+			spells.stack01 = spells.stack02 = spells.stack03 = spells.stack04 = spells.stack05 = Child<VALVIVEXDragableButton>(g, "slot");
+		}, false);
+		var tutorial = Add<TutorialManager>();
+		Make("PicCaption", g => {
+			var c = g.AddComponent<PicCaption>();
+			c.picGroup = new GameObject("pictures");
+			c.bg = Child<BGMultiply>(g, "bg");
+			c.bg.mRender = c.bg.gameObject.AddComponent<MeshRenderer>();
+			c.fgText = Child<fgSpriteTextMesh>(g, "text");
+			c.dialogBox = c.fgText.gameObject;
+			c.key = "PICTURE";
+			c.moveTime = 0.5f;
+			c.Init("LOOK", true);
+		}, false);
+		Run(0.6f);                                     // slid in
+		TapTwice();
+		Run(0.5f);
+		Assert.Equal(1, tutorial.GetState());
+	}
+
+	[Fact]
+	public void ACaptionOnAPlainTextMeshShowsItsText()
+	{
+		Add<UserData>();
+		ItemBar();
+		var caption = Prefabs();
+		caption.useFg = false;
+		caption.textMesh = caption.fgText.gameObject.AddComponent<TextMesh>();
+		Add<TutorialManager>();
+		Run(3.1f);
+		var shown = (NormalCaption)Object.FindObjectOfType(typeof(NormalCaption));
+		Assert.Equal("WELCOME TO UNDEAD SOCCER!", shown.textMesh.text);
 	}
 
 	[Fact]
