@@ -107,6 +107,9 @@ public class ObjectiveShow : MonoBehaviour
 	
 	public virtual void SetProgressText(int _id)
 	{
+		// A slot may have no progress text; it shows its objective only.
+		if(textObjectiveProcess[_id] == null)
+			return;
 		if(showProgress)
 			textObjectiveProcess[_id].Text = "CLEARED";
 		else
@@ -121,15 +124,11 @@ public class ObjectiveShow : MonoBehaviour
 			
 			if(textObjectiveProcess[_id] != null)
 				textObjectiveProcess[_id].Text = objProcess[_id] + "/" + _condition;
-			else
-				textObjectiveProcess[_id].Text =  "YOU CLEARED ALL OBJECTIVE";
 		}
 		else
 		{
 			if(textObjectiveProcess[_id] != null)
 				textObjectiveProcess[_id].Text = string.Empty;
-			else
-				textObjectiveProcess[_id].Text =  "YOU CLEARED ALL OBJECTIVE";
 		}
 			
 		

@@ -10,8 +10,8 @@ public class ObjectiveTests : GameTest
 		return Enumerable.Range(0, 3).Select(i => Child<T>(parent, "row" + i)).ToArray();
 	}
 
-	[Fact]
-	public void ObjectivesProgressAndLevelUp()
+	// Saved data and the notice an objective shows when cleared.
+	static void Notices()
 	{
 		Add<UserData>();
 		Add<DecorateManager>();
@@ -24,6 +24,31 @@ public class ObjectiveTests : GameTest
 			t.dialogBox = t.valvivex.transform;
 			t.render = t.textMesh.gameObject.AddComponent<MeshRenderer>();
 		}, true);
+	}
+
+	// The objective menu's rows; the slots named have no progress text.
+	static ObjectiveShow Menu(bool showProgress, params int[] noProgress)
+	{
+		ObjectiveShow show = null;
+		Make("ObjectiveMenu", g => {
+			var texts = Row<fgSpriteTextMesh>(g);
+			var process = Row<fgSpriteTextMesh>(g);
+			foreach (int i in noProgress) process[i] = null;
+			var signs = Row<VALVIVEXSprite>(g);
+			show = Child<ObjectiveShow>(g, "show");
+			show.showProgress = showProgress;
+			show.textObjectText = texts;
+			show.textObjectiveProcess = process;
+			show.objectiveSign = signs;
+			show.textObjLvl = Child<fgSpriteTextMesh>(g, "level");
+		}, false);
+		return show;
+	}
+
+	[Fact]
+	public void ObjectivesProgressAndLevelUp()
+	{
+		Notices();
 		Make("GUI_ObjectiveClearText_NoUnlock", g => {
 			var t = g.AddComponent<ObjectiveClearText>();
 			t.txtLevel = Child<TextMesh>(g, "level");
@@ -68,22 +93,29 @@ public class ObjectiveTests : GameTest
 		// Level 2 wants zombies killed with the normal ball: another kind counts nothing.
 		objectives.CheckObjectiveKill(2, 1);
 		objectives.CheckObjectiveKill(1, 1);
-		ObjectiveShow show = null;
-		Make("ObjectiveMenu", g => {
-			var texts = Row<fgSpriteTextMesh>(g);
-			var process = Row<fgSpriteTextMesh>(g);
-			var signs = Row<VALVIVEXSprite>(g);
-			show = Child<ObjectiveShow>(g, "show");
-			show.textObjectText = texts;
-			show.textObjectiveProcess = process;
-			show.objectiveSign = signs;
-			show.textObjLvl = Child<fgSpriteTextMesh>(g, "level");
-		}, false);
+		var show = Menu(true);
 		Run(6.5f);
 		Assert.Equal("KILL 3 ENEMYZOMBIE WITH NORMAL BALL", show.textObjectText[0].Text);
 		Assert.Equal("1/3", show.textObjectiveProcess[0].Text);
 		Assert.Equal("CLEAR 1 STAGES IN NORMAL MODE", show.textObjectText[1].Text);
 		Assert.Equal("Level : 2", show.textObjLvl.Text);
 		Assert.Null(Object.FindObjectOfType(typeof(ObjectiveClearText)));
+	}
+
+	[Fact]
+	public void SlotsWithoutAProgressTextStillShowTheirObjectives()
+	{
+		Notices();
+		ObjectiveControl.Instance().CheckObjectiveCoin(100);   // the second objective is cleared
+		var show = Menu(true, 0, 1);
+		var plain = Menu(false, 0, 1);
+		Run(0.1f);
+		foreach (var menu in new[] { show, plain })
+		{
+			Assert.Equal("SCORE 1000 POINTS", menu.textObjectText[2].Text);
+			Assert.Equal("Level : 1", menu.textObjLvl.Text);
+		}
+		Assert.Equal("0/1000", show.textObjectiveProcess[2].Text);
+		Assert.Equal("", plain.textObjectiveProcess[2].Text);
 	}
 }
