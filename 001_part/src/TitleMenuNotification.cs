@@ -390,6 +390,13 @@ public class TitleMenuNotification : VALVIVEXMenu {
 		hash5.Add("time", 3.0f);
 		iTween.MoveTo(k, hash5);
 		
+		// The smoke goes back with the logo, as Start placed both.
+		GameObject s = smoke;
+		Hashtable hashSmoke = new Hashtable();
+		hashSmoke.Add("y", logoTo);
+		hashSmoke.Add("time", 3.0f);
+		iTween.MoveTo(s, hashSmoke);
+		
 		GameObject l = start;
 		Hashtable hash6 = new Hashtable();
 		hash6.Add("x", 1.2f);

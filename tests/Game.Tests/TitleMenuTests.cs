@@ -52,6 +52,30 @@ public class TitleMenuTests : GameTest
 		Assert.False(t.startKicked);
 	}
 
+	[Fact]
+	public void BackFromTheMapTheTitleWidgetsComeBack()
+	{
+		Scene();
+		Resources.Register("GUI/GUICountdown", new GameObject("GUICountdown"));
+		var t = Title();
+		Run(0.1f);
+		var logo = t.logo.transform.position;
+		var smoke = t.smoke.transform.position;
+		Tap("Start");
+		Run(3.5f);                                     // slid off screen
+		Assert.Equal(5.8f, t.smoke.transform.position.y, 3);
+		var back = Add<BtnWorldBack>("back");
+		back.onClickNotification = "";
+		back.onReleaseNotification = "WorldBack";
+		Control.ChangeState(GameState.WORLDMAP);
+		EngineLoop.Frame();
+		Tap("WorldBack");
+		Run(3.5f);
+		Assert.True(t.gameObject.active);
+		Assert.Equal(logo, t.logo.transform.position);
+		Assert.Equal(smoke, t.smoke.transform.position);
+	}
+
 	// The title screen as the scene holds it; the buttons post the notifications named like their handlers.
 	internal static TitleMenuNotification Title()
 	{
