@@ -49,17 +49,17 @@ public class GUI_RotateCam : GUI_Button
             base.Update();
             if (stopCam)
             {
-                // Each frame the speed shrinks by rotateLost until it drops to 0.01 or leaves the
-                // range.
+                // Each frame the speed shrinks by rotateLost, stopping at 0 rather than passing it,
+                // until it drops to 0.01 or leaves the range.
                 if (Mathf.Abs(rotateStop) > 0.01f)
                     if (target.transform.rotation.eulerAngles.y > rotateMin)
                         if (target.transform.rotation.eulerAngles.y < rotateMax)
                         {
                             target.transform.Rotate(new Vector3(0, rotateStop, 0));
                             if (rotateStop > 0)
-                                rotateStop -= rotateLost;
+                                rotateStop -= Mathf.Min(rotateLost, rotateStop);
                             else
-                                rotateStop += rotateLost;
+                                rotateStop += Mathf.Min(rotateLost, -rotateStop);
                             return;
                         }
                 stopCam = false;

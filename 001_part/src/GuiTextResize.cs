@@ -18,13 +18,12 @@ public class GuiTextResize : UnityEngine.MonoBehaviour
                 defaultPos.y=windowH*gui.pixelOffset.y;
                 gui.pixelOffset=defaultPos;
                 // Integer division: widths 320 to 639 select fontIphone, 640 to 767 fontIphone4
-                // and 768 to 1279 fontIpad; the first match wins, and any other width keeps the
-                // current font.
+                // and 768 to 1535 fontIpad; any other width keeps the current font.
                 if((Screen.width/320)==1)
                 {
                         guiText.font=fontIphone;
                 }
-                else if((Screen.width/640)==1)
+                else if((Screen.width/640)==1&&Screen.width<768)
                 {
                         guiText.font=fontIphone4;
                 }

@@ -84,6 +84,43 @@ public class OlderMenuTests : GameTest
 		NoErrors();
 	}
 
+	[Fact]
+	public void AReleasedRotateButtonLetsTheCameraCoastToAStop()
+	{
+		Control.gameState = "PLAY";
+		var rotate = Btn<GUI_RotateCam>(0);
+		rotate.action = GUI_Button.Action.HOLD;
+		rotate.target = new GameObject("Camera");
+		rotate.rotatePower = 0.25f;
+		rotate.rotateLost = 0.1f;                      // the power is no multiple of the loss
+		rotate.rotateMax = 90;
+		EngineLoop.Frame();
+		Touch(TouchPhase.Began, new Vector2(10, 10), Vector2.zero);
+		Touch(TouchPhase.Stationary, new Vector2(10, 10), Vector2.zero);
+		Touch(TouchPhase.Ended, new Vector2(10, 10), Vector2.zero);
+		Input.SetTouches();
+		Run(0.5f);
+		float y = rotate.target.transform.eulerAngles.y;
+		Assert.Equal(0.7f, y, 3);                      // held 0.25, then 0.25, 0.15 and 0.05 coasting
+		EngineLoop.Frame();
+		Assert.Equal(y, rotate.target.transform.eulerAngles.y);
+	}
+
+	[Fact]
+	public void ATabletWideScreenGetsTheTabletFont()
+	{
+		var label = new GameObject("Label");
+		label.SetActive(false);
+		label.AddComponent<GUIText>();
+		var resize = label.AddComponent<GuiTextResize>();
+		resize.fontIphone = new Font();
+		resize.fontIphone4 = new Font();
+		resize.fontIpad = new Font();
+		label.SetActive(true);
+		EngineLoop.Frame();                            // the screen is 960 wide
+		Assert.Same(resize.fontIpad, label.guiText.font);
+	}
+
 	static T Btn<T>(float x) where T : GUI_Button
 	{
 		var g = new GameObject(typeof(T).Name);
