@@ -225,10 +225,12 @@ if(state=="MOVEIN"){
 		objPic.transform.Translate(-moveSpeed,0,0);
 		objName.transform.Translate(moveSpeed,0,0);
 		
+		if(objText.transform.localScale.x>0){
 		Vector3 textScale = objText.transform.localScale;
 		textScale.x-=scaleSpeed;
 		textScale.y-=scaleSpeed;
 		objText.transform.localScale=textScale;
+		}
 		}else {
 		
 		Destroy(gameObject);
@@ -264,10 +266,12 @@ if(state=="MOVEIN"){
 			if(objPic.transform.position.x<rightPos){
 		objPic.transform.Translate(moveSpeed,0,0);
 		objName.transform.Translate(-moveSpeed,0,0);
+		if(objText.transform.localScale.x>0){
 		Vector3 textScale = objText.transform.localScale;
 		textScale.x-=scaleSpeed;
 		textScale.y-=scaleSpeed;
 		objText.transform.localScale=textScale;
+		}
 		}else {
 		
 		Destroy(gameObject);
