@@ -29,7 +29,8 @@ public class SoundManager : MonoBehaviour {
 	
 	public void ChangeBGM(int soundId )
 	{
-
+		// Ends the fades of an earlier change, so no slot is faded in and out at once.
+		StopAllCoroutines();
 		StartCoroutine( FadeOut(bgm[currentBgmSlot]));
 
 		// The other slot plays the asked track, fades in and becomes the current slot.

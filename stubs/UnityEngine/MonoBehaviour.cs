@@ -73,7 +73,7 @@ namespace UnityEngine
 		}
 
 		public void StopCoroutine(string methodName) { EngineLoop.StopRoutines(this, methodName); }
-		internal void StopAllCoroutines() { EngineLoop.StopRoutines(this, null); }
+		public void StopAllCoroutines() { EngineLoop.StopRoutines(this, null); }
 
 		public static void print(object message) { Debug.Log(message); }
 	}

@@ -103,6 +103,14 @@ public class EffectsTests : GameTest
 		Assert.True(sound.bgm[0].isPlaying);
 		Assert.Equal(1f, sound.bgm[0].volume);
 		Assert.False(sound.bgm[1].isPlaying);
+
+		sound.ChangeBGM(1);                               // a change while the last one still fades
+		Run(1f);
+		sound.ChangeBGM(2);
+		Run(2.5f);
+		Assert.True(sound.bgm[0].isPlaying);
+		Assert.Equal(1f, sound.bgm[0].volume);
+		Assert.False(sound.bgm[1].isPlaying);
 	}
 
 	[Fact]
