@@ -110,35 +110,6 @@ public class TutorialTests : GameTest
 	}
 
 	[Fact]
-	public void APictureCaptionTappedAgainWhileLeavingEndsItsStepOnce()
-	{
-		Add<UserData>();
-		ItemBar();
-		Prefabs("Finger");
-		Make("SpellContainner", g => {
-			var spells = g.AddComponent<SpellContainner>();
-			spells.bgScale = new GameObject("bg");
-			spells.stack01 = spells.stack02 = spells.stack03 = spells.stack04 = spells.stack05 = Child<VALVIVEXDragableButton>(g, "slot");
-		}, false);
-		var tutorial = Add<TutorialManager>();
-		Make("PicCaption", g => {
-			var c = g.AddComponent<PicCaption>();
-			c.picGroup = new GameObject("pictures");
-			c.bg = Child<BGMultiply>(g, "bg");
-			c.bg.mRender = c.bg.gameObject.AddComponent<MeshRenderer>();
-			c.fgText = Child<fgSpriteTextMesh>(g, "text");
-			c.dialogBox = c.fgText.gameObject;
-			c.key = "PICTURE";
-			c.moveTime = 0.5f;
-			c.Init("LOOK", true);
-		}, false);
-		Run(0.6f);                                     // slid in
-		TapTwice();
-		Run(0.5f);
-		Assert.Equal(1, tutorial.GetState());
-	}
-
-	[Fact]
 	public void ACaptionOnAPlainTextMeshShowsItsText()
 	{
 		Add<UserData>();
@@ -289,5 +260,34 @@ public class TutorialTests : GameTest
 		Assert.Equal(1, UserData.Instance().GetItem(ITEM.BOMB));
 		Assert.Equal(400, UserData.Instance().GetCoins());
 		Assert.Equal(21, tutorial.GetState());
+	}
+
+	[Fact]
+	public void APictureCaptionTappedAgainWhileLeavingEndsItsStepOnce()
+	{
+		Add<UserData>();
+		ItemBar();
+		Prefabs("Finger");
+		Make("SpellContainner", g => {
+			var spells = g.AddComponent<SpellContainner>();
+			spells.bgScale = new GameObject("bg");
+			spells.stack01 = spells.stack02 = spells.stack03 = spells.stack04 = spells.stack05 = Child<VALVIVEXDragableButton>(g, "slot");
+		}, false);
+		var tutorial = Add<TutorialManager>();
+		Make("PicCaption", g => {
+			var c = g.AddComponent<PicCaption>();
+			c.picGroup = new GameObject("pictures");
+			c.bg = Child<BGMultiply>(g, "bg");
+			c.bg.mRender = c.bg.gameObject.AddComponent<MeshRenderer>();
+			c.fgText = Child<fgSpriteTextMesh>(g, "text");
+			c.dialogBox = c.fgText.gameObject;
+			c.key = "PICTURE";
+			c.moveTime = 0.5f;
+			c.Init("LOOK", true);
+		}, false);
+		Run(0.6f);                                     // slid in
+		TapTwice();
+		Run(0.5f);
+		Assert.Equal(1, tutorial.GetState());
 	}
 }
