@@ -29,13 +29,18 @@ public class SoundManager : MonoBehaviour {
 	
 	public void ChangeBGM(int soundId )
 	{
-
+		// Ends the fades of an earlier change, so no slot is faded in and out at once.
+		StopAllCoroutines();
 		StartCoroutine( FadeOut(bgm[currentBgmSlot]));
 
+		// The other slot plays the asked track, fades in and becomes the current slot.
+		bgm[1 - currentBgmSlot].clip = SoundBank.soundBank.sound[soundId];
+		bgm[1 - currentBgmSlot].Play();
 		if (currentBgmSlot == 0)
 			StartCoroutine( FadeIn(bgm[1]));
 		else
 			StartCoroutine( FadeIn(bgm[0]));
+		currentBgmSlot = 1 - currentBgmSlot;
 	}
 	
 	public IEnumerator FadeOut(AudioSource source)
@@ -65,6 +70,6 @@ public class SoundManager : MonoBehaviour {
 		}
 		
 
-		source.volume = 0;	// for avoid + when Fade out at the same time
+		source.volume = 1;	// the last step may pass 1
 	}
 }
