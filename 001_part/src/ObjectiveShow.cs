@@ -118,17 +118,24 @@ public class ObjectiveShow : MonoBehaviour
 	
 	public virtual void SetProgressText(int _id, int _condition)
 	{
+		// A slot may have no progress text; it shows its objective only.
+		if(textObjectiveProcess[_id] == null)
+			return;
 		if(showProgress)
 		{
 			int[] objProcess = UserData.Instance().objectiveProcess;
 			
 			if(textObjectiveProcess[_id] != null)
 				textObjectiveProcess[_id].Text = objProcess[_id] + "/" + _condition;
+			else
+				textObjectiveProcess[_id].Text =  "YOU CLEARED ALL OBJECTIVE";
 		}
 		else
 		{
 			if(textObjectiveProcess[_id] != null)
 				textObjectiveProcess[_id].Text = string.Empty;
+			else
+				textObjectiveProcess[_id].Text =  "YOU CLEARED ALL OBJECTIVE";
 		}
 			
 		
