@@ -423,16 +423,16 @@ public class CGMFBManager
 					Debug.Log ("data : " + dataResponse);
 				} else
 					Debug.Log ("not have key 'data'");
-				foreach (Hashtable list in dataResponse) {
-					Hashtable list1 = new Hashtable ();
-					Hashtable userList = list ["user"] as Hashtable;
-					list1.Add ("id", userList ["id"].ToString ());
-					list1.Add ("name", userList ["name"].ToString ());
+				foreach (Hashtable scoreData in dataResponse) {
+					Hashtable leaderBoardEntry = new Hashtable ();
+					Hashtable userData = scoreData ["user"] as Hashtable;
+					leaderBoardEntry.Add ("id", userData ["id"].ToString ());
+					leaderBoardEntry.Add ("name", userData ["name"].ToString ());
 					// The picture URL is derived from the id only; spaces and quotes are escaped
 					// the same way as FQL text.
-					list1.Add ("url_pic", convertStringFQLRequest(fbBaseURL + list1 ["id"] + "/picture"));
-					list1.Add ("score", list ["score"].ToString ());					
-					leaderBoardList.Add (list1);
+					leaderBoardEntry.Add ("url_pic", convertStringFQLRequest(fbBaseURL + leaderBoardEntry ["id"] + "/picture"));
+					leaderBoardEntry.Add ("score", scoreData ["score"].ToString ());					
+					leaderBoardList.Add (leaderBoardEntry);
 				}
 				if (getLeaderBoardHandler != null) {					
 					getLeaderBoardHandler (leaderBoardList);
