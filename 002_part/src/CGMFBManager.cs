@@ -283,8 +283,8 @@ public class CGMFBManager
 
 				// Removes the caller's handlers after the first non-null result; this wrapper
 				// itself stays subscribed.
-				FacebookManager.dialogCompletedWithUrlEvent += delegate(string obj) {
-					if (obj != null) {
+				FacebookManager.dialogCompletedWithUrlEvent += delegate(string url) {
+					if (url != null) {
 						FacebookManager.dialogCompletedWithUrlEvent -= sendInviteHandler;
 						FacebookManager.dialogFailedEvent -= errorHandler;
 					}
@@ -293,8 +293,8 @@ public class CGMFBManager
 			
 			if (errorHandler != null) {
 				FacebookManager.dialogFailedEvent += errorHandler;
-				FacebookManager.dialogFailedEvent += delegate(string obj) {
-					if (obj != null) {
+				FacebookManager.dialogFailedEvent += delegate(string error) {
+					if (error != null) {
 						FacebookManager.dialogCompletedWithUrlEvent -= sendInviteHandler;
 						FacebookManager.dialogFailedEvent -= errorHandler;
 					}
@@ -664,13 +664,13 @@ public class CGMFBManager
 			// answer, so later dialogs do not run them again.
 			Action<string> completed = null;
 			Action<string> failed = null;
-			completed = delegate(string obj) {
-				if (obj != null) {
+			completed = delegate(string url) {
+				if (url != null) {
 					// Any choice other than 0 or 1 sent a counter-offer, so the placeholder item
 					// "03" is taken out of the local collectables once the dialog succeeds.
 					if ((choice != 0) && (choice != 1)) {
 						//remove success offer in inbox					
-						obj = obj.TrimStart ("fbconnect://success?".ToCharArray ());
+						url = url.TrimStart ("fbconnect://success?".ToCharArray ());
 						SocialData.removeCollectable (newItemRequestID);
 						SocialData.Save ();	
 					} else if (choice == 0) {
@@ -689,9 +689,9 @@ public class CGMFBManager
 				}				
 			};
 			
-			failed = delegate(string obj) {
-				if (obj != null) {
-					Debug.Log ("send trading error " + obj);
+			failed = delegate(string error) {
+				if (error != null) {
+					Debug.Log ("send trading error " + error);
 					//del this instener
 					if (completeHandler != null)FacebookManager.dialogCompletedWithUrlEvent -= completeHandler;
 					if (errorHandler != null)FacebookManager.dialogFailedEvent -= errorHandler;
@@ -739,8 +739,8 @@ public class CGMFBManager
 			
 			Action<string> completed = null;
 			Action<string> failed = null;
-			completed = delegate(string obj) {
-				if (obj != null) {
+			completed = delegate(string url) {
+				if (url != null) {
 					//delete request_id original ,was accepted or rejected
 					SocialData.removeTradingRequest (data.tradeRequestID);
 					if (choice == 0) {
@@ -761,9 +761,9 @@ public class CGMFBManager
 				}				
 			};
 			
-			failed = delegate(string obj) {
-				if (obj != null) {
-					Debug.Log ("send trading error " + obj);
+			failed = delegate(string error) {
+				if (error != null) {
+					Debug.Log ("send trading error " + error);
 					//del this instener
 					if (completeHandler != null)FacebookManager.dialogCompletedWithUrlEvent -= completeHandler;
 					if (errorHandler != null)FacebookManager.dialogFailedEvent -= errorHandler;
