@@ -493,9 +493,8 @@ public class CGMFBManager
 
 	private void showFriendData (ArrayList friendsList)
 	{
-		ArrayList _friendsList = friendsList;
 		Debug.Log ("showFriendData");
-		foreach (FacebookData data in _friendsList) {
+		foreach (FacebookData data in friendsList) {
 			Debug.Log ("userid : " + data.userID + "\nusername : " + data.userName);
 		}
 	}
@@ -505,9 +504,8 @@ public class CGMFBManager
 		Debug.Log ("error : " + log);
 	}
 
-	private void showInboxData (ArrayList _inboxDataList)
+	private void showInboxData (ArrayList inboxDataList)
 	{
-		ArrayList inboxDataList = _inboxDataList;
 		foreach (InboxData data in inboxDataList) {
 			Debug.Log ("request_id : " + data.requestID + "\nsender_id : " + data.senderID + "\nrecipient_id : " + data.recipientID + "\ncreateTime : " + data.createTime + "\ntype : " + data.type + "\nitemSendID : " + data.itemSendID);
 			if (data.type != "gift") {
@@ -520,9 +518,8 @@ public class CGMFBManager
 		Debug.Log ("==================================================================");
 	}
 	
-	public void clearFBRequestList (ArrayList deleteArray)
+	public void clearFBRequestList (ArrayList deleteList)
 	{
-		ArrayList deleteList = deleteArray;
 		// All deletions go out in a single Graph batch request. The local delete list is cleared
 		// only on a non-error response that has a body.
 		CGMHTTPFormRequest delRequest = CGMHTTPFormRequest.requestWithURL (fbBaseURL + "/" + "me");
