@@ -34,9 +34,9 @@ public class CGMFBManager
 		return FacebookAndroid.getAccessToken ();
 	}
 
-	public void showDialog (string str, Dictionary<string,string> message)
+	public void showDialog (string dialogType, Dictionary<string,string> message)
 	{
-		FacebookAndroid.showDialog (str, message);
+		FacebookAndroid.showDialog (dialogType, message);
 	}	
 
 	private int fbServerTime;
@@ -596,8 +596,8 @@ public class CGMFBManager
 	{
 		string[] keyAndValues = url.Split ('&');
 		Dictionary<string, string> messageDictionary = new Dictionary<string, string> ();
-		foreach (string str in keyAndValues) {
-			string[] values = str.Split ('=');
+		foreach (string keyAndValue in keyAndValues) {
+			string[] values = keyAndValue.Split ('=');
 			string key = values [0];
 			// Every segment must contain '=', or indexing values[1] throws; duplicate keys make
 			// Add throw.
