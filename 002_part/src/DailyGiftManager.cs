@@ -61,24 +61,24 @@ public class DailyGiftManager : MonoBehaviour {
                         else
                         {
                                 Debug.Log("response : " + r.responseString);
-                                Hashtable value = MiniJsonExtensions.hashtableFromJson(r.responseString);
-                                Debug.Log("serverTime : " + value);
+                                Hashtable serverTimeJsonData = MiniJsonExtensions.hashtableFromJson(r.responseString);
+                                Debug.Log("serverTime : " + serverTimeJsonData);
 
-                                foreach(object o in value.Keys)
+                                foreach(object o in serverTimeJsonData.Keys)
                                         Debug.Log(o.ToString());
 
-                                ArrayList intermediate = value[ "data" ] as ArrayList;
-                                Debug.Log("data : " + intermediate);
+                                ArrayList serverTimeDataArray = serverTimeJsonData[ "data" ] as ArrayList;
+                                Debug.Log("data : " + serverTimeDataArray);
 
-                                Hashtable ht = intermediate[0] as Hashtable;
+                                Hashtable dataDetail = serverTimeDataArray[0] as Hashtable;
 
-                                Debug.Log("serverTime : " + ht["anon"] );
-                                string tmpServeTime = ht["anon"].ToString() ;
+                                Debug.Log("serverTime : " + dataDetail["anon"] );
+                                string tmpServeTime = dataDetail["anon"].ToString() ;
 
                                 long serverTime = long.Parse(tmpServeTime);
                                 Debug.Log( "timeNow" + DateTime.FromFileTime(serverTime) );
 
-                                int tmpTime = int.Parse( ht["anon"].ToString() );
+                                int tmpTime = int.Parse( dataDetail["anon"].ToString() );
                         }
                 };
 
