@@ -73,9 +73,8 @@ public class DailyGiftManager : MonoBehaviour {
                                 Hashtable dataDetail = serverTimeDataArray[0] as Hashtable;
 
                                 Debug.Log("serverTime : " + dataDetail["anon"] );
-                                string tmpServeTime = dataDetail["anon"].ToString() ;
 
-                                long serverTime = long.Parse(tmpServeTime);
+                                long serverTime = long.Parse(dataDetail["anon"].ToString());
                                 Debug.Log( "timeNow" + DateTime.FromFileTime(serverTime) );
 
                                 int tmpTime = int.Parse( dataDetail["anon"].ToString() );
