@@ -125,8 +125,7 @@ public class Clip : MonoBehaviour {
 
         //For Popup (UI) . shift for create to center
         public float GetOrthographicSize(){
-                float w = GetAspectRatio() * 2 ;
-                return w;
+                return GetAspectRatio() * 2 ;
         }
 
         public float GetAspectRatio(){
