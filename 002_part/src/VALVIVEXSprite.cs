@@ -86,7 +86,7 @@ public class VALVIVEXSprite : MonoBehaviour {
 		mesh.name = "VALVIVEXSpriteMesh";
 		
 		// Placeholder zero vertices until a frame supplies real ones.
-		Vector3[] normals =	{	new Vector3(0,0,0), 
+		Vector3[] vertices =	{	new Vector3(0,0,0), 
 								new Vector3(0,0,0), 
 								new Vector3(0,0,0), 
 								new Vector3(0,0,0) 
@@ -99,7 +99,7 @@ public class VALVIVEXSprite : MonoBehaviour {
 						};
 		
 		colors = new Color[]{color,color,color,color};
-		mesh.vertices = normals;
+		mesh.vertices = vertices;
 		mesh.uv = uvs;
 		mesh.colors = colors;
 		mesh.triangles = VALVIVEXSpriteFrame.triangles;
