@@ -77,10 +77,10 @@ public class VALVIVEXSpriteFrameCache
                         return ;
                 }
 
-                JSONObject object1 = new JSONObject(binary.text);
-                JSONObject framesObject = object1["frames"];
+                JSONObject sheetJson = new JSONObject(binary.text);
+                JSONObject framesObject = sheetJson["frames"];
 
-                JSONObject meta = object1 ["meta"];
+                JSONObject meta = sheetJson ["meta"];
 
                 for ( int i = 0 ; i < framesObject.list.Count ; i++)
                 {
