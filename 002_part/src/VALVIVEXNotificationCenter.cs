@@ -46,7 +46,7 @@ public class VALVIVEXNotificationCenter {
 		postNotification (notificationName,null);
 	}
 
-	public void postNotification(string notificationName,object value1){
+	public void postNotification(string notificationName,object sender){
 		if(observerDict.ContainsKey(notificationName)){
 			ArrayList list	= observerDict[notificationName];
 			// The loop walks a copy, so a handler may add or remove observers of this same name;
@@ -54,7 +54,7 @@ public class VALVIVEXNotificationCenter {
 			foreach (VALVIVEXNotificationObserver obs in list.ToArray()) {
 				// Receivers without the method are ignored; a destroyed target makes SendMessage
 				// fail.
-				obs.target.SendMessage(obs.selector,new VALVIVEXNotification(value1),SendMessageOptions.DontRequireReceiver);
+				obs.target.SendMessage(obs.selector,new VALVIVEXNotification(sender),SendMessageOptions.DontRequireReceiver);
 			}
 		}
 	}
