@@ -39,11 +39,11 @@ public class VALVIVEXProfile : MonoBehaviour {
 	
 	
 	void	initMemoryProfile(){
-		GameObject tmpObj = new GameObject("memoryProfile");
+		GameObject memoryProfileObj = new GameObject("memoryProfile");
 		// GUIText uses viewport coordinates, so this places the text near the bottom left.
-		tmpObj.transform.position = new Vector3(0.0f, 0.05f, 0f);
+		memoryProfileObj.transform.position = new Vector3(0.0f, 0.05f, 0f);
 		
-		memoryText = tmpObj.AddComponent<GUIText>();
+		memoryText = memoryProfileObj.AddComponent<GUIText>();
 		memoryText.text = "memory : 0";
 		// Parented to the singleton object so it persists with it.
 		memoryText.transform.parent = VALVIVEXProfileObj.transform;
