@@ -230,21 +230,21 @@ public class Ball : MonoBehaviour {
 					int i=0;
 					Enemy huCtrl;
 					Vector3 direct;
-					GameObject[] obj = GameObject.FindGameObjectsWithTag ("Enemy");
-					for(int len = obj.Length;i < len; i++)
+					GameObject[] enemies = GameObject.FindGameObjectsWithTag ("Enemy");
+					for(int len = enemies.Length;i < len; i++)
 					{
 						// The human and kid enemies are left out of the magnet bounce. Each loop
 						// pass overwrites the velocity, so the last enemy in the array sets the
 						// final direction.
-						if(obj[i].name != "EnemyHuman(Clone)" && obj[i].name != "EnemyHumanKid(Clone)" )
+						if(enemies[i].name != "EnemyHuman(Clone)" && enemies[i].name != "EnemyHumanKid(Clone)" )
 						{
-		 					huCtrl = (Enemy) obj[i].GetComponent(typeof(Enemy));
+		 					huCtrl = (Enemy) enemies[i].GetComponent(typeof(Enemy));
 							
 							if(huCtrl.dead == true)
 								continue;
 							
 							
-		 					direct = obj[i].transform.position  - thisTransform.position;
+		 					direct = enemies[i].transform.position  - thisTransform.position;
 							direct.Normalize();
 							
 							// The heavy mass keeps the magnet ball from being slowed by the
