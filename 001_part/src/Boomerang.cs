@@ -147,18 +147,18 @@ public class Boomerang : MonoBehaviour {
 		{
 			Vector3 direct;
 			int i=0;
-			GameObject[] obj = GameObject.FindGameObjectsWithTag ("Enemy");
-			for(int len = obj.Length;i < len; i++)
+			GameObject[] enemies = GameObject.FindGameObjectsWithTag ("Enemy");
+			for(int len = enemies.Length;i < len; i++)
 			{
 				StopCoroutine("ResetCountdown");
 				StartCoroutine("ResetCountdown",1.5f);
 				
-				huCtrl = (Enemy) obj[i].GetComponent(typeof(Enemy));
+				huCtrl = (Enemy) enemies[i].GetComponent(typeof(Enemy));
 				
 				if(huCtrl.dead == true)
 					continue;
 				
- 				direct = obj[i].transform.position  - thisTransform.position;
+ 				direct = enemies[i].transform.position  - thisTransform.position;
 				direct.Normalize();
 				
 				bounceSpeed = UserData.Instance().GetBallData(BallType.PUSH,BALLUPGRADETYPEKEY.AREA)*10;
