@@ -7,7 +7,6 @@ public class Bow : Ball
 	
 	public virtual void  OnCollisionEnter(Collision col)
 	{
-		var yes = true;
 		// After the first enemy hit, later collisions return here, except for PUSH balls, which
 		// keep reacting.
 		if(isHit && this.ballType!=BallType.PUSH)
@@ -29,8 +28,7 @@ public class Bow : Ball
 		// Any collision past the first check destroys the ball.
 		if (this.hitDelay <= 1 && this.state == State.MOVE && col.gameObject.tag != "powerUp")
 		{
-			var hitObject = ballType;
-				switch(hitObject)
+				switch(ballType)
 				{
 				case BallType.CANNON:
 					UnityEngine.Object.Instantiate (Resources.Load("LineFlash"));
@@ -67,7 +65,7 @@ public class Bow : Ball
 		                if(enemies[index].name!="EnemyHuman(Clone)" && enemies[index].name!="EnemyHumanKid(Clone)")
 		                {
 		                var enemy = (Enemy)  enemies[index].GetComponent(typeof(Enemy));
-						if(enemy.dead!=yes)
+						if(enemy.dead!=true)
 						{
 							// Speed toward each live enemy is 20 plus ten times the PUSH area
 							// level; level 1 gives 30 along the unit direction. Each later enemy
