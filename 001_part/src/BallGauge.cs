@@ -73,9 +73,9 @@ public class BallGauge : MonoBehaviour
 	/// Numbers match SetSpeed: 0 cannon, 1 ice, 2 shotgun, 3 push, 4 thunder, 5 acid; other values
 	/// show nothing.
 	/// </summary>
-	public virtual void ChangeBallPic(int num)
+	public virtual void ChangeBallPic(int typeNum)
 	{
-		switch (num)
+		switch (typeNum)
 		{
 			case 0: 
 			ballCannon.active = true;
@@ -109,9 +109,9 @@ public class BallGauge : MonoBehaviour
 		ControlCannon.instance.StopCoroutine("ReCreateBall");
 		
 		//reset ball
-		var thisBall = GameObject.FindGameObjectsWithTag("Ball");
-		foreach(var i in thisBall)
-			Destroy(i);
+		var balls = GameObject.FindGameObjectsWithTag("Ball");
+		foreach(var ball in balls)
+			Destroy(ball);
 		Debug.Log("BallGaugeResetBall");
 		ControlCannon.instance.ReCreateBall();
 	}
