@@ -470,8 +470,8 @@ public class Control : MonoBehaviour
 		if(list.Count > 0) {
 			for(int i=0;i<list.Count;i++){
 				
-				Hashtable obj = list[i] as Hashtable;
-				int amount = int.Parse(obj["Amount"].ToString());
+				Hashtable entry = list[i] as Hashtable;
+				int amount = int.Parse(entry["Amount"].ToString());
 				UserData.Instance().AddCoins(amount);
 			}
 			UserData.Instance().Save();
@@ -485,8 +485,8 @@ public class Control : MonoBehaviour
 			if(list.Count > 0) {
 			for(int i=0;i<list.Count;i++){
 				
-				Hashtable obj = (object)list[i] as Hashtable;
-				int amount = int.Parse(obj["Amount"].ToString());
+				Hashtable entry = (object)list[i] as Hashtable;
+				int amount = int.Parse(entry["Amount"].ToString());
 				UserData.Instance().AddCoins(amount);
 			}
 			UserData.Instance().Save();
