@@ -91,9 +91,9 @@ public class CamControl : MonoBehaviour
 			// After looking at the fixed point, the pitch is forced to 13.77 degrees so every
 			// preset spot has the same tilt.
 			transform.LookAt(new Vector3(-0.06f, 0.42f, 8.55f));
-			float a = 13.77f;
+			float pitch = 13.77f;
 			Vector3 euler = transform.eulerAngles;
-				euler.x = a;
+				euler.x = pitch;
 				transform.eulerAngles = euler;
 	}
 
