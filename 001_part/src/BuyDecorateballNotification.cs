@@ -207,9 +207,9 @@ public class BuyDecorateballNotification : VALVIVEXMenuShop
 		}
 		
 		
-		foreach (ShopTabItem item1 in shopItem)
+		foreach (ShopTabItem tabItem in shopItem)
 		{
-			if (item1.shopType == ShopType.BALLDEC || item1.shopType == ShopType.BALLOBJDEC) item1.UpdateTabItem();
+			if (tabItem.shopType == ShopType.BALLDEC || tabItem.shopType == ShopType.BALLOBJDEC) tabItem.UpdateTabItem();
 		}
 	}
 	
