@@ -241,10 +241,10 @@ public class BuyShieldDecorateNotification : VALVIVEXMenuShop
 
 	public virtual void AddItem (int _index, int _price, string _text, string _description)
 	{		
-		// The local temp is the new row; this.temp is the container all rows are parented to.
-		GameObject temp = (GameObject) Instantiate(Resources.Load("ShopShieldDec"),new Vector3(xPos,yStart+transform.localPosition.y - ySize*i,0),Quaternion.identity);
-		temp.transform.parent = this.temp.transform;
-		ShopTabItem item = (ShopTabItem) temp.GetComponent(typeof(ShopTabItem));
+		// row is the new row object; this.temp is the container all rows are parented to.
+		GameObject row = (GameObject) Instantiate(Resources.Load("ShopShieldDec"),new Vector3(xPos,yStart+transform.localPosition.y - ySize*i,0),Quaternion.identity);
+		row.transform.parent = this.temp.transform;
+		ShopTabItem item = (ShopTabItem) row.GetComponent(typeof(ShopTabItem));
 		
 		
 		shopItem[i] = item;			
@@ -258,9 +258,9 @@ public class BuyShieldDecorateNotification : VALVIVEXMenuShop
 	{		
 		int _price = UserData.Instance().GetShieldDecCost(_index);
 		
-		GameObject temp = (GameObject) Instantiate(Resources.Load("ShopShieldDec"),new Vector3(xPos,yStart+transform.localPosition.y - ySize*i,0),Quaternion.identity);
-		temp.transform.parent = this.temp.transform;
-		ShopTabItem item = (ShopTabItem) temp.GetComponent(typeof(ShopTabItem));
+		GameObject row = (GameObject) Instantiate(Resources.Load("ShopShieldDec"),new Vector3(xPos,yStart+transform.localPosition.y - ySize*i,0),Quaternion.identity);
+		row.transform.parent = this.temp.transform;
+		ShopTabItem item = (ShopTabItem) row.GetComponent(typeof(ShopTabItem));
 		
 		
 		shopItem[i] = item;			
