@@ -108,9 +108,9 @@ public class BuyUtillityNotification : VALVIVEXMenuShop
 
 	public virtual void AddItem (int _index, string _text, string _description)
 	{		
-		GameObject temp = (GameObject) Instantiate(Resources.Load("UpgradeShopItem"),new Vector3(xPos,yStart+transform.localPosition.y - ySize*i,0),Quaternion.identity);
-		temp.transform.parent = this.temp.transform;
-		BallShopTabItem item = (BallShopTabItem) temp.GetComponent(typeof(BallShopTabItem));
+		GameObject row = (GameObject) Instantiate(Resources.Load("UpgradeShopItem"),new Vector3(xPos,yStart+transform.localPosition.y - ySize*i,0),Quaternion.identity);
+		row.transform.parent = this.temp.transform;
+		BallShopTabItem item = (BallShopTabItem) row.GetComponent(typeof(BallShopTabItem));
 		
 		
 		item.InitUpgrade( _index, _text, _description);
