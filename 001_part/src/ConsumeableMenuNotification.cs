@@ -77,9 +77,9 @@ public class ConsumeableMenuNotification : VALVIVEXMenuShop
 	public virtual void AddItem (int _index, int _price, string _text, string _description)
 	{		
 		
-		GameObject temp = (GameObject) Instantiate(Resources.Load("ShopTabItem"),new Vector3(xPos,yStart+transform.localPosition.y - ySize*i,0),Quaternion.identity);
-		temp.transform.parent = this.temp.transform;
-		ShopTabItem item = (ShopTabItem) temp.GetComponent(typeof(ShopTabItem));
+		GameObject row = (GameObject) Instantiate(Resources.Load("ShopTabItem"),new Vector3(xPos,yStart+transform.localPosition.y - ySize*i,0),Quaternion.identity);
+		row.transform.parent = this.temp.transform;
+		ShopTabItem item = (ShopTabItem) row.GetComponent(typeof(ShopTabItem));
 		
 		
 		item.InitItem( _index, _price, _text, _description);
