@@ -276,10 +276,10 @@ public class CannonSpawn : YieldDelegateCtrl
 			Vector3 position = spawnPoints[(int)spawnRdm].position;
 			// The chosen type only decides whether a batch starts. What actually spawns comes from
 			// a random entry of patternData, which must be non-empty.
-			int s = UnityEngine.Random.Range(0, UserData.Instance().patternData.Count);
+			int patternIndex = UnityEngine.Random.Range(0, UserData.Instance().patternData.Count);
 
 			// Each pattern runs as its own coroutine, so several batches can overlap in time.
-			this.StartCoroutine(SpawnPattern(System.Convert.ToInt32(UserData.Instance().patternData[s]), position));
+			this.StartCoroutine(SpawnPattern(System.Convert.ToInt32(UserData.Instance().patternData[patternIndex]), position));
 		}
 	}
 
@@ -291,9 +291,9 @@ public class CannonSpawn : YieldDelegateCtrl
 	public virtual void SpawnName(string name, Vector3 position)
 	{
 		Enemy newEnemy;
-		GameObject temp;
-		temp = ObjectPool.instance.GetObjectForType(name, false, position, Quaternion.identity);
-		newEnemy = (Enemy)temp.GetComponent("Enemy");
+		GameObject enemyObj;
+		enemyObj = ObjectPool.instance.GetObjectForType(name, false, position, Quaternion.identity);
+		newEnemy = (Enemy)enemyObj.GetComponent("Enemy");
 		newEnemy.Init();
 		monsterCount--;
 	}
