@@ -30,12 +30,12 @@ public class CivilianSpawn : MonoBehaviour
 			if ( (Control.state == GameState.KENDO) || (Control.state == GameState.DODGEBALL) ) {
 				// Random.Range with int arguments excludes the upper bound, so with n points this
 				// picks an index from 0 to n-1.
-				float _pos = Random.Range(0,(spawnPoints).Length);
-				Vector3 pos = spawnPoints[(int)_pos].position;
+				float pointIndex = Random.Range(0,(spawnPoints).Length);
+				Vector3 pos = spawnPoints[(int)pointIndex].position;
 				
 				// In dodgeball the spawn point is replaced by a fixed lane at x -5; for example
 				// index 2 gives z = 2*3 + 75 = 81.
-				if (Control.state == GameState.DODGEBALL) pos = new Vector3(-5, 0, _pos*3 + 75);
+				if (Control.state == GameState.DODGEBALL) pos = new Vector3(-5, 0, pointIndex*3 + 75);
 				// A civilian only spawns while more than one monster is counted.
 				if (CannonSpawn.monsterCount > 1) Spawn(pos);
 				Debug.Log ("spawn civilian");
