@@ -338,14 +338,13 @@ public class BallShopTabItem : ShopTabItem
 	
 	public virtual void SetPowerGauge( int _level )
 	{
-		BallShopTabItem _item = this;
 		HideGaugeBar();
 
 		gaugebg.active = true;
 		// Fills bars 0 to _level inclusive, so level 4 fills all five. A negative level fills none
 		// but still shows the background.
 		for ( int i = 0 ; i <= _level ; i++ )
-			_item.SetGaugeBar(i, true );
+			SetGaugeBar(i, true );
 		
 	}
 	
@@ -358,10 +357,9 @@ public class BallShopTabItem : ShopTabItem
 	
 	public virtual void HideGaugeBar()
 	{
-		BallShopTabItem _item = this;
 
 		for (int i = 0 ; i < 5 ; i++ )
-			_item.SetGaugeBar(i, false );
+			SetGaugeBar(i, false );
 		
 		gaugebg.active = false;
 	}
