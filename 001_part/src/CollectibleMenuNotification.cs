@@ -95,8 +95,8 @@ public class CollectibleMenuNotification:VALVIVEXMenu {
             for(var i=0; i<3; i++){
                 GameObject buttonClone = (GameObject)Instantiate (Resources.Load("CollectButton"), new Vector3 ((-1+i*1), 1.8f -j*1, -10), Quaternion.identity);
 
-                CollectibleButton scriptT=buttonClone.GetComponent<CollectibleButton>();
-                scriptT.Init(count);
+                CollectibleButton collectButton=buttonClone.GetComponent<CollectibleButton>();
+                collectButton.Init(count);
                 count++;
 
                 buttonClone.transform.parent = buttonTemp.transform;
