@@ -56,10 +56,10 @@ public class BallFx : MonoBehaviour
 			// Only the Y angle is overwritten with 180, so the effect faces the opposite way
 			// around the vertical axis; starting from Quaternion.identity this equals
 			// Quaternion.Euler(0, 180, 0).
-			int rotZ = 180;
+			int rotY = 180;
 			Quaternion angleRotation = obj.transform.rotation;
 			Vector3 euAngl = angleRotation.eulerAngles;
-			euAngl.y = rotZ;
+			euAngl.y = rotY;
 			angleRotation.eulerAngles = euAngl;
 			obj.transform.rotation = angleRotation;
 
@@ -71,30 +71,30 @@ public class BallFx : MonoBehaviour
 			// 2.5.
 			Object.Instantiate(Resources.Load("BlastForce"),this.transform.position + new Vector3(-2.5f,0,-5), this.transform.rotation);
 			obj = (GameObject)Object.Instantiate(Resources.Load("Fx/FxBomb2"),this.transform.position + new Vector3(-2.5f, 0, -5), Quaternion.identity);
-			int rotZ_01 = 180;
+			int rotY_01 = 180;
 			Quaternion angleRotation_01 = obj.transform.rotation;
 			Vector3 euAngl_01 = angleRotation_01.eulerAngles;
-			euAngl_01.y = rotZ_01;
+			euAngl_01.y = rotY_01;
 			angleRotation_01.eulerAngles = euAngl_01;
 			obj.transform.rotation = angleRotation_01;
 
 			yield return new WaitForSeconds(0.2f);
 			Object.Instantiate(Resources.Load("BlastForce"), this.transform.position + new Vector3(0, 0, -5), this.transform.rotation);
 			obj = (GameObject)Object.Instantiate(Resources.Load("Fx/FxBomb2"), this.transform.position + new Vector3(0, 0, -5), Quaternion.identity);
-			int rotZ_02 = 180;
+			int rotY_02 = 180;
 			Quaternion angleRotation_02 = obj.transform.rotation;
 			Vector3 euAngl_02 = angleRotation_02.eulerAngles;
-			euAngl_02.y = rotZ_02;
+			euAngl_02.y = rotY_02;
 			angleRotation_02.eulerAngles = euAngl_02;
 			obj.transform.rotation = angleRotation_02;
 
 			yield return new WaitForSeconds(0.2f);
 			Object.Instantiate(Resources.Load("BlastForce"), this.transform.position + new Vector3(2.5f, 0, -5), this.transform.rotation);
 			obj = (GameObject)Object.Instantiate(Resources.Load("Fx/FxBomb2"), this.transform.position + new Vector3(2.5f, 0, -5), Quaternion.identity);
-			int rotZ_03 = 180;
+			int rotY_03 = 180;
 			Quaternion angleRotation_03 = obj.transform.rotation;
 			Vector3 euAngl_03 = angleRotation_03.eulerAngles;
-			euAngl_03.y = rotZ_03;
+			euAngl_03.y = rotY_03;
 			angleRotation_03.eulerAngles = euAngl_03;
 			obj.transform.rotation = angleRotation_03;
 			obj = null;
@@ -159,10 +159,10 @@ public class BallFx : MonoBehaviour
 				yield break;
 			//FEITIÇO 4 (RAIO DA BOLA 5)-------------------------------------------
 			obj = (GameObject) Object.Instantiate(Resources.Load("FxThunder"), this.transform.position + new Vector3(0, 1.2f, 0), Quaternion.identity);
-			int rotZ_04 = 180;
+			int rotY_04 = 180;
 			Quaternion angleRotation_04 = obj.transform.rotation;
 			Vector3 euAngl_04 = angleRotation_04.eulerAngles;
-			euAngl_04.y = rotZ_04;
+			euAngl_04.y = rotY_04;
 			angleRotation_04.eulerAngles = euAngl_04;
 			obj.transform.rotation = angleRotation_04;
 
@@ -176,9 +176,9 @@ public class BallFx : MonoBehaviour
 				
 				randV3 = new Vector3(randX,1.2f,randZ);
 			obj = (GameObject) Object.Instantiate(Resources.Load("FxThunder"), randV3, Quaternion.Euler(0, 180, 0));
-			int rotZ_05 = 180;
+			int rotY_05 = 180;
 			Vector3 euAngl_05 = obj.transform.eulerAngles;
-			euAngl_05.y = rotZ_05;
+			euAngl_05.y = rotY_05;
 			obj.transform.eulerAngles = euAngl_05 ;
 			yield return new WaitForSeconds(0.2f);
 			}
