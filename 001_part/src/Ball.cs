@@ -210,7 +210,7 @@ public class Ball : MonoBehaviour {
 					GameObject explode = (GameObject)Instantiate(Resources.Load("BlastForce"),this.thisTransform.position,this.thisTransform.rotation);
 					
 					GameObject bomb = (GameObject)Instantiate(Resources.Load("Fx/FxBomb2"),new Vector3(thisTransform.position.x,0.45f,thisTransform.position.z),Quaternion.identity);
-					bomb.transform.eulerAngles = new Vector3((float)bomb.transform.eulerAngles.x,(180),bomb.transform.eulerAngles.z);
+					bomb.transform.eulerAngles = new Vector3(bomb.transform.eulerAngles.x,(180),bomb.transform.eulerAngles.z);
 					
 					MainAudioSource.mainAudioSource.clip = SoundBank.soundBank.sound[11];
 					MainAudioSource.mainAudioSource.Play();
