@@ -494,12 +494,10 @@ public class CannonSpawn : YieldDelegateCtrl
 
 	public virtual Vector3 Noise(float v)
 	{
-		Vector3 noise;
 		float noiseX = UnityEngine.Random.Range(-v, v);
 		float noiseY = UnityEngine.Random.Range(-v, v);
 		float noiseZ = UnityEngine.Random.Range(-v, v);
-		noise = new Vector3(noiseX, noiseY, noiseZ);
-		return noise;
+		return new Vector3(noiseX, noiseY, noiseZ);
 	}
 
 	/// <summary>
