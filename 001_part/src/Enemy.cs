@@ -892,10 +892,10 @@ public class Enemy : MonoBehaviour
 			switch(rand)
 			{
 				case 0:
-					audio.clip = SoundBank.soundBank.sound[1];
+					audio.clip = SoundBank.soundBank.sound[(int)SoundBank.eSoundBank.ZOMBIE_1];
 					break;
 				case 1:
-					audio.clip = SoundBank.soundBank.sound[30];
+					audio.clip = SoundBank.soundBank.sound[(int)SoundBank.eSoundBank.ZOMBIE_8];
 					break;
 			}
 			

@@ -34,7 +34,7 @@ public class EnemyInvincible : Enemy
 					// If the matching hit did not set isHit, the block feedback below still plays.
 					if(!isHit)			
 					{
-						audio.clip = SoundBank.soundBank.sound[50];
+						audio.clip = SoundBank.soundBank.sound[(int)SoundBank.eSoundBank.TENTACLE_PROTECT];
 						audio.Play();	
 						Instantiate(Resources.Load("FxBlock"), thisTransform.position + new Vector3(0f, 0.8f, 2.08f), Quaternion.Euler(0f, 180f, 0f));
 						animate.CrossFade(animation_hit,0.1f);

@@ -208,7 +208,7 @@ public class EnemyBoss_01 : Enemy
 			}
 			else
 			{
-				gameObject.audio.clip = SoundBank.soundBank.sound[50];
+				gameObject.audio.clip = SoundBank.soundBank.sound[(int)SoundBank.eSoundBank.TENTACLE_PROTECT];
 				gameObject.audio.Play();
 				UnityEngine.Object.Instantiate(Resources.Load("FxBlock"), col.gameObject.transform.position + new Vector3(-0.2f, 0.8f, 2.08f), Quaternion.Euler(0f, 180f, 0f));
 			}
@@ -255,10 +255,10 @@ public class EnemyBoss_01 : Enemy
 			switch (rs)
 			{
 			case 0:
-				gameObject.audio.clip = SoundBank.soundBank.sound[1];
+				gameObject.audio.clip = SoundBank.soundBank.sound[(int)SoundBank.eSoundBank.ZOMBIE_1];
 				break;
 			case 1:
-				gameObject.audio.clip = SoundBank.soundBank.sound[30];
+				gameObject.audio.clip = SoundBank.soundBank.sound[(int)SoundBank.eSoundBank.ZOMBIE_8];
 				break;
 			}
 			gameObject.audio.Play();

@@ -165,7 +165,7 @@ public class EnemyBoss_02 : Enemy
 				}
 				else
 				{
-					audio.clip = SoundBank.soundBank.sound[50];
+					audio.clip = SoundBank.soundBank.sound[(int)SoundBank.eSoundBank.TENTACLE_PROTECT];
 					audio.Play();	
 					// Block effect is placed at the ball, not the boss.
 					Instantiate(Resources.Load("FxBlock"), col.gameObject.transform.position + new Vector3(-0.2f, 0.2f, 2.08f), Quaternion.Euler(0f, 180f, 0f));
