@@ -62,8 +62,8 @@ public class EnemyBoss_01 : Enemy
 	{
 		base.Start();
 		// Each boss creates its own health gauge when it starts.
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("BossHp"));
-		hpGauge = (BossHp)gameObject.GetComponent(typeof(BossHp));
+		GameObject gaugeObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("BossHp"));
+		hpGauge = (BossHp)gaugeObject.GetComponent(typeof(BossHp));
 		animate.CrossFade(animation_intro, 0.1f);
 		animate.CrossFadeQueued(animation_walk, 0.2f, QueueMode.CompleteOthers);
 		MoveCam.instance.Shake(0.2f, 2f);
@@ -115,10 +115,10 @@ public class EnemyBoss_01 : Enemy
 	public virtual void SetGuard(bool queue)
 	{
 		// One roll in five (value 0) picks the unguarded walk, which leaves the boss open to hits.
-		int num = UnityEngine.Random.Range(0, 5);
+		int roll = UnityEngine.Random.Range(0, 5);
 		if (queue && !animate.IsPlaying(animation_death))
 		{
-			if (num == 0)
+			if (roll == 0)
 			{
 				animate.CrossFadeQueued(animation_walk_unguard, 0.2f, QueueMode.CompleteOthers);
 			}
@@ -127,7 +127,7 @@ public class EnemyBoss_01 : Enemy
 				animate.CrossFadeQueued(animation_walk, 0.2f, QueueMode.CompleteOthers);
 			}
 		}
-		else if (num == 0)
+		else if (roll == 0)
 		{
 			if (!animate.IsPlaying(animation_walk_unguard))
 			{
@@ -147,10 +147,10 @@ public class EnemyBoss_01 : Enemy
 		if (!footwork)
 		{
 			SetGuard(false);
-			int num = UnityEngine.Random.Range(0, 3);
+			int roll = UnityEngine.Random.Range(0, 3);
 			// One roll in three switches lines; moving forward starts an attack as soon as the
 			// move completes.
-			if (num == 2)
+			if (roll == 2)
 			{
 				if (linePos == 0)
 				{
@@ -165,7 +165,7 @@ public class EnemyBoss_01 : Enemy
 			}
 			else if (walkPos == 0)
 			{
-				if (num == 0)
+				if (roll == 0)
 				{
 					walkPos -= 2;
 				}
@@ -230,9 +230,8 @@ public class EnemyBoss_01 : Enemy
 	{
 		// After the 0.6 s swing the player is damaged only if prepareAttack is still true, meaning
 		// no hit interrupted the attack.
-		bool prep = true;
 		yield return new WaitForSeconds(0.6f);
-		if (prepareAttack == prep)
+		if (prepareAttack)
 		{
 			Handheld.Vibrate();
 			if (!Control.isInvulnerable)
