@@ -45,8 +45,8 @@ public class EnemyBoss_02 : Enemy
 	public override void Start()
 	{
 		base.Start();
-		GameObject teg = (GameObject)Instantiate(Resources.Load("BossHp"));
-		hpGauge = (BossHp)teg.GetComponent(typeof(BossHp));
+		GameObject gaugeObject = (GameObject)Instantiate(Resources.Load("BossHp"));
+		hpGauge = (BossHp)gaugeObject.GetComponent(typeof(BossHp));
 		MoveCam.instance.Shake(0.4f,3.5f);
 
 		// Frame countdown; Update decrements it only while in WALK and not hit, so with attackTime
@@ -96,7 +96,7 @@ public class EnemyBoss_02 : Enemy
 	}
 	public override void Walk(){}
 	public override void OnPoison(){}
-	public override void OnHit(BallType str)
+	public override void OnHit(BallType hitType)
 	{
 		// Damage applies only while the weak point is open; otherwise the hit just falls through
 		// to the death or hurt sound below.
@@ -106,7 +106,7 @@ public class EnemyBoss_02 : Enemy
 			warn02.active = false;
 			warn03.active = false;
 			
-			base.OnHit(str);
+			base.OnHit(hitType);
 			StartCoroutine(hpGauge.Move());
 			hpGauge.UpdateHp(hp, baseHp);
 		}
@@ -150,15 +150,13 @@ public class EnemyBoss_02 : Enemy
 	
 	public override void OnCollisionEnter(Collision col)
 	{	
-		bool CONST_BOOL_SHOW_WEAKPOINT_TRUE = true;
-		
 		if(col.gameObject.tag == "Ball" && !isHit && enemyState != EnemyState.IDLE) {
 			Ball ball = (Ball)col.gameObject.GetComponent(typeof(Ball));
 			// A hit during the charge-up cancels the attack and always deals damage, weak point or
 			// not.
 			if(!prepareAttack) {
 				ball = (Ball)col.gameObject.GetComponent(typeof(Ball));
-				if(showWeakPoint == CONST_BOOL_SHOW_WEAKPOINT_TRUE)
+				if(showWeakPoint == true)
 				{	
 					OnHit(BallType.NORMAL);	
 					BallHitSound();
