@@ -66,9 +66,9 @@ public class EnemyZombieArmor : Enemy {
 		}
 	}
 	
-	public override void OnHit (BallType str)
+	public override void OnHit (BallType hitType)
 	{
-		base.OnHit(str);
+		base.OnHit(hitType);
 		// Breaks the helmet off a killed zombie so it does not stay on the corpse.
 		if(hp <= 0 && hasShield) ShieldBreak();
 	}
