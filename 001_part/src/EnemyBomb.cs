@@ -27,10 +27,10 @@ public class EnemyBomb : Enemy
 			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.BOMBOUT_BOMB_EXPLOSION4, 1);
 			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.BOMBOUT_BOMB_EXPLOSION5, 1);
 			// The blast spawns at the bomb's position and is flagged as coming from an enemy bomb.
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("BlastForce"), transform.position, transform.rotation);
-			BlastForce blastForce = (BlastForce)gameObject.GetComponent("BlastForce");
+			GameObject blastObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("BlastForce"), transform.position, transform.rotation);
+			BlastForce blastForce = (BlastForce)blastObject.GetComponent("BlastForce");
 			blastForce.enemyBomb = true;
-			gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Fx/FxBomb2"), new Vector3(transform.position.x, 0.85f, transform.position.z), Quaternion.identity);
+			blastObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Fx/FxBomb2"), new Vector3(transform.position.x, 0.85f, transform.position.z), Quaternion.identity);
 			if (MainAudioSource.mainAudioSource != null)
 			{
 				MainAudioSource.mainAudioSource.clip = SoundBank.soundBank.sound[11];
@@ -89,7 +89,7 @@ public class EnemyBomb : Enemy
 		Handheld.Vibrate();
 		if (!Control.isInvulnerable)
 		{
-			int value = Control.life - damage;
+			int currentLife = Control.life - damage;
 			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.BOMBOUT_FIRST_SUFFER1, damage);
 			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.BOMBOUT_FIRST_SUFFER2, damage);
 			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.BOMBOUT_FIRST_SUFFER3, damage);
@@ -98,7 +98,7 @@ public class EnemyBomb : Enemy
 			Control.isLoseLife = true;
 			// The lower bound keeps life from going below zero; for example, life 1 with damage 3
 			// gives 0.
-			Control.life = Mathf.Clamp(value, 0, value);
+			Control.life = Mathf.Clamp(currentLife, 0, currentLife);
 		}
 		if (gameObject.audio.enabled)
 		{
