@@ -617,14 +617,12 @@ public class Enemy : MonoBehaviour
 			destinationDirection = ControlCannon.destination - thisTransform.position;
 			
 			thisTransform.LookAt(ControlCannon.destination);
-			int left = 0;
-			thisTransform.eulerAngles = new Vector3(left,
+			thisTransform.eulerAngles = new Vector3(0,
 			     		thisTransform.rotation.eulerAngles.y,
 			        	thisTransform.rotation.eulerAngles.z);
-			int barrel = 0;
 			thisTransform.eulerAngles = new Vector3(thisTransform.rotation.eulerAngles.x,
 			     		thisTransform.rotation.eulerAngles.y,
-			        	barrel);
+			        	0);
 
 			destinationDirection = destinationDirection.normalized * Mathf.Abs(WalkSpeed());
 			thisTransform.Translate(destinationDirection.x, 0, 0, Space.World);
