@@ -177,21 +177,21 @@ public class Enemy : MonoBehaviour
 	public virtual void Start()
 	{
 		walkSpeed *= 1;
-		float temp = 1;
+		float speedScale = 1;
 		
 		// Kendo and dodgeball run at triple walk and animation speed, with a shorter hurt delay.
 		// The default hurtCount of 20 becomes 6.
 		if(Control.state == GameState.KENDO || Control.state == GameState.DODGEBALL)
 		{
-			animationSpeed *= temp*3;
-			walkSpeed *= temp*3;
+			animationSpeed *= speedScale*3;
+			walkSpeed *= speedScale*3;
 			
 			setHurtCount = (int)(setHurtCount*0.33f);
 		}
 		else
 		{
-			animationSpeed *= temp;
-			walkSpeed *= temp;
+			animationSpeed *= speedScale;
+			walkSpeed *= speedScale;
 		}
 
 	}
