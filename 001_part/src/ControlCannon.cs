@@ -84,9 +84,9 @@ public class ControlCannon : MonoBehaviour {
 	}
 	
 	
-	public virtual void  GetBall ( GameObject bb  ){this.ball = bb;}
+	public virtual void  GetBall ( GameObject newBall  ){this.ball = newBall;}
 	public virtual void GetBallFromTemp (){if (ballTemp) GetBall(ballTemp);}
-	public virtual void  TempBall ( GameObject temp  ){this.ballTemp = temp;}
+	public virtual void  TempBall ( GameObject newBall  ){this.ballTemp = newBall;}
 	public virtual GameObject GetBallValue () {return ball;}
 	
 	
@@ -306,20 +306,20 @@ public class ControlCannon : MonoBehaviour {
 		normalKickDirection3 = new Vector3(hor, ver, fow);
 		
 		ball.rigidbody.AddForce(normalKickDirection3);
-		Ball _ball = (Ball) ball.GetComponent(typeof(Ball));
-		if (_ball.ballType == BallType.SHOTGUN) {
+		Ball ballScript = (Ball) ball.GetComponent(typeof(Ball));
+		if (ballScript.ballType == BallType.SHOTGUN) {
 			// Shotgun pellet count is 3 plus the power level; spread in x is 15 plus 7 per area
 			// upgrade, for example upgrade 2 gives Random.Range(-29, 29).
 			int _bullet = 3 + UserData.Instance().GetPower();
 			int _bulletRange = 15 + 7*UserData.Instance().GetBallData(BallType.SHOTGUN, BALLUPGRADETYPEKEY.AREA);
 			for (int i = 0; i < _bullet; i++) {
-				GameObject _ball2 = (GameObject) Instantiate(Resources.Load("MiniBall"), new Vector3(0, 0.15f, 116), Quaternion.identity);
-				Rigidbody _ball3 = (Rigidbody) _ball2.gameObject.GetComponent(typeof(Rigidbody));
-				_ball3.AddForce(normalKickDirection3);
+				GameObject miniBall = (GameObject) Instantiate(Resources.Load("MiniBall"), new Vector3(0, 0.15f, 116), Quaternion.identity);
+				Rigidbody miniBallBody = (Rigidbody) miniBall.gameObject.GetComponent(typeof(Rigidbody));
+				miniBallBody.AddForce(normalKickDirection3);
 				float _x = UnityEngine.Random.Range(-_bulletRange , _bulletRange);
 				float _y = UnityEngine.Random.Range(-10f , 15f);
 				float _z = UnityEngine.Random.Range(-5f , 5f);
-				_ball3.AddForce(_x , _y,_z);
+				miniBallBody.AddForce(_x , _y,_z);
 			}
 		}
 		
