@@ -334,7 +334,6 @@ public class ControlCannon : MonoBehaviour {
 	}
 	
 	public virtual Vector3 FindLockOnTarget ( Vector3 normalKickDirection  ){
-		bool set = true;
 		Vector3 lockedDir = new Vector3();
 		GameObject findObject = null;
 		
@@ -347,7 +346,7 @@ public class ControlCannon : MonoBehaviour {
 				&& (obj.name != "EnemyHuman(Clone)")
 				&& (obj.name != "EnemyHumanKid(Clone)") ) {
 					Enemy enemy = (Enemy) obj.GetComponent(typeof(Enemy));
-					if (enemy.dead == set) continue;
+					if (enemy.dead) continue;
 					if(Vector3.Angle(normalKickDirection, obj.transform.position - ballHitPos) < foundAngle)
 					{
 						findObject = obj;
