@@ -51,8 +51,8 @@ public class CrossBox:MonoBehaviour {
 		// MiniBall clones never count, and a box just enabled ignores hits until hitDelay runs
 		// out.
 		if(col.tag=="Ball" && hitDelay<=0 && col.name!="MiniBall(Clone)"){
-			Ball temp = (Ball)col.gameObject.GetComponent("Ball");
-			temp.comboCheck=true;
+			Ball ball = (Ball)col.gameObject.GetComponent("Ball");
+			ball.comboCheck=true;
 			OnHit();
 		}
 	}
