@@ -48,8 +48,7 @@ public class CreditManager : MonoBehaviour
 	
 	virtual public void LoadText() {		
 		bindata = Resources.Load("credits") as TextAsset;
-		string str = bindata.text;
-		textMesh.text = str;
+		textMesh.text = bindata.text;
 	}
 	
 	/// <summary>
