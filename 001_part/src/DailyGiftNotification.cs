@@ -279,8 +279,8 @@ public class DailyGiftNotification : VALVIVEXMenu {
         itemColumn = new DailyItemColumn[DailyGiftManager.maxCollected];
 
         for (int i = 0; i < DailyGiftManager.maxCollected; i++) {
-            GameObject tempBt = GameObject.Find("DailyGiftNotification/ScrollGroup/Column" + string.Format("{0:00}", i)) as GameObject;
-            itemColumn[i] = tempBt.GetComponent(typeof(DailyItemColumn)) as DailyItemColumn;
+            GameObject columnObject = GameObject.Find("DailyGiftNotification/ScrollGroup/Column" + string.Format("{0:00}", i));
+            itemColumn[i] = columnObject.GetComponent(typeof(DailyItemColumn)) as DailyItemColumn;
         }
 
     }
