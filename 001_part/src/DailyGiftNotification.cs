@@ -320,15 +320,13 @@ public class DailyGiftNotification : VALVIVEXMenu {
     private void GoToPage(int _page) {
         switch (_page) {
             case 0:
-                int tempPos = 0;
                 Vector3 position = scroll.transform.position;
-                position.y = tempPos;
+                position.y = 0;
                 scroll.transform.position = position;
                 break;
             case 1:
-                float pos = 4.2f;
                 Vector3 position2 = scroll.transform.position;
-                position2.y = pos;
+                position2.y = 4.2f;
                 scroll.transform.position = position2;
                 break;
         }
