@@ -46,45 +46,44 @@ public class DecorateManager : MonoBehaviour{
 	/// levels return -1 and unlock nothing.
 	/// </summary>
 	public virtual int UnlockBallLevel (int level){
-		int level_2 = level;
 		int lvID;
-		if(level_2  == 3){
+		if(level == 3){
 			Debug.Log("ball Unlock");
 			UserData.Instance().UnlockBallStyle(100);
 			lvID = 100;
-		}else if(level_2  == 6){
+		}else if(level == 6){
 			Debug.Log("ball Unlock");
 			UserData.Instance().UnlockBallStyle(101);
 			lvID = 101;
-		}else if(level_2  == 9){
+		}else if(level == 9){
 			Debug.Log("ball Unlock");
 			UserData.Instance().UnlockBallStyle(102);
 			lvID = 102;
-		}else if(level_2  == 12){
+		}else if(level == 12){
 			Debug.Log("ball Unlock");
 			UserData.Instance().UnlockBallStyle(103);
 			lvID = 103;
-		}else if(level_2  == 15){
+		}else if(level == 15){
 			Debug.Log("ball Unlock");
 			UserData.Instance().UnlockBallStyle(104);
 			lvID = 104;
-		}else if(level_2  == 18){
+		}else if(level == 18){
 			Debug.Log("ball Unlock");
 			UserData.Instance().UnlockBallStyle(105);
 			lvID = 105;
-		}else if(level_2  == 21){
+		}else if(level == 21){
 			Debug.Log("ball Unlock");
 			UserData.Instance().UnlockBallStyle(106);
 			lvID = 106;
-		}else if(level_2  == 24){
+		}else if(level == 24){
 			Debug.Log("ball Unlock");
 			UserData.Instance().UnlockBallStyle(107);
 			lvID = 107;
-		}else if(level_2  == 27){
+		}else if(level == 27){
 			Debug.Log("ball Unlock");
 			UserData.Instance().UnlockBallStyle(108);
 			lvID = 108;
-		}else if(level_2  == 30){
+		}else if(level == 30){
 			Debug.Log("ball Unlock");
 			UserData.Instance().UnlockBallStyle(109);
 			lvID = 109;
