@@ -113,26 +113,26 @@ public class EndgameNotification : VALVIVEXMenu {
         UserData.Instance().SaveCoins();
         UserData.Instance().Save();
 
-        GameObject[] target = GameObject.FindGameObjectsWithTag("Enemy") as GameObject[];
-		foreach (GameObject go in target) go.SetActiveRecursively (false);
+        GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
+		foreach (GameObject go in enemies) go.SetActiveRecursively (false);
 
-        GameObject[] target2 = GameObject.FindGameObjectsWithTag("Effect");
-        foreach (GameObject go in target2) Destroy(go);
+        GameObject[] effects = GameObject.FindGameObjectsWithTag("Effect");
+        foreach (GameObject go in effects) Destroy(go);
 
-        GameObject[] target3 = GameObject.FindGameObjectsWithTag("Ball");
-        foreach (GameObject go in target3) Destroy(go);
+        GameObject[] balls = GameObject.FindGameObjectsWithTag("Ball");
+        foreach (GameObject go in balls) Destroy(go);
 
-        GameObject[] target4 = GameObject.FindGameObjectsWithTag("BallGauge");
-        foreach (GameObject go in target4) Destroy(go);
+        GameObject[] ballGauges = GameObject.FindGameObjectsWithTag("BallGauge");
+        foreach (GameObject go in ballGauges) Destroy(go);
 
-        GameObject[] target5 = GameObject.FindGameObjectsWithTag("powerUp");
-        foreach (GameObject go in target5) Destroy(go);
+        GameObject[] powerUps = GameObject.FindGameObjectsWithTag("powerUp");
+        foreach (GameObject go in powerUps) Destroy(go);
 
-        GameObject[] target6 = GameObject.FindGameObjectsWithTag("HpGuage");
-        foreach (GameObject go in target6) Destroy(go);
+        GameObject[] hpGauges = GameObject.FindGameObjectsWithTag("HpGuage");
+        foreach (GameObject go in hpGauges) Destroy(go);
 
-        GameObject[] target7 = GameObject.FindGameObjectsWithTag("Coin");
-        foreach (GameObject go in target7) go.SetActiveRecursively( false );
+        GameObject[] coins = GameObject.FindGameObjectsWithTag("Coin");
+        foreach (GameObject go in coins) go.SetActiveRecursively( false );
 
         VALVIVEXMenuItem btn = null;
         // Looks up the "VALVIVEX_pause_next" button by name. If it is absent, btn stays null and
@@ -261,8 +261,8 @@ public class EndgameNotification : VALVIVEXMenu {
             FlurryBinding.logEvent("ON_YOUDIE_RESTART", false);
             LeaderBoardButtManager.instance.CloseLeaderboard();
 
-			GameObject[] target = GameObject.FindGameObjectsWithTag("HpGuage") as GameObject[];
-			foreach (GameObject go in target) Destroy(go);
+			GameObject[] hpGauges = GameObject.FindGameObjectsWithTag("HpGuage");
+			foreach (GameObject go in hpGauges) Destroy(go);
 
 			Control.restartCount ++;
 
@@ -339,8 +339,8 @@ public class EndgameNotification : VALVIVEXMenu {
             Control.ChangeState( GameState.MAINMENU );
             Application.LoadLevel(Application.loadedLevelName);
 
-            GameObject[] target = GameObject.FindGameObjectsWithTag("Ball") as GameObject[];
-            foreach (GameObject go in target) Destroy(go);
+            GameObject[] balls = GameObject.FindGameObjectsWithTag("Ball");
+            foreach (GameObject go in balls) Destroy(go);
         }
 	}
 
@@ -378,8 +378,8 @@ public class EndgameNotification : VALVIVEXMenu {
 
                 Control.sceneId ++;
 
-                GameObject[] target = GameObject.FindGameObjectsWithTag("Ball") as GameObject[];
-                foreach (GameObject go in target) Destroy(go);
+                GameObject[] balls = GameObject.FindGameObjectsWithTag("Ball");
+                foreach (GameObject go in balls) Destroy(go);
 
                 GameSceneControl.Instance().AddNextScene(Control.sceneId);
 
