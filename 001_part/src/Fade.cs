@@ -24,17 +24,15 @@ public class Fade : MonoBehaviour {
 		// Skipped when Init ran first, so the alpha Init chose is not overwritten back to the
 		// defaults.
 		if ((!init && (fadeType == "FADEIN"))) {
-			var a = 1;
-			var It_31 = guiTexture.color;
-			It_31.a = a;
-			var It_32 = It_31; guiTexture.color = It_32;
+			var color = guiTexture.color;
+			color.a = 1;
+			guiTexture.color = color;
 			alpha = 1;
 		}
 		else if ((!init && (fadeType == "FADEOUT"))) {
-			var a = 0;
-			var It_33 = guiTexture.color;
-			It_33.a = a;
-			var It_34 = It_33; guiTexture.color = It_34;
+			var color = guiTexture.color;
+			color.a = 0;
+			guiTexture.color = color;
 			alpha = 0;
 		}
 	}
@@ -43,10 +41,9 @@ public class Fade : MonoBehaviour {
 		if ((fadeType == "FADEIN")) {
 			// Speed is per frame, not per second: at 0.01 a full fade takes 100 frames.
 			alpha -= speed;
-			var a = Mathf.Clamp01(alpha);
-			var It_35 = guiTexture.color;
-			It_35.a = a;
-			var It_36 = It_35; guiTexture.color = It_36;
+			var color = guiTexture.color;
+			color.a = Mathf.Clamp01(alpha);
+			guiTexture.color = color;
 			// Tested on the unclamped alpha, so an Init alpha above 1 holds the screen opaque for
 			// extra frames.
 			if ((alpha <= 0)) {
@@ -55,10 +52,9 @@ public class Fade : MonoBehaviour {
 		}
 		else if (((fadeType == "FADEOUT") && (alpha < fadeOutTarget))) {
 			alpha += speed;
-			var a = Mathf.Clamp01(alpha);
-			var It_37 = guiTexture.color;
-			It_37.a = a;
-			var It_38 = It_37; guiTexture.color = It_38;
+			var color = guiTexture.color;
+			color.a = Mathf.Clamp01(alpha);
+			guiTexture.color = color;
 			if ((alpha >= fadeOutTarget) && goToSceneWhenFadeOut && !string.IsNullOrEmpty(goToScene)) {
 				Application.LoadLevel(goToScene);
 			}
@@ -75,17 +71,15 @@ public class Fade : MonoBehaviour {
 	public virtual  void Init (string _fadeType, float _alpha) {
 		fadeType = _fadeType;
 		if ((_fadeType == "FADEIN")) {
-			var a = Mathf.Clamp01(_alpha);
-			var It_39 = guiTexture.color;
-			It_39.a = a;
-			var It_40 = It_39; guiTexture.color = It_40;
+			var color = guiTexture.color;
+			color.a = Mathf.Clamp01(_alpha);
+			guiTexture.color = color;
 			alpha = _alpha;
 		}
 		else {
-			var a = 0;
-			var It_41 = guiTexture.color;
-			It_41.a = a;
-			var It_42 = It_41; guiTexture.color = It_42;
+			var color = guiTexture.color;
+			color.a = 0;
+			guiTexture.color = color;
 			alpha = 0;
 			fadeOutTarget = _alpha;
 		}
