@@ -250,8 +250,8 @@ public class EnemyBoss_01 : Enemy
 			}
 			isPunch = true;
 			Control.ResetCombo();
-			int rs = UnityEngine.Random.Range(0, 2);
-			switch (rs)
+			int rand = UnityEngine.Random.Range(0, 2);
+			switch (rand)
 			{
 			case 0:
 				gameObject.audio.clip = SoundBank.soundBank.sound[(int)SoundBank.eSoundBank.ZOMBIE_1];

@@ -137,8 +137,8 @@ public class EnemyTentacle : Enemy {
 				Control.life = Mathf.Clamp(currentLife, 0, currentLife);
 			}
 			Control.ResetCombo();
-			int rs = Random.Range(0,2);
-			switch(rs)
+			int rand = Random.Range(0,2);
+			switch(rand)
 			{
 				case 0:
 					audio.clip = SoundBank.soundBank.sound[ (int) SoundBank.eSoundBank.ZOMBIE_1 ];
