@@ -613,8 +613,8 @@ public class Enemy : MonoBehaviour
 	{
 		if(thisTransform.position.x < -0.9f || thisTransform.position.x > 0.9f)
 		{
-			Vector3 destinationDirection = new Vector3();
-			destinationDirection = ControlCannon.destination - thisTransform.position;
+			Vector3 stepDirection = new Vector3();
+			stepDirection = ControlCannon.destination - thisTransform.position;
 			
 			thisTransform.LookAt(ControlCannon.destination);
 			thisTransform.eulerAngles = new Vector3(0,
@@ -624,8 +624,8 @@ public class Enemy : MonoBehaviour
 			     		thisTransform.rotation.eulerAngles.y,
 			        	0);
 
-			destinationDirection = destinationDirection.normalized * Mathf.Abs(WalkSpeed());
-			thisTransform.Translate(destinationDirection.x, 0, 0, Space.World);
+			stepDirection = stepDirection.normalized * Mathf.Abs(WalkSpeed());
+			thisTransform.Translate(stepDirection.x, 0, 0, Space.World);
 		}
 		thisTransform.Translate(new Vector3(0, 0, WalkSpeed()), Space.World);
 		
