@@ -845,7 +845,7 @@ public class Enemy : MonoBehaviour
 			
 			if(!Control.isInvulnerable)
 			{
-				int tempLife = Control.life - damage;
+				int currentLife = Control.life - damage;
 				
 				#region Achievement
 				
@@ -871,9 +871,9 @@ public class Enemy : MonoBehaviour
 				#endregion
 
 				Control.isLoseLife = true;
-				// When tempLife is negative, Mathf.Clamp returns the min check first, so life
+				// When currentLife is negative, Mathf.Clamp returns the min check first, so life
 				// floors at 0. For example, life 1 with damage 2 gives 0.
-				Control.life = Mathf.Clamp(tempLife, 0, tempLife);
+				Control.life = Mathf.Clamp(currentLife, 0, currentLife);
 			}
 			
 			if(Control.life > 0)
@@ -1299,8 +1299,8 @@ public class Enemy : MonoBehaviour
 				// from the next frame on.
 				if(!tracker)
 				{
-					GameObject tempTracker = (GameObject)Instantiate(Resources.Load("Tracker"), new Vector3(-50, -50, 30), Quaternion.identity);
-					tracker = tempTracker.transform;
+					GameObject trackerObject = (GameObject)Instantiate(Resources.Load("Tracker"), new Vector3(-50, -50, 30), Quaternion.identity);
+					tracker = trackerObject.transform;
 				}
 				else
 				{
