@@ -183,9 +183,7 @@ public class ControlCannon : MonoBehaviour {
 
 				if (isTouchBegan || isMousePressed ) {
 					RaycastHit[] allHits;
-					Ray castRay;
-					castRay = ray;
-					allHits = Physics.RaycastAll(castRay, 100, layerMask);
+					allHits = Physics.RaycastAll(ray, 100, layerMask);
 					// Any hit inside the area makes isHitBall true; the hits after it are not looked at.
 					foreach (RaycastHit hit in allHits) {
 						isHitBall = IsIn(hit.point, ballSwipeArea.transform.position, 0.5f);
