@@ -404,8 +404,8 @@ public class ControlCannon : MonoBehaviour {
 	public virtual void ClearBall() {
 		GameObject[] _allBall = GameObject.FindGameObjectsWithTag("Ball");
 		
-		foreach(GameObject ball in _allBall){
-			Destroy(ball);
+		foreach(GameObject taggedBall in _allBall){
+			Destroy(taggedBall);
 		}
 		StopCoroutine("ReCreateBall");
 	}
