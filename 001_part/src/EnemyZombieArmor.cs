@@ -164,9 +164,9 @@ public class EnemyZombieArmor : Enemy {
 		if(!freeze){
 			// Under slow time the animation runs 1.5 times the scaled rate, so it does not look
 			// slower than the movement.
-			var zSpeed = (SpellContainner.instance.timeScale < 1f) ? animationSpeed * (SpellContainner.instance.timeScale * 1.5f * shieldSpeed) : animationSpeed * shieldSpeed;
+			var animSpeed = (SpellContainner.instance.timeScale < 1f) ? animationSpeed * (SpellContainner.instance.timeScale * 1.5f * shieldSpeed) : animationSpeed * shieldSpeed;
 			foreach( AnimationState ani in animate ){
-				ani.speed = zSpeed;
+				ani.speed = animSpeed;
 			}
 			walk = walkSpeed * SpellContainner.instance.timeScale * shieldSpeed;
 		}else{
