@@ -279,8 +279,8 @@ public class DailyGiftNotification : VALVIVEXMenu {
         itemColumn = new DailyItemColumn[DailyGiftManager.maxCollected];
 
         for (int i = 0; i < DailyGiftManager.maxCollected; i++) {
-            GameObject tempBt = GameObject.Find("DailyGiftNotification/ScrollGroup/Column" + string.Format("{0:00}", i)) as GameObject;
-            itemColumn[i] = tempBt.GetComponent(typeof(DailyItemColumn)) as DailyItemColumn;
+            GameObject columnObject = GameObject.Find("DailyGiftNotification/ScrollGroup/Column" + string.Format("{0:00}", i));
+            itemColumn[i] = columnObject.GetComponent(typeof(DailyItemColumn)) as DailyItemColumn;
         }
 
     }
@@ -320,15 +320,13 @@ public class DailyGiftNotification : VALVIVEXMenu {
     private void GoToPage(int _page) {
         switch (_page) {
             case 0:
-                int tempPos = 0;
                 Vector3 position = scroll.transform.position;
-                position.y = tempPos;
+                position.y = 0;
                 scroll.transform.position = position;
                 break;
             case 1:
-                float pos = 4.2f;
                 Vector3 position2 = scroll.transform.position;
-                position2.y = pos;
+                position2.y = 4.2f;
                 scroll.transform.position = position2;
                 break;
         }

@@ -177,21 +177,21 @@ public class Enemy : MonoBehaviour
 	public virtual void Start()
 	{
 		walkSpeed *= 1;
-		float temp = 1;
+		float speedScale = 1;
 		
 		// Kendo and dodgeball run at triple walk and animation speed, with a shorter hurt delay.
 		// The default hurtCount of 20 becomes 6.
 		if(Control.state == GameState.KENDO || Control.state == GameState.DODGEBALL)
 		{
-			animationSpeed *= temp*3;
-			walkSpeed *= temp*3;
+			animationSpeed *= speedScale*3;
+			walkSpeed *= speedScale*3;
 			
 			setHurtCount = (int)(setHurtCount*0.33f);
 		}
 		else
 		{
-			animationSpeed *= temp;
-			walkSpeed *= temp;
+			animationSpeed *= speedScale;
+			walkSpeed *= speedScale;
 		}
 
 	}
@@ -613,21 +613,19 @@ public class Enemy : MonoBehaviour
 	{
 		if(thisTransform.position.x < -0.9f || thisTransform.position.x > 0.9f)
 		{
-			Vector3 destinationDirection = new Vector3();
-			destinationDirection = ControlCannon.destination - thisTransform.position;
+			Vector3 stepDirection = new Vector3();
+			stepDirection = ControlCannon.destination - thisTransform.position;
 			
 			thisTransform.LookAt(ControlCannon.destination);
-			int left = 0;
-			thisTransform.eulerAngles = new Vector3(left,
+			thisTransform.eulerAngles = new Vector3(0,
 			     		thisTransform.rotation.eulerAngles.y,
 			        	thisTransform.rotation.eulerAngles.z);
-			int barrel = 0;
 			thisTransform.eulerAngles = new Vector3(thisTransform.rotation.eulerAngles.x,
 			     		thisTransform.rotation.eulerAngles.y,
-			        	barrel);
+			        	0);
 
-			destinationDirection = destinationDirection.normalized * Mathf.Abs(WalkSpeed());
-			thisTransform.Translate(destinationDirection.x, 0, 0, Space.World);
+			stepDirection = stepDirection.normalized * Mathf.Abs(WalkSpeed());
+			thisTransform.Translate(stepDirection.x, 0, 0, Space.World);
 		}
 		thisTransform.Translate(new Vector3(0, 0, WalkSpeed()), Space.World);
 		
@@ -847,7 +845,7 @@ public class Enemy : MonoBehaviour
 			
 			if(!Control.isInvulnerable)
 			{
-				int tempLife = Control.life - damage;
+				int currentLife = Control.life - damage;
 				
 				#region Achievement
 				
@@ -873,9 +871,9 @@ public class Enemy : MonoBehaviour
 				#endregion
 
 				Control.isLoseLife = true;
-				// When tempLife is negative, Mathf.Clamp returns the min check first, so life
+				// When currentLife is negative, Mathf.Clamp returns the min check first, so life
 				// floors at 0. For example, life 1 with damage 2 gives 0.
-				Control.life = Mathf.Clamp(tempLife, 0, tempLife);
+				Control.life = Mathf.Clamp(currentLife, 0, currentLife);
 			}
 			
 			if(Control.life > 0)
@@ -892,10 +890,10 @@ public class Enemy : MonoBehaviour
 			switch(rand)
 			{
 				case 0:
-					audio.clip = SoundBank.soundBank.sound[1];
+					audio.clip = SoundBank.soundBank.sound[(int)SoundBank.eSoundBank.ZOMBIE_1];
 					break;
 				case 1:
-					audio.clip = SoundBank.soundBank.sound[30];
+					audio.clip = SoundBank.soundBank.sound[(int)SoundBank.eSoundBank.ZOMBIE_8];
 					break;
 			}
 			
@@ -1301,8 +1299,8 @@ public class Enemy : MonoBehaviour
 				// from the next frame on.
 				if(!tracker)
 				{
-					GameObject tempTracker = (GameObject)Instantiate(Resources.Load("Tracker"), new Vector3(-50, -50, 30), Quaternion.identity);
-					tracker = tempTracker.transform;
+					GameObject trackerObject = (GameObject)Instantiate(Resources.Load("Tracker"), new Vector3(-50, -50, 30), Quaternion.identity);
+					tracker = trackerObject.transform;
 				}
 				else
 				{
