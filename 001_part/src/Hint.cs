@@ -157,64 +157,63 @@ public class Hint : VALVIVEXMenu
     /// </summary>
     public virtual void GetHintSprite(int _id)
     {
-        int num = _id;
-        if (num == 0)
+        if (_id == 0)
         {
             spriteName = "shop_icon_heart.png";
         }
-        else if (num == 1)
+        else if (_id == 1)
         {
             spriteName = "icon_slot.png";
         }
-        else if (num == 2)
+        else if (_id == 2)
         {
             spriteName = "icon_power.png";
         }
-        else if (num == 3)
+        else if (_id == 3)
         {
             spriteName = "icon_moretime.png";
         }
-        else if (num == 4)
+        else if (_id == 4)
         {
             spriteName = "shop_icon_shield.png";
         }
-        else if (num == 5)
+        else if (_id == 5)
         {
             spriteName = "shop_icon_heart.png";
         }
-        else if (num == 6)
+        else if (_id == 6)
         {
             spriteName = "shop_icon_bomb.png";
         }
-        else if (num == 7)
+        else if (_id == 7)
         {
             spriteName = "shop_icon_poison.png";
         }
-        else if (num == 8)
+        else if (_id == 8)
         {
             spriteName = "shop_icon_thunder.png";
         }
-        else if (num == 9)
+        else if (_id == 9)
         {
             spriteName = "icon_slow.png";
         }
-        else if (num == 10)
+        else if (_id == 10)
         {
             spriteName = "shop_icon_money_0001.png";
         }
-        else if (num == 11)
+        else if (_id == 11)
         {
             spriteName = "shop_icon_money_0001.png";
         }
-        else if (num == 12)
+        else if (_id == 12)
         {
             spriteName = "shop_icon_ball_0000.png";
         }
-        else if (num == 13)
+        else if (_id == 13)
         {
             spriteName = "shop_icon_shield.png";
         }
-        else if (num == 14)
+        else if (_id == 14)
         {
             spriteName = "shop_icon_ball_0000.png";
         }
@@ -225,36 +224,35 @@ public class Hint : VALVIVEXMenu
     /// </summary>
     public virtual string GetHintText(int _id)
     {
-        int num = _id;
-        if (num != 0)
+        if (_id != 0)
         {
-            if (num != 1)
+            if (_id != 1)
             {
-                if (num != 2)
+                if (_id != 2)
                 {
-                    if (num != 3)
+                    if (_id != 3)
                     {
-                        if (num != 4)
+                        if (_id != 4)
                         {
-                            if (num != 5)
+                            if (_id != 5)
                             {
-                                if (num != 6)
+                                if (_id != 6)
                                 {
-                                    if (num != 7)
+                                    if (_id != 7)
                                     {
-                                        if (num != 8)
+                                        if (_id != 8)
                                         {
-                                            if (num != 9)
+                                            if (_id != 9)
                                             {
-                                                if (num != 10)
+                                                if (_id != 10)
                                                 {
-                                                    if (num != 11)
+                                                    if (_id != 11)
                                                     {
-                                                        if (num != 12)
+                                                        if (_id != 12)
                                                         {
-                                                            if (num != 13)
+                                                            if (_id != 13)
                                                             {
-                                                                return num != 14
+                                                                return _id != 14
                                                                            ? null
                                                                            : "YOU CAN FURTHER ENHANCE THE BALL WITH POWERFUL ABILITIES AND UPGRADES";
                                                             }
@@ -310,8 +308,7 @@ public class Hint : VALVIVEXMenu
     /// </summary>
     public virtual void SetTextButton(int _id)
     {
-        int num = _id;
-        switch (num)
+        switch (_id)
         {
             case 0:
             case 1:
@@ -331,27 +328,27 @@ public class Hint : VALVIVEXMenu
                 break;
             default:
             {
-                if (num == 10)
+                if (_id == 10)
                 {
                     shopId = ShopType.COIN;
                     textButton.text = "GET MORE COINS";
                 }
-                else if (num == 11)
+                else if (_id == 11)
                 {
                     shopId = ShopType.COIN;
                     textButton.text = "GET FREE COINS";
                 }
-                else if (num == 12)
+                else if (_id == 12)
                 {
                     shopId = ShopType.BALLDEC;
                     textButton.text = "CHANGE BALL NOW";
                 }
-                else if (num == 13)
+                else if (_id == 13)
                 {
                     shopId = ShopType.SHIELDDEC;
                     textButton.text = "CHANGE SHIELD NOW";
                 }
-                else if (num == 14)
+                else if (_id == 14)
                 {
                     shopId = ShopType.BALLPOWER;
                     textButton.text = "UPGRADE NOW";
