@@ -26,12 +26,11 @@ public class Hint : VALVIVEXMenu
         BackAndroidButtCtrl.status = 9;
         BackAndroidButtCtrl.buttToBack = close_ui;
         Control.hintShow = true;
-        GameObject gameObject = base.gameObject;
         Boo.Lang.Hash hash = new Boo.Lang.Hash();
         hash.Add("y", 0);
         hash.Add("time", 0.5f);
         hash.Add("ignoretimescale", true);
-        iTween.MoveTo(gameObject, (Hashtable)hash);
+        iTween.MoveTo(gameObject, hash);
         RandomHint();
         SetPopup();
         bgm.FadeIn(0f, 0.3f, 1f);
@@ -41,13 +40,12 @@ public class Hint : VALVIVEXMenu
     {
         BackAndroidButtCtrl.status = 0;
         bgm.FadeOut();
-        GameObject gameObject = base.gameObject;
         Boo.Lang.Hash hash = new Boo.Lang.Hash();
         hash.Add("y", 6);
         hash.Add("time", 0.5f);
         hash.Add("ignoretimescale", true);
         hash.Add("oncomplete", "AfterDisappear");
-        iTween.MoveTo(gameObject, (Hashtable)hash);
+        iTween.MoveTo(gameObject, hash);
     }
 
     /// <summary>
@@ -79,12 +77,11 @@ public class Hint : VALVIVEXMenu
     public virtual void SetSprite(object str)
     {
         init = false;
-        Hint hint = this;
-        object obj = str;
+        object frameName = str;
         if (!(str is string))
-            obj = Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(string));
+            frameName = Boo.Lang.Runtime.RuntimeServices.Coerce(frameName, typeof(string));
 
-        hint.spriteName = (string)obj;
+        spriteName = (string)frameName;
     }
 
     public virtual void SetDescription(string str)
