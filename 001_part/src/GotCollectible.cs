@@ -30,12 +30,11 @@ public class GotCollectible : MonoBehaviour
     /// </summary>
     public virtual void MoveIn()
     {
-        GameObject obj = gameObject;
-        Hashtable hashtable = (Hashtable)new Boo.Lang.Hash();
+        Hashtable hashtable = new Boo.Lang.Hash();
         hashtable.Add("y", 0);
         hashtable.Add("time", 0.5f);
         hashtable.Add("oncomplete", "OnMoveInComplete");
-        iTween.MoveTo(obj, hashtable);
+        iTween.MoveTo(gameObject, hashtable);
     }
 
     public virtual void OnMoveInComplete()
@@ -47,12 +46,11 @@ public class GotCollectible : MonoBehaviour
     {
         yield return new WaitForSeconds(_time);
 
-        GameObject obj = gameObject;
-        Hashtable hashtable = (Hashtable)new Boo.Lang.Hash();
+        Hashtable hashtable = new Boo.Lang.Hash();
         hashtable.Add("y", 5);
         hashtable.Add("time", 0.5f);
         hashtable.Add("oncomplete", "OnMoveOutComplete");
-        iTween.MoveTo(obj, hashtable);
+        iTween.MoveTo(gameObject, hashtable);
     }
 
     public virtual void OnMoveOutComplete()
@@ -67,14 +65,13 @@ public class GotCollectible : MonoBehaviour
 
     public virtual void ChangeText(int _id)
     {
-        fgSpriteTextMesh textMesh = text;
         // The collectible name may come back as a non-string and is coerced through the Boo
         // runtime before display.
-        object obj = DecorateManager.instance.GetCollectibleName(_id);
-        if (!(obj is string))
-            obj = Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(string));
+        object collectibleName = DecorateManager.instance.GetCollectibleName(_id);
+        if (!(collectibleName is string))
+            collectibleName = Boo.Lang.Runtime.RuntimeServices.Coerce(collectibleName, typeof(string));
 
-        textMesh.Text = (string)obj;
+        text.Text = (string)collectibleName;
     }
 
     public virtual void Main()
