@@ -10,12 +10,11 @@ public class Hand : MonoBehaviour
     /// </summary>
     public virtual void RecoilComplete()
     {
-        GameObject obj = gameObject;
-        Hashtable hashtable = (Hashtable)new Boo.Lang.Hash();
+        Hashtable hashtable = new Boo.Lang.Hash();
         hashtable.Add("z", 0);
         hashtable.Add("time", 0.1f);
         hashtable.Add("easetype", "easeOutSine");
-        iTween.RotateTo(obj, hashtable);
+        iTween.RotateTo(gameObject, hashtable);
     }
 
     public virtual void RPGRecoilComplete()
@@ -23,34 +22,31 @@ public class Hand : MonoBehaviour
         // The next rocket is shown again as soon as recoil ends, before the hand has settled.
         UI_bullet.instance.rocket.gameObject.SetActive(true);
 
-        GameObject gameObject = base.gameObject;
         Boo.Lang.Hash hash = new Boo.Lang.Hash();
         hash.Add("z", 0);
         hash.Add("time", 0.6f);
         hash.Add("easetype", "easeOutSine");
-        iTween.RotateTo(gameObject, (Hashtable)hash);
+        iTween.RotateTo(gameObject, hash);
     }
 
     public virtual void HarpoonRecoilComplete()
     {
         UI_bullet.instance.arrow.gameObject.SetActive(true);
 
-        GameObject gameObject = base.gameObject;
         Boo.Lang.Hash hash = new Boo.Lang.Hash();
         hash.Add("z", 0);
         hash.Add("time", 0.6f);
         hash.Add("easetype", "easeOutSine");
-        iTween.RotateTo(gameObject, (Hashtable)hash);
+        iTween.RotateTo(gameObject, hash);
     }
 
     public virtual void BoomerangRecoilComplete()
     {
-        GameObject obj = gameObject;
-        Hashtable hashtable = (Hashtable)new Boo.Lang.Hash();
+        Hashtable hashtable = new Boo.Lang.Hash();
         hashtable.Add("z", 0);
         hashtable.Add("time", 0.4f);
         hashtable.Add("easetype", "easeOutSine");
-        iTween.RotateTo(obj, hashtable);
+        iTween.RotateTo(gameObject, hashtable);
     }
 
     public virtual void Main()
