@@ -14,14 +14,13 @@ public class GunShot : MonoBehaviour
     /// </summary>
     public virtual void Start()
     {
-        GameObject obj = gameObject;
-        Hashtable hashtable = (Hashtable)new Boo.Lang.Hash();
+        Hashtable hashtable = new Boo.Lang.Hash();
         hashtable.Add("x", 0.5f);
         hashtable.Add("y", 0.5f);
         hashtable.Add("time", 0.1f);
         hashtable.Add("easetype", "easeInSine");
         hashtable.Add("oncomplete", "OnEffectComplete");
-        iTween.ScaleTo(obj, hashtable);
+        iTween.ScaleTo(gameObject, hashtable);
     }
 
     public virtual void OnEffectComplete()
