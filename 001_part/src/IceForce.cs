@@ -18,7 +18,7 @@ public class IceForce : MonoBehaviour
     public virtual void Start()
     {
         radius = (1f * UserData.Instance().GetBallData(BallType.ICE, BALLUPGRADETYPEKEY.AREA)) + baseRadius;
-        power = GetPower((object)UserData.Instance().GetPower());
+        power = GetPower(UserData.Instance().GetPower());
         Vector2 freezePackage = new Vector2(baseDuration, power);
         Vector3 pos = transform.position;
         // Every enemy within the radius is frozen for baseDuration at the upgrade's speed factor.
@@ -40,18 +40,17 @@ public class IceForce : MonoBehaviour
     public virtual float GetPower(object level)
     {
         float result = default(float);
-        object obj = level;
-        if (RuntimeServices.EqualityOperator(obj, (object)0))
+        if (RuntimeServices.EqualityOperator(level, 0))
             result = 0.8f;
-        else if (RuntimeServices.EqualityOperator(obj, (object)1))
+        else if (RuntimeServices.EqualityOperator(level, 1))
             result = 0.7f;
-        else if (RuntimeServices.EqualityOperator(obj, (object)2))
+        else if (RuntimeServices.EqualityOperator(level, 2))
             result = 0.6f;
-        else if (RuntimeServices.EqualityOperator(obj, (object)3))
+        else if (RuntimeServices.EqualityOperator(level, 3))
             result = 0.4f;
-        else if (RuntimeServices.EqualityOperator(obj, (object)4))
+        else if (RuntimeServices.EqualityOperator(level, 4))
             result = 0.2f;
-        else if (RuntimeServices.EqualityOperator(obj, (object)5)) result = 0f;
+        else if (RuntimeServices.EqualityOperator(level, 5)) result = 0f;
 
         return result;
     }
