@@ -13,9 +13,8 @@ public class GetMoreCross : VALVIVEXMenu
         FlurryBinding.logEvent("ON_GAMEOVER_BUYMORECROSS", false);
         TitleMenuNotification.instance.gameObject.SetActive(true);
         ShopNotification.instance.OnAppearWithShop(ShopType.COIN);
-        int num = 7;
         Vector3 localPosition = BuyCoinsNotification.instance.transform.localPosition;
-        localPosition.y = (float)num;
+        localPosition.y = 7f;
         BuyCoinsNotification.instance.transform.localPosition = localPosition;
         OnDisappear();
     }

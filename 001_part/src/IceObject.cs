@@ -88,9 +88,8 @@ public class IceObject : MonoBehaviour
         if (shadow != null)
         {
             shadow.transform.position = transform.position;
-            float num = 0.05f;
             Vector3 position = shadow.transform.position;
-            position.y = num;
+            position.y = 0.05f;
             shadow.transform.position = position;
         }
     }

@@ -44,10 +44,9 @@ public class KendoThunder : MonoBehaviour
             GameObject thunder =
                 (GameObject)Instantiate(Resources.Load("FxThunder"),
                     thisTransform.position + new Vector3(0, 1.2f, 0), Quaternion.identity);
-            int a = 180;
             Quaternion rotation = thunder.transform.rotation;
             Vector3 eulerAngles = rotation.eulerAngles;
-            eulerAngles.y = a;
+            eulerAngles.y = 180;
             rotation.eulerAngles = eulerAngles;
             thunder.transform.rotation = rotation;
             yield return new WaitForSeconds(0.2f);

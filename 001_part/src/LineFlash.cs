@@ -70,24 +70,20 @@ public class LineFlash : MonoBehaviour
 		}
 		else if(!InterfaceCtrl.IsIPadScreen() && InterfaceCtrl.IsIPhone5Screen())
 		{
-			float f1 = -1.9f;
 			Vector3 position = bloodDL.transform.localPosition;
-			position.y = f1;
+			position.y = -1.9f;
 			bloodDL.transform.localPosition = position;
 			
-			float f2 = -1.9f;
 			position = bloodDR.transform.localPosition;
-			position.y = f2;
+			position.y = -1.9f;
 			bloodDR.transform.localPosition = position;
 			
-			float f3 = 3.5f;
 			position = bloodUL.transform.localPosition;
-			position.y = f3;
+			position.y = 3.5f;
 			bloodUL.transform.localPosition = position;
 			
-			float f4 = 3.5f;
 			position = bloodUR.transform.localPosition;
-			position.y = f4;
+			position.y = 3.5f;
 			bloodUR.transform.localPosition = position;
 		}
 		else if(!InterfaceCtrl.IsIPadScreen() && !InterfaceCtrl.IsIPhone5Screen())
