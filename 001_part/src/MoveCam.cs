@@ -120,10 +120,9 @@ public class MoveCam : MonoBehaviour {
 	}
 	
 	public virtual void  Dead (){
-	 	int y = 180;
-		Vector3 _eulerY = thisTransform.eulerAngles;
-		_eulerY.y = y;
-		thisTransform.eulerAngles = _eulerY;
+		Vector3 eulerAngles = thisTransform.eulerAngles;
+		eulerAngles.y = 180;
+		thisTransform.eulerAngles = eulerAngles;
 		// The reset angle becomes the new origin, so RestCam after death restores the facing at
 		// 180 degrees.
 		originRotation = thisTransform.rotation;
@@ -161,17 +160,17 @@ public class MoveCam : MonoBehaviour {
 	}
 	
 	public virtual void  InitCamPos (){
-		var _camPos  =   Control.state;
-		if (_camPos == GameState.BALL){
+		var state  =   Control.state;
+		if (state == GameState.BALL){
 			thisTransform.position  =   new Vector3(0,1.8f,116);	
 			camTransform.eulerAngles = new Vector3(10, 180, 0);
-		} else if (_camPos == GameState.DODGEBALL) {
+		} else if (state == GameState.DODGEBALL) {
 			thisTransform.position  =   new Vector3(0,1f,116);
 			camTransform.eulerAngles = new Vector3(-2, 180, 0);
-		} else if (_camPos == GameState.BOW) {
+		} else if (state == GameState.BOW) {
 			thisTransform.position  =   new Vector3(0,1f,116);
 			camTransform.eulerAngles = new Vector3(1, 180, 0);
-		} else if (_camPos == GameState.KENDO) {
+		} else if (state == GameState.KENDO) {
 			thisTransform.position  =   new Vector3(0,1f,116);
 			camTransform.eulerAngles = new Vector3(-2, 180, 0);
 		}
