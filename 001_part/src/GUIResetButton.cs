@@ -20,25 +20,24 @@ public class GUIResetButton : MonoBehaviour
 
     public void Update()
     {
-        bool yes = true;
         // Single-touch only. With two or more touches, the button state is left unchanged.
         if (Input.touchCount == 1)
         {
             Touch curTouch = Input.touches[0];
 
             // Scale 0.01 while pressed and 0 otherwise gives press feedback.
-            if (guiTexture.HitTest(curTouch.position) == yes)
+            if (guiTexture.HitTest(curTouch.position))
             {
                 Vector3 scale = gameObject.transform.localScale;
-                scale.x = (float)0.01;
-                scale.y = (float)0.01;
+                scale.x = 0.01f;
+                scale.y = 0.01f;
                 gameObject.transform.localScale = scale;
             }
             else
             {
                 Vector3 scale = gameObject.transform.localScale;
-                scale.x = (float)0;
-                scale.y = (float)0;
+                scale.x = 0f;
+                scale.y = 0f;
                 gameObject.transform.localScale = scale;
             }
 
@@ -57,8 +56,8 @@ public class GUIResetButton : MonoBehaviour
                     OnTouch();
                 }
                 Vector3 scale = gameObject.transform.localScale;
-                scale.x = (float)0;
-                scale.y = (float)0;
+                scale.x = 0f;
+                scale.y = 0f;
                 gameObject.transform.localScale = scale;
                 touchHit = false;
             }

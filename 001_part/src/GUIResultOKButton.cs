@@ -18,7 +18,6 @@ public class GUIResultOKButton : MonoBehaviour
     // Update is called once per frame
     public void Update()
     {
-        bool yes = true;
         if (!Control.pause)
         {
             if (Input.touchCount == 1)
@@ -26,18 +25,18 @@ public class GUIResultOKButton : MonoBehaviour
                 Touch curTouch = Input.touches[0];
 
                 // Scale 0.01 while pressed and 0 otherwise.
-                if (guiTexture.HitTest(curTouch.position) == yes)
+                if (guiTexture.HitTest(curTouch.position))
                 {
                     Vector3 scale = gameObject.transform.localScale;
-                    scale.x = (float)0.01;
-                    scale.y = (float)0.01;
+                    scale.x = 0.01f;
+                    scale.y = 0.01f;
                     gameObject.transform.localScale = scale;
                 }
                 else
                 {
                     Vector3 scale = gameObject.transform.localScale;
-                    scale.x = (float)0;
-                    scale.y = (float)0;
+                    scale.x = 0f;
+                    scale.y = 0f;
                     gameObject.transform.localScale = scale;
                 }
 
@@ -56,8 +55,8 @@ public class GUIResultOKButton : MonoBehaviour
                         OnTouch();
                     }
                     Vector3 scale = gameObject.transform.localScale;
-                    scale.x = (float)0;
-                    scale.y = (float)0;
+                    scale.x = 0f;
+                    scale.y = 0f;
                     gameObject.transform.localScale = scale;
                     touchHit = false;
                 }

@@ -37,10 +37,9 @@ public class GUI_Button : UnityEngine.MonoBehaviour
 
         public virtual void OnTouch()
         {
-                bool tapped=true;
                 // checkTap is false when the finger moved more than tapRange in any one frame, so
                 // a drag never loads a scene.
-                if(goToSceneWhenTap&&(checkTap==tapped))
+                if(goToSceneWhenTap&&checkTap)
                 {
                         if(fadeOutWhenGoToScene)
                         {
@@ -105,13 +104,12 @@ public class GUI_Button : UnityEngine.MonoBehaviour
 
         public virtual void Update()
         {
-                bool isHit=true;
                 if(Input.touchCount==1)
                 {
                         Touch t=Input.touches[0];
                         // Focus is re-evaluated every frame from the current finger position,
                         // including drags onto or off the button.
-                        if(guiTexture.HitTest(t.position)==isHit)
+                        if(guiTexture.HitTest(t.position))
                         {
                                 OnFocus();
                         }

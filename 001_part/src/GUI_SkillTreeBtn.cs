@@ -17,13 +17,12 @@ public class GUI_SkillTreeBtn : UnityEngine.MonoBehaviour
 
         public virtual void ButtonTouch()
         {
-                bool playSound=true;
                 if(Input.touchCount==1)
                 {
                         Touch t=Input.touches[0];
                         // Hover feedback: the pressed texture follows the finger every frame, so
                         // touchHit is also set while dragging onto the button.
-                        if(guiTexture.HitTest(t.position)==playSound)
+                        if(guiTexture.HitTest(t.position))
                         {
                                 ButtonPress();
                         }

@@ -17,10 +17,9 @@ public class KendoSign : MonoBehaviour
     /// </summary>
     public virtual void Update()
     {
-        bool flag = true;
         if (target != null)
         {
-            if (target.gameObject.active != flag)
+            if (!target.gameObject.active)
                 Destroy(gameObject);
 
             thisTransform.position = target.position + new Vector3(0, 1.2f, 0);
