@@ -94,7 +94,7 @@ public class GameSceneControl : YieldDelegateCtrl
 		// The prefab must have a child named "sky" and a "tempSky" object must already exist, or
 		// the lines below dereference null.
 		GameObject nextScene = Instantiate(Resources.Load("Scene/Scene00/"+sceneName)) as GameObject;
-		GameObject tempSky = GameObject.Find("tempSky") as GameObject;
+		GameObject tempSky = GameObject.Find("tempSky");
 				
 		GameObject skySprite=nextScene.transform.FindChild("sky").gameObject;
 			
@@ -147,7 +147,7 @@ public class GameSceneControl : YieldDelegateCtrl
 		sceneName= "stage_"+numSceneReduice;
 			
 		GameObject nextScene = Instantiate(Resources.Load("Scene/Scene00/"+sceneName)) as GameObject;
-		GameObject tempSky = GameObject.Find("tempSky") as GameObject;
+		GameObject tempSky = GameObject.Find("tempSky");
 		GameObject skySprite=nextScene.transform.FindChild("sky").gameObject;
 			
 		skySprite.transform.parent=null;
@@ -183,7 +183,7 @@ public class GameSceneControl : YieldDelegateCtrl
 	/// destroyed object.
 	/// </summary>
 	public virtual void ResetScene (){
-		GameObject gauge = GameObject.FindGameObjectWithTag("BallGauge") as GameObject; 
+		GameObject gauge = GameObject.FindGameObjectWithTag("BallGauge"); 
 		
 		if(gauge != null){
 			Debug.Log("reset ball guage");
@@ -255,7 +255,7 @@ public class GameSceneControl : YieldDelegateCtrl
 				sceneName= "stage_"+numSceneReduice;
 
 				GameObject nextScene = Instantiate(Resources.Load("Scene/Scene00/"+sceneName)) as GameObject;
-				GameObject tempSky = GameObject.Find("tempSky") as GameObject;
+				GameObject tempSky = GameObject.Find("tempSky");
 				GameObject skySprite=nextScene.transform.FindChild("sky").gameObject;
 				
 				skySprite.transform.parent=null;
@@ -295,7 +295,7 @@ public class GameSceneControl : YieldDelegateCtrl
 		sceneName= "stage_"+numSceneReduice;
 
 		GameObject nextScene = Instantiate(Resources.Load("Scene/Scene00/"+sceneName)) as GameObject;
-		GameObject tempSky = GameObject.Find("tempSky") as GameObject;
+		GameObject tempSky = GameObject.Find("tempSky");
 		GameObject skySprite=nextScene.transform.FindChild("sky").gameObject;
 				
 		skySprite.transform.parent=null;
@@ -337,7 +337,7 @@ public class GameSceneControl : YieldDelegateCtrl
 	/// </summary>
 	public virtual void ClearScene(){
 		var i = 0;
-		var allHpGuage =GameObject.FindGameObjectsWithTag("HpGuage") as GameObject[];		
+		var allHpGuage =GameObject.FindGameObjectsWithTag("HpGuage");		
 		for(i = 0;i < allHpGuage.Length;i++){
 			Destroy(allHpGuage[i]);
 		}
@@ -345,38 +345,38 @@ public class GameSceneControl : YieldDelegateCtrl
 		SpellContainner.instance.ClearItem();
 		
 		
-		var allEnemy = GameObject.FindGameObjectsWithTag("Enemy") as GameObject[];		
+		var allEnemy = GameObject.FindGameObjectsWithTag("Enemy");		
 		
 		for(i = 0;i < allEnemy.Length;i++){
 			ObjectPool.instance.PoolObject(allEnemy[i]);
 		}
 		
-		var allTempObj = GameObject.FindGameObjectsWithTag("Effect") as GameObject[];		
+		var allTempObj = GameObject.FindGameObjectsWithTag("Effect");		
 		
 		for(i = 0;i < allTempObj.Length;i++){
 			Destroy(allTempObj[i]);
 		}
 		
-		var allBall = GameObject.FindGameObjectsWithTag("Ball") as GameObject[];
+		var allBall = GameObject.FindGameObjectsWithTag("Ball");
 		
 		for(i=0;i<allBall.Length;i++){
 			Destroy(allBall[i]);
 		}
 		
-		allBall = GameObject.FindGameObjectsWithTag("BallGauge") as GameObject[];
+		allBall = GameObject.FindGameObjectsWithTag("BallGauge");
 		
 		for(i=0;i<allBall.Length;i++){
 			Destroy(allBall[i]);
 		}
 		
-		allBall = GameObject.FindGameObjectsWithTag("Coin") as GameObject[];
+		allBall = GameObject.FindGameObjectsWithTag("Coin");
 		
 		for(i=0;i<allBall.Length;i++){
 			allBall[i].SetActiveRecursively(false);
 		}
 		
 		
-		allBall = GameObject.FindGameObjectsWithTag("powerUp") as GameObject[];
+		allBall = GameObject.FindGameObjectsWithTag("powerUp");
 		
 		for(i=0;i<allBall.Length;i++){
 			Destroy(allBall[i]);
@@ -392,8 +392,8 @@ public class GameSceneControl : YieldDelegateCtrl
 	/// Rounds each axis to the nearest whole number, e.g. 96.58 becomes 97.
 	/// </summary>
 	public virtual void CorrectScenePos (){
-		var temp = SceneObject.transform.position;
+		var position = SceneObject.transform.position;
 		
-		SceneObject.transform.position= new Vector3(Mathf.RoundToInt(temp.x),Mathf.RoundToInt(temp.y),Mathf.RoundToInt(temp.z));
+		SceneObject.transform.position= new Vector3(Mathf.RoundToInt(position.x),Mathf.RoundToInt(position.y),Mathf.RoundToInt(position.z));
 	}
 }//end class

@@ -36,7 +36,7 @@ public class Harpoon : MonoBehaviour
                 comboCheck = true;
                 if (col.gameObject.active)
                 {
-                    enemy = (Enemy)(object)col.gameObject.GetComponent(typeof(Enemy));
+                    enemy = (Enemy)col.gameObject.GetComponent(typeof(Enemy));
                     if (enemy.enabled)
                         enemy.OnHit(BallType.ICE);
                 }

@@ -18,11 +18,11 @@ public class HourseCircus : MonoBehaviour
     /// </summary>
     public virtual void Update()
     {
-        if (!Control.pause && (Object)gameObject != (Object)null)
+        if (!Control.pause && gameObject != null)
         {
-            float num = myTransform.eulerAngles.y - 0.5f;
+            float yaw = myTransform.eulerAngles.y - 0.5f;
             Vector3 eulerAngles = myTransform.eulerAngles;
-            eulerAngles.y = num;
+            eulerAngles.y = yaw;
             myTransform.eulerAngles = eulerAngles;
             float y = tempY + Mathf.Sin(Time.fixedTime * 2f) * 0.5f;
             Vector3 vector = myTransform.position;

@@ -67,7 +67,7 @@ public class LoadScreen : MonoBehaviour
 	
 	public void FadeIn(float _alpha)
 	{
-		GameObject fadeObj = (GameObject)Instantiate(Resources.Load("FadeIn")) as GameObject;
+		GameObject fadeObj = (GameObject)Instantiate(Resources.Load("FadeIn"));
 		Fade fadeScript = (Fade)fadeObj.GetComponent(typeof(Fade));
 		fadeScript.Init("FADEIN", _alpha);
 		DestroyFadeOut();
@@ -75,7 +75,7 @@ public class LoadScreen : MonoBehaviour
 
 	public void FadeOut(float _alpha)
 	{	
-		GameObject fadeObj = (GameObject)Instantiate(Resources.Load("FadeIn")) as GameObject;
+		GameObject fadeObj = (GameObject)Instantiate(Resources.Load("FadeIn"));
 		fadeOut = (Fade)fadeObj.GetComponent(typeof(Fade));
 		// Fade-out always uses full opacity whatever alpha is passed.
 		fadeOut.Init("FADEOUT", 1);
