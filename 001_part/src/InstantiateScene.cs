@@ -135,8 +135,8 @@ public class InstantiateScene : MonoBehaviour
 	public virtual void CreateSplashScreen (string _name  )
 	{
 		// create the splash on screen
-		GameObject temp = (GameObject)Instantiate(Resources.Load(_name));
-		splash = (SplashScript)temp.GetComponent(typeof(SplashScript));
+		GameObject splashObject = (GameObject)Instantiate(Resources.Load(_name));
+		splash = (SplashScript)splashObject.GetComponent(typeof(SplashScript));
 	}
 	
 	public virtual void DestroyCurrentSplash ()
