@@ -509,23 +509,23 @@ public class ItemSlotNotification : VALVIVEXMenu
 			slowBtn.ActivateButton();
 	}
 	
-	public virtual void SetCoolDownCheck(ITEM item, bool _v) {
+	public virtual void SetCoolDownCheck(ITEM item, bool onCooldown) {
 		
 		switch(item){
 			case(ITEM.HEAL):
-				healCooldown = _v;
+				healCooldown = onCooldown;
 				break;
 			case(ITEM.BOMB):
-				bombCooldown = _v;
+				bombCooldown = onCooldown;
 				break;
 			case(ITEM.THUNDER):
-				thunderCooldown = _v;
+				thunderCooldown = onCooldown;
 				break;
 			case(ITEM.ACID):
-				acidCooldown = _v;
+				acidCooldown = onCooldown;
 				break;
 			case(ITEM.SLOW):
-				slowCooldown = _v;
+				slowCooldown = onCooldown;
 				break;			
 		}
 	}
