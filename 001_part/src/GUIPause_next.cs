@@ -27,8 +27,8 @@ public class GUIPause_next : VALVIVEXButton
     public void ChangeScene()
     {
         // Picks a random direction from 0 to 6. Range excludes the upper bound 7.
-        int resetRange = UnityEngine.Random.Range(0, 7);
-        GameSceneControl.Instance().AddNextScene(Control.sceneId + 1, (MOVEDIRECTION)resetRange);
+        int direction = UnityEngine.Random.Range(0, 7);
+        GameSceneControl.Instance().AddNextScene(Control.sceneId + 1, (MOVEDIRECTION)direction);
         Control.sceneId++;
         // Coin count resets for the new stage.
         Control.coinGet = 0;
