@@ -182,8 +182,8 @@ public class KendoManager : MonoBehaviour
 		// cannot be tapped.
 		if (Physics.Raycast(Camera.mainCamera.ScreenPointToRay(pos), out hit, Mathf.Infinity)) {
 			if(hit.collider.tag == "powerUp") {
-				PowerupBox currentEnemy = (PowerupBox)hit.collider.GetComponent(typeof(PowerupBox));
-				StartCoroutine(currentEnemy.OnHit());
+				PowerupBox powerupBox = (PowerupBox)hit.collider.GetComponent(typeof(PowerupBox));
+				StartCoroutine(powerupBox.OnHit());
 			}
         }	
 	}
