@@ -11,9 +11,9 @@ public class GUIObjectiveCheckbox : MonoBehaviour
 
     public Texture2D uncomplete;
     public Texture2D complete;
-    public void SetComplete(bool @bool)
+    public void SetComplete(bool isComplete)
     {
-        if (@bool)
+        if (isComplete)
             this.guiTexture.texture = this.complete;
         else
             this.guiTexture.texture = this.uncomplete;
