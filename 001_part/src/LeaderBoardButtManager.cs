@@ -166,7 +166,7 @@ public class LeaderBoardButtManager : MonoBehaviour
 					if(activeNow)
 					{
 						scrollScript.enabled = true;
-						GetFriendList(friendList as ArrayList);
+						GetFriendList(friendList);
 						// The first eight entries fill all eight rows; later entries come in
 						// through Update while scrolling.
 						SetFriend(0);
@@ -229,7 +229,7 @@ public class LeaderBoardButtManager : MonoBehaviour
 						// Rows hidden by an earlier failed fetch show again; SetFriend hides the unused ones.
 						foreach(LeaderBoardButtGroup groupTemp in leaderBoardButtonGroup)
 							if(!groupTemp.gameObject.active) groupTemp.gameObject.SetActive(true);
-						GetFriendList(friendList as ArrayList);
+						GetFriendList(friendList);
 						SetFriend(0);
 						SetFriend(1);
 						SetFriend(2);
