@@ -25,9 +25,9 @@ public class HourseCircus : MonoBehaviour
             eulerAngles.y = yaw;
             myTransform.eulerAngles = eulerAngles;
             float y = tempY + Mathf.Sin(Time.fixedTime * 2f) * 0.5f;
-            Vector3 vector = myTransform.position;
-            vector.y = y;
-            myTransform.position = vector;
+            Vector3 position = myTransform.position;
+            position.y = y;
+            myTransform.position = position;
         }
     }
 
