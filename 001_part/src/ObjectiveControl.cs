@@ -449,29 +449,29 @@ public class ObjectiveControl
 	
 	public virtual void GetLevel( int mode,  int selectLevel,  int scene)
 	{
-		string temp = "NORMAL";
+		string modeName = "NORMAL";
 		switch (mode)
 		{
 			case 0:
 			{
-				temp = "NORMAL";
+				modeName = "NORMAL";
 				break;
 			}
 			case 1:
 			{
-				temp = "HARD";
+				modeName = "HARD";
 				break;
 			}
 			case 2:
 			{
-				temp = "HELL";
+				modeName = "HELL";
 				break;
 			}
 		}
 		// Any mode other than 0, 1 or 2 falls back to NORMAL. The plist LEVEL list is coerced to
 		// Array[].
-		UnityScript.Lang.Array[] r_levelIndex = ((UnityScript.Lang.Array[])(Boo.Lang.Runtime.RuntimeServices.Coerce(((Hashtable)(gameLevel[(temp)]))[("LEVEL")], typeof(UnityScript.Lang.Array[]))));
-		levelIndex = r_levelIndex[selectLevel];
+		UnityScript.Lang.Array[] levelIndexes = ((UnityScript.Lang.Array[])(Boo.Lang.Runtime.RuntimeServices.Coerce(((Hashtable)(gameLevel[(modeName)]))[("LEVEL")], typeof(UnityScript.Lang.Array[]))));
+		levelIndex = levelIndexes[selectLevel];
 		// A scene index out of range quietly uses the first spawn entry instead of throwing.
 		if (scene < levelIndex.Count)
 		{
@@ -482,7 +482,7 @@ public class ObjectiveControl
 			levelData = ((Hashtable)(levelIndex[0]));
 			Debug.LogWarning("Spawn data not found. use default data");
 		}
-		zombieData = ((Hashtable)(((Hashtable)(gameLevel[(temp)]))[("ZOMBIES")]));
+		zombieData = ((Hashtable)(((Hashtable)(gameLevel[(modeName)]))[("ZOMBIES")]));
 		return;
 	}
 	
