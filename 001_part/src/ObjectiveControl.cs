@@ -496,20 +496,17 @@ public class ObjectiveControl
 	{
 		// The enum value indexes the ZOMBIETYPE name list, and the name is the key into this
 		// difficulty's ZOMBIES table.
-		object temp = zombieType[(int)type];
-		return ((Hashtable)(zombieData[(temp)]))[("HP")];
+		return ((Hashtable)(zombieData[zombieType[(int)type]]))[("HP")];
 	}
 	
 	public virtual object GetZombiesATK( Enemy.ZombieType type)
 	{
-		object temp = zombieType[(int)type];
-		return ((Hashtable)(zombieData[(temp)]))[("ATTACK")];
+		return ((Hashtable)(zombieData[zombieType[(int)type]]))[("ATTACK")];
 	}
 	
 	public virtual object GetZombiesPower( Enemy.ZombieType type)
 	{
-		object temp = zombieType[(int)type];
-		return ((Hashtable)(zombieData[(temp)]))[("POW")];
+		return ((Hashtable)(zombieData[zombieType[(int)type]]))[("POW")];
 	}
 	
 	public virtual Hashtable GetDataSpawn()
