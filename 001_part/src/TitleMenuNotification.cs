@@ -45,34 +45,34 @@ public class TitleMenuNotification : VALVIVEXMenu {
 		float camdiff = UICam.instance.GetCamdiff();
 		
 		float logoTo = logo.transform.localPosition.y + camdiff;
-		Vector3 hash1 = logo.transform.localPosition;
-		hash1.y = logoTo;
-		logo.transform.localPosition = hash1;
+		Vector3 logoPosition = logo.transform.localPosition;
+		logoPosition.y = logoTo;
+		logo.transform.localPosition = logoPosition;
 		
 		float smokeTo = smoke.transform.localPosition.y + camdiff;
-		Vector3 hash2 = smoke.transform.localPosition;
-		hash2.y = smokeTo;
-		smoke.transform.localPosition = hash2;
+		Vector3 smokePosition = smoke.transform.localPosition;
+		smokePosition.y = smokeTo;
+		smoke.transform.localPosition = smokePosition;
 		
 		float mainTo = main.transform.localPosition.y - camdiff;
-		Vector3 hash3 = main.transform.localPosition;
-		hash3.y = mainTo;
-		main.transform.localPosition = hash3;
+		Vector3 mainPosition = main.transform.localPosition;
+		mainPosition.y = mainTo;
+		main.transform.localPosition = mainPosition;
 		
 		float collectTo = collect.transform.localPosition.y - camdiff;
-		Vector3 hash4 = collect.transform.localPosition;
-		hash4.y = collectTo;
-		collect.transform.localPosition = hash4;
+		Vector3 collectPosition = collect.transform.localPosition;
+		collectPosition.y = collectTo;
+		collect.transform.localPosition = collectPosition;
 		
 		float shopTo = shop.transform.localPosition.y - camdiff;
-		Vector3 hash5 = shop.transform.localPosition;
-		hash5.y = shopTo;
-		shop.transform.localPosition = hash5;
+		Vector3 shopPosition = shop.transform.localPosition;
+		shopPosition.y = shopTo;
+		shop.transform.localPosition = shopPosition;
 		
 		float difTo = difficulty.transform.localPosition.y - camdiff;
-		Vector3 hash6 = difficulty.transform.localPosition;
-		hash6.y = difTo;
-		difficulty.transform.localPosition = hash6;
+		Vector3 difficultyPosition = difficulty.transform.localPosition;
+		difficultyPosition.y = difTo;
+		difficulty.transform.localPosition = difficultyPosition;
 		
 		// All sub-panels start hidden; the tab guards below test their active flags, so a panel
 		// left visible here would block every other tab.
