@@ -282,60 +282,52 @@ public class TitleMenuNotification : VALVIVEXMenu {
 	/// 0.35 s wait matches the pop so the shrink starts after it ends.
 	/// </summary>
 	public virtual IEnumerator HideUI() {
-		GameObject g = VALVIVEXMainMenuButton.instance.gameObject;
 
 		Hashtable hash1 = new Hashtable();
 		hash1.Add("x", -2.8f);
 		hash1.Add("time", 3.0f);
-		iTween.MoveTo(g, hash1);
+		iTween.MoveTo(VALVIVEXMainMenuButton.instance.gameObject, hash1);
 		
-		GameObject h = collect;
 		Hashtable hash2 = new Hashtable();
 		hash2.Add("x", -1.2f);
 		hash2.Add("time", 3.0f);
-		iTween.MoveTo(h, hash2);
+		iTween.MoveTo(collect, hash2);
 		
-		GameObject i = logo;
 		Hashtable hash3 = new Hashtable();
 		hash3.Add("y", 3.5f);
 		hash3.Add("time", 3.0f);
-		iTween.MoveTo(i, hash3);
+		iTween.MoveTo(logo, hash3);
 		
-		GameObject j = smoke;
 		Hashtable hash4 = new Hashtable();
 		hash4.Add("y", 5.8f);
 		hash4.Add("time", 3.0f);
-		iTween.MoveTo(j, hash4);
+		iTween.MoveTo(smoke, hash4);
 		
-		GameObject k = difficulty;
 		Hashtable hash5 = new Hashtable();
 		hash5.Add("x", 2.8f);
 		hash5.Add("time", 3.0f);
-		iTween.MoveTo(k, hash5);
+		iTween.MoveTo(difficulty, hash5);
 		
-		GameObject l = shop;
 		Hashtable hash6 = new Hashtable();
 		hash6.Add("x", 2.8f);
 		hash6.Add("time", 3.0f);
-		iTween.MoveTo(l, hash6);
+		iTween.MoveTo(shop, hash6);
 		
-		GameObject m = start;
 		Hashtable hash7 = new Hashtable();
 		hash7.Add("x", 1.2f);
 		hash7.Add("y", 1.2f);
 		hash7.Add("time", 0.35f);
 		hash7.Add("easetype", "easeOutBack");
-		iTween.ScaleTo(m, hash7);
+		iTween.ScaleTo(start, hash7);
 		
 		yield return new WaitForSeconds(0.35f);
 		
-		GameObject n = start;
 		Hashtable hash8 = new Hashtable();
 		hash8.Add("x", 0);
 		hash8.Add("y", 0);
 		hash8.Add("time", 0.5f);
 		hash8.Add("easetype", "easeInCirc");
-		iTween.ScaleTo(n, hash8);
+		iTween.ScaleTo(start, hash8);
 		
 		// Spawns the countdown about 1.35 s after the tap, then deactivates this menu, which stops
 		// this coroutine too, so those steps must stay last.
@@ -359,61 +351,53 @@ public class TitleMenuNotification : VALVIVEXMenu {
 		
 		float xValue = 0f;
 		
-		GameObject g = VALVIVEXMainMenuButton.instance.gameObject;
 
 		Hashtable hash1 = new Hashtable();
 		hash1.Add("x", -xValue);
 		hash1.Add("time", 3.0f);
-		iTween.MoveTo(g, hash1);
+		iTween.MoveTo(VALVIVEXMainMenuButton.instance.gameObject, hash1);
 		
-		GameObject h = logo;
 		Hashtable hash2 = new Hashtable();
 		hash2.Add("y", logoTo);
 		hash2.Add("time", 3.0f);
-		iTween.MoveTo(h, hash2);
+		iTween.MoveTo(logo, hash2);
 		
-		GameObject i = collect;
 		Hashtable hash3 = new Hashtable();
 		hash3.Add("x", 0);
 		hash3.Add("time", 3.0f);
-		iTween.MoveTo(i, hash3);
+		iTween.MoveTo(collect, hash3);
 		
-		GameObject j = difficulty;
 		Hashtable hash4 = new Hashtable();
 		hash4.Add("x", xValue);
 		hash4.Add("time", 3.0f);
-		iTween.MoveTo(j, hash4);
+		iTween.MoveTo(difficulty, hash4);
 		
-		GameObject k = shop;
 		Hashtable hash5 = new Hashtable();
 		hash5.Add("x", xValue);
 		hash5.Add("time", 3.0f);
-		iTween.MoveTo(k, hash5);
+		iTween.MoveTo(shop, hash5);
 		
 		// The smoke goes back with the logo, as Start placed both.
-		GameObject s = smoke;
 		Hashtable hashSmoke = new Hashtable();
 		hashSmoke.Add("y", logoTo);
 		hashSmoke.Add("time", 3.0f);
-		iTween.MoveTo(s, hashSmoke);
+		iTween.MoveTo(smoke, hashSmoke);
 		
-		GameObject l = start;
 		Hashtable hash6 = new Hashtable();
 		hash6.Add("x", 1.2f);
 		hash6.Add("y", 1.2f);
 		hash6.Add("time", 0.35f);
 		hash6.Add("easetype", "easeOutBack");
-		iTween.ScaleTo(l, hash6);
+		iTween.ScaleTo(start, hash6);
 		
 		yield return new WaitForSeconds(0.35f);
 		
-		GameObject m = start;
 		Hashtable hash7 = new Hashtable();
 		hash7.Add("x", 1);
 		hash7.Add("y", 1);
 		hash7.Add("time", 0.5f);
 		hash7.Add("easetype", "easeInCirc");
-		iTween.ScaleTo(m, hash7);
+		iTween.ScaleTo(start, hash7);
 	}
 	
 	public virtual void CheckAllBuyAble() {
