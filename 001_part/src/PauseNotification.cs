@@ -140,14 +140,12 @@ public class PauseNotification : VALVIVEXMenu
 		// then stops. Only x is checked, so y follows it.
 		if ((!(sp.transform.localScale.x >= 0.899999976158142f)))
 		{
-			float xA1 = (sp.transform.localScale.x + 0.300000011920929f);
-			Vector3 vLocalScale1 = sp.transform.localScale;
-			float xvLaS1 = (vLocalScale1.x = xA1);
-			sp.transform.localScale = vLocalScale1;
-			float yA1 = (sp.transform.localScale.y + 0.300000011920929f);
-			Vector3 vLocalScale2 = sp.transform.localScale;
-			float yvLaS1 = (vLocalScale2.y = yA1);
-			sp.transform.localScale = vLocalScale2;
+			Vector3 scale = sp.transform.localScale;
+			scale.x = (sp.transform.localScale.x + 0.300000011920929f);
+			sp.transform.localScale = scale;
+			scale = sp.transform.localScale;
+			scale.y = (sp.transform.localScale.y + 0.300000011920929f);
+			sp.transform.localScale = scale;
 		}
 	}
 
@@ -155,38 +153,32 @@ public class PauseNotification : VALVIVEXMenu
 	{
 		if ((!(sp.transform.localScale.x <= 0)))
 		{
-			float xA1 = (sp.transform.localScale.x - 0.300000011920929f);
-			Vector3 vLocalScale1 = sp.transform.localScale;
-			float xvLaS1 = (vLocalScale1.x = xA1);
-			sp.transform.localScale = vLocalScale1;
+			Vector3 scale = sp.transform.localScale;
+			scale.x = (sp.transform.localScale.x - 0.300000011920929f);
+			sp.transform.localScale = scale;
 			// The clamp keeps the scale at least 0.0001, never zero. For example 0.2 minus 0.3
 			// becomes 0.0001.
-			float xA2 = Mathf.Clamp(sp.transform.localScale.x, 9.99999974737875E-05f, 1);
-			Vector3 vLocalScale2 = sp.transform.localScale;
-			float xvLaS2 = (vLocalScale2.x = xA2);
-			sp.transform.localScale = vLocalScale2;
-			float yA1 = (sp.transform.localScale.y - 0.300000011920929f);
-			Vector3 vLocalScale3 = sp.transform.localScale;
-			float yvLaS1 = (vLocalScale3.y = yA1);
-			sp.transform.localScale = vLocalScale3;
-			float yA2 = Mathf.Clamp(sp.transform.localScale.y, 9.99999974737875E-05f, 1);
-			Vector3 vLocalScale4 = sp.transform.localScale;
-			float yvLaS2 = (vLocalScale4.y = yA2);
-			sp.transform.localScale = vLocalScale4;
+			scale = sp.transform.localScale;
+			scale.x = Mathf.Clamp(sp.transform.localScale.x, 9.99999974737875E-05f, 1);
+			sp.transform.localScale = scale;
+			scale = sp.transform.localScale;
+			scale.y = (sp.transform.localScale.y - 0.300000011920929f);
+			sp.transform.localScale = scale;
+			scale = sp.transform.localScale;
+			scale.y = Mathf.Clamp(sp.transform.localScale.y, 9.99999974737875E-05f, 1);
+			sp.transform.localScale = scale;
 		}
 	}
 
 	public virtual void ResetScale(GameObject sp)
 	{
 		// Uses a tiny scale rather than zero, the same floor ScaleOut clamps to.
-		float xA1 = 9.99999974737875E-05f;
-		Vector3 vLocalScale1 = sp.transform.localScale;
-		float xvLaS1 = (vLocalScale1.x = xA1);
-		sp.transform.localScale = vLocalScale1;
-		float yA1 = 9.99999974737875E-05f;
-		Vector3 vLocalScale2 = sp.transform.localScale;
-		float yvLaS1 = (vLocalScale2.y = yA1);
-		sp.transform.localScale = vLocalScale2;
+		Vector3 scale = sp.transform.localScale;
+		scale.x = 9.99999974737875E-05f;
+		sp.transform.localScale = scale;
+		scale = sp.transform.localScale;
+		scale.y = 9.99999974737875E-05f;
+		sp.transform.localScale = scale;
 	}
 
 	public virtual void TitleTabbed()
