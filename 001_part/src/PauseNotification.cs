@@ -329,7 +329,7 @@ public class PauseNotification : VALVIVEXMenu
 			int len = this.buttonMenu.Length;
 			while ((i < len))
 			{
-				((VALVIVEXMenuItem)(this.buttonMenu[i] as VALVIVEXMenuItem)).ActivateButton();
+				this.buttonMenu[i].ActivateButton();
 				i++;
 			}
 		}
@@ -339,7 +339,7 @@ public class PauseNotification : VALVIVEXMenu
 			int len = this.buttonMenu.Length;
 			while ((i < len))
 			{
-				((VALVIVEXMenuItem)(this.buttonMenu[i] as VALVIVEXMenuItem)).DeactivateButton();
+				this.buttonMenu[i].DeactivateButton();
 				i++;
 			}
 		}
