@@ -66,33 +66,28 @@ public class NormalCaption : YieldDelegateCtrl
         switch (move)
         {
             case Move.LEFT:
-                var tempLeftPos = leftPos;
                 var leftPosition = transform.gameObject.transform.position;
-                leftPosition.x = tempLeftPos;
+                leftPosition.x = leftPos;
                 transform.gameObject.transform.position = leftPosition;
                 break;
             case Move.RIGHT:
-                var tempRightPos = rightPos;
                 var rightPosition = transform.gameObject.transform.position;
-                rightPosition.x = tempRightPos;
+                rightPosition.x = rightPos;
                 transform.gameObject.transform.position = rightPosition;
                 break;
             case Move.DOWN:
-                var tempDownPos = downPos;
                 var downPosition = transform.gameObject.transform.position;
-                downPosition.y = tempDownPos;
+                downPosition.y = downPos;
                 transform.gameObject.transform.position = downPosition;
                 break;
             case Move.UP:
-                var tempUpPos = upPos;
                 var upPosition = transform.gameObject.transform.position;
-                upPosition.y = tempUpPos;
+                upPosition.y = upPos;
                 transform.gameObject.transform.position = upPosition;
                 break;
             case Move.NONE:
-                var tempDest = destination;
                 var destPosition = transform.gameObject.transform.position;
-                destPosition.y = tempDest;
+                destPosition.y = destination;
                 transform.gameObject.transform.position = destPosition;
                 break;
             default:
