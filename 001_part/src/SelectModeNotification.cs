@@ -180,31 +180,27 @@ public class SelectModeNotification : VALVIVEXMenu
 		MainAudioSource.mainAudioSource.Play();
 	}
 
-	public virtual void SetHighLight(GameMode _gameMode)
+	public virtual void SetHighLight(GameMode gameMode)
 	{
-		GameMode gameMode = _gameMode;
 		// Rows are 0.64 apart: 2.51, 1.87 and 1.23. Any other mode leaves the highlight where it
 		// is.
 		if (gameMode == GameMode.NORMAL)
 		{
-			float out3 = 2.51f;
 			Vector3 localPosition = this.highlight.localPosition;
-			float yRef = localPosition.y = out3;
+			localPosition.y = 2.51f;
 			this.highlight.localPosition = localPosition;
 		}
 		else if (gameMode == GameMode.HARD)
 		{
-			float out4 = 1.87f;
-			Vector3 localPosition1 = this.highlight.localPosition;
-			float yRef1 = localPosition1.y = out4;
-			this.highlight.localPosition = localPosition1;
+			Vector3 localPosition = this.highlight.localPosition;
+			localPosition.y = 1.87f;
+			this.highlight.localPosition = localPosition;
 		}
 		else if (gameMode == GameMode.HELL)
 		{
-			float out5 = 1.23f;
-			Vector3 localPosition2 = this.highlight.localPosition;
-			float yRef2 = localPosition2.y = out5;
-			this.highlight.localPosition = localPosition2;
+			Vector3 localPosition = this.highlight.localPosition;
+			localPosition.y = 1.23f;
+			this.highlight.localPosition = localPosition;
 		}
 	}
 }
