@@ -84,69 +84,69 @@ public class RestartGameNotification : VALVIVEXMenu
 	/// </summary>
 	public virtual void ClearScene()
 	{
-		GameObject[] gos = GameObject.FindGameObjectsWithTag("HpGuage");
-		int i = 0;
-		int j = gos.Length;
-		while (i < j)
+		GameObject[] hpGauges = GameObject.FindGameObjectsWithTag("HpGuage");
+		int hpGaugeIndex = 0;
+		int hpGaugeCount = hpGauges.Length;
+		while (hpGaugeIndex < hpGaugeCount)
 		{
-			Object.Destroy(gos[i]);
-			i++;
+			Object.Destroy(hpGauges[hpGaugeIndex]);
+			hpGaugeIndex++;
 		}
 
 		SpellContainner.instance.ClearItem();
 
-		GameObject[] o = GameObject.FindGameObjectsWithTag("Enemy");
-		int k = 0;
-		int l = o.Length;
-		while (k < l)
+		GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
+		int enemyIndex = 0;
+		int enemyCount = enemies.Length;
+		while (enemyIndex < enemyCount)
 		{
-			ObjectPool.instance.PoolObject(o[k]);
-			k++;
+			ObjectPool.instance.PoolObject(enemies[enemyIndex]);
+			enemyIndex++;
 		}
 
-		GameObject[] p = GameObject.FindGameObjectsWithTag("Effect");
-		int n1 = 0;
-		int n2 = p.Length;
-		while (n1 < n2)
+		GameObject[] effects = GameObject.FindGameObjectsWithTag("Effect");
+		int effectIndex = 0;
+		int effectCount = effects.Length;
+		while (effectIndex < effectCount)
 		{
-			UnityEngine.Object.Destroy(p[n1]);
-			n1++;
+			UnityEngine.Object.Destroy(effects[effectIndex]);
+			effectIndex++;
 		}
 
-		GameObject[] q = GameObject.FindGameObjectsWithTag("Ball");
-		int n3 = 0;
-		int n4 = q.Length;
-		while (n3 < n4)
+		GameObject[] balls = GameObject.FindGameObjectsWithTag("Ball");
+		int ballIndex = 0;
+		int ballCount = balls.Length;
+		while (ballIndex < ballCount)
 		{
-			UnityEngine.Object.Destroy(q[n3]);
-			n3++;
+			UnityEngine.Object.Destroy(balls[ballIndex]);
+			ballIndex++;
 		}
 
-		GameObject[] r = GameObject.FindGameObjectsWithTag("BallGauge");
-		int n5 = 0;
-		int n6 = r.Length;
-		while (n5 < n6)
+		GameObject[] ballGauges = GameObject.FindGameObjectsWithTag("BallGauge");
+		int ballGaugeIndex = 0;
+		int ballGaugeCount = ballGauges.Length;
+		while (ballGaugeIndex < ballGaugeCount)
 		{
-			UnityEngine.Object.Destroy(r[n5]);
-			n5++;
+			UnityEngine.Object.Destroy(ballGauges[ballGaugeIndex]);
+			ballGaugeIndex++;
 		}
 
-		GameObject[] r1 = GameObject.FindGameObjectsWithTag("Coin");
-		int n7 = 0;
-		int n8 = r1.Length;
-		while (n7 < n8)
+		GameObject[] coins = GameObject.FindGameObjectsWithTag("Coin");
+		int coinIndex = 0;
+		int coinCount = coins.Length;
+		while (coinIndex < coinCount)
 		{
-			r1[n7].SetActiveRecursively(false);
-			n7++;
+			coins[coinIndex].SetActiveRecursively(false);
+			coinIndex++;
 		}
 
-		GameObject[] s = GameObject.FindGameObjectsWithTag("powerUp");
-		int n9 = 0;
-		int n10 = s.Length;
-		while (n9 < n10)
+		GameObject[] powerUps = GameObject.FindGameObjectsWithTag("powerUp");
+		int powerUpIndex = 0;
+		int powerUpCount = powerUps.Length;
+		while (powerUpIndex < powerUpCount)
 		{
-			UnityEngine.Object.Destroy(s[n9]);
-			n9++;
+			UnityEngine.Object.Destroy(powerUps[powerUpIndex]);
+			powerUpIndex++;
 		}
 	}
 
