@@ -30,9 +30,8 @@ public class ObjectiveText :  MonoBehaviour
 	
 	public virtual void  Start () 
 	{	
-		int a = 0;
 		Color color = render.material.color;
-		color.a = a;
+		color.a = 0;
 		render.material.color = color;
 		
 		// Both the text and the sprite start fully transparent and fade in together during MOVEIN.
