@@ -37,12 +37,11 @@ public class Ship : MonoBehaviour
 
 	    if (isRotate)
 	    {
-		    Axis axes = axis;
-			if (axes == Axis.X)
+			if (axis == Axis.X)
 	            thisTransform.Rotate(amplitude * Mathf.Sin(Time.time * frequency + phase), 0, 0,Space.Self);
-			else if (axes == Axis.Y)
+			else if (axis == Axis.Y)
 	            thisTransform.Rotate(0, amplitude * Mathf.Sin(Time.time * frequency + phase), 0,Space.Self);
-			else if (axes == Axis.Z)
+			else if (axis == Axis.Z)
 	            thisTransform.Rotate(0, 0, amplitude * Mathf.Sin(Time.time * frequency + phase),Space.Self);
 	    }
 	}
@@ -59,31 +58,27 @@ public class Ship : MonoBehaviour
 	        thisTransform.rotation = Quaternion.identity;	
 	    else
 	    {
-		    Axis axes = axis;
-			if (axes == Axis.X)
+			if (axis == Axis.X)
 	        {
-		        float f = initRotateValue;
 		        Quaternion quaternion = thisTransform.rotation;
 		        Vector3 angles = quaternion.eulerAngles;
-		        angles.x = f;
+		        angles.x = initRotateValue;
 		        quaternion.eulerAngles = angles;
 		        thisTransform.rotation = quaternion;
 	        }
-			else if (axes == Axis.Y)
+			else if (axis == Axis.Y)
 			{
-		        float f = initRotateValue;
 		        Quaternion quaternion = thisTransform.rotation;
 		        Vector3 angles = quaternion.eulerAngles;
-		        angles.y = f;
+		        angles.y = initRotateValue;
 		        quaternion.eulerAngles = angles;
 		        thisTransform.rotation = quaternion;
 			}
-			else if (axes == Axis.Z)
+			else if (axis == Axis.Z)
 			{
-		        float f = initRotateValue;
 		        Quaternion quaternion = thisTransform.rotation;
 		        Vector3 angles = quaternion.eulerAngles;
-		        angles.z = f;
+		        angles.z = initRotateValue;
 		        quaternion.eulerAngles = angles;
 		        thisTransform.rotation = quaternion;
 			}
