@@ -21,24 +21,20 @@ public class RedFlash : MonoBehaviour
 		// ones drop from 3.5.
 		if(this.type == "RED")
 		{
-			float f1 = -1.9f + UICam.instance.GetCamdiff()/2;
 			Vector3 position = bloodDL.transform.localPosition;
-			position.y = f1;
+			position.y = -1.9f + UICam.instance.GetCamdiff()/2;
 			bloodDL.transform.localPosition = position;
 			
-			float f2 = -1.9f + UICam.instance.GetCamdiff()/2;
 			position = bloodDR.transform.localPosition;
-			position.y = f2;
+			position.y = -1.9f + UICam.instance.GetCamdiff()/2;
 			bloodDR.transform.localPosition = position;
 			
-			float f3 = 3.5f - UICam.instance.GetCamdiff()/2;
 			position = bloodUL.transform.localPosition;
-			position.y = f3;
+			position.y = 3.5f - UICam.instance.GetCamdiff()/2;
 			bloodUL.transform.localPosition = position;
 			
-			float f4 = 3.5f - UICam.instance.GetCamdiff()/2;
 			position = bloodUR.transform.localPosition;
-			position.y = f4;
+			position.y = 3.5f - UICam.instance.GetCamdiff()/2;
 			bloodUR.transform.localPosition = position;
 		}
 	}
