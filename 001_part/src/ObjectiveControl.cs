@@ -156,8 +156,8 @@ public class ObjectiveControl
 	
 	public virtual int GetUpGradeCost( BUYUPGRADETYPE buyUpgradeType,  int itemLevel)
 	{
-		Hashtable tempCost = ((Hashtable)(GetCost(COSTTYPE.UPGRADE)));
-		int[] cost = ((int[])(Boo.Lang.Runtime.RuntimeServices.Coerce(tempCost[(buyUpgradeType).ToString()], typeof(int[]))));
+		Hashtable upgradeCosts = ((Hashtable)(GetCost(COSTTYPE.UPGRADE)));
+		int[] cost = ((int[])(Boo.Lang.Runtime.RuntimeServices.Coerce(upgradeCosts[(buyUpgradeType).ToString()], typeof(int[]))));
 		// Returns -1 once itemLevel is past the last entry; callers must treat -1 as "no further
 		// upgrade". For example, with costs {100,200,300}, level 3 gives -1.
 		return ((itemLevel < cost.Length) ? cost[itemLevel] : -1);
