@@ -80,9 +80,9 @@ using UnityEngine;
 		bBtn.AddComponent("GUITexture");
 		// The buy button gets its GUITexture first, because StoreBuyBtn reads guiTexture on every
 		// update.
-		StoreBuyBtn cap = (StoreBuyBtn) bBtn.AddComponent("StoreBuyBtn");
-		cap.normal = buyBtnPicture;
-		cap.press = buyBtnPicture_press;
+		StoreBuyBtn buyButton = (StoreBuyBtn) bBtn.AddComponent("StoreBuyBtn");
+		buyButton.normal = buyBtnPicture;
+		buyButton.press = buyBtnPicture_press;
 		bBtn.guiTexture.texture = buyBtnPicture;
 		bBtn.guiTexture.pixelInset = new Rect(420,10,250,50);
 		bBtn.transform.parent = gameObject.transform;
