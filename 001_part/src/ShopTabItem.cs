@@ -75,7 +75,7 @@ public class ShopTabItem : VALVIVEXMenu {
 	/// compounded.
 	/// </summary>
 	public virtual void InitBuyText (){
-		if ((bool)buyText) {
+		if (buyText) {
 			buyTextSize = buyText.transform.localScale;
 		}
 	}
@@ -112,7 +112,7 @@ public class ShopTabItem : VALVIVEXMenu {
 			break;
 		case ShopType.BALLOBJDEC:
 			textPrice.text = string.Empty;
-			if((bool)coinPic){
+			if(coinPic){
 				coinPic.gameObject.active = false;
 			}
 			if(UserData.Instance().GetEquipBall() == indexItem){
@@ -308,7 +308,7 @@ public class ShopTabItem : VALVIVEXMenu {
 		shopType = _shopType;
 	}
 	public virtual void HideCoinPic (){
-		if ((bool)coinPic) {
+		if (coinPic) {
 			coinPic.gameObject.active = false;
 		}
 	}
