@@ -156,8 +156,8 @@ public class ObjectiveControl
 	
 	public virtual int GetUpGradeCost( BUYUPGRADETYPE buyUpgradeType,  int itemLevel)
 	{
-		Hashtable tempCost = ((Hashtable)(GetCost(COSTTYPE.UPGRADE)));
-		int[] cost = ((int[])(Boo.Lang.Runtime.RuntimeServices.Coerce(tempCost[(buyUpgradeType).ToString()], typeof(int[]))));
+		Hashtable upgradeCosts = ((Hashtable)(GetCost(COSTTYPE.UPGRADE)));
+		int[] cost = ((int[])(Boo.Lang.Runtime.RuntimeServices.Coerce(upgradeCosts[(buyUpgradeType).ToString()], typeof(int[]))));
 		// Returns -1 once itemLevel is past the last entry; callers must treat -1 as "no further
 		// upgrade". For example, with costs {100,200,300}, level 3 gives -1.
 		return ((itemLevel < cost.Length) ? cost[itemLevel] : -1);
@@ -449,29 +449,29 @@ public class ObjectiveControl
 	
 	public virtual void GetLevel( int mode,  int selectLevel,  int scene)
 	{
-		string temp = "NORMAL";
+		string modeName = "NORMAL";
 		switch (mode)
 		{
 			case 0:
 			{
-				temp = "NORMAL";
+				modeName = "NORMAL";
 				break;
 			}
 			case 1:
 			{
-				temp = "HARD";
+				modeName = "HARD";
 				break;
 			}
 			case 2:
 			{
-				temp = "HELL";
+				modeName = "HELL";
 				break;
 			}
 		}
 		// Any mode other than 0, 1 or 2 falls back to NORMAL. The plist LEVEL list is coerced to
 		// Array[].
-		UnityScript.Lang.Array[] r_levelIndex = ((UnityScript.Lang.Array[])(Boo.Lang.Runtime.RuntimeServices.Coerce(((Hashtable)(gameLevel[(temp)]))[("LEVEL")], typeof(UnityScript.Lang.Array[]))));
-		levelIndex = r_levelIndex[selectLevel];
+		UnityScript.Lang.Array[] levelIndexes = ((UnityScript.Lang.Array[])(Boo.Lang.Runtime.RuntimeServices.Coerce(((Hashtable)(gameLevel[(modeName)]))[("LEVEL")], typeof(UnityScript.Lang.Array[]))));
+		levelIndex = levelIndexes[selectLevel];
 		// A scene index out of range quietly uses the first spawn entry instead of throwing.
 		if (scene < levelIndex.Count)
 		{
@@ -482,7 +482,7 @@ public class ObjectiveControl
 			levelData = ((Hashtable)(levelIndex[0]));
 			Debug.LogWarning("Spawn data not found. use default data");
 		}
-		zombieData = ((Hashtable)(((Hashtable)(gameLevel[(temp)]))[("ZOMBIES")]));
+		zombieData = ((Hashtable)(((Hashtable)(gameLevel[(modeName)]))[("ZOMBIES")]));
 		return;
 	}
 	
@@ -496,20 +496,17 @@ public class ObjectiveControl
 	{
 		// The enum value indexes the ZOMBIETYPE name list, and the name is the key into this
 		// difficulty's ZOMBIES table.
-		object temp = zombieType[(int)type];
-		return ((Hashtable)(zombieData[(temp)]))[("HP")];
+		return ((Hashtable)(zombieData[zombieType[(int)type]]))[("HP")];
 	}
 	
 	public virtual object GetZombiesATK( Enemy.ZombieType type)
 	{
-		object temp = zombieType[(int)type];
-		return ((Hashtable)(zombieData[(temp)]))[("ATTACK")];
+		return ((Hashtable)(zombieData[zombieType[(int)type]]))[("ATTACK")];
 	}
 	
 	public virtual object GetZombiesPower( Enemy.ZombieType type)
 	{
-		object temp = zombieType[(int)type];
-		return ((Hashtable)(zombieData[(temp)]))[("POW")];
+		return ((Hashtable)(zombieData[zombieType[(int)type]]))[("POW")];
 	}
 	
 	public virtual Hashtable GetDataSpawn()
