@@ -221,18 +221,17 @@ public class UserData : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Ball upgrades stop at level 4. The price comes from the next level, num + 1. The ballKey
+	/// Ball upgrades stop at level 4. The price comes from the next level, level + 1. The ballKey
 	/// value is cast straight to BUYUPGRADETYPE, so the two enums must keep matching numeric
 	/// values.
 	/// </summary>
 	public virtual void UpgradeBall(BallType ballType, BALLUPGRADETYPEKEY ballKey)
 	{
-		int num = this.LoadUpgradeBall(ballType, ballKey);
-		int num2 = (int) ballKey;
-		int num3 = ObjectiveControl.Instance().GetUpGradeCost((BUYUPGRADETYPE)num2, num + 1);
-		if (num < 4)
+		int level = this.LoadUpgradeBall(ballType, ballKey);
+		int price = ObjectiveControl.Instance().GetUpGradeCost((BUYUPGRADETYPE) ballKey, level + 1);
+		if (level < 4)
 		{
-			if (this.coins >= num3)
+			if (this.coins >= price)
 			{
 				switch (ballType)
 				{
@@ -329,15 +328,15 @@ public class UserData : MonoBehaviour
 				}
 				// Coins are taken before both the in-memory table and the saved preference are
 				// raised. The preference key is "<BallType>_<key>", for example "ICE_AREA".
-				this.coins -= num3;
+				this.coins -= price;
 				Hashtable hashtable = (Hashtable) this.ballData[Enum.GetName(typeof(BallType), ballType)] ;
-				hashtable[Enum.GetName(typeof(BALLUPGRADETYPEKEY), ballKey)] = (int) (num + 1);
+				hashtable[Enum.GetName(typeof(BALLUPGRADETYPEKEY), ballKey)] = level + 1;
 				MainAudioSource.mainAudioSource.clip = (AudioClip) SoundBank.soundBank.sound[35];
 				MainAudioSource.mainAudioSource.Play();
 				this.SaveCoins();
-				this.SaveUpgradeBall(ballType, ballKey, ++num);
+				this.SaveUpgradeBall(ballType, ballKey, ++level);
 				this.Save();
-				UnityEngine.Debug.Log("Upgrade Type : " + ballType + " as " + ((Hashtable) ((Hashtable) this.ballData[Enum.GetName(typeof(BallType), ballType)] ))[Enum.GetName(typeof(BALLUPGRADETYPEKEY), ballKey)])  ;
+				UnityEngine.Debug.Log("Upgrade Type : " + ballType + " as " + ((Hashtable) this.ballData[Enum.GetName(typeof(BallType), ballType)] )[Enum.GetName(typeof(BALLUPGRADETYPEKEY), ballKey)])  ;
 			}
 			else
 			{
@@ -377,12 +376,12 @@ public class UserData : MonoBehaviour
 	{
 		if (this.heartLevel < this.MaxHeartLevel)
 		{
-			int num = ObjectiveControl.Instance().GetUpGradeCost(BUYUPGRADETYPE.HEART, this.heartLevel + 1);
-			if (this.coins >= num)
+			int price = ObjectiveControl.Instance().GetUpGradeCost(BUYUPGRADETYPE.HEART, this.heartLevel + 1);
+			if (this.coins >= price)
 			{
 				MainAudioSource.mainAudioSource.clip = (AudioClip) SoundBank.soundBank.sound[35];
 				MainAudioSource.mainAudioSource.Play();
-				this.coins -= num;
+				this.coins -= price;
 				this.heartLevel++;
 				this.SaveCoins();
 				this.Save();
@@ -415,12 +414,12 @@ public class UserData : MonoBehaviour
 	{
 		if (this.shieldLevel < this.MaxShieldLevel)
 		{
-			int num = ObjectiveControl.Instance().GetUpGradeCost(BUYUPGRADETYPE.SHIELD, this.shieldLevel + 1);
-			if (this.coins >= num)
+			int price = ObjectiveControl.Instance().GetUpGradeCost(BUYUPGRADETYPE.SHIELD, this.shieldLevel + 1);
+			if (this.coins >= price)
 			{
 				MainAudioSource.mainAudioSource.clip = (AudioClip) SoundBank.soundBank.sound[35];
 				MainAudioSource.mainAudioSource.Play();
-				this.coins -= num;
+				this.coins -= price;
 				this.shieldLevel++;
 				this.SaveCoins();
 				this.Save();
@@ -443,12 +442,12 @@ public class UserData : MonoBehaviour
 	{
 		if (this.powerSlot < this.MaxPowerSlot)
 		{
-			int num = ObjectiveControl.Instance().GetUpGradeCost(BUYUPGRADETYPE.POWERSLOT, this.powerSlot + 1);
-			if (this.coins >= num)
+			int price = ObjectiveControl.Instance().GetUpGradeCost(BUYUPGRADETYPE.POWERSLOT, this.powerSlot + 1);
+			if (this.coins >= price)
 			{
 				MainAudioSource.mainAudioSource.clip = (AudioClip) SoundBank.soundBank.sound[35];
 				MainAudioSource.mainAudioSource.Play();
-				this.coins -= num;
+				this.coins -= price;
 				this.powerSlot++;
 				this.SavePowerSlotData();
 				this.SaveCoins();
@@ -472,12 +471,12 @@ public class UserData : MonoBehaviour
 	{
 		if (this.ammoLevel < this.MaxAmmoLevel)
 		{
-			int num = ObjectiveControl.Instance().GetUpGradeCost(BUYUPGRADETYPE.AMMO, this.ammoLevel + 1);
-			if (this.coins >= num)
+			int price = ObjectiveControl.Instance().GetUpGradeCost(BUYUPGRADETYPE.AMMO, this.ammoLevel + 1);
+			if (this.coins >= price)
 			{
 				MainAudioSource.mainAudioSource.clip = (AudioClip) SoundBank.soundBank.sound[35];
 				MainAudioSource.mainAudioSource.Play();
-				this.coins -= num;
+				this.coins -= price;
 				this.ammoLevel++;
 				this.SaveAmmoData();
 				this.SaveCoins();
@@ -504,12 +503,12 @@ public class UserData : MonoBehaviour
 	{
 		if (this.powerLevel < this.MaxPowerLevel)
 		{
-			int num = ObjectiveControl.Instance().GetUpGradeCost(BUYUPGRADETYPE.POWER, this.powerLevel + 1);
-			if (this.coins >= num)
+			int price = ObjectiveControl.Instance().GetUpGradeCost(BUYUPGRADETYPE.POWER, this.powerLevel + 1);
+			if (this.coins >= price)
 			{
 				MainAudioSource.mainAudioSource.clip = (AudioClip) SoundBank.soundBank.sound[35];
 				MainAudioSource.mainAudioSource.Play();
-				this.coins -= num;
+				this.coins -= price;
 				this.powerLevel++;
 				this.SavePower(BUYUPGRADETYPE.POWER, this.powerLevel);
 				this.SaveCoins();
@@ -684,12 +683,12 @@ public class UserData : MonoBehaviour
 		UnityEngine.Debug.Log("UpgradeDlay");
 		if (this.delayLevel < this.MaxDelayLevel)
 		{
-			int num = this.GetDelayCost(this.delayLevel);
-			if (this.coins >= num)
+			int price = this.GetDelayCost(this.delayLevel);
+			if (this.coins >= price)
 			{
 				MainAudioSource.mainAudioSource.clip = (AudioClip) SoundBank.soundBank.sound[35];
 				MainAudioSource.mainAudioSource.Play();
-				this.coins -= num;
+				this.coins -= price;
 				this.delayLevel++;
 				this.SaveCoins();
 				this.Save();
@@ -844,11 +843,10 @@ public class UserData : MonoBehaviour
 	/// </summary>
 	public virtual void BuyItem(ITEM item, int _price)
 	{
-		int num = _price;
-		if (this.coins >= num)
+		if (this.coins >= _price)
 		{
-			this.coins -= num;
-			this.AddItem(item, (int) 1);
+			this.coins -= _price;
+			this.AddItem(item, 1);
 			MainAudioSource.mainAudioSource.clip = (AudioClip) SoundBank.soundBank.sound[35];
 			MainAudioSource.mainAudioSource.Play();
 		}
@@ -1288,12 +1286,12 @@ public class UserData : MonoBehaviour
 	public virtual void UnlockActivate(int ballType)
 	{
 		UnityEngine.Debug.Log("UnlockActivateData from" + this.IntToBallType(ballType))  ;
-		int num = (int) 2500;
-		if (this.coins >= num)
+		int price = 2500;
+		if (this.coins >= price)
 		{
 			MainAudioSource.mainAudioSource.clip = (AudioClip) SoundBank.soundBank.sound[35];
 			MainAudioSource.mainAudioSource.Play();
-			this.coins -= num;
+			this.coins -= price;
 			this.SetBooleanKey("ACTIVATE_" + this.IntToBallType(ballType), true);
 			Control.UpdateActivateUnlock();
 			this.SaveCoins();
@@ -1309,12 +1307,12 @@ public class UserData : MonoBehaviour
 	public virtual void UnlockActivate(string ballType)
 	{
 		UnityEngine.Debug.Log("UnlockActivateData from" + ballType)  ;
-		int num = (int) 2500;
-		if (this.coins >= num)
+		int price = 2500;
+		if (this.coins >= price)
 		{
 			MainAudioSource.mainAudioSource.clip = (AudioClip) SoundBank.soundBank.sound[35];
 			MainAudioSource.mainAudioSource.Play();
-			this.coins -= num;
+			this.coins -= price;
 			this.SetBooleanKey("ACTIVATE_" + ballType, true);
 			Control.UpdateActivateUnlock();
 			this.SaveCoins();
