@@ -738,13 +738,13 @@ public class UserData : MonoBehaviour
 	/// </summary>
 	public virtual void LoadUnlockDifficulty()
 	{
-		int num;
-		num = PlayerPrefs.GetInt("UNLOCKDIFFICULTY00", (int) 1);
-		this.difficultyUnLocked[0] = this.IntToBool(num);
-		num = PlayerPrefs.GetInt("UNLOCKDIFFICULTY01", (int) 0);
-		this.difficultyUnLocked[1] = this.IntToBool(num);
-		num = PlayerPrefs.GetInt("UNLOCKDIFFICULTY02", (int) 0);
-		this.difficultyUnLocked[2] = this.IntToBool(num);
+		int stored;
+		stored = PlayerPrefs.GetInt("UNLOCKDIFFICULTY00", (int) 1);
+		this.difficultyUnLocked[0] = this.IntToBool(stored);
+		stored = PlayerPrefs.GetInt("UNLOCKDIFFICULTY01", (int) 0);
+		this.difficultyUnLocked[1] = this.IntToBool(stored);
+		stored = PlayerPrefs.GetInt("UNLOCKDIFFICULTY02", (int) 0);
+		this.difficultyUnLocked[2] = this.IntToBool(stored);
 	}
 	
 	public virtual void SaveUnlockDifficulty()
@@ -1013,12 +1013,12 @@ public class UserData : MonoBehaviour
 	public virtual void UnlockBallStyle(int indexBall)
 	{
 		PlayerPrefs.SetInt("BALLSTYLEUNLOCK" + string.Format("{0:00}", indexBall), (int) 1);
-		int num = 0;
-		bool flag = true;
-		for (; (num < this.ballStyleCount) && (flag != false); flag = this.GetUnlockBall(num), ++num)
+		int index = 0;
+		bool allUnlocked = true;
+		for (; (index < this.ballStyleCount) && (allUnlocked != false); allUnlocked = this.GetUnlockBall(index), ++index)
 		{
 		}
-		if (flag)
+		if (allUnlocked)
 		{
 			VALVIVEXGameCenter.Instance().setAchievement(ACHIEVEMENTS.ALLBALL, (float) 100f);
 		}
@@ -1031,12 +1031,12 @@ public class UserData : MonoBehaviour
 	public virtual void UnlockShieldStyle(int indexBall)
 	{
 		PlayerPrefs.SetInt("SHIELDSTYLEUNLOCK" + string.Format("{0:00}", indexBall), (int) 1);
-		int num = 0;
-		bool flag = true;
-		for (; (num < this.sheildStyleCount) && (flag != false); flag = this.GetUnlockShield(num), ++num)
+		int index = 0;
+		bool allUnlocked = true;
+		for (; (index < this.sheildStyleCount) && (allUnlocked != false); allUnlocked = this.GetUnlockShield(index), ++index)
 		{
 		}
-		if (flag)
+		if (allUnlocked)
 		{
 			VALVIVEXGameCenter.Instance().setAchievement(ACHIEVEMENTS.ALLSHIELD, (float) 100f);
 		}
@@ -1376,7 +1376,7 @@ public class UserData : MonoBehaviour
 		UserData.instance = this;
 		this.Load();
 		object obj;
-		Hashtable hashtable = (Hashtable) (((obj = this.data[USERDATAKEY.OBJECTIVE.ToString()]) is Hashtable) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(Hashtable)))  ;
+		Hashtable objective = (Hashtable) (((obj = this.data[USERDATAKEY.OBJECTIVE.ToString()]) is Hashtable) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(Hashtable)))  ;
 		this.ballData = (Hashtable) (((obj = this.data[USERDATAKEY.BALL.ToString()]) is Hashtable) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(Hashtable)))  ;
 		this.heartLevel = (int) PlayerPrefs.GetInt("HEARTLEVEL", 0);
 		this.shieldLevel = (int) PlayerPrefs.GetInt("SHIELDLEVEL", 0);
@@ -1386,39 +1386,39 @@ public class UserData : MonoBehaviour
 		this.difficultyUnLocked[1] = (bool) false;
 		this.difficultyUnLocked[2] = (bool) false;
 		this.LoadStyleData();
-		this.objectiveProcess = (int[]) (((obj = hashtable["PROCESS"]) is int[]) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(int[])))  ;
-		this.isClearObjective = (bool[]) (((obj = hashtable["CLEAR"]) is bool[]) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(bool[])))  ;
+		this.objectiveProcess = (int[]) (((obj = objective["PROCESS"]) is int[]) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(int[])))  ;
+		this.isClearObjective = (bool[]) (((obj = objective["CLEAR"]) is bool[]) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(bool[])))  ;
 		this.Save();
 	}
 	
 	public virtual void LoadMissionData(int stageId, int missionId)
 	{
-		string text = "STAGE" + string.Format("{0:00}", stageId);
-		string text2 = "MISSION" + string.Format("{0:00}", missionId);
+		string stageKey = "STAGE" + string.Format("{0:00}", stageId);
+		string missionKey = "MISSION" + string.Format("{0:00}", missionId);
 		// Repoints the static file path to the mission plist. Every later Load call reads this
 		// file until the path is changed again, including calls made from other code paths.
 		UserData.FileName = "mission";
 		UserData.xmlFile = PropertyListSerializer.FilePath() + UserData.FileName;
 		this.Load();
 		object obj;
-		Hashtable hashtable = (Hashtable) (((obj = this.data[text]) is Hashtable) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(Hashtable)))  ;
-		Hashtable hashtable2 = (Hashtable) (((obj = hashtable[text2]) is Hashtable) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(Hashtable)))  ;
+		Hashtable stageData = (Hashtable) (((obj = this.data[stageKey]) is Hashtable) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(Hashtable)))  ;
+		Hashtable missionData = (Hashtable) (((obj = stageData[missionKey]) is Hashtable) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(Hashtable)))  ;
 		// A missing mission entry leaves the mission fields from the previous load untouched,
 		// apart from the placeholder title and description.
-		if (!Runtime.RuntimeServices.EqualityOperator(hashtable2, null))
+		if (!Runtime.RuntimeServices.EqualityOperator(missionData, null))
 		{
-			this.title = (string) (((obj = hashtable2["TITLE"]) is string) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(string)))  ;
-			this.description = (string) (((obj = hashtable2["DESCRIPTION"]) is string) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(string)))  ;
-			this.weapon = (GameState) Enum.Parse(typeof(GameState), (string) (((obj = hashtable2["WEAPON"]) is string) ? obj : Runtime.RuntimeServices.Coerce(hashtable2["WEAPON"], typeof(string)))  )  ;
-			this.difficulty = (int) Runtime.RuntimeServices.UnboxInt32(hashtable2["DIFFICULTY"]);
-			this.energy = (int) Runtime.RuntimeServices.UnboxInt32(hashtable2["ENERGY"]);
-			this.reward = (int) Runtime.RuntimeServices.UnboxInt32(hashtable2["REWARD"]);
-			this.cooldown = (int) Runtime.RuntimeServices.UnboxInt32(hashtable2["COOLDOWN"]);
-			bool flag = false;
+			this.title = (string) (((obj = missionData["TITLE"]) is string) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(string)))  ;
+			this.description = (string) (((obj = missionData["DESCRIPTION"]) is string) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(string)))  ;
+			this.weapon = (GameState) Enum.Parse(typeof(GameState), (string) (((obj = missionData["WEAPON"]) is string) ? obj : Runtime.RuntimeServices.Coerce(missionData["WEAPON"], typeof(string)))  )  ;
+			this.difficulty = (int) Runtime.RuntimeServices.UnboxInt32(missionData["DIFFICULTY"]);
+			this.energy = (int) Runtime.RuntimeServices.UnboxInt32(missionData["ENERGY"]);
+			this.reward = (int) Runtime.RuntimeServices.UnboxInt32(missionData["REWARD"]);
+			this.cooldown = (int) Runtime.RuntimeServices.UnboxInt32(missionData["COOLDOWN"]);
+			bool hasPattern = false;
 			// A mission without its own PATTERNnn key uses PATTERNDEFAULT from the same file.
 			if (this.data.Contains("PATTERN" + string.Format("{0:00}", missionId)) )
-				flag = true;
-			if (flag)
+				hasPattern = true;
+			if (hasPattern)
 			{
 				UnityEngine.Debug.LogWarning("found key")  ;
 				this.spawnPattern = (string) (((obj = this.data["PATTERN" + string.Format("{0:00}", missionId)]) is string) ? obj : Runtime.RuntimeServices.Coerce(this.data["PATTERN" + string.Format("{0:00}", missionId)], typeof(string)))  ;
@@ -1444,11 +1444,11 @@ public class UserData : MonoBehaviour
 		UserData.FileName = "objective";
 		UserData.xmlFile = PropertyListSerializer.FilePath() + UserData.FileName;
 		this.Load();
-		bool flag = false;
+		bool hasPattern = false;
 		if (this.data.Contains("PATTERN" + string.Format("{0:00}", missionId)) )
-			flag = true;
+			hasPattern = true;
 		object obj;
-		if (flag)
+		if (hasPattern)
 		{
 			UnityEngine.Debug.LogWarning("found key")  ;
 			this.spawnPattern = (string) (((obj = this.data["PATTERN" + string.Format("{0:00}", missionId)]) is string) ? obj : Runtime.RuntimeServices.Coerce(this.data["PATTERN" + string.Format("{0:00}", missionId)], typeof(string)))  ;
@@ -1468,25 +1468,25 @@ public class UserData : MonoBehaviour
 	/// </summary>
 	public virtual void LoadCooldownData()
 	{
-		int num2 = (int) 0;
-		while (num2 < 8)
+		int i = (int) 0;
+		while (i < 8)
 		{
-			string key = "COOLDOWN_" + string.Format("{0:00}", num2);
-			WorldMapNotification.mapCooldown[num2] = (int) PlayerPrefs.GetInt(key, (int) 0);
-			WorldMapNotification.mapCooldown[num2] = WorldMapNotification.mapCooldown[num2] - this.GetTimePass();
-			WorldMapNotification.mapCooldown[num2] = (int) Mathf.Clamp(WorldMapNotification.mapCooldown[num2], (int) 0, (int) 99999999);
-			num2++;
+			string key = "COOLDOWN_" + string.Format("{0:00}", i);
+			WorldMapNotification.mapCooldown[i] = (int) PlayerPrefs.GetInt(key, (int) 0);
+			WorldMapNotification.mapCooldown[i] = WorldMapNotification.mapCooldown[i] - this.GetTimePass();
+			WorldMapNotification.mapCooldown[i] = (int) Mathf.Clamp(WorldMapNotification.mapCooldown[i], (int) 0, (int) 99999999);
+			i++;
 		}
 	}
 	
 	public virtual void LoadMissionLevelData()
 	{
-		int num2 = (int) 0;
-		while (num2 < 8)
+		int i = (int) 0;
+		while (i < 8)
 		{
-			string key = "MISSIONLEVEL_" + string.Format("{0:00}", num2);
-			this.missionLevel[num2] = (int) PlayerPrefs.GetInt(key, (int) 0);
-			num2++;
+			string key = "MISSIONLEVEL_" + string.Format("{0:00}", i);
+			this.missionLevel[i] = (int) PlayerPrefs.GetInt(key, (int) 0);
+			i++;
 		}
 	}
 	
@@ -1495,23 +1495,23 @@ public class UserData : MonoBehaviour
 	/// </summary>
 	public virtual void SaveMissionLevelData()
 	{
-		int num2 = (int) 0;
-		while (num2 < 8)
+		int i = (int) 0;
+		while (i < 8)
 		{
-			string key = "MISSIONLEVEL_" + string.Format("{0:00}", num2);
-			PlayerPrefs.SetInt(key, this.missionLevel[num2]);
-			num2++;
+			string key = "MISSIONLEVEL_" + string.Format("{0:00}", i);
+			PlayerPrefs.SetInt(key, this.missionLevel[i]);
+			i++;
 		}
 	}
 	
 	public virtual void ResetMissionLevelData()
 	{
-		int num2 = (int) 0;
-		while (num2 < 8)
+		int i = (int) 0;
+		while (i < 8)
 		{
-			string key = "MISSIONLEVEL_" + string.Format("{0:00}", num2);
+			string key = "MISSIONLEVEL_" + string.Format("{0:00}", i);
 			PlayerPrefs.SetInt(key, (int) 0);
-			num2++;
+			i++;
 		}
 	}
 	
@@ -1520,12 +1520,12 @@ public class UserData : MonoBehaviour
 	/// </summary>
 	public virtual void SaveCooldownData()
 	{
-		int num2 = (int) 0;
-		while (num2 < 8)
+		int i = (int) 0;
+		while (i < 8)
 		{
-			string key = "COOLDOWN_" + string.Format("{0:00}", num2);
-			PlayerPrefs.SetInt(key, WorldMapNotification.mapCooldown[num2]);
-			num2++;
+			string key = "COOLDOWN_" + string.Format("{0:00}", i);
+			PlayerPrefs.SetInt(key, WorldMapNotification.mapCooldown[i]);
+			i++;
 		}
 	}
 	
@@ -1588,12 +1588,12 @@ public class UserData : MonoBehaviour
 	/// </summary>
 	public virtual void ResetObjective()
 	{
-		int num = (int) 0;
-		while (num < this.isClearObjective.Length)
+		int i = (int) 0;
+		while (i < this.isClearObjective.Length)
 		{
-			this.isClearObjective[num] = (bool) false;
-			this.objectiveProcess[num] = (int) 0;
-			num++;
+			this.isClearObjective[i] = (bool) false;
+			this.objectiveProcess[i] = (int) 0;
+			i++;
 		}
 	}
 	
@@ -1648,11 +1648,11 @@ public class UserData : MonoBehaviour
 			str = this.defaultPattern;
 		}
 		this.patternData.Clear();
-		int num = (int) 0;
-		while (num < str.Length / 2)
+		int i = (int) 0;
+		while (i < str.Length / 2)
 		{
-			this.patternData.Add((int) int.Parse(str.Substring(num * 2, 2)));
-			num++;
+			this.patternData.Add((int) int.Parse(str.Substring(i * 2, 2)));
+			i++;
 		}
 		// An empty or one-character pattern still yields one entry, so readers of patternData
 		// always get at least one element.
@@ -1695,9 +1695,9 @@ public class UserData : MonoBehaviour
 	{
 		WorldMapNotification.energy = (int) PlayerPrefs.GetInt("ENERGYDATA", (int) 0);
 		WorldMapNotification.energyTime = (int) PlayerPrefs.GetInt("ENERGYTIMELEFT", (int) 0);
-		int num = (int) this.GetTimePass();
-		WorldMapNotification.energy += num / WorldMapNotification.energyTimeMax;
-		UnityEngine.Debug.Log("energy add " + (num / WorldMapNotification.energyTimeMax) + ". energy =" + WorldMapNotification.energy)  ;
+		int secondsAway = (int) this.GetTimePass();
+		WorldMapNotification.energy += secondsAway / WorldMapNotification.energyTimeMax;
+		UnityEngine.Debug.Log("energy add " + (secondsAway / WorldMapNotification.energyTimeMax) + ". energy =" + WorldMapNotification.energy)  ;
 		WorldMapNotification.energy = (int) Mathf.Clamp(WorldMapNotification.energy, (int) 0, WorldMapNotification.energyMax);
 	}
 	
@@ -1716,13 +1716,11 @@ public class UserData : MonoBehaviour
 	public virtual int GetTimePass()
 	{
 		this.LoadLastDateTime();
-		System.DateTime dateTime = System.DateTime.Parse(this.lastDateTime)  ;
-		System.DateTime dateTime2 = System.DateTime.Now  ;
-		System.TimeSpan timeSpan = dateTime2.Subtract(dateTime)  ;
+		System.DateTime lastTime = System.DateTime.Parse(this.lastDateTime)  ;
+		System.TimeSpan timeSpan = System.DateTime.Now.Subtract(lastTime)  ;
 		if (timeSpan.Days > 0)
 			return (int) timeSpan.TotalSeconds;
-		string text = timeSpan.ToString()  ;
-		return this.ToSecond(text);
+		return this.ToSecond(timeSpan.ToString());
 	}
 	
 	/// <summary>
@@ -1733,20 +1731,20 @@ public class UserData : MonoBehaviour
 	/// </summary>
 	public virtual int ToSecond(string str)
 	{
-		int num;
-		int num2;
-		int num3;
-		num = (int) int.Parse(str.Substring(0, 2))  ;
-		num2 = (int) int.Parse(str.Substring(3, 2))  ;
-		num3 = (int) int.Parse(str.Substring(6, 2))  ;
-		UnityEngine.Debug.Log("time" + num + ":" + num2 + ":" + num3)  ;
-		int num4;
-		num4 = default(int);
-		num4 += num * 3600;
-		num4 += num2 * 60;
-		num4 += num3;
-		UnityEngine.Debug.Log("TimePass" + num4)  ;
-		return num4;
+		int hours;
+		int minutes;
+		int seconds;
+		hours = (int) int.Parse(str.Substring(0, 2))  ;
+		minutes = (int) int.Parse(str.Substring(3, 2))  ;
+		seconds = (int) int.Parse(str.Substring(6, 2))  ;
+		UnityEngine.Debug.Log("time" + hours + ":" + minutes + ":" + seconds)  ;
+		int total;
+		total = default(int);
+		total += hours * 3600;
+		total += minutes * 60;
+		total += seconds;
+		UnityEngine.Debug.Log("TimePass" + total)  ;
+		return total;
 	}
 	
 	/// <summary>
@@ -1817,15 +1815,15 @@ public class UserData : MonoBehaviour
 	public virtual void AddCollectible(int id)
 	{
 		string key = "COLLECTIBLE_" + string.Format("{0:00}", id);
-		int num = (int) PlayerPrefs.GetInt(key, (int) 0);
-		if (num == 0)
+		int count = (int) PlayerPrefs.GetInt(key, (int) 0);
+		if (count == 0)
 		{
 			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.SHIELDABLE10, (int) 1);
 			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.DESTROYBRICK30, (int) 1);
 			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.BALLFRENZY30, (int) 1);
 		}
-		num++;
-		PlayerPrefs.SetInt(key, num);
+		count++;
+		PlayerPrefs.SetInt(key, count);
 	}
 	
 	/// <summary>
