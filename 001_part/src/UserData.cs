@@ -81,7 +81,7 @@ public class UserData : MonoBehaviour
 	/// </summary>
 	public static UserData Instance()
 	{
-		if ((UnityEngine.Object) UserData.instance == (UnityEngine.Object) null)
+		if (UserData.instance == null)
 			UserData.instance = new UserData();
 		return UserData.instance;
 	}
@@ -176,7 +176,7 @@ public class UserData : MonoBehaviour
 	public virtual void LoadAllWord()
 	{
 		object obj;
-		this.allWord = (string[])((string[])(((obj = this.data["WORD"]) is string[]) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(string[])))) ;
+		this.allWord = (string[])(((obj = this.data["WORD"]) is string[]) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(string[]))) ;
 	}
 	
 	public virtual int GetBallData(BallType ballType, BALLUPGRADETYPEKEY ballKey)
@@ -216,7 +216,7 @@ public class UserData : MonoBehaviour
 		// ballData is keyed by enum names, for example "CANNON" mapping to a table whose "UNLOCK"
 		// entry becomes 1; it is saved too, where GetBallData reads it.
 		Hashtable hashtable = (Hashtable) this.ballData[Enum.GetName(typeof(BallType), ballType)] ;
-		hashtable[Enum.GetName(typeof(BALLUPGRADETYPEKEY), BALLUPGRADETYPEKEY.UNLOCK)] = (int) 1;
+		hashtable[Enum.GetName(typeof(BALLUPGRADETYPEKEY), BALLUPGRADETYPEKEY.UNLOCK)] = 1;
 		this.SaveUpgradeBall(ballType, BALLUPGRADETYPEKEY.UNLOCK, 1);
 	}
 	
@@ -715,7 +715,7 @@ public class UserData : MonoBehaviour
 			this.styleUnlocked[indexBall] = true;
 			// The key is zero-padded to two digits, so index 3 gives "STYLEUNLOCK03". These keys
 			// are separate from the BALLSTYLEUNLOCK keys that GetUnlockBall reads.
-			PlayerPrefs.SetInt("STYLEUNLOCK" + string.Format("{0:00}", indexBall), (int) 1);
+			PlayerPrefs.SetInt("STYLEUNLOCK" + string.Format("{0:00}", indexBall), 1);
 			UnityEngine.Debug.Log("STYLEUNLOCK" + string.Format("{0:00}", indexBall))  ;
 			this.Save();
 			this.SaveCoins();
@@ -739,11 +739,11 @@ public class UserData : MonoBehaviour
 	public virtual void LoadUnlockDifficulty()
 	{
 		int stored;
-		stored = PlayerPrefs.GetInt("UNLOCKDIFFICULTY00", (int) 1);
+		stored = PlayerPrefs.GetInt("UNLOCKDIFFICULTY00", 1);
 		this.difficultyUnLocked[0] = this.IntToBool(stored);
-		stored = PlayerPrefs.GetInt("UNLOCKDIFFICULTY01", (int) 0);
+		stored = PlayerPrefs.GetInt("UNLOCKDIFFICULTY01", 0);
 		this.difficultyUnLocked[1] = this.IntToBool(stored);
-		stored = PlayerPrefs.GetInt("UNLOCKDIFFICULTY02", (int) 0);
+		stored = PlayerPrefs.GetInt("UNLOCKDIFFICULTY02", 0);
 		this.difficultyUnLocked[2] = this.IntToBool(stored);
 	}
 	
@@ -825,7 +825,7 @@ public class UserData : MonoBehaviour
 		
 		}
 		this.SaveItemData();
-		if ((UnityEngine.Object) ItemSlotNotification.instance != (UnityEngine.Object) null)
+		if (ItemSlotNotification.instance != null)
 		{
 			ItemSlotNotification.instance.UpdateitemCount();
 		}
@@ -889,23 +889,23 @@ public class UserData : MonoBehaviour
 	/// </summary>
 	public virtual bool IsPlayFirstTime()
 	{
-		Control.tutorialMode = this.IntToBool(PlayerPrefs.GetInt("ISPLAYFIRSTTIME", (int) 1));
+		Control.tutorialMode = this.IntToBool(PlayerPrefs.GetInt("ISPLAYFIRSTTIME", 1));
 		return Control.tutorialMode;
 	}
 	
 	public virtual void SetPlayFirstTime()
 	{
-		PlayerPrefs.SetInt("ISPLAYFIRSTTIME", (int) 0);
+		PlayerPrefs.SetInt("ISPLAYFIRSTTIME", 0);
 		Control.tutorialMode = false;
 	}
 	
 	public virtual void LoadItemData()
 	{
-		this.itemBomb = PlayerPrefs.GetInt("BOMB", (int) 0);
-		this.itemAcid = PlayerPrefs.GetInt("ACID", (int) 0);
-		this.itemThunder = PlayerPrefs.GetInt("THUNDER", (int) 0);
-		this.itemSlow = PlayerPrefs.GetInt("SLOW", (int) 0);
-		this.itemHeal = PlayerPrefs.GetInt("HEAL", (int) 0);
+		this.itemBomb = PlayerPrefs.GetInt("BOMB", 0);
+		this.itemAcid = PlayerPrefs.GetInt("ACID", 0);
+		this.itemThunder = PlayerPrefs.GetInt("THUNDER", 0);
+		this.itemSlow = PlayerPrefs.GetInt("SLOW", 0);
+		this.itemHeal = PlayerPrefs.GetInt("HEAL", 0);
 	}
 	
 	public virtual void SaveItemData()
@@ -1000,7 +1000,7 @@ public class UserData : MonoBehaviour
 	{
 		if (indexBall != -1)
 		{
-			return this.IntToBool(PlayerPrefs.GetInt("BALLSTYLEUNLOCK" + string.Format("{0:00}", indexBall), (int) 0));
+			return this.IntToBool(PlayerPrefs.GetInt("BALLSTYLEUNLOCK" + string.Format("{0:00}", indexBall), 0));
 		}
 		return true;
 	}
@@ -1012,7 +1012,7 @@ public class UserData : MonoBehaviour
 	/// </summary>
 	public virtual void UnlockBallStyle(int indexBall)
 	{
-		PlayerPrefs.SetInt("BALLSTYLEUNLOCK" + string.Format("{0:00}", indexBall), (int) 1);
+		PlayerPrefs.SetInt("BALLSTYLEUNLOCK" + string.Format("{0:00}", indexBall), 1);
 		int index = 0;
 		bool allUnlocked = true;
 		for (; (index < this.ballStyleCount) && (allUnlocked != false); allUnlocked = this.GetUnlockBall(index), ++index)
@@ -1020,7 +1020,7 @@ public class UserData : MonoBehaviour
 		}
 		if (allUnlocked)
 		{
-			VALVIVEXGameCenter.Instance().setAchievement(ACHIEVEMENTS.ALLBALL, (float) 100f);
+			VALVIVEXGameCenter.Instance().setAchievement(ACHIEVEMENTS.ALLBALL, 100f);
 		}
 	}
 	
@@ -1030,7 +1030,7 @@ public class UserData : MonoBehaviour
 	/// </summary>
 	public virtual void UnlockShieldStyle(int indexBall)
 	{
-		PlayerPrefs.SetInt("SHIELDSTYLEUNLOCK" + string.Format("{0:00}", indexBall), (int) 1);
+		PlayerPrefs.SetInt("SHIELDSTYLEUNLOCK" + string.Format("{0:00}", indexBall), 1);
 		int index = 0;
 		bool allUnlocked = true;
 		for (; (index < this.sheildStyleCount) && (allUnlocked != false); allUnlocked = this.GetUnlockShield(index), ++index)
@@ -1038,7 +1038,7 @@ public class UserData : MonoBehaviour
 		}
 		if (allUnlocked)
 		{
-			VALVIVEXGameCenter.Instance().setAchievement(ACHIEVEMENTS.ALLSHIELD, (float) 100f);
+			VALVIVEXGameCenter.Instance().setAchievement(ACHIEVEMENTS.ALLSHIELD, 100f);
 		}
 	}
 	
@@ -1059,7 +1059,7 @@ public class UserData : MonoBehaviour
 	{
 		if (id != -1)
 		{
-			return this.IntToBool(PlayerPrefs.GetInt("SHIELDSTYLEUNLOCK" + string.Format("{0:00}", id), (int) 0));
+			return this.IntToBool(PlayerPrefs.GetInt("SHIELDSTYLEUNLOCK" + string.Format("{0:00}", id), 0));
 		}
 		return true;
 	}
@@ -1075,7 +1075,7 @@ public class UserData : MonoBehaviour
 	public virtual int GetShield()
 	{
 		if (this.shieldLevel > 5)
-			this.shieldLevel = (int) 5;
+			this.shieldLevel = 5;
 		return this.shieldLevel;
 	}
 	
@@ -1114,7 +1114,7 @@ public class UserData : MonoBehaviour
 	{
 		if (this.powerLevel > this.MaxPowerLevel)
 		{
-			this.powerLevel = (int) this.MaxPowerLevel;
+			this.powerLevel = this.MaxPowerLevel;
 		}
 		return this.powerLevel;
 	}
@@ -1175,16 +1175,16 @@ public class UserData : MonoBehaviour
 	{
 		if (addCoin > 0)
 		{
-			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.GETACOIN, (int) addCoin);
-			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.GET2000COIN, (int) addCoin);
-			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.COIN1HOUND, (int) addCoin);
-			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.COIN5HOUND, (int) addCoin);
+			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.GETACOIN, addCoin);
+			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.GET2000COIN, addCoin);
+			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.COIN1HOUND, addCoin);
+			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.COIN5HOUND, addCoin);
 		}
 		else
 		{
-			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.USE10000COIN, (int) (- addCoin));
-			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.USE5000COIN, (int) (- addCoin));
-			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.USE2000COIN, (int) (- addCoin));
+			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.USE10000COIN, -addCoin);
+			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.USE5000COIN, -addCoin);
+			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.USE2000COIN, -addCoin);
 		}
 		this.coins += addCoin;
 		this.SaveCoins();
@@ -1378,13 +1378,13 @@ public class UserData : MonoBehaviour
 		object obj;
 		Hashtable objective = (Hashtable) (((obj = this.data[USERDATAKEY.OBJECTIVE.ToString()]) is Hashtable) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(Hashtable)))  ;
 		this.ballData = (Hashtable) (((obj = this.data[USERDATAKEY.BALL.ToString()]) is Hashtable) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(Hashtable)))  ;
-		this.heartLevel = (int) PlayerPrefs.GetInt("HEARTLEVEL", 0);
-		this.shieldLevel = (int) PlayerPrefs.GetInt("SHIELDLEVEL", 0);
-		this.powerLevel = (int) PlayerPrefs.GetInt("POWERLEVEL", 0);
-		this.ballStyle = (int) Runtime.RuntimeServices.UnboxInt32(this.data[USERDATAKEY.STYLE.ToString()]);
+		this.heartLevel = PlayerPrefs.GetInt("HEARTLEVEL", 0);
+		this.shieldLevel = PlayerPrefs.GetInt("SHIELDLEVEL", 0);
+		this.powerLevel = PlayerPrefs.GetInt("POWERLEVEL", 0);
+		this.ballStyle = Runtime.RuntimeServices.UnboxInt32(this.data[USERDATAKEY.STYLE.ToString()]);
 		this.difficultyUnLocked = (bool[]) (((obj = this.data[USERDATAKEY.DIFFICULTY.ToString()]) is bool[]) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(bool[])))  ;
-		this.difficultyUnLocked[1] = (bool) false;
-		this.difficultyUnLocked[2] = (bool) false;
+		this.difficultyUnLocked[1] = false;
+		this.difficultyUnLocked[2] = false;
 		this.LoadStyleData();
 		this.objectiveProcess = (int[]) (((obj = objective["PROCESS"]) is int[]) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(int[])))  ;
 		this.isClearObjective = (bool[]) (((obj = objective["CLEAR"]) is bool[]) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(bool[])))  ;
@@ -1410,10 +1410,10 @@ public class UserData : MonoBehaviour
 			this.title = (string) (((obj = missionData["TITLE"]) is string) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(string)))  ;
 			this.description = (string) (((obj = missionData["DESCRIPTION"]) is string) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(string)))  ;
 			this.weapon = (GameState) Enum.Parse(typeof(GameState), (string) (((obj = missionData["WEAPON"]) is string) ? obj : Runtime.RuntimeServices.Coerce(missionData["WEAPON"], typeof(string)))  )  ;
-			this.difficulty = (int) Runtime.RuntimeServices.UnboxInt32(missionData["DIFFICULTY"]);
-			this.energy = (int) Runtime.RuntimeServices.UnboxInt32(missionData["ENERGY"]);
-			this.reward = (int) Runtime.RuntimeServices.UnboxInt32(missionData["REWARD"]);
-			this.cooldown = (int) Runtime.RuntimeServices.UnboxInt32(missionData["COOLDOWN"]);
+			this.difficulty = Runtime.RuntimeServices.UnboxInt32(missionData["DIFFICULTY"]);
+			this.energy = Runtime.RuntimeServices.UnboxInt32(missionData["ENERGY"]);
+			this.reward = Runtime.RuntimeServices.UnboxInt32(missionData["REWARD"]);
+			this.cooldown = Runtime.RuntimeServices.UnboxInt32(missionData["COOLDOWN"]);
 			bool hasPattern = false;
 			// A mission without its own PATTERNnn key uses PATTERNDEFAULT from the same file.
 			if (this.data.Contains("PATTERN" + string.Format("{0:00}", missionId)) )
@@ -1468,24 +1468,24 @@ public class UserData : MonoBehaviour
 	/// </summary>
 	public virtual void LoadCooldownData()
 	{
-		int i = (int) 0;
+		int i = 0;
 		while (i < 8)
 		{
 			string key = "COOLDOWN_" + string.Format("{0:00}", i);
-			WorldMapNotification.mapCooldown[i] = (int) PlayerPrefs.GetInt(key, (int) 0);
+			WorldMapNotification.mapCooldown[i] = PlayerPrefs.GetInt(key, 0);
 			WorldMapNotification.mapCooldown[i] = WorldMapNotification.mapCooldown[i] - this.GetTimePass();
-			WorldMapNotification.mapCooldown[i] = (int) Mathf.Clamp(WorldMapNotification.mapCooldown[i], (int) 0, (int) 99999999);
+			WorldMapNotification.mapCooldown[i] = Mathf.Clamp(WorldMapNotification.mapCooldown[i], 0, 99999999);
 			i++;
 		}
 	}
 	
 	public virtual void LoadMissionLevelData()
 	{
-		int i = (int) 0;
+		int i = 0;
 		while (i < 8)
 		{
 			string key = "MISSIONLEVEL_" + string.Format("{0:00}", i);
-			this.missionLevel[i] = (int) PlayerPrefs.GetInt(key, (int) 0);
+			this.missionLevel[i] = PlayerPrefs.GetInt(key, 0);
 			i++;
 		}
 	}
@@ -1495,7 +1495,7 @@ public class UserData : MonoBehaviour
 	/// </summary>
 	public virtual void SaveMissionLevelData()
 	{
-		int i = (int) 0;
+		int i = 0;
 		while (i < 8)
 		{
 			string key = "MISSIONLEVEL_" + string.Format("{0:00}", i);
@@ -1506,11 +1506,11 @@ public class UserData : MonoBehaviour
 	
 	public virtual void ResetMissionLevelData()
 	{
-		int i = (int) 0;
+		int i = 0;
 		while (i < 8)
 		{
 			string key = "MISSIONLEVEL_" + string.Format("{0:00}", i);
-			PlayerPrefs.SetInt(key, (int) 0);
+			PlayerPrefs.SetInt(key, 0);
 			i++;
 		}
 	}
@@ -1520,7 +1520,7 @@ public class UserData : MonoBehaviour
 	/// </summary>
 	public virtual void SaveCooldownData()
 	{
-		int i = (int) 0;
+		int i = 0;
 		while (i < 8)
 		{
 			string key = "COOLDOWN_" + string.Format("{0:00}", i);
@@ -1573,13 +1573,13 @@ public class UserData : MonoBehaviour
 			}
 			UnityEngine.Debug.Log("File written.")  ;
 			Hashtable hashtable = new Hashtable();
-			if (PropertyListSerializer.LoadDictFromPlistNode((XmlNode) firstChild, hashtable) )
+			if (PropertyListSerializer.LoadDictFromPlistNode(firstChild, hashtable) )
 				this.data = hashtable;
 		}
 		catch (Exception e)
 		{
-			UnityEngine.MonoBehaviour.print((string) "The file could not be read:"  )  ;
-			UnityEngine.MonoBehaviour.print((string) e.Message  )  ;
+			UnityEngine.MonoBehaviour.print("The file could not be read:"  )  ;
+			UnityEngine.MonoBehaviour.print(e.Message  )  ;
 		}
 	}
 	
@@ -1588,11 +1588,11 @@ public class UserData : MonoBehaviour
 	/// </summary>
 	public virtual void ResetObjective()
 	{
-		int i = (int) 0;
+		int i = 0;
 		while (i < this.isClearObjective.Length)
 		{
-			this.isClearObjective[i] = (bool) false;
-			this.objectiveProcess[i] = (int) 0;
+			this.isClearObjective[i] = false;
+			this.objectiveProcess[i] = 0;
 			i++;
 		}
 	}
@@ -1607,20 +1607,20 @@ public class UserData : MonoBehaviour
 		PlayerPrefs.SetInt("PROCESS00", this.objectiveProcess[0]);
 		PlayerPrefs.SetInt("PROCESS01", this.objectiveProcess[1]);
 		PlayerPrefs.SetInt("PROCESS02", this.objectiveProcess[2]);
-		PlayerPrefs.SetInt("CLEAR00", (int) this.BoolToInt(this.isClearObjective[0]));
-		PlayerPrefs.SetInt("CLEAR01", (int) this.BoolToInt(this.isClearObjective[1]));
-		PlayerPrefs.SetInt("CLEAR02", (int) this.BoolToInt(this.isClearObjective[2]));
+		PlayerPrefs.SetInt("CLEAR00", this.BoolToInt(this.isClearObjective[0]));
+		PlayerPrefs.SetInt("CLEAR01", this.BoolToInt(this.isClearObjective[1]));
+		PlayerPrefs.SetInt("CLEAR02", this.BoolToInt(this.isClearObjective[2]));
 	}
 	
 	public virtual void LoadObjective()
 	{
 		this.objectiveLevel = (float) PlayerPrefs.GetInt("OBJECTIVELEVEL", 0);
-		this.objectiveProcess[0] = (int) PlayerPrefs.GetInt("PROCESS00", (int) 0);
-		this.objectiveProcess[1] = (int) PlayerPrefs.GetInt("PROCESS01", (int) 0);
-		this.objectiveProcess[2] = (int) PlayerPrefs.GetInt("PROCESS02", (int) 0);
-		this.isClearObjective[0] = this.IntToBool(PlayerPrefs.GetInt("CLEAR00", (int) 0));
-		this.isClearObjective[1] = this.IntToBool(PlayerPrefs.GetInt("CLEAR01", (int) 0));
-		this.isClearObjective[2] = this.IntToBool(PlayerPrefs.GetInt("CLEAR02", (int) 0));
+		this.objectiveProcess[0] = PlayerPrefs.GetInt("PROCESS00", 0);
+		this.objectiveProcess[1] = PlayerPrefs.GetInt("PROCESS01", 0);
+		this.objectiveProcess[2] = PlayerPrefs.GetInt("PROCESS02", 0);
+		this.isClearObjective[0] = this.IntToBool(PlayerPrefs.GetInt("CLEAR00", 0));
+		this.isClearObjective[1] = this.IntToBool(PlayerPrefs.GetInt("CLEAR01", 0));
+		this.isClearObjective[2] = this.IntToBool(PlayerPrefs.GetInt("CLEAR02", 0));
 	}
 	
 	/// <summary>
@@ -1648,17 +1648,17 @@ public class UserData : MonoBehaviour
 			str = this.defaultPattern;
 		}
 		this.patternData.Clear();
-		int i = (int) 0;
+		int i = 0;
 		while (i < str.Length / 2)
 		{
-			this.patternData.Add((int) int.Parse(str.Substring(i * 2, 2)));
+			this.patternData.Add(int.Parse(str.Substring(i * 2, 2)));
 			i++;
 		}
 		// An empty or one-character pattern still yields one entry, so readers of patternData
 		// always get at least one element.
 		if (this.patternData.Count <= 0)
 		{
-			this.patternData.Add((int) 0);
+			this.patternData.Add(0);
 			UnityEngine.Debug.LogWarning("pattern data not found. Set to default pattern")  ;
 		}
 		else
@@ -1674,7 +1674,7 @@ public class UserData : MonoBehaviour
 	
 	public virtual void LoadLastDateTime()
 	{
-		this.lastDateTime = (string) PlayerPrefs.GetString("LASTDATETIME", System.DateTime.Now.ToString())  ;
+		this.lastDateTime = PlayerPrefs.GetString("LASTDATETIME", System.DateTime.Now.ToString())  ;
 	}
 	
 	/// <summary>
@@ -1693,12 +1693,12 @@ public class UserData : MonoBehaviour
 	/// </summary>
 	public virtual void LoadEnergyData()
 	{
-		WorldMapNotification.energy = (int) PlayerPrefs.GetInt("ENERGYDATA", (int) 0);
-		WorldMapNotification.energyTime = (int) PlayerPrefs.GetInt("ENERGYTIMELEFT", (int) 0);
-		int secondsAway = (int) this.GetTimePass();
+		WorldMapNotification.energy = PlayerPrefs.GetInt("ENERGYDATA", 0);
+		WorldMapNotification.energyTime = PlayerPrefs.GetInt("ENERGYTIMELEFT", 0);
+		int secondsAway = this.GetTimePass();
 		WorldMapNotification.energy += secondsAway / WorldMapNotification.energyTimeMax;
 		UnityEngine.Debug.Log("energy add " + (secondsAway / WorldMapNotification.energyTimeMax) + ". energy =" + WorldMapNotification.energy)  ;
-		WorldMapNotification.energy = (int) Mathf.Clamp(WorldMapNotification.energy, (int) 0, WorldMapNotification.energyMax);
+		WorldMapNotification.energy = Mathf.Clamp(WorldMapNotification.energy, 0, WorldMapNotification.energyMax);
 	}
 	
 	public virtual void SaveEnergyData()
@@ -1734,9 +1734,9 @@ public class UserData : MonoBehaviour
 		int hours;
 		int minutes;
 		int seconds;
-		hours = (int) int.Parse(str.Substring(0, 2))  ;
-		minutes = (int) int.Parse(str.Substring(3, 2))  ;
-		seconds = (int) int.Parse(str.Substring(6, 2))  ;
+		hours = int.Parse(str.Substring(0, 2))  ;
+		minutes = int.Parse(str.Substring(3, 2))  ;
+		seconds = int.Parse(str.Substring(6, 2))  ;
 		UnityEngine.Debug.Log("time" + hours + ":" + minutes + ":" + seconds)  ;
 		int total;
 		total = default(int);
@@ -1805,7 +1805,7 @@ public class UserData : MonoBehaviour
 	public virtual int GetCollectible(int id)
 	{
 		string key = "COLLECTIBLE_" + string.Format("{0:00}", id);
-		return PlayerPrefs.GetInt(key, (int) 0);
+		return PlayerPrefs.GetInt(key, 0);
 	}
 	
 	/// <summary>
@@ -1815,12 +1815,12 @@ public class UserData : MonoBehaviour
 	public virtual void AddCollectible(int id)
 	{
 		string key = "COLLECTIBLE_" + string.Format("{0:00}", id);
-		int count = (int) PlayerPrefs.GetInt(key, (int) 0);
+		int count = PlayerPrefs.GetInt(key, 0);
 		if (count == 0)
 		{
-			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.SHIELDABLE10, (int) 1);
-			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.DESTROYBRICK30, (int) 1);
-			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.BALLFRENZY30, (int) 1);
+			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.SHIELDABLE10, 1);
+			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.DESTROYBRICK30, 1);
+			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.BALLFRENZY30, 1);
 		}
 		count++;
 		PlayerPrefs.SetInt(key, count);
@@ -1832,8 +1832,8 @@ public class UserData : MonoBehaviour
 	/// </summary>
 	public virtual void CheckSuperManAchievement()
 	{
-		if (this.ammoLevel == (int) this.MaxAmmoLevel && this.heartLevel == (int) this.MaxHeartLevel && this.powerSlot == (int) this.MaxPowerSlot && this.powerLevel == (int) this.MaxPowerLevel && this.shieldLevel == (int) this.MaxShieldLevel && this.delayLevel == (int) this.MaxDelayLevel)
-			VALVIVEXGameCenter.Instance().setAchievement(ACHIEVEMENTS.SUPERMAN, (float) 100f);
+		if (this.ammoLevel == this.MaxAmmoLevel && this.heartLevel == this.MaxHeartLevel && this.powerSlot == this.MaxPowerSlot && this.powerLevel == this.MaxPowerLevel && this.shieldLevel == this.MaxShieldLevel && this.delayLevel == this.MaxDelayLevel)
+			VALVIVEXGameCenter.Instance().setAchievement(ACHIEVEMENTS.SUPERMAN, 100f);
 	}
 	
 	public virtual bool IsHeartMax()
