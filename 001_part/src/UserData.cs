@@ -738,8 +738,7 @@ public class UserData : MonoBehaviour
 	/// </summary>
 	public virtual void LoadUnlockDifficulty()
 	{
-		int stored;
-		stored = PlayerPrefs.GetInt("UNLOCKDIFFICULTY00", 1);
+		int stored = PlayerPrefs.GetInt("UNLOCKDIFFICULTY00", 1);
 		this.difficultyUnLocked[0] = this.IntToBool(stored);
 		stored = PlayerPrefs.GetInt("UNLOCKDIFFICULTY01", 0);
 		this.difficultyUnLocked[1] = this.IntToBool(stored);
@@ -1731,15 +1730,11 @@ public class UserData : MonoBehaviour
 	/// </summary>
 	public virtual int ToSecond(string str)
 	{
-		int hours;
-		int minutes;
-		int seconds;
-		hours = int.Parse(str.Substring(0, 2))  ;
-		minutes = int.Parse(str.Substring(3, 2))  ;
-		seconds = int.Parse(str.Substring(6, 2))  ;
+		int hours = int.Parse(str.Substring(0, 2))  ;
+		int minutes = int.Parse(str.Substring(3, 2))  ;
+		int seconds = int.Parse(str.Substring(6, 2))  ;
 		UnityEngine.Debug.Log("time" + hours + ":" + minutes + ":" + seconds)  ;
-		int total;
-		total = default(int);
+		int total = 0;
 		total += hours * 3600;
 		total += minutes * 60;
 		total += seconds;
