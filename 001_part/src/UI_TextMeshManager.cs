@@ -37,8 +37,8 @@ public class UI_TextMeshManager : MonoBehaviour
         // or above the total it snaps straight to it, so spending shows instantly.
         if (coin < UserData.Instance().GetCoins())
         {
-            int num = UserData.Instance().GetCoins() - coin;
-            if (num < 10)
+            int behind = UserData.Instance().GetCoins() - coin;
+            if (behind < 10)
             {
                 coin++;
             }
@@ -66,12 +66,12 @@ public class UI_TextMeshManager : MonoBehaviour
     {
         if (score < Control.score)
         {
-            int num = Control.score - score;
-            if (num < 50)
+            int behind = Control.score - score;
+            if (behind < 50)
             {
                 score++;
             }
-            else if (num < 500)
+            else if (behind < 500)
             {
                 score += 10;
                 score = Mathf.Clamp(score, 0, Control.score);
