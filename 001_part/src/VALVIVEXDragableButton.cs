@@ -218,35 +218,35 @@ public class VALVIVEXDragableButton : MonoBehaviour
 
 	public void ChangeSprite (string str)
 	{
-		String num = null;
+		String frameName = null;
 		
 		spriteName = str;
 		
-		// An unknown name leaves num null and ballPicNum unchanged.
+		// An unknown name leaves frameName null and ballPicNum unchanged.
 		switch(str)
 		{
 			case "CANNON":
-				num = "shop_icon_bomb.png";
+				frameName = "shop_icon_bomb.png";
 				ballPicNum = 0;
 				break;
 			case "ICE":
-				num = "shop_icon_ice.png";
+				frameName = "shop_icon_ice.png";
 				ballPicNum = 1;
 				break;
 			case "SHOTGUN":
-				num = "shop_icon_multi.png";
+				frameName = "shop_icon_multi.png";
 				ballPicNum = 2;
 				break;
 			case "PUSH":
-				num = "shop_icon_bouncing.png";
+				frameName = "shop_icon_bouncing.png";
 				ballPicNum = 3;
 				break;
 			case "THUNDER":
-				num = "shop_icon_thunder.png";
+				frameName = "shop_icon_thunder.png";
 				ballPicNum = 4;
 				break;
 			case "ACID":
-				num = "shop_icon_poison.png";
+				frameName = "shop_icon_poison.png";
 				ballPicNum = 5;
 				break;
 										
@@ -260,8 +260,8 @@ public class VALVIVEXDragableButton : MonoBehaviour
 		selectedSp.gameObject.active = false;
 		selectedSp.gameObject.active = true;
 		
-		normalSp.displayFrame(num);
-		selectedSp.displayFrame(num);
+		normalSp.displayFrame(frameName);
+		selectedSp.displayFrame(frameName);
 	}
 	
 	public void OnInput ()
