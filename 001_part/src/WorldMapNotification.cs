@@ -211,21 +211,21 @@ public class WorldMapNotification : VALVIVEXMenu {
 	    second = second % 60;
 	    seconds = second;
 	    
-		string temp = null;
+		string timeText = null;
 		
 		if(!autoFormat) {
-			temp = string.Format("{0:00}d:{1:00}h:{2:00}m:{3:00}s", days, hours, minutes, seconds);
+			timeText = string.Format("{0:00}d:{1:00}h:{2:00}m:{3:00}s", days, hours, minutes, seconds);
 		} else {
 			if(days > 0)
-				temp = string.Format("{0:00}d:{1:00}h:{2:00}m:{3:00}s", days, hours, minutes, seconds);
+				timeText = string.Format("{0:00}d:{1:00}h:{2:00}m:{3:00}s", days, hours, minutes, seconds);
 			else if(hours > 0)
-				temp = string.Format("{0:00}h:{1:00}m:{2:00}s", hours, minutes, seconds);
+				timeText = string.Format("{0:00}h:{1:00}m:{2:00}s", hours, minutes, seconds);
 			else if(minutes > 0)
-				temp = string.Format("{0:00}m:{1:00}s", minutes, seconds);
+				timeText = string.Format("{0:00}m:{1:00}s", minutes, seconds);
 			else
-				temp = string.Format("{0:00}s", seconds);
+				timeText = string.Format("{0:00}s", seconds);
 		}
 		
-		return temp;
+		return timeText;
 	}
 }
