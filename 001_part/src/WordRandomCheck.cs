@@ -95,8 +95,7 @@ public partial class WordRandomCheck : MonoBehaviour {
 			float xScale = numOfChar * 0.34f;
 
 			Vector3 sb = bgCTrans.localScale;
-			float axb = xScale;
-			sb.x =  axb;
+			sb.x =  xScale;
 			bgCTrans.localScale = sb;
 		}
 	}
@@ -125,7 +124,7 @@ public partial class WordRandomCheck : MonoBehaviour {
 
 		cameraSize = Control.GetUiCamSize();
 		// Adding 0f forces float division, so 1920 by 1080 gives about 1.78 instead of 1.
-		aspectRatio = (float)(UnityEngine.Screen.width / (UnityEngine.Screen.height + 0f));
+		aspectRatio = UnityEngine.Screen.width / (UnityEngine.Screen.height + 0f);
 		mainCamTrans = Control.GetUiCam().transform;
 
 		UserData.Instance().LoadAllWord();
@@ -133,15 +132,12 @@ public partial class WordRandomCheck : MonoBehaviour {
 		
 		int i = 0;
 
-		VALVIVEXSprite letterSp = null;
-
 		// Every letterSprite entry must be set. The letter loop below needs numOfChar to be no
 		// more than the 13 array slots.
 		foreach( VALVIVEXSprite letter in letterSprite )
 		{
-			letterSp = letter;
-			letterTrans[i] = letterSp.gameObject.transform;
-			letterRend[i] = letterSp.gameObject.renderer;
+			letterTrans[i] = letter.gameObject.transform;
+			letterRend[i] = letter.gameObject.renderer;
 			i++;
 		}
 		
@@ -172,18 +168,16 @@ public partial class WordRandomCheck : MonoBehaviour {
 		showRangeBool = checkCollected.Length;
 		
 		// End caps sit at ±(n−3)·0.34, so 5 letters give ±0.68.
-		float val = -((numOfChar-3) * 0.34f);
+		float leftX = -((numOfChar-3) * 0.34f);
 		
 		Vector3 s = bgLTrans.localPosition;
-		float x = val;
-		s.x =  x;
+		s.x =  leftX;
 		bgLTrans.localPosition = s;
 
-		float val2 = ((numOfChar-3) * 0.34f);
+		float rightX = ((numOfChar-3) * 0.34f);
 		
 		Vector3 s2 = bgRTrans.localPosition;
-		float x2 = val2;
-		s2.x =  x2;
+		s2.x =  rightX;
 		bgRTrans.localPosition = s2;
 
 		foreach( var letterRen in letterRend )
@@ -199,11 +193,10 @@ public partial class WordRandomCheck : MonoBehaviour {
 		{
 			letterRend[i].enabled = true;
 
-			float val1 = offsetX + i*letterGap;
+			float letterX = offsetX + i*letterGap;
 			
 			Vector3 s1 = letterTrans[i].localPosition;
-			float x1 = val1;
-			s1.x =  x1;
+			s1.x =  letterX;
 			letterTrans[i].localPosition = s1;
 			
 			letterSprite[i].displayFrame( "item_alphabet_" + string.Format( "{0:0000}" , GetLetterIndex( characterInWord[i] )) + ".png");
