@@ -36,13 +36,12 @@ public class UI_window : MonoBehaviour
     {
         BackAndroidButtCtrl.exitButtToBack = this;
         bgBackground.active = true;
-        GameObject obj = gameObject;
-        Hashtable hashtable = (Hashtable)new Boo.Lang.Hash();
+        Hashtable hashtable = new Boo.Lang.Hash();
         hashtable.Add("y", 0);
         hashtable.Add("time", 0.5f);
         hashtable.Add("easetype", "EaseOutBack");
         hashtable.Add("ignoretimescale", true);
-        iTween.MoveTo(obj, hashtable);
+        iTween.MoveTo(gameObject, hashtable);
     }
 
     /// <summary>
@@ -57,13 +56,12 @@ public class UI_window : MonoBehaviour
             bgBackground.Init();
         }
 
-        GameObject gameObject = base.gameObject;
         Boo.Lang.Hash hash = new Boo.Lang.Hash();
         hash.Add("y", 0);
         hash.Add("time", 0.5f);
         hash.Add("easetype", "EaseOutBack");
         hash.Add("ignoretimescale", true);
-        iTween.MoveTo(gameObject, (Hashtable)hash);
+        iTween.MoveTo(gameObject, hash);
     }
 
     /// <summary>
@@ -84,7 +82,6 @@ public class UI_window : MonoBehaviour
 
         if ((bool)difficulty)
             difficulty.ActivateButton();
-        GameObject gameObject = base.gameObject;
         Boo.Lang.Hash hash = new Boo.Lang.Hash();
         hash.Add("y", 10);
         hash.Add("time", 0.5f);
@@ -93,7 +90,7 @@ public class UI_window : MonoBehaviour
         // stop the tween.
         hash.Add("oncomplete", "AfterDisappear");
         hash.Add("ignoretimescale", true);
-        iTween.MoveTo(gameObject, (Hashtable)hash);
+        iTween.MoveTo(gameObject, hash);
     }
 
     public virtual void AfterDisappear()
