@@ -195,9 +195,7 @@ public class UI_bullet : MonoBehaviour {
 
     protected virtual void PlaySound()
     {
-        GUNTYPE _case1 = gunType;
-
-        if (_case1 == GUNTYPE.HANDGUN)
+        if (gunType == GUNTYPE.HANDGUN)
         {
             if (Random.Range(0, 2) < 1)
                 audioSource.clip = SoundBank.soundBank.sound[40];
@@ -205,13 +203,13 @@ public class UI_bullet : MonoBehaviour {
                 audioSource.clip = SoundBank.soundBank.sound[41];
         }
 
-        else if (_case1 == GUNTYPE.BOOMERANG)
+        else if (gunType == GUNTYPE.BOOMERANG)
             audioSource.clip = SoundBank.soundBank.sound[52];
 
-        else if (_case1 == GUNTYPE.HARPOON)
+        else if (gunType == GUNTYPE.HARPOON)
             audioSource.clip = SoundBank.soundBank.sound[53];
 
-        else if (_case1 == GUNTYPE.RPG)
+        else if (gunType == GUNTYPE.RPG)
             audioSource.clip = SoundBank.soundBank.sound[54];
 
         audioSource.Play();
@@ -221,13 +219,11 @@ public class UI_bullet : MonoBehaviour {
     {
         // Kills as a percentage of the clip, e.g. 13 kills from a 16-shot clip is 81.25, which
         // earns the handgun spree bonus.
-        float killshotCount = (100 * (Control.shotKillCount / (float)clipSize));
+        float killshotCount = (100 * (Control.shotKillCount / clipSize));
 
         Debug.Log("killshotCount = " + killshotCount);
 
-        GUNTYPE _case1 = gunType;
-
-        if (_case1 == GUNTYPE.HANDGUN)
+        if (gunType == GUNTYPE.HANDGUN)
         {
             // A full clip of kills gives the perfect bonus instead of the spree bonus, never both.
             if (Control.shotKillCount >= clipSize)
@@ -243,7 +239,7 @@ public class UI_bullet : MonoBehaviour {
                 Control.score += 100;
             }
         }
-        else if (_case1 == GUNTYPE.BOOMERANG)
+        else if (gunType == GUNTYPE.BOOMERANG)
         {
             // The boomerang can hit several enemies per throw, so its bonus needs kills of 2.5
             // times the clip, e.g. 13 kills for a clip of 5.
@@ -260,18 +256,16 @@ public class UI_bullet : MonoBehaviour {
     {
         string spriteName = null;
 
-        GUNTYPE _case1 = _gunType;
-
-        if (_case1 == GUNTYPE.HANDGUN)
+        if (_gunType == GUNTYPE.HANDGUN)
             spriteName = "handgun";
 
-        else if (_case1 == GUNTYPE.BOOMERANG)
+        else if (_gunType == GUNTYPE.BOOMERANG)
             spriteName = "boomerang";
 
-        else if (_case1 == GUNTYPE.HARPOON)
+        else if (_gunType == GUNTYPE.HARPOON)
             spriteName = "harpoon";
 
-        else if (_case1 == GUNTYPE.RPG)
+        else if (_gunType == GUNTYPE.RPG)
             spriteName = "RPG";
 
         return spriteName + ".png";
@@ -284,18 +278,16 @@ public class UI_bullet : MonoBehaviour {
 
     public virtual int GetClipSize(GUNTYPE _gunType, int _level)
     {
-        GUNTYPE _case1 = _gunType;
-
-        if (_case1 == GUNTYPE.HANDGUN)
+        if (_gunType == GUNTYPE.HANDGUN)
             return 10 + _level * 3;
 
-        else if (_case1 == GUNTYPE.BOOMERANG)
+        else if (_gunType == GUNTYPE.BOOMERANG)
             return 5 + _level * 1;
 
-        else if (_case1 == GUNTYPE.HARPOON)
+        else if (_gunType == GUNTYPE.HARPOON)
             return 6 + _level * 2;
 
-        else if (_case1 == GUNTYPE.RPG)
+        else if (_gunType == GUNTYPE.RPG)
             return 3 + _level * 1;
         // An unknown weapon gets an empty clip, so the panel shows 00 and takes no shots.
         return 0;
@@ -341,9 +333,7 @@ public class UI_bullet : MonoBehaviour {
     }
     void CheckTutorial(GUNTYPE _gunType)
     {
-        GUNTYPE _case1 = _gunType;
-
-        if (_case1 == GUNTYPE.HANDGUN)
+        if (_gunType == GUNTYPE.HANDGUN)
         {
             // Each weapon tutorial is created only the first time that weapon is used in the run,
             // then its flag is set.
@@ -353,7 +343,7 @@ public class UI_bullet : MonoBehaviour {
                 Control.tutorialHandgun = true;
             }
         }
-        else if (_case1 == GUNTYPE.BOOMERANG)
+        else if (_gunType == GUNTYPE.BOOMERANG)
         {
             if (!Control.tutorialBoomerang)
             {
@@ -361,7 +351,7 @@ public class UI_bullet : MonoBehaviour {
                 Control.tutorialBoomerang = true;
             }
         }
-        else if (_case1 == GUNTYPE.HARPOON)
+        else if (_gunType == GUNTYPE.HARPOON)
         {
             if (!Control.tutorialHarpoon)
             {
@@ -370,7 +360,7 @@ public class UI_bullet : MonoBehaviour {
             }
         }
 
-        else if (_case1 == GUNTYPE.RPG)
+        else if (_gunType == GUNTYPE.RPG)
         {
             if (!Control.tutorialRPG)
             {
@@ -383,9 +373,8 @@ public class UI_bullet : MonoBehaviour {
     IEnumerator ShootWithType(GUNTYPE _gunType, RaycastHit _hit)
     {
         Enemy enemy = null;
-        GUNTYPE _case1 = _gunType;
 
-        if (_case1 == GUNTYPE.HANDGUN)
+        if (_gunType == GUNTYPE.HANDGUN)
         {
             // A handgun shot that does not hit an Enemy-tagged collider breaks the combo.
             if (_hit.collider.tag == "Enemy")
@@ -396,7 +385,7 @@ public class UI_bullet : MonoBehaviour {
             }
             else Control.ResetCombo();
         }
-        else if (_case1 == GUNTYPE.BOOMERANG)
+        else if (_gunType == GUNTYPE.BOOMERANG)
         {
             StartCoroutine(ShootDelay(0.5f));
 
@@ -408,7 +397,7 @@ public class UI_bullet : MonoBehaviour {
 
             ball.rigidbody.AddForce(direction.normalized * 120);
         }
-        else if (_case1 == GUNTYPE.HARPOON)
+        else if (_gunType == GUNTYPE.HARPOON)
         {
             StartCoroutine(ShootDelay(1));
 
@@ -423,7 +412,7 @@ public class UI_bullet : MonoBehaviour {
                 yield return new WaitForSeconds(0.15f);
             }
         }
-        else if (_case1 == GUNTYPE.RPG)
+        else if (_gunType == GUNTYPE.RPG)
         {
             StartCoroutine(ShootDelay(1));
 
