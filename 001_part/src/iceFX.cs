@@ -18,9 +18,8 @@ public class IceFx : MonoBehaviour
 
 	public virtual void  Awake()
 	{
-	    float f = 1;
 		Color color = meshRenderer.material.color;
-		color.r = f;
+		color.r = 1;
 		meshRenderer.material.color = color;
 		thisTransform = transform;
 	}
