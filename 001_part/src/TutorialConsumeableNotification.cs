@@ -93,7 +93,7 @@ public class TutorialConsumeableNotification : VALVIVEXMenuShop {
 		
 		ShopTabItem shopItem = (ShopTabItem) newObj.GetComponent ( typeof(ShopTabItem) );
 		shopItem.InitItem(_index, _price, _text, _description);
-		shopItem.SetMenu((VALVIVEXMenuShop) this);
+		shopItem.SetMenu(this);
 		
 		i++;
 	}
