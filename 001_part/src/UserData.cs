@@ -124,16 +124,16 @@ public class UserData : MonoBehaviour
 		return this.bulkFacebookClicked;
 	}
 	
-	public virtual void SetFacebookClicked(bool _bool)
+	public virtual void SetFacebookClicked(bool clicked)
 	{
-		this.facebookClicked = _bool;
-		this.SetBooleanKey("FACEBOOKCLICKED", _bool);
+		this.facebookClicked = clicked;
+		this.SetBooleanKey("FACEBOOKCLICKED", clicked);
 	}
 	
-	public virtual void SetBulkFacebookClicked(bool _bool)
+	public virtual void SetBulkFacebookClicked(bool clicked)
 	{
-		this.bulkFacebookClicked = _bool;
-		this.SetBooleanKey("BULKFACEBOOKCLICKED", _bool);
+		this.bulkFacebookClicked = clicked;
+		this.SetBooleanKey("BULKFACEBOOKCLICKED", clicked);
 	}
 	
 	public virtual bool GetTwitterClicked()
@@ -146,16 +146,16 @@ public class UserData : MonoBehaviour
 		return this.bulkTwitterClicked;
 	}
 	
-	public virtual void SetTwitterClicked(bool _bool)
+	public virtual void SetTwitterClicked(bool clicked)
 	{
-		this.twitterClicked = _bool;
-		this.SetBooleanKey("TWITTERCLICKED", _bool);
+		this.twitterClicked = clicked;
+		this.SetBooleanKey("TWITTERCLICKED", clicked);
 	}
 	
-	public virtual void SetBulkTwitterClicked(bool _bool)
+	public virtual void SetBulkTwitterClicked(bool clicked)
 	{
-		this.bulkTwitterClicked = _bool;
-		this.SetBooleanKey("BULKTWITTERCLICKED", _bool);
+		this.bulkTwitterClicked = clicked;
+		this.SetBooleanKey("BULKTWITTERCLICKED", clicked);
 	}
 	
 	public virtual bool GetRateGameClicked()
@@ -163,10 +163,10 @@ public class UserData : MonoBehaviour
 		return this.rateGameClicked;
 	}
 	
-	public virtual void SetRateGameClicked(bool _bool)
+	public virtual void SetRateGameClicked(bool clicked)
 	{
-		this.rateGameClicked = _bool;
-		this.SetBooleanKey("RATEGAMECLICKED", _bool);
+		this.rateGameClicked = clicked;
+		this.SetBooleanKey("RATEGAMECLICKED", clicked);
 	}
 	
 	/// <summary>
