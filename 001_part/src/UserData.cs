@@ -175,8 +175,8 @@ public class UserData : MonoBehaviour
 	/// </summary>
 	public virtual void LoadAllWord()
 	{
-		object obj;
-		this.allWord = (string[])(((obj = this.data["WORD"]) is string[]) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(string[]))) ;
+		object entry;
+		this.allWord = (string[])(((entry = this.data["WORD"]) is string[]) ? entry : Runtime.RuntimeServices.Coerce(entry, typeof(string[]))) ;
 	}
 	
 	public virtual int GetBallData(BallType ballType, BALLUPGRADETYPEKEY ballKey)
@@ -1374,19 +1374,19 @@ public class UserData : MonoBehaviour
 	{
 		UserData.instance = this;
 		this.Load();
-		object obj;
-		Hashtable objective = (Hashtable) (((obj = this.data[USERDATAKEY.OBJECTIVE.ToString()]) is Hashtable) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(Hashtable)))  ;
-		this.ballData = (Hashtable) (((obj = this.data[USERDATAKEY.BALL.ToString()]) is Hashtable) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(Hashtable)))  ;
+		object entry;
+		Hashtable objective = (Hashtable) (((entry = this.data[USERDATAKEY.OBJECTIVE.ToString()]) is Hashtable) ? entry : Runtime.RuntimeServices.Coerce(entry, typeof(Hashtable)))  ;
+		this.ballData = (Hashtable) (((entry = this.data[USERDATAKEY.BALL.ToString()]) is Hashtable) ? entry : Runtime.RuntimeServices.Coerce(entry, typeof(Hashtable)))  ;
 		this.heartLevel = PlayerPrefs.GetInt("HEARTLEVEL", 0);
 		this.shieldLevel = PlayerPrefs.GetInt("SHIELDLEVEL", 0);
 		this.powerLevel = PlayerPrefs.GetInt("POWERLEVEL", 0);
 		this.ballStyle = Runtime.RuntimeServices.UnboxInt32(this.data[USERDATAKEY.STYLE.ToString()]);
-		this.difficultyUnLocked = (bool[]) (((obj = this.data[USERDATAKEY.DIFFICULTY.ToString()]) is bool[]) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(bool[])))  ;
+		this.difficultyUnLocked = (bool[]) (((entry = this.data[USERDATAKEY.DIFFICULTY.ToString()]) is bool[]) ? entry : Runtime.RuntimeServices.Coerce(entry, typeof(bool[])))  ;
 		this.difficultyUnLocked[1] = false;
 		this.difficultyUnLocked[2] = false;
 		this.LoadStyleData();
-		this.objectiveProcess = (int[]) (((obj = objective["PROCESS"]) is int[]) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(int[])))  ;
-		this.isClearObjective = (bool[]) (((obj = objective["CLEAR"]) is bool[]) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(bool[])))  ;
+		this.objectiveProcess = (int[]) (((entry = objective["PROCESS"]) is int[]) ? entry : Runtime.RuntimeServices.Coerce(entry, typeof(int[])))  ;
+		this.isClearObjective = (bool[]) (((entry = objective["CLEAR"]) is bool[]) ? entry : Runtime.RuntimeServices.Coerce(entry, typeof(bool[])))  ;
 		this.Save();
 	}
 	
@@ -1399,16 +1399,16 @@ public class UserData : MonoBehaviour
 		UserData.FileName = "mission";
 		UserData.xmlFile = PropertyListSerializer.FilePath() + UserData.FileName;
 		this.Load();
-		object obj;
-		Hashtable stageData = (Hashtable) (((obj = this.data[stageKey]) is Hashtable) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(Hashtable)))  ;
-		Hashtable missionData = (Hashtable) (((obj = stageData[missionKey]) is Hashtable) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(Hashtable)))  ;
+		object entry;
+		Hashtable stageData = (Hashtable) (((entry = this.data[stageKey]) is Hashtable) ? entry : Runtime.RuntimeServices.Coerce(entry, typeof(Hashtable)))  ;
+		Hashtable missionData = (Hashtable) (((entry = stageData[missionKey]) is Hashtable) ? entry : Runtime.RuntimeServices.Coerce(entry, typeof(Hashtable)))  ;
 		// A missing mission entry leaves the mission fields from the previous load untouched,
 		// apart from the placeholder title and description.
 		if (!Runtime.RuntimeServices.EqualityOperator(missionData, null))
 		{
-			this.title = (string) (((obj = missionData["TITLE"]) is string) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(string)))  ;
-			this.description = (string) (((obj = missionData["DESCRIPTION"]) is string) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(string)))  ;
-			this.weapon = (GameState) Enum.Parse(typeof(GameState), (string) (((obj = missionData["WEAPON"]) is string) ? obj : Runtime.RuntimeServices.Coerce(missionData["WEAPON"], typeof(string)))  )  ;
+			this.title = (string) (((entry = missionData["TITLE"]) is string) ? entry : Runtime.RuntimeServices.Coerce(entry, typeof(string)))  ;
+			this.description = (string) (((entry = missionData["DESCRIPTION"]) is string) ? entry : Runtime.RuntimeServices.Coerce(entry, typeof(string)))  ;
+			this.weapon = (GameState) Enum.Parse(typeof(GameState), (string) (((entry = missionData["WEAPON"]) is string) ? entry : Runtime.RuntimeServices.Coerce(missionData["WEAPON"], typeof(string)))  )  ;
 			this.difficulty = Runtime.RuntimeServices.UnboxInt32(missionData["DIFFICULTY"]);
 			this.energy = Runtime.RuntimeServices.UnboxInt32(missionData["ENERGY"]);
 			this.reward = Runtime.RuntimeServices.UnboxInt32(missionData["REWARD"]);
@@ -1420,11 +1420,11 @@ public class UserData : MonoBehaviour
 			if (hasPattern)
 			{
 				UnityEngine.Debug.LogWarning("found key")  ;
-				this.spawnPattern = (string) (((obj = this.data["PATTERN" + string.Format("{0:00}", missionId)]) is string) ? obj : Runtime.RuntimeServices.Coerce(this.data["PATTERN" + string.Format("{0:00}", missionId)], typeof(string)))  ;
+				this.spawnPattern = (string) (((entry = this.data["PATTERN" + string.Format("{0:00}", missionId)]) is string) ? entry : Runtime.RuntimeServices.Coerce(this.data["PATTERN" + string.Format("{0:00}", missionId)], typeof(string)))  ;
 			}
 			else
 			{
-				this.spawnPattern = (string) (((obj = this.data["PATTERNDEFAULT"]) is string) ? obj : Runtime.RuntimeServices.Coerce(this.data["PATTERNDEFAULT"], typeof(string)))  ;
+				this.spawnPattern = (string) (((entry = this.data["PATTERNDEFAULT"]) is string) ? entry : Runtime.RuntimeServices.Coerce(this.data["PATTERNDEFAULT"], typeof(string)))  ;
 				UnityEngine.Debug.LogWarning("key not founded. use default")  ;
 			}
 			UnityEngine.Debug.Log("Get spawn pattern stage " + missionId + ". pattern : " + this.spawnPattern)  ;
@@ -1446,15 +1446,15 @@ public class UserData : MonoBehaviour
 		bool hasPattern = false;
 		if (this.data.Contains("PATTERN" + string.Format("{0:00}", missionId)) )
 			hasPattern = true;
-		object obj;
+		object entry;
 		if (hasPattern)
 		{
 			UnityEngine.Debug.LogWarning("found key")  ;
-			this.spawnPattern = (string) (((obj = this.data["PATTERN" + string.Format("{0:00}", missionId)]) is string) ? obj : Runtime.RuntimeServices.Coerce(this.data["PATTERN" + string.Format("{0:00}", missionId)], typeof(string)))  ;
+			this.spawnPattern = (string) (((entry = this.data["PATTERN" + string.Format("{0:00}", missionId)]) is string) ? entry : Runtime.RuntimeServices.Coerce(this.data["PATTERN" + string.Format("{0:00}", missionId)], typeof(string)))  ;
 		}
 		else
 		{
-			this.spawnPattern = (string) (((obj = this.data["PATTERNDEFAULT"]) is string) ? obj : Runtime.RuntimeServices.Coerce(this.data["PATTERNDEFAULT"], typeof(string)))  ;
+			this.spawnPattern = (string) (((entry = this.data["PATTERNDEFAULT"]) is string) ? entry : Runtime.RuntimeServices.Coerce(this.data["PATTERNDEFAULT"], typeof(string)))  ;
 			UnityEngine.Debug.LogWarning("key not founded. use default")  ;
 		}
 		UnityEngine.Debug.Log("Get spawn pattern stage " + missionId + ". pattern : " + this.spawnPattern)  ;
@@ -1557,11 +1557,11 @@ public class UserData : MonoBehaviour
 				UnityEngine.Debug.LogError("This is not a plist file: " + UserData.xmlFile)  ;
 				return;
 			}
-			string value = lastChild.Attributes["version"].Value;
+			string version = lastChild.Attributes["version"].Value;
 			string supportedVersion = "1.0";
-			if (value != supportedVersion)
+			if (version != supportedVersion)
 			{
-				UnityEngine.Debug.LogError("This is an unsupported plist version: " + value + ". Require version " + supportedVersion)  ;
+				UnityEngine.Debug.LogError("This is an unsupported plist version: " + version + ". Require version " + supportedVersion)  ;
 				return;
 			}
 			XmlNode firstChild = lastChild.FirstChild;
