@@ -81,7 +81,7 @@ public class UserData : MonoBehaviour
 	/// </summary>
 	public static UserData Instance()
 	{
-		if ((UnityEngine.Object) UserData.instance == (UnityEngine.Object) null)
+		if (UserData.instance == null)
 			UserData.instance = new UserData();
 		return UserData.instance;
 	}
@@ -124,16 +124,16 @@ public class UserData : MonoBehaviour
 		return this.bulkFacebookClicked;
 	}
 	
-	public virtual void SetFacebookClicked(bool _bool)
+	public virtual void SetFacebookClicked(bool clicked)
 	{
-		this.facebookClicked = _bool;
-		this.SetBooleanKey("FACEBOOKCLICKED", _bool);
+		this.facebookClicked = clicked;
+		this.SetBooleanKey("FACEBOOKCLICKED", clicked);
 	}
 	
-	public virtual void SetBulkFacebookClicked(bool _bool)
+	public virtual void SetBulkFacebookClicked(bool clicked)
 	{
-		this.bulkFacebookClicked = _bool;
-		this.SetBooleanKey("BULKFACEBOOKCLICKED", _bool);
+		this.bulkFacebookClicked = clicked;
+		this.SetBooleanKey("BULKFACEBOOKCLICKED", clicked);
 	}
 	
 	public virtual bool GetTwitterClicked()
@@ -146,16 +146,16 @@ public class UserData : MonoBehaviour
 		return this.bulkTwitterClicked;
 	}
 	
-	public virtual void SetTwitterClicked(bool _bool)
+	public virtual void SetTwitterClicked(bool clicked)
 	{
-		this.twitterClicked = _bool;
-		this.SetBooleanKey("TWITTERCLICKED", _bool);
+		this.twitterClicked = clicked;
+		this.SetBooleanKey("TWITTERCLICKED", clicked);
 	}
 	
-	public virtual void SetBulkTwitterClicked(bool _bool)
+	public virtual void SetBulkTwitterClicked(bool clicked)
 	{
-		this.bulkTwitterClicked = _bool;
-		this.SetBooleanKey("BULKTWITTERCLICKED", _bool);
+		this.bulkTwitterClicked = clicked;
+		this.SetBooleanKey("BULKTWITTERCLICKED", clicked);
 	}
 	
 	public virtual bool GetRateGameClicked()
@@ -163,10 +163,10 @@ public class UserData : MonoBehaviour
 		return this.rateGameClicked;
 	}
 	
-	public virtual void SetRateGameClicked(bool _bool)
+	public virtual void SetRateGameClicked(bool clicked)
 	{
-		this.rateGameClicked = _bool;
-		this.SetBooleanKey("RATEGAMECLICKED", _bool);
+		this.rateGameClicked = clicked;
+		this.SetBooleanKey("RATEGAMECLICKED", clicked);
 	}
 	
 	/// <summary>
@@ -175,8 +175,8 @@ public class UserData : MonoBehaviour
 	/// </summary>
 	public virtual void LoadAllWord()
 	{
-		object obj;
-		this.allWord = (string[])((string[])(((obj = this.data["WORD"]) is string[]) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(string[])))) ;
+		object entry;
+		this.allWord = (string[])(((entry = this.data["WORD"]) is string[]) ? entry : Runtime.RuntimeServices.Coerce(entry, typeof(string[]))) ;
 	}
 	
 	public virtual int GetBallData(BallType ballType, BALLUPGRADETYPEKEY ballKey)
@@ -216,23 +216,22 @@ public class UserData : MonoBehaviour
 		// ballData is keyed by enum names, for example "CANNON" mapping to a table whose "UNLOCK"
 		// entry becomes 1; it is saved too, where GetBallData reads it.
 		Hashtable hashtable = (Hashtable) this.ballData[Enum.GetName(typeof(BallType), ballType)] ;
-		hashtable[Enum.GetName(typeof(BALLUPGRADETYPEKEY), BALLUPGRADETYPEKEY.UNLOCK)] = (int) 1;
+		hashtable[Enum.GetName(typeof(BALLUPGRADETYPEKEY), BALLUPGRADETYPEKEY.UNLOCK)] = 1;
 		this.SaveUpgradeBall(ballType, BALLUPGRADETYPEKEY.UNLOCK, 1);
 	}
 	
 	/// <summary>
-	/// Ball upgrades stop at level 4. The price comes from the next level, num + 1. The ballKey
+	/// Ball upgrades stop at level 4. The price comes from the next level, level + 1. The ballKey
 	/// value is cast straight to BUYUPGRADETYPE, so the two enums must keep matching numeric
 	/// values.
 	/// </summary>
 	public virtual void UpgradeBall(BallType ballType, BALLUPGRADETYPEKEY ballKey)
 	{
-		int num = this.LoadUpgradeBall(ballType, ballKey);
-		int num2 = (int) ballKey;
-		int num3 = ObjectiveControl.Instance().GetUpGradeCost((BUYUPGRADETYPE)num2, num + 1);
-		if (num < 4)
+		int level = this.LoadUpgradeBall(ballType, ballKey);
+		int price = ObjectiveControl.Instance().GetUpGradeCost((BUYUPGRADETYPE) ballKey, level + 1);
+		if (level < 4)
 		{
-			if (this.coins >= num3)
+			if (this.coins >= price)
 			{
 				switch (ballType)
 				{
@@ -329,15 +328,15 @@ public class UserData : MonoBehaviour
 				}
 				// Coins are taken before both the in-memory table and the saved preference are
 				// raised. The preference key is "<BallType>_<key>", for example "ICE_AREA".
-				this.coins -= num3;
+				this.coins -= price;
 				Hashtable hashtable = (Hashtable) this.ballData[Enum.GetName(typeof(BallType), ballType)] ;
-				hashtable[Enum.GetName(typeof(BALLUPGRADETYPEKEY), ballKey)] = (int) (num + 1);
+				hashtable[Enum.GetName(typeof(BALLUPGRADETYPEKEY), ballKey)] = level + 1;
 				MainAudioSource.mainAudioSource.clip = (AudioClip) SoundBank.soundBank.sound[35];
 				MainAudioSource.mainAudioSource.Play();
 				this.SaveCoins();
-				this.SaveUpgradeBall(ballType, ballKey, ++num);
+				this.SaveUpgradeBall(ballType, ballKey, ++level);
 				this.Save();
-				UnityEngine.Debug.Log("Upgrade Type : " + ballType + " as " + ((Hashtable) ((Hashtable) this.ballData[Enum.GetName(typeof(BallType), ballType)] ))[Enum.GetName(typeof(BALLUPGRADETYPEKEY), ballKey)])  ;
+				UnityEngine.Debug.Log("Upgrade Type : " + ballType + " as " + ((Hashtable) this.ballData[Enum.GetName(typeof(BallType), ballType)] )[Enum.GetName(typeof(BALLUPGRADETYPEKEY), ballKey)])  ;
 			}
 			else
 			{
@@ -377,12 +376,12 @@ public class UserData : MonoBehaviour
 	{
 		if (this.heartLevel < this.MaxHeartLevel)
 		{
-			int num = ObjectiveControl.Instance().GetUpGradeCost(BUYUPGRADETYPE.HEART, this.heartLevel + 1);
-			if (this.coins >= num)
+			int price = ObjectiveControl.Instance().GetUpGradeCost(BUYUPGRADETYPE.HEART, this.heartLevel + 1);
+			if (this.coins >= price)
 			{
 				MainAudioSource.mainAudioSource.clip = (AudioClip) SoundBank.soundBank.sound[35];
 				MainAudioSource.mainAudioSource.Play();
-				this.coins -= num;
+				this.coins -= price;
 				this.heartLevel++;
 				this.SaveCoins();
 				this.Save();
@@ -415,12 +414,12 @@ public class UserData : MonoBehaviour
 	{
 		if (this.shieldLevel < this.MaxShieldLevel)
 		{
-			int num = ObjectiveControl.Instance().GetUpGradeCost(BUYUPGRADETYPE.SHIELD, this.shieldLevel + 1);
-			if (this.coins >= num)
+			int price = ObjectiveControl.Instance().GetUpGradeCost(BUYUPGRADETYPE.SHIELD, this.shieldLevel + 1);
+			if (this.coins >= price)
 			{
 				MainAudioSource.mainAudioSource.clip = (AudioClip) SoundBank.soundBank.sound[35];
 				MainAudioSource.mainAudioSource.Play();
-				this.coins -= num;
+				this.coins -= price;
 				this.shieldLevel++;
 				this.SaveCoins();
 				this.Save();
@@ -443,12 +442,12 @@ public class UserData : MonoBehaviour
 	{
 		if (this.powerSlot < this.MaxPowerSlot)
 		{
-			int num = ObjectiveControl.Instance().GetUpGradeCost(BUYUPGRADETYPE.POWERSLOT, this.powerSlot + 1);
-			if (this.coins >= num)
+			int price = ObjectiveControl.Instance().GetUpGradeCost(BUYUPGRADETYPE.POWERSLOT, this.powerSlot + 1);
+			if (this.coins >= price)
 			{
 				MainAudioSource.mainAudioSource.clip = (AudioClip) SoundBank.soundBank.sound[35];
 				MainAudioSource.mainAudioSource.Play();
-				this.coins -= num;
+				this.coins -= price;
 				this.powerSlot++;
 				this.SavePowerSlotData();
 				this.SaveCoins();
@@ -472,12 +471,12 @@ public class UserData : MonoBehaviour
 	{
 		if (this.ammoLevel < this.MaxAmmoLevel)
 		{
-			int num = ObjectiveControl.Instance().GetUpGradeCost(BUYUPGRADETYPE.AMMO, this.ammoLevel + 1);
-			if (this.coins >= num)
+			int price = ObjectiveControl.Instance().GetUpGradeCost(BUYUPGRADETYPE.AMMO, this.ammoLevel + 1);
+			if (this.coins >= price)
 			{
 				MainAudioSource.mainAudioSource.clip = (AudioClip) SoundBank.soundBank.sound[35];
 				MainAudioSource.mainAudioSource.Play();
-				this.coins -= num;
+				this.coins -= price;
 				this.ammoLevel++;
 				this.SaveAmmoData();
 				this.SaveCoins();
@@ -504,12 +503,12 @@ public class UserData : MonoBehaviour
 	{
 		if (this.powerLevel < this.MaxPowerLevel)
 		{
-			int num = ObjectiveControl.Instance().GetUpGradeCost(BUYUPGRADETYPE.POWER, this.powerLevel + 1);
-			if (this.coins >= num)
+			int price = ObjectiveControl.Instance().GetUpGradeCost(BUYUPGRADETYPE.POWER, this.powerLevel + 1);
+			if (this.coins >= price)
 			{
 				MainAudioSource.mainAudioSource.clip = (AudioClip) SoundBank.soundBank.sound[35];
 				MainAudioSource.mainAudioSource.Play();
-				this.coins -= num;
+				this.coins -= price;
 				this.powerLevel++;
 				this.SavePower(BUYUPGRADETYPE.POWER, this.powerLevel);
 				this.SaveCoins();
@@ -684,12 +683,12 @@ public class UserData : MonoBehaviour
 		UnityEngine.Debug.Log("UpgradeDlay");
 		if (this.delayLevel < this.MaxDelayLevel)
 		{
-			int num = this.GetDelayCost(this.delayLevel);
-			if (this.coins >= num)
+			int price = this.GetDelayCost(this.delayLevel);
+			if (this.coins >= price)
 			{
 				MainAudioSource.mainAudioSource.clip = (AudioClip) SoundBank.soundBank.sound[35];
 				MainAudioSource.mainAudioSource.Play();
-				this.coins -= num;
+				this.coins -= price;
 				this.delayLevel++;
 				this.SaveCoins();
 				this.Save();
@@ -716,7 +715,7 @@ public class UserData : MonoBehaviour
 			this.styleUnlocked[indexBall] = true;
 			// The key is zero-padded to two digits, so index 3 gives "STYLEUNLOCK03". These keys
 			// are separate from the BALLSTYLEUNLOCK keys that GetUnlockBall reads.
-			PlayerPrefs.SetInt("STYLEUNLOCK" + string.Format("{0:00}", indexBall), (int) 1);
+			PlayerPrefs.SetInt("STYLEUNLOCK" + string.Format("{0:00}", indexBall), 1);
 			UnityEngine.Debug.Log("STYLEUNLOCK" + string.Format("{0:00}", indexBall))  ;
 			this.Save();
 			this.SaveCoins();
@@ -739,13 +738,12 @@ public class UserData : MonoBehaviour
 	/// </summary>
 	public virtual void LoadUnlockDifficulty()
 	{
-		int num;
-		num = PlayerPrefs.GetInt("UNLOCKDIFFICULTY00", (int) 1);
-		this.difficultyUnLocked[0] = this.IntToBool(num);
-		num = PlayerPrefs.GetInt("UNLOCKDIFFICULTY01", (int) 0);
-		this.difficultyUnLocked[1] = this.IntToBool(num);
-		num = PlayerPrefs.GetInt("UNLOCKDIFFICULTY02", (int) 0);
-		this.difficultyUnLocked[2] = this.IntToBool(num);
+		int stored = PlayerPrefs.GetInt("UNLOCKDIFFICULTY00", 1);
+		this.difficultyUnLocked[0] = this.IntToBool(stored);
+		stored = PlayerPrefs.GetInt("UNLOCKDIFFICULTY01", 0);
+		this.difficultyUnLocked[1] = this.IntToBool(stored);
+		stored = PlayerPrefs.GetInt("UNLOCKDIFFICULTY02", 0);
+		this.difficultyUnLocked[2] = this.IntToBool(stored);
 	}
 	
 	public virtual void SaveUnlockDifficulty()
@@ -826,7 +824,7 @@ public class UserData : MonoBehaviour
 		
 		}
 		this.SaveItemData();
-		if ((UnityEngine.Object) ItemSlotNotification.instance != (UnityEngine.Object) null)
+		if (ItemSlotNotification.instance != null)
 		{
 			ItemSlotNotification.instance.UpdateitemCount();
 		}
@@ -844,11 +842,10 @@ public class UserData : MonoBehaviour
 	/// </summary>
 	public virtual void BuyItem(ITEM item, int _price)
 	{
-		int num = _price;
-		if (this.coins >= num)
+		if (this.coins >= _price)
 		{
-			this.coins -= num;
-			this.AddItem(item, (int) 1);
+			this.coins -= _price;
+			this.AddItem(item, 1);
 			MainAudioSource.mainAudioSource.clip = (AudioClip) SoundBank.soundBank.sound[35];
 			MainAudioSource.mainAudioSource.Play();
 		}
@@ -891,23 +888,23 @@ public class UserData : MonoBehaviour
 	/// </summary>
 	public virtual bool IsPlayFirstTime()
 	{
-		Control.tutorialMode = this.IntToBool(PlayerPrefs.GetInt("ISPLAYFIRSTTIME", (int) 1));
+		Control.tutorialMode = this.IntToBool(PlayerPrefs.GetInt("ISPLAYFIRSTTIME", 1));
 		return Control.tutorialMode;
 	}
 	
 	public virtual void SetPlayFirstTime()
 	{
-		PlayerPrefs.SetInt("ISPLAYFIRSTTIME", (int) 0);
+		PlayerPrefs.SetInt("ISPLAYFIRSTTIME", 0);
 		Control.tutorialMode = false;
 	}
 	
 	public virtual void LoadItemData()
 	{
-		this.itemBomb = PlayerPrefs.GetInt("BOMB", (int) 0);
-		this.itemAcid = PlayerPrefs.GetInt("ACID", (int) 0);
-		this.itemThunder = PlayerPrefs.GetInt("THUNDER", (int) 0);
-		this.itemSlow = PlayerPrefs.GetInt("SLOW", (int) 0);
-		this.itemHeal = PlayerPrefs.GetInt("HEAL", (int) 0);
+		this.itemBomb = PlayerPrefs.GetInt("BOMB", 0);
+		this.itemAcid = PlayerPrefs.GetInt("ACID", 0);
+		this.itemThunder = PlayerPrefs.GetInt("THUNDER", 0);
+		this.itemSlow = PlayerPrefs.GetInt("SLOW", 0);
+		this.itemHeal = PlayerPrefs.GetInt("HEAL", 0);
 	}
 	
 	public virtual void SaveItemData()
@@ -1002,7 +999,7 @@ public class UserData : MonoBehaviour
 	{
 		if (indexBall != -1)
 		{
-			return this.IntToBool(PlayerPrefs.GetInt("BALLSTYLEUNLOCK" + string.Format("{0:00}", indexBall), (int) 0));
+			return this.IntToBool(PlayerPrefs.GetInt("BALLSTYLEUNLOCK" + string.Format("{0:00}", indexBall), 0));
 		}
 		return true;
 	}
@@ -1014,15 +1011,15 @@ public class UserData : MonoBehaviour
 	/// </summary>
 	public virtual void UnlockBallStyle(int indexBall)
 	{
-		PlayerPrefs.SetInt("BALLSTYLEUNLOCK" + string.Format("{0:00}", indexBall), (int) 1);
-		int num = 0;
-		bool flag = true;
-		for (; (num < this.ballStyleCount) && (flag != false); flag = this.GetUnlockBall(num), ++num)
+		PlayerPrefs.SetInt("BALLSTYLEUNLOCK" + string.Format("{0:00}", indexBall), 1);
+		int index = 0;
+		bool allUnlocked = true;
+		for (; (index < this.ballStyleCount) && (allUnlocked != false); allUnlocked = this.GetUnlockBall(index), ++index)
 		{
 		}
-		if (flag)
+		if (allUnlocked)
 		{
-			VALVIVEXGameCenter.Instance().setAchievement(ACHIEVEMENTS.ALLBALL, (float) 100f);
+			VALVIVEXGameCenter.Instance().setAchievement(ACHIEVEMENTS.ALLBALL, 100f);
 		}
 	}
 	
@@ -1032,15 +1029,15 @@ public class UserData : MonoBehaviour
 	/// </summary>
 	public virtual void UnlockShieldStyle(int indexBall)
 	{
-		PlayerPrefs.SetInt("SHIELDSTYLEUNLOCK" + string.Format("{0:00}", indexBall), (int) 1);
-		int num = 0;
-		bool flag = true;
-		for (; (num < this.sheildStyleCount) && (flag != false); flag = this.GetUnlockShield(num), ++num)
+		PlayerPrefs.SetInt("SHIELDSTYLEUNLOCK" + string.Format("{0:00}", indexBall), 1);
+		int index = 0;
+		bool allUnlocked = true;
+		for (; (index < this.sheildStyleCount) && (allUnlocked != false); allUnlocked = this.GetUnlockShield(index), ++index)
 		{
 		}
-		if (flag)
+		if (allUnlocked)
 		{
-			VALVIVEXGameCenter.Instance().setAchievement(ACHIEVEMENTS.ALLSHIELD, (float) 100f);
+			VALVIVEXGameCenter.Instance().setAchievement(ACHIEVEMENTS.ALLSHIELD, 100f);
 		}
 	}
 	
@@ -1061,7 +1058,7 @@ public class UserData : MonoBehaviour
 	{
 		if (id != -1)
 		{
-			return this.IntToBool(PlayerPrefs.GetInt("SHIELDSTYLEUNLOCK" + string.Format("{0:00}", id), (int) 0));
+			return this.IntToBool(PlayerPrefs.GetInt("SHIELDSTYLEUNLOCK" + string.Format("{0:00}", id), 0));
 		}
 		return true;
 	}
@@ -1077,7 +1074,7 @@ public class UserData : MonoBehaviour
 	public virtual int GetShield()
 	{
 		if (this.shieldLevel > 5)
-			this.shieldLevel = (int) 5;
+			this.shieldLevel = 5;
 		return this.shieldLevel;
 	}
 	
@@ -1116,7 +1113,7 @@ public class UserData : MonoBehaviour
 	{
 		if (this.powerLevel > this.MaxPowerLevel)
 		{
-			this.powerLevel = (int) this.MaxPowerLevel;
+			this.powerLevel = this.MaxPowerLevel;
 		}
 		return this.powerLevel;
 	}
@@ -1177,16 +1174,16 @@ public class UserData : MonoBehaviour
 	{
 		if (addCoin > 0)
 		{
-			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.GETACOIN, (int) addCoin);
-			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.GET2000COIN, (int) addCoin);
-			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.COIN1HOUND, (int) addCoin);
-			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.COIN5HOUND, (int) addCoin);
+			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.GETACOIN, addCoin);
+			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.GET2000COIN, addCoin);
+			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.COIN1HOUND, addCoin);
+			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.COIN5HOUND, addCoin);
 		}
 		else
 		{
-			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.USE10000COIN, (int) (- addCoin));
-			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.USE5000COIN, (int) (- addCoin));
-			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.USE2000COIN, (int) (- addCoin));
+			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.USE10000COIN, -addCoin);
+			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.USE5000COIN, -addCoin);
+			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.USE2000COIN, -addCoin);
 		}
 		this.coins += addCoin;
 		this.SaveCoins();
@@ -1288,12 +1285,12 @@ public class UserData : MonoBehaviour
 	public virtual void UnlockActivate(int ballType)
 	{
 		UnityEngine.Debug.Log("UnlockActivateData from" + this.IntToBallType(ballType))  ;
-		int num = (int) 2500;
-		if (this.coins >= num)
+		int price = 2500;
+		if (this.coins >= price)
 		{
 			MainAudioSource.mainAudioSource.clip = (AudioClip) SoundBank.soundBank.sound[35];
 			MainAudioSource.mainAudioSource.Play();
-			this.coins -= num;
+			this.coins -= price;
 			this.SetBooleanKey("ACTIVATE_" + this.IntToBallType(ballType), true);
 			Control.UpdateActivateUnlock();
 			this.SaveCoins();
@@ -1309,12 +1306,12 @@ public class UserData : MonoBehaviour
 	public virtual void UnlockActivate(string ballType)
 	{
 		UnityEngine.Debug.Log("UnlockActivateData from" + ballType)  ;
-		int num = (int) 2500;
-		if (this.coins >= num)
+		int price = 2500;
+		if (this.coins >= price)
 		{
 			MainAudioSource.mainAudioSource.clip = (AudioClip) SoundBank.soundBank.sound[35];
 			MainAudioSource.mainAudioSource.Play();
-			this.coins -= num;
+			this.coins -= price;
 			this.SetBooleanKey("ACTIVATE_" + ballType, true);
 			Control.UpdateActivateUnlock();
 			this.SaveCoins();
@@ -1377,57 +1374,57 @@ public class UserData : MonoBehaviour
 	{
 		UserData.instance = this;
 		this.Load();
-		object obj;
-		Hashtable hashtable = (Hashtable) (((obj = this.data[USERDATAKEY.OBJECTIVE.ToString()]) is Hashtable) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(Hashtable)))  ;
-		this.ballData = (Hashtable) (((obj = this.data[USERDATAKEY.BALL.ToString()]) is Hashtable) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(Hashtable)))  ;
-		this.heartLevel = (int) PlayerPrefs.GetInt("HEARTLEVEL", 0);
-		this.shieldLevel = (int) PlayerPrefs.GetInt("SHIELDLEVEL", 0);
-		this.powerLevel = (int) PlayerPrefs.GetInt("POWERLEVEL", 0);
-		this.ballStyle = (int) Runtime.RuntimeServices.UnboxInt32(this.data[USERDATAKEY.STYLE.ToString()]);
-		this.difficultyUnLocked = (bool[]) (((obj = this.data[USERDATAKEY.DIFFICULTY.ToString()]) is bool[]) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(bool[])))  ;
-		this.difficultyUnLocked[1] = (bool) false;
-		this.difficultyUnLocked[2] = (bool) false;
+		object entry;
+		Hashtable objective = (Hashtable) (((entry = this.data[USERDATAKEY.OBJECTIVE.ToString()]) is Hashtable) ? entry : Runtime.RuntimeServices.Coerce(entry, typeof(Hashtable)))  ;
+		this.ballData = (Hashtable) (((entry = this.data[USERDATAKEY.BALL.ToString()]) is Hashtable) ? entry : Runtime.RuntimeServices.Coerce(entry, typeof(Hashtable)))  ;
+		this.heartLevel = PlayerPrefs.GetInt("HEARTLEVEL", 0);
+		this.shieldLevel = PlayerPrefs.GetInt("SHIELDLEVEL", 0);
+		this.powerLevel = PlayerPrefs.GetInt("POWERLEVEL", 0);
+		this.ballStyle = Runtime.RuntimeServices.UnboxInt32(this.data[USERDATAKEY.STYLE.ToString()]);
+		this.difficultyUnLocked = (bool[]) (((entry = this.data[USERDATAKEY.DIFFICULTY.ToString()]) is bool[]) ? entry : Runtime.RuntimeServices.Coerce(entry, typeof(bool[])))  ;
+		this.difficultyUnLocked[1] = false;
+		this.difficultyUnLocked[2] = false;
 		this.LoadStyleData();
-		this.objectiveProcess = (int[]) (((obj = hashtable["PROCESS"]) is int[]) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(int[])))  ;
-		this.isClearObjective = (bool[]) (((obj = hashtable["CLEAR"]) is bool[]) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(bool[])))  ;
+		this.objectiveProcess = (int[]) (((entry = objective["PROCESS"]) is int[]) ? entry : Runtime.RuntimeServices.Coerce(entry, typeof(int[])))  ;
+		this.isClearObjective = (bool[]) (((entry = objective["CLEAR"]) is bool[]) ? entry : Runtime.RuntimeServices.Coerce(entry, typeof(bool[])))  ;
 		this.Save();
 	}
 	
 	public virtual void LoadMissionData(int stageId, int missionId)
 	{
-		string text = "STAGE" + string.Format("{0:00}", stageId);
-		string text2 = "MISSION" + string.Format("{0:00}", missionId);
+		string stageKey = "STAGE" + string.Format("{0:00}", stageId);
+		string missionKey = "MISSION" + string.Format("{0:00}", missionId);
 		// Repoints the static file path to the mission plist. Every later Load call reads this
 		// file until the path is changed again, including calls made from other code paths.
 		UserData.FileName = "mission";
 		UserData.xmlFile = PropertyListSerializer.FilePath() + UserData.FileName;
 		this.Load();
-		object obj;
-		Hashtable hashtable = (Hashtable) (((obj = this.data[text]) is Hashtable) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(Hashtable)))  ;
-		Hashtable hashtable2 = (Hashtable) (((obj = hashtable[text2]) is Hashtable) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(Hashtable)))  ;
+		object entry;
+		Hashtable stageData = (Hashtable) (((entry = this.data[stageKey]) is Hashtable) ? entry : Runtime.RuntimeServices.Coerce(entry, typeof(Hashtable)))  ;
+		Hashtable missionData = (Hashtable) (((entry = stageData[missionKey]) is Hashtable) ? entry : Runtime.RuntimeServices.Coerce(entry, typeof(Hashtable)))  ;
 		// A missing mission entry leaves the mission fields from the previous load untouched,
 		// apart from the placeholder title and description.
-		if (!Runtime.RuntimeServices.EqualityOperator(hashtable2, null))
+		if (!Runtime.RuntimeServices.EqualityOperator(missionData, null))
 		{
-			this.title = (string) (((obj = hashtable2["TITLE"]) is string) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(string)))  ;
-			this.description = (string) (((obj = hashtable2["DESCRIPTION"]) is string) ? obj : Runtime.RuntimeServices.Coerce(obj, typeof(string)))  ;
-			this.weapon = (GameState) Enum.Parse(typeof(GameState), (string) (((obj = hashtable2["WEAPON"]) is string) ? obj : Runtime.RuntimeServices.Coerce(hashtable2["WEAPON"], typeof(string)))  )  ;
-			this.difficulty = (int) Runtime.RuntimeServices.UnboxInt32(hashtable2["DIFFICULTY"]);
-			this.energy = (int) Runtime.RuntimeServices.UnboxInt32(hashtable2["ENERGY"]);
-			this.reward = (int) Runtime.RuntimeServices.UnboxInt32(hashtable2["REWARD"]);
-			this.cooldown = (int) Runtime.RuntimeServices.UnboxInt32(hashtable2["COOLDOWN"]);
-			bool flag = false;
+			this.title = (string) (((entry = missionData["TITLE"]) is string) ? entry : Runtime.RuntimeServices.Coerce(entry, typeof(string)))  ;
+			this.description = (string) (((entry = missionData["DESCRIPTION"]) is string) ? entry : Runtime.RuntimeServices.Coerce(entry, typeof(string)))  ;
+			this.weapon = (GameState) Enum.Parse(typeof(GameState), (string) (((entry = missionData["WEAPON"]) is string) ? entry : Runtime.RuntimeServices.Coerce(missionData["WEAPON"], typeof(string)))  )  ;
+			this.difficulty = Runtime.RuntimeServices.UnboxInt32(missionData["DIFFICULTY"]);
+			this.energy = Runtime.RuntimeServices.UnboxInt32(missionData["ENERGY"]);
+			this.reward = Runtime.RuntimeServices.UnboxInt32(missionData["REWARD"]);
+			this.cooldown = Runtime.RuntimeServices.UnboxInt32(missionData["COOLDOWN"]);
+			bool hasPattern = false;
 			// A mission without its own PATTERNnn key uses PATTERNDEFAULT from the same file.
 			if (this.data.Contains("PATTERN" + string.Format("{0:00}", missionId)) )
-				flag = true;
-			if (flag)
+				hasPattern = true;
+			if (hasPattern)
 			{
 				UnityEngine.Debug.LogWarning("found key")  ;
-				this.spawnPattern = (string) (((obj = this.data["PATTERN" + string.Format("{0:00}", missionId)]) is string) ? obj : Runtime.RuntimeServices.Coerce(this.data["PATTERN" + string.Format("{0:00}", missionId)], typeof(string)))  ;
+				this.spawnPattern = (string) (((entry = this.data["PATTERN" + string.Format("{0:00}", missionId)]) is string) ? entry : Runtime.RuntimeServices.Coerce(this.data["PATTERN" + string.Format("{0:00}", missionId)], typeof(string)))  ;
 			}
 			else
 			{
-				this.spawnPattern = (string) (((obj = this.data["PATTERNDEFAULT"]) is string) ? obj : Runtime.RuntimeServices.Coerce(this.data["PATTERNDEFAULT"], typeof(string)))  ;
+				this.spawnPattern = (string) (((entry = this.data["PATTERNDEFAULT"]) is string) ? entry : Runtime.RuntimeServices.Coerce(this.data["PATTERNDEFAULT"], typeof(string)))  ;
 				UnityEngine.Debug.LogWarning("key not founded. use default")  ;
 			}
 			UnityEngine.Debug.Log("Get spawn pattern stage " + missionId + ". pattern : " + this.spawnPattern)  ;
@@ -1446,18 +1443,18 @@ public class UserData : MonoBehaviour
 		UserData.FileName = "objective";
 		UserData.xmlFile = PropertyListSerializer.FilePath() + UserData.FileName;
 		this.Load();
-		bool flag = false;
+		bool hasPattern = false;
 		if (this.data.Contains("PATTERN" + string.Format("{0:00}", missionId)) )
-			flag = true;
-		object obj;
-		if (flag)
+			hasPattern = true;
+		object entry;
+		if (hasPattern)
 		{
 			UnityEngine.Debug.LogWarning("found key")  ;
-			this.spawnPattern = (string) (((obj = this.data["PATTERN" + string.Format("{0:00}", missionId)]) is string) ? obj : Runtime.RuntimeServices.Coerce(this.data["PATTERN" + string.Format("{0:00}", missionId)], typeof(string)))  ;
+			this.spawnPattern = (string) (((entry = this.data["PATTERN" + string.Format("{0:00}", missionId)]) is string) ? entry : Runtime.RuntimeServices.Coerce(this.data["PATTERN" + string.Format("{0:00}", missionId)], typeof(string)))  ;
 		}
 		else
 		{
-			this.spawnPattern = (string) (((obj = this.data["PATTERNDEFAULT"]) is string) ? obj : Runtime.RuntimeServices.Coerce(this.data["PATTERNDEFAULT"], typeof(string)))  ;
+			this.spawnPattern = (string) (((entry = this.data["PATTERNDEFAULT"]) is string) ? entry : Runtime.RuntimeServices.Coerce(this.data["PATTERNDEFAULT"], typeof(string)))  ;
 			UnityEngine.Debug.LogWarning("key not founded. use default")  ;
 		}
 		UnityEngine.Debug.Log("Get spawn pattern stage " + missionId + ". pattern : " + this.spawnPattern)  ;
@@ -1470,25 +1467,25 @@ public class UserData : MonoBehaviour
 	/// </summary>
 	public virtual void LoadCooldownData()
 	{
-		int num2 = (int) 0;
-		while (num2 < 8)
+		int i = 0;
+		while (i < 8)
 		{
-			string key = "COOLDOWN_" + string.Format("{0:00}", num2);
-			WorldMapNotification.mapCooldown[num2] = (int) PlayerPrefs.GetInt(key, (int) 0);
-			WorldMapNotification.mapCooldown[num2] = WorldMapNotification.mapCooldown[num2] - this.GetTimePass();
-			WorldMapNotification.mapCooldown[num2] = (int) Mathf.Clamp(WorldMapNotification.mapCooldown[num2], (int) 0, (int) 99999999);
-			num2++;
+			string key = "COOLDOWN_" + string.Format("{0:00}", i);
+			WorldMapNotification.mapCooldown[i] = PlayerPrefs.GetInt(key, 0);
+			WorldMapNotification.mapCooldown[i] = WorldMapNotification.mapCooldown[i] - this.GetTimePass();
+			WorldMapNotification.mapCooldown[i] = Mathf.Clamp(WorldMapNotification.mapCooldown[i], 0, 99999999);
+			i++;
 		}
 	}
 	
 	public virtual void LoadMissionLevelData()
 	{
-		int num2 = (int) 0;
-		while (num2 < 8)
+		int i = 0;
+		while (i < 8)
 		{
-			string key = "MISSIONLEVEL_" + string.Format("{0:00}", num2);
-			this.missionLevel[num2] = (int) PlayerPrefs.GetInt(key, (int) 0);
-			num2++;
+			string key = "MISSIONLEVEL_" + string.Format("{0:00}", i);
+			this.missionLevel[i] = PlayerPrefs.GetInt(key, 0);
+			i++;
 		}
 	}
 	
@@ -1497,23 +1494,23 @@ public class UserData : MonoBehaviour
 	/// </summary>
 	public virtual void SaveMissionLevelData()
 	{
-		int num2 = (int) 0;
-		while (num2 < 8)
+		int i = 0;
+		while (i < 8)
 		{
-			string key = "MISSIONLEVEL_" + string.Format("{0:00}", num2);
-			PlayerPrefs.SetInt(key, this.missionLevel[num2]);
-			num2++;
+			string key = "MISSIONLEVEL_" + string.Format("{0:00}", i);
+			PlayerPrefs.SetInt(key, this.missionLevel[i]);
+			i++;
 		}
 	}
 	
 	public virtual void ResetMissionLevelData()
 	{
-		int num2 = (int) 0;
-		while (num2 < 8)
+		int i = 0;
+		while (i < 8)
 		{
-			string key = "MISSIONLEVEL_" + string.Format("{0:00}", num2);
-			PlayerPrefs.SetInt(key, (int) 0);
-			num2++;
+			string key = "MISSIONLEVEL_" + string.Format("{0:00}", i);
+			PlayerPrefs.SetInt(key, 0);
+			i++;
 		}
 	}
 	
@@ -1522,12 +1519,12 @@ public class UserData : MonoBehaviour
 	/// </summary>
 	public virtual void SaveCooldownData()
 	{
-		int num2 = (int) 0;
-		while (num2 < 8)
+		int i = 0;
+		while (i < 8)
 		{
-			string key = "COOLDOWN_" + string.Format("{0:00}", num2);
-			PlayerPrefs.SetInt(key, WorldMapNotification.mapCooldown[num2]);
-			num2++;
+			string key = "COOLDOWN_" + string.Format("{0:00}", i);
+			PlayerPrefs.SetInt(key, WorldMapNotification.mapCooldown[i]);
+			i++;
 		}
 	}
 	
@@ -1560,11 +1557,11 @@ public class UserData : MonoBehaviour
 				UnityEngine.Debug.LogError("This is not a plist file: " + UserData.xmlFile)  ;
 				return;
 			}
-			string value = lastChild.Attributes["version"].Value;
+			string version = lastChild.Attributes["version"].Value;
 			string supportedVersion = "1.0";
-			if (value != supportedVersion)
+			if (version != supportedVersion)
 			{
-				UnityEngine.Debug.LogError("This is an unsupported plist version: " + value + ". Require version " + supportedVersion)  ;
+				UnityEngine.Debug.LogError("This is an unsupported plist version: " + version + ". Require version " + supportedVersion)  ;
 				return;
 			}
 			XmlNode firstChild = lastChild.FirstChild;
@@ -1575,13 +1572,13 @@ public class UserData : MonoBehaviour
 			}
 			UnityEngine.Debug.Log("File written.")  ;
 			Hashtable hashtable = new Hashtable();
-			if (PropertyListSerializer.LoadDictFromPlistNode((XmlNode) firstChild, hashtable) )
+			if (PropertyListSerializer.LoadDictFromPlistNode(firstChild, hashtable) )
 				this.data = hashtable;
 		}
 		catch (Exception e)
 		{
-			UnityEngine.MonoBehaviour.print((string) "The file could not be read:"  )  ;
-			UnityEngine.MonoBehaviour.print((string) e.Message  )  ;
+			UnityEngine.MonoBehaviour.print("The file could not be read:"  )  ;
+			UnityEngine.MonoBehaviour.print(e.Message  )  ;
 		}
 	}
 	
@@ -1590,12 +1587,12 @@ public class UserData : MonoBehaviour
 	/// </summary>
 	public virtual void ResetObjective()
 	{
-		int num = (int) 0;
-		while (num < this.isClearObjective.Length)
+		int i = 0;
+		while (i < this.isClearObjective.Length)
 		{
-			this.isClearObjective[num] = (bool) false;
-			this.objectiveProcess[num] = (int) 0;
-			num++;
+			this.isClearObjective[i] = false;
+			this.objectiveProcess[i] = 0;
+			i++;
 		}
 	}
 	
@@ -1609,20 +1606,20 @@ public class UserData : MonoBehaviour
 		PlayerPrefs.SetInt("PROCESS00", this.objectiveProcess[0]);
 		PlayerPrefs.SetInt("PROCESS01", this.objectiveProcess[1]);
 		PlayerPrefs.SetInt("PROCESS02", this.objectiveProcess[2]);
-		PlayerPrefs.SetInt("CLEAR00", (int) this.BoolToInt(this.isClearObjective[0]));
-		PlayerPrefs.SetInt("CLEAR01", (int) this.BoolToInt(this.isClearObjective[1]));
-		PlayerPrefs.SetInt("CLEAR02", (int) this.BoolToInt(this.isClearObjective[2]));
+		PlayerPrefs.SetInt("CLEAR00", this.BoolToInt(this.isClearObjective[0]));
+		PlayerPrefs.SetInt("CLEAR01", this.BoolToInt(this.isClearObjective[1]));
+		PlayerPrefs.SetInt("CLEAR02", this.BoolToInt(this.isClearObjective[2]));
 	}
 	
 	public virtual void LoadObjective()
 	{
 		this.objectiveLevel = (float) PlayerPrefs.GetInt("OBJECTIVELEVEL", 0);
-		this.objectiveProcess[0] = (int) PlayerPrefs.GetInt("PROCESS00", (int) 0);
-		this.objectiveProcess[1] = (int) PlayerPrefs.GetInt("PROCESS01", (int) 0);
-		this.objectiveProcess[2] = (int) PlayerPrefs.GetInt("PROCESS02", (int) 0);
-		this.isClearObjective[0] = this.IntToBool(PlayerPrefs.GetInt("CLEAR00", (int) 0));
-		this.isClearObjective[1] = this.IntToBool(PlayerPrefs.GetInt("CLEAR01", (int) 0));
-		this.isClearObjective[2] = this.IntToBool(PlayerPrefs.GetInt("CLEAR02", (int) 0));
+		this.objectiveProcess[0] = PlayerPrefs.GetInt("PROCESS00", 0);
+		this.objectiveProcess[1] = PlayerPrefs.GetInt("PROCESS01", 0);
+		this.objectiveProcess[2] = PlayerPrefs.GetInt("PROCESS02", 0);
+		this.isClearObjective[0] = this.IntToBool(PlayerPrefs.GetInt("CLEAR00", 0));
+		this.isClearObjective[1] = this.IntToBool(PlayerPrefs.GetInt("CLEAR01", 0));
+		this.isClearObjective[2] = this.IntToBool(PlayerPrefs.GetInt("CLEAR02", 0));
 	}
 	
 	/// <summary>
@@ -1650,17 +1647,17 @@ public class UserData : MonoBehaviour
 			str = this.defaultPattern;
 		}
 		this.patternData.Clear();
-		int num = (int) 0;
-		while (num < str.Length / 2)
+		int i = 0;
+		while (i < str.Length / 2)
 		{
-			this.patternData.Add((int) int.Parse(str.Substring(num * 2, 2)));
-			num++;
+			this.patternData.Add(int.Parse(str.Substring(i * 2, 2)));
+			i++;
 		}
 		// An empty or one-character pattern still yields one entry, so readers of patternData
 		// always get at least one element.
 		if (this.patternData.Count <= 0)
 		{
-			this.patternData.Add((int) 0);
+			this.patternData.Add(0);
 			UnityEngine.Debug.LogWarning("pattern data not found. Set to default pattern")  ;
 		}
 		else
@@ -1676,7 +1673,7 @@ public class UserData : MonoBehaviour
 	
 	public virtual void LoadLastDateTime()
 	{
-		this.lastDateTime = (string) PlayerPrefs.GetString("LASTDATETIME", System.DateTime.Now.ToString())  ;
+		this.lastDateTime = PlayerPrefs.GetString("LASTDATETIME", System.DateTime.Now.ToString())  ;
 	}
 	
 	/// <summary>
@@ -1695,12 +1692,12 @@ public class UserData : MonoBehaviour
 	/// </summary>
 	public virtual void LoadEnergyData()
 	{
-		WorldMapNotification.energy = (int) PlayerPrefs.GetInt("ENERGYDATA", (int) 0);
-		WorldMapNotification.energyTime = (int) PlayerPrefs.GetInt("ENERGYTIMELEFT", (int) 0);
-		int num = (int) this.GetTimePass();
-		WorldMapNotification.energy += num / WorldMapNotification.energyTimeMax;
-		UnityEngine.Debug.Log("energy add " + (num / WorldMapNotification.energyTimeMax) + ". energy =" + WorldMapNotification.energy)  ;
-		WorldMapNotification.energy = (int) Mathf.Clamp(WorldMapNotification.energy, (int) 0, WorldMapNotification.energyMax);
+		WorldMapNotification.energy = PlayerPrefs.GetInt("ENERGYDATA", 0);
+		WorldMapNotification.energyTime = PlayerPrefs.GetInt("ENERGYTIMELEFT", 0);
+		int secondsAway = this.GetTimePass();
+		WorldMapNotification.energy += secondsAway / WorldMapNotification.energyTimeMax;
+		UnityEngine.Debug.Log("energy add " + (secondsAway / WorldMapNotification.energyTimeMax) + ". energy =" + WorldMapNotification.energy)  ;
+		WorldMapNotification.energy = Mathf.Clamp(WorldMapNotification.energy, 0, WorldMapNotification.energyMax);
 	}
 	
 	public virtual void SaveEnergyData()
@@ -1718,13 +1715,11 @@ public class UserData : MonoBehaviour
 	public virtual int GetTimePass()
 	{
 		this.LoadLastDateTime();
-		System.DateTime dateTime = System.DateTime.Parse(this.lastDateTime)  ;
-		System.DateTime dateTime2 = System.DateTime.Now  ;
-		System.TimeSpan timeSpan = dateTime2.Subtract(dateTime)  ;
+		System.DateTime lastTime = System.DateTime.Parse(this.lastDateTime)  ;
+		System.TimeSpan timeSpan = System.DateTime.Now.Subtract(lastTime)  ;
 		if (timeSpan.Days > 0)
 			return (int) timeSpan.TotalSeconds;
-		string text = timeSpan.ToString()  ;
-		return this.ToSecond(text);
+		return this.ToSecond(timeSpan.ToString());
 	}
 	
 	/// <summary>
@@ -1735,20 +1730,16 @@ public class UserData : MonoBehaviour
 	/// </summary>
 	public virtual int ToSecond(string str)
 	{
-		int num;
-		int num2;
-		int num3;
-		num = (int) int.Parse(str.Substring(0, 2))  ;
-		num2 = (int) int.Parse(str.Substring(3, 2))  ;
-		num3 = (int) int.Parse(str.Substring(6, 2))  ;
-		UnityEngine.Debug.Log("time" + num + ":" + num2 + ":" + num3)  ;
-		int num4;
-		num4 = default(int);
-		num4 += num * 3600;
-		num4 += num2 * 60;
-		num4 += num3;
-		UnityEngine.Debug.Log("TimePass" + num4)  ;
-		return num4;
+		int hours = int.Parse(str.Substring(0, 2))  ;
+		int minutes = int.Parse(str.Substring(3, 2))  ;
+		int seconds = int.Parse(str.Substring(6, 2))  ;
+		UnityEngine.Debug.Log("time" + hours + ":" + minutes + ":" + seconds)  ;
+		int total = 0;
+		total += hours * 3600;
+		total += minutes * 60;
+		total += seconds;
+		UnityEngine.Debug.Log("TimePass" + total)  ;
+		return total;
 	}
 	
 	/// <summary>
@@ -1809,7 +1800,7 @@ public class UserData : MonoBehaviour
 	public virtual int GetCollectible(int id)
 	{
 		string key = "COLLECTIBLE_" + string.Format("{0:00}", id);
-		return PlayerPrefs.GetInt(key, (int) 0);
+		return PlayerPrefs.GetInt(key, 0);
 	}
 	
 	/// <summary>
@@ -1819,15 +1810,15 @@ public class UserData : MonoBehaviour
 	public virtual void AddCollectible(int id)
 	{
 		string key = "COLLECTIBLE_" + string.Format("{0:00}", id);
-		int num = (int) PlayerPrefs.GetInt(key, (int) 0);
-		if (num == 0)
+		int count = PlayerPrefs.GetInt(key, 0);
+		if (count == 0)
 		{
-			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.SHIELDABLE10, (int) 1);
-			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.DESTROYBRICK30, (int) 1);
-			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.BALLFRENZY30, (int) 1);
+			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.SHIELDABLE10, 1);
+			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.DESTROYBRICK30, 1);
+			VALVIVEXGameCenter.Instance().increaseAchievement(ACHIEVEMENTS.BALLFRENZY30, 1);
 		}
-		num++;
-		PlayerPrefs.SetInt(key, num);
+		count++;
+		PlayerPrefs.SetInt(key, count);
 	}
 	
 	/// <summary>
@@ -1836,8 +1827,8 @@ public class UserData : MonoBehaviour
 	/// </summary>
 	public virtual void CheckSuperManAchievement()
 	{
-		if (this.ammoLevel == (int) this.MaxAmmoLevel && this.heartLevel == (int) this.MaxHeartLevel && this.powerSlot == (int) this.MaxPowerSlot && this.powerLevel == (int) this.MaxPowerLevel && this.shieldLevel == (int) this.MaxShieldLevel && this.delayLevel == (int) this.MaxDelayLevel)
-			VALVIVEXGameCenter.Instance().setAchievement(ACHIEVEMENTS.SUPERMAN, (float) 100f);
+		if (this.ammoLevel == this.MaxAmmoLevel && this.heartLevel == this.MaxHeartLevel && this.powerSlot == this.MaxPowerSlot && this.powerLevel == this.MaxPowerLevel && this.shieldLevel == this.MaxShieldLevel && this.delayLevel == this.MaxDelayLevel)
+			VALVIVEXGameCenter.Instance().setAchievement(ACHIEVEMENTS.SUPERMAN, 100f);
 	}
 	
 	public virtual bool IsHeartMax()
