@@ -15,7 +15,7 @@ public class SoundBank : MonoBehaviour {
 
 	/// <summary>
 	/// Named indices into sound: the two player-hit cries (sound[1], sound[30]) and the blocked-hit
-	/// clang (sound[50]) that the other enemies play by number.
+	/// clang (sound[50]) that the enemies play.
 	/// </summary>
 	public enum eSoundBank
 	{
